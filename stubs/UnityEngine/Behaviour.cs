@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine: a component that can be switched on and off.
+namespace UnityEngine
+{
+    public class Behaviour : Component
+    {
+        bool enabledValue = true;
+
+        public bool enabled
+        {
+            get { return enabledValue; }
+            set
+            {
+                if (enabledValue == value) return;
+                enabledValue = value;
+                if (gameObjectValue != null && gameObjectValue.registered && gameObjectValue.activeInHierarchy)
+                    Engine.CallMessage(this, value ? "OnEnable" : "OnDisable", null);
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return enabledValue && gameObjectValue.activeInHierarchy; } }
+    }
+}
