@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
-using iRobi;
 
 namespace Yandere {
 public partial class Character : MonoBehaviour {

@@ -847,5 +847,13 @@ namespace Yandere
 			}
 			return false;
 		}
+
+		/// <summary>
+		/// The input step of Player() (Character.15.cs), which resets the joypad clicks after it.
+		/// </summary>
+		void Player2()
+		{
+			PlayerControl();
+		}
 	}
 }

@@ -8,7 +8,6 @@
  * path corners. All characters share state through Main.ch, Main.chcc and the main instance, and
  * character 2 receives the "seen by" messages.
  */
-using iRobi;
 using System;
 using UnityEngine;
 using UnityEngine.Advertisements;

@@ -5,16 +5,20 @@
  * values. It also needs playerHead and playerNeck to reference the bones before the call.
  * Characters with type 45 or 47, or model 2 and up, use one fixed table and leave early; all
  * others use a second table whose offsets vary by sex, hairstyle and height. Equipping a witchCap
- * in either table also writes magicLevel.
+ * in either table also writes magicLevel. The file also declares the rest of the character's
+ * fields, grouped by theme, which the other Character parts and Main read and write.
  */
+using System.Collections;
 using UnityEngine;
+using UnityEngine.AI;
 
 namespace Yandere {
 /// <summary>
-/// Holds a character's identifying values and the head and neck bones that accessories hang from;
-/// AcceEquip is its only behavior.
+/// Holds a character's values: identity and looks, condition, relations to other characters, AI
+/// state, flags, timers, and the components, bones, screen texts and scene objects it uses, with
+/// the head and neck bones that accessories hang from. AcceEquip is its only behavior.
 /// </summary>
-public class Character : MonoBehaviour {
+public partial class Character : MonoBehaviour {
 	/// <summary>
 	/// AcceEquip compares this against 45 and 47, and either value sends every accessory to the
 	/// alternate placement table.
@@ -55,6 +59,329 @@ public class Character : MonoBehaviour {
 	/// Parent used only for the scarf, in both tables.
 	/// </summary>
 	public GameObject playerNeck;
+
+	// Links to the managers, set in Start from /Main and /Main2.
+	public Main main;
+	public Main2 main2;
+
+	// Player's character number; the code treats character 2 as the player.
+	public int playerNo = 2;
+
+	// Name indexes into Main.fnames/fnamesE and Main.lnames/lnamesE.
+	public int fname = 0;
+	public int lname = 0;
+
+	// Looks saved with the settings: passed to main.setupHair and main.costumeEyeChange.
+	public int cosNo = 0;
+	public int hairColor = 0;
+	public int eyeColor = 0;
+	public int megane = 0;
+	public bool rev = false;
+	public int hairUndoNo = 0;	// hairNo restored by a HairUndoTicket
+	public int hatNo = 0;
+	public int nekoMimi = 0;
+	public int headphone = 0;
+	public bool isLongSkirt = false;
+	public GameObject ribbonObj;
+	public GameObject myHairObj;
+
+	// Club: 0 none, 1 tennis, 2 swimming, 3 game, 4 karate, 5 basketball, 6 gardening, 7 music,
+	// 8 cooking, 9 soccer, 100-102 council, 103 librarian, 110 safety committee.
+	public int clubNo = 0;
+	public int taikuNo = 0;	// P.E. subject, same numbering as clubNo
+	public bool isArmBand = false;
+	public MeshRenderer armBand;
+	// Club names by clubNo (0 = no club, "帰宅部").
+	public string[] clubNameE = { "Go-home", "Tennis", "Swimming", "Game", "Karate", "Baske", "Gardening", "Music", "Cooking", "Soccer" };
+	public string[] clubNameJ = { "帰宅", "テニス", "水泳", "ゲーム", "空手", "バスケ", "園芸", "音楽", "調理", "サッカー" };
+
+	// Condition. Needs run from 0 to 100.
+	public float hp = 100f;
+	public float hpMax = 100f;
+	public float mp = 0f;
+	public float power = 100f;
+	public float hungry = 0f;
+	public float urine = 0f;
+	public float o2 = 100f;
+	public float emotion = 0f;		// 0:平常 10:激怒 -10:喜重
+	public float inteli = 0f;
+	public int money = 1000;		// 円 (shown as $ money/100)
+	public int bloody = 0;
+	public int zombieKillCount = 0;
+
+	// Reputation toward every character (Start makes 70 entries) and its summary (informationUpdate).
+	public float[] reputation;
+	public float LoveMax, HateMax, LovedMax, HatedMax, TotalEval, AVGEval;
+	public int LoveMaxNo = -1, HateMaxNo = -1, LovedMaxNo = -1, HatedMaxNo = -1;
+	public int goodRumorNo = -1, badRumorNo = -1;
+	public int goodRumorPower = 0, badRumorPower = 0;
+
+	// Other characters by number, -1 = none.
+	public int lover = -1;
+	public int talkingNo = -1;
+	public int lastCommunicateNo = -1;
+	public int targetNo = -1;
+	public int murderNo = -1;
+	public int deadNo = -1;
+	public int reportNo = -1;
+	public int captureReason = -1;
+	public int targetedTeacher = -1;
+	public int zomMaster = -1;
+	public int lookTarget = -1;
+	public int lookTarget2 = -1;
+	public int lookableNearestNo = -1;
+	public int isDakko = -1;
+	public int isDrag = -1;
+	public int isDrag2 = -1;
+	public int isStraddle = -1;
+	public int ridingLover = -1;
+	public int HandShakeNo = -1;
+	public int NPCfireTarget = -1;
+	public int cafeTargeted = -1;
+	public int informationNo = -1;
+	public int wantAny = -1;		// index into foods
+	public int lookCount = 0;
+
+	// Talk lines picked at random: good/bad answer a compliment/insult, good2/bad2 say one;
+	// no suffix = girls' Japanese, b_ = boys' Japanese, E = English.
+	public string[] good = { "ありがとう！", "うれしい！" };
+	public string[] b_good = { "ありがとな！", "うれしいぜ！" };
+	public string[] goodE = { "Thank you!", "I'm so happy!" };
+	public string[] bad = { "ひどい…", "なんでそんなこと\n言うの？" };
+	public string[] b_bad = { "ひどいな…", "なんだと？" };
+	public string[] badE = { "That's mean...", "Why would you\nsay that?" };
+	public string[] good2 = { "かわいいね！", "すてき！", "すごいね！" };
+	public string[] b_good2 = { "かっこいいな！", "いいね！", "すごいな！" };
+	public string[] good2E = { "You look nice!", "You're cool!", "Great job!" };
+	public string[] bad2 = { "バカ！", "キモい", "あっち行って！" };
+	public string[] b_bad2 = { "バーカ！", "うざいな", "あっち行けよ！" };
+	public string[] bad2E = { "Idiot!", "You're gross", "Go away!" };
+	// Lecture lines (teach English, teachJ Japanese; same index).
+	public string[] teach = { "Open your\ntextbooks", "This will be\non the test", "Take notes,\nplease", "Any questions?" };
+	public string[] teachJ = { "教科書を\n開いてください", "ここはテストに\n出ますよ", "ノートを\nとってください", "質問はありますか？" };
+
+	// AI state.
+	public int state = 0;
+	public int stackPoint = 0;
+	stateInfo[] stateStack;
+	public IEnumerator routine;
+	public bool newGoalTanomu = false;
+	public GameObject goal;
+	public int goalNo = -1;
+	public Vector3 goalPos;
+	public Vector3 goalBias;
+	public bool isGoal = true;
+	public bool isGoal2 = false;
+	public float speed = 1.5f;
+	public bool wait = false;
+	public bool freeze = false;
+	public int sitType = 0;
+	public int shoes = 0;			// 0:outdoor 1:indoor
+	public int emotionFace = 0;
+	public int kickCombo = 0;
+	public int shakeCount = 0;
+	public int isBarabara = 0;
+	public int mySadohNo = 0;		// seat in the tea ceremony row
+	public chair lastSittingChair;
+	public string cafeOrder = string.Empty;
+	public int cafeState = 0;
+	public int cafeType = 0;
+	public bool skipFlag = false;
+	public bool speechFlag = false;
+
+	// Navigation.
+	NavMeshPath path;
+	int index = 0;
+	int length = 0;
+	Vector3 NextPos;
+	public bool isSakamichi = false;
+	public bool isNoNavMesh = false;
+
+	// Condition and place flags.
+	public bool isDead = false;
+	public bool isExit = false;
+	public bool isSleep = false;
+	public bool sleep = false;
+	public bool isSitdown = false;
+	public bool isCrouch = false;
+	public bool isCommunicate = false;
+	public bool isConfess = false;
+	public bool isWantAny = false;
+	public bool isKuji = false;
+	public bool isIced = false;
+	public bool isRocked = false;
+	public bool isNoRagDoll = false;
+	public bool isRagDoll = false;
+	public bool existHead = true;
+	public bool isHeartMoving = false;
+	public bool isHandShake = false;
+	public bool isStateEat = false;
+	public bool isBath = false;
+	public bool isBus = false;
+	public string busName = string.Empty;
+	public bool isMobile = false;
+	public bool isSki = false;
+	public bool isSwim = false;
+	public bool isJump = false;
+	public bool isJump2 = false;
+	public bool isGround = false;
+	public float dropPositionY = 0f;	// height a fall started from
+	public bool inPool = false;
+	public bool inWater = false;
+	public bool inMensToilet = false;
+	public bool inWomensToilet = false;
+	public bool inDressingArea = false;
+	public bool inBasement = false;
+	public bool nowMurder = false;
+	public bool nowSwing = false;
+	public bool firstAttack = false;
+	public bool magicFlag = false;
+
+	// Windows the player has open.
+	public bool messageWindow = false;
+	public bool setupWindow = false;
+	public bool itemWindow = false;
+	public bool informationWindow = false;
+
+	// Timers in seconds.
+	public float timer, timer2, timer3, timer4, timer5, timer6;
+	public float timerFast, timerFast2;
+	public float pointTimer, ballonTalkTimer, talkTimer, mesTimer, kissTimer, ztimer, sleepTimer;
+
+	// Components.
+	public GameObject mecanim;
+	public Animator anim;
+	public NavMeshAgent agent;
+	public Rigidbody rb;
+	public CharacterController cc;
+	public AudioSource audioSource;
+	public LineRenderer LR;
+	AnimatorStateInfo _stateInfo;
+	AnimatorTransitionInfo _transitionInfo;
+	Vector3 transformForward;
+	RaycastHit hit;
+	public float ragDrag = 0f;		// drag of the ragdoll bodies
+
+	// Camera, level of detail and stick input.
+	public Camera mainCamera;
+	public Transform cameraTransform;
+	public float cameraRotateSpeed = 90f;	// degrees per second
+	public GameObject mirrorCamera;
+	public float distCamera = 0f;
+	public bool isRendere = true;	// on screen (no culling here, so always)
+	public int useLOD = 0;
+	float ax, ay, ax2, ay2;
+	Vector3 input;
+	public float upspeed = 0f;
+
+	// Renderers of the body, hair and glasses.
+	public SkinnedMeshRenderer skinRender;
+	public MeshRenderer myHair;
+	public MeshRenderer myHair2;
+	public MeshRenderer myHair3;
+	public MeshRenderer myMegane;
+
+	// Bones and IK.
+	public GameObject playerTorso;
+	public GameObject playerHipmaster;
+	public GameObject playerRightHand;
+	public GameObject playerLeftHand;
+	public GameObject eyebrow_left;
+	public GameObject eyebrow_right;
+	public Transform RIK;
+	public Transform LIK;
+	public Vector3 LeftHandPos;
+	public Vector3 RightHandPos;
+	public float lookWeight = 0f;
+
+	// Balloon over the head.
+	public GameObject Baloon;
+	public GameObject Fukidasi;
+	public SpriteRenderer FukidasiImage;
+	public SpriteRenderer SmileImage;
+	public SpriteRenderer NamidaImage;
+	public SpriteRenderer WarnImage;
+	public Transform SmileTransform;
+	public Transform NamidaTransform;
+	public Transform WarnTransform;
+	public TextMesh fukidasi;
+	public TextMesh StatusText;
+	public TextMesh StatusTextOutline;
+	public ParticleSystem heart;
+
+	// Screen texts of the player (/Canvas/Game).
+	public UnityEngine.UI.Text Text;
+	public UnityEngine.UI.Text ActionText;
+	public UnityEngine.UI.Text ActionText1;
+	public UnityEngine.UI.Text ActionText2;
+	public UnityEngine.UI.Text ActionStatic;
+	public UnityEngine.UI.Text StatusText2;
+	public UnityEngine.UI.Text gameMessage;
+	public UnityEngine.UI.Image PanelImage;
+	public UnityEngine.UI.Image crosshair;
+	public UnityEngine.UI.Image crosshair2;
+	string preAction, preAction1, preAction2, preActionStatic;
+
+	// Places in the scene.
+	public GameObject principalDesk;
+	public GameObject way3;
+	public GameObject home;
+	public GameObject spawnp;
+	public GameObject dress;
+	public GameObject ball;
+	public GameObject ball2;
+	public GameObject ball3;
+	public GameObject nurse;
+	public GameObject nurse2;
+	public GameObject nurse3;
+	public GameObject nurse4;
+	public GameObject toilet03;
+	public GameObject drink;
+	public GameObject drink2;
+	public GameObject drink3;
+	public GameObject drink4;
+	public GameObject shop;
+	public GameObject myLocker;
+	public GameObject myDesk;
+	public GameObject myBag;
+
+	// Items.
+	public GameObject holdItem;
+	public GameObject holdItem2;
+	public int isItemHave = -1;		// item kind held, -1 = none
+	public int isItemHave2 = -1;
+	public GameObject tempItem;
+	public GameObject kasa;			// umbrella
+	public GameObject ob1;			// pen
+	public GameObject ob2;			// chalk
+	public GameObject pickupItemObj;
+	public GameObject triggerItemObj;
+	public Suna sunaObj;			// sand spot being dug or filled (DigFill)
+	// Food names: the same list as main.foods, since wantAny indexes both.
+	public string[] foods { get { return main.foods; } }
+
+	// Weapons and effects.
+	public Transform gunTarget;
+	public Transform gunfire;
+	public int reload = 0;
+	public int magazine = 0;
+	public int weaponNo = 0;
+	public GameObject ps;			// blood
+	public GameObject ps2;			// hearts
+	public GameObject ps3;			// muzzle flash
+	public string dragPart = string.Empty;
+
+	// Vehicles: mobiles by mobileNo and the parts of the one ridden.
+	public GameObject[] mobiles;
+	public int mobileNo = -1;
+	public GameObject Mobile;
+	public CharacterController MobileCC;
+	public Rigidbody MobileRb;
+	public Rigidbody skiRb;
+	public GameObject BikeZenrin, BikeKourin, BikePedal, BikeHandle;
+	public GameObject BikeRightGrip, BikeLeftGrip, BikeRightFoot, BikeLeftFoot, BikeLookAt, gravity;
+	public GameObject CarZenrinL, CarZenrinR, CarKourinL, CarKourinR;
+	public float bikeAngle = 0f;
 
 	/// <summary>
 	/// アクセサリ装着処理

@@ -602,5 +602,75 @@ namespace Yandere
 				}
 			}
 		}
+
+		/// <summary>
+		/// Puts ob in the right hand at the bone's own position and rotation. The body turns
+		/// kinematic without gravity and the first Box, Capsule or Sphere collider a trigger, the
+		/// reverse of what ItemDrop does, so the item follows the hand. Callers set holdItem and
+		/// isItemHave themselves.
+		/// </summary>
+		public void itemEquipRightHand(GameObject ob) {
+			if (ob.GetComponent<Rigidbody> ()) {
+				ob.GetComponent<Rigidbody> ().isKinematic = true;
+				ob.GetComponent<Rigidbody> ().useGravity = false;
+			}
+			if (ob.GetComponent<BoxCollider> ())
+				ob.GetComponent<BoxCollider> ().isTrigger = true;
+			else if (ob.GetComponent<CapsuleCollider> ())
+				ob.GetComponent<CapsuleCollider> ().isTrigger = true;
+			else if (ob.GetComponent<SphereCollider> ())
+				ob.GetComponent<SphereCollider> ().isTrigger = true;
+			ob.transform.SetParent (playerRightHand.transform);
+			ob.transform.localPosition = Vector3.zero;
+			ob.transform.localRotation = Quaternion.identity;
+		}
+
+		/// <summary>
+		/// Does the same as itemEquipRightHand on the torso bone, for bags, instruments, plush toys
+		/// and a hand item moved aside.
+		/// </summary>
+		public void itemEquipTorso(GameObject ob) {
+			if (ob.GetComponent<Rigidbody> ()) {
+				ob.GetComponent<Rigidbody> ().isKinematic = true;
+				ob.GetComponent<Rigidbody> ().useGravity = false;
+			}
+			if (ob.GetComponent<BoxCollider> ())
+				ob.GetComponent<BoxCollider> ().isTrigger = true;
+			else if (ob.GetComponent<CapsuleCollider> ())
+				ob.GetComponent<CapsuleCollider> ().isTrigger = true;
+			else if (ob.GetComponent<SphereCollider> ())
+				ob.GetComponent<SphereCollider> ().isTrigger = true;
+			ob.transform.SetParent (playerTorso.transform);
+			ob.transform.localPosition = Vector3.zero;
+			ob.transform.localRotation = Quaternion.identity;
+		}
+
+		/// <summary>
+		/// Releases the given item as ItemDrop() releases holdItem: bombs, mines and fireworks are
+		/// armed, and the item is unparented and falls. An item without a Rigidbody only comes
+		/// loose. The callers empty their own slot afterwards.
+		/// </summary>
+		public void ItemDrop(GameObject item) {
+			if (item.name == "TimeBomb" || item.name == "BigTimeBomb")
+				item.GetComponent<TimeBomb> ().trigger = true;
+			if (item.name == "Mine" || item.name == "BigMine")
+				item.GetComponent<Mime> ().trigger = true;
+			if (item.name == "FireWorks")
+				item.GetComponent<FireWorks> ().timer = 5f;
+			item.transform.parent = null;
+			if (item.GetComponent<Rigidbody> ()) {
+				item.GetComponent<Rigidbody> ().useGravity = true;
+				item.GetComponent<Rigidbody> ().isKinematic = false;
+			}
+			if (item.GetComponent<BoxCollider> ())
+				item.GetComponent<BoxCollider> ().isTrigger = false;
+			else if (item.GetComponent<CapsuleCollider> ())
+				item.GetComponent<CapsuleCollider> ().isTrigger = false;
+			else if (item.GetComponent<SphereCollider> ())
+				item.GetComponent<SphereCollider> ().isTrigger = false;
+			// Aiming ends only when the player drops the aimed weapon in its hand.
+			if (item == holdItem && isAimWeapon() && no == playerNo)
+				AimWeaponOff ();
+		}
 	}
 }

@@ -2,12 +2,9 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Video;
-using UnityEngine.Networking;
 using UnityEngine.AI;
 using UnityEngine.Advertisements;
 
-using iRobi;
 
 namespace Yandere
 {

@@ -1,4 +1,3 @@
-using iRobi;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -424,5 +424,98 @@ namespace Yandere
 				if (cc) {cc.enabled = false;}
 			}
 		}
+
+		/// <summary>
+		/// Binds a character to its current model, as Start does for the player: mecanim when it
+		/// has one, otherwise the character object. Update calls it on every frame while
+		/// playerHipmaster is missing, and restoreRagDoll and DelaySetup call it after each model
+		/// swap, so the bones are looked up again each time. The bone names follow the skeleton
+		/// found: Root_M, joint_HipMaster or, by default, Hips. active is false for a frozen,
+		/// sleeping, dead or ragdolled character, whose Animator is switched off.
+		/// </summary>
+		public void setupNPC( int no2, bool active ) {
+			GameObject body = ( mecanim != null ) ? mecanim : Main.ch[no2];
+
+			if ( FindDeep2( body, "Root_M" ) != null ) {
+				playerHead       = FindDeep2( body, "Head_M" );
+				playerTorso      = FindDeep2( body, "Spine1_M" );
+				playerHipmaster  = FindDeep2( body, "Root_M" );
+				playerRightHand  = FindDeep2( body, "Wrist_R" );
+				playerLeftHand   = FindDeep2( body, "Wrist_L" );
+			} else if ( FindDeep2( body, "joint_HipMaster" ) != null ) {
+				// The joint_ skeleton names no hand bone, so items hang from the elbows.
+				playerHead       = FindDeep2( body, "joint_Head" );
+				playerTorso      = FindDeep2( body, "joint_Torso" );
+				playerHipmaster  = FindDeep2( body, "joint_HipMaster" );
+				playerRightHand  = FindDeep2( body, "joint_RightElbow" );
+				playerLeftHand   = FindDeep2( body, "joint_LeftElbow" );
+			} else {
+				playerHead       = FindDeep( body, "Head" );
+				playerTorso      = FindDeep( body, "Spine" );
+				playerHipmaster  = FindDeep( body, "Hips" );
+				playerRightHand  = FindDeep( body, "RightHand" );
+				playerLeftHand   = FindDeep( body, "LeftHand" );
+
+				eyebrow_left  = FindDeep( body, "eyebrow_b_Left" );
+				eyebrow_right = FindDeep( body, "eyebrow_b_Right" );
+			}
+			playerNeck = FindDeep( body, "Neck" );
+
+			// The body mesh has the same names as the player's; a model without it gets none, and
+			// Update then skips LOD for the character.
+			GameObject skin = FindDeep( body, ( sex == 0 ) ? "f02_h_Merged" : "m01_schoolwear_000_h" );
+			skinRender = ( skin != null ) ? skin.GetComponent<SkinnedMeshRenderer>() : null;
+
+			// Only the animated model's own Animator is taken; a ragdoll model keeps the reference.
+			if ( active && mecanim != null && mecanim.GetComponent<Animator>() != null ) {
+				anim = mecanim.GetComponent<Animator>();
+			}
+			if ( anim != null ) {
+				anim.enabled = active;
+			}
+		}
+
+		/// <summary>
+		/// Binds the speech balloon (the "characterUI" child), the name plate and the heart effect,
+		/// as Start does for the player. Update calls it on every frame for the player and for
+		/// characters out of play, and on every timerFast tick for everyone, so it searches only
+		/// while Baloon is still missing. The balloon starts empty and hidden, and flag is the
+		/// active state of its container.
+		/// </summary>
+		public void setupNPC2( int no2, bool flag ) {
+			if ( Baloon != null ) {
+				return;
+			}
+			Baloon = FindDeep( Main.ch[no2], "characterUI" );
+			if ( Baloon == null ) {
+				return;
+			}
+			Fukidasi               = FindDeep( Baloon, "FukidasiImage" );
+			FukidasiImage          = Fukidasi.GetComponent<SpriteRenderer>();
+			SmileImage             = FindDeep( Baloon, "SmileImage"    ).GetComponent<SpriteRenderer>();
+			SmileTransform         = SmileImage.transform;
+			NamidaImage            = FindDeep( Baloon, "NamidaImage"   ).GetComponent<SpriteRenderer>();
+			NamidaTransform        = NamidaImage.transform;
+			WarnImage              = FindDeep( Baloon, "WarnImage"     ).GetComponent<SpriteRenderer>();
+			WarnTransform          = WarnImage.transform;
+			fukidasi               = FindDeep( Baloon, "FukidasiText" ).GetComponent<TextMesh>();
+			StatusText             = FindDeep( Baloon, "StatusText" ).GetComponent<TextMesh>();
+			StatusTextOutline      = FindDeep( Baloon, "StatusTextOutline" ).GetComponent<TextMesh>();
+
+			GameObject heartObj = FindDeep( Main.ch[no2], "HeartParticle" );
+			if ( heartObj != null ) {
+				heart = heartObj.GetComponent<ParticleSystem>();
+			}
+
+			UpdateStatusName();
+
+			fukidasi.text = string.Empty;
+			FukidasiImage.enabled = false;
+			NamidaImage.enabled   = false;
+			SmileImage.enabled    = false;
+			WarnImage.enabled     = false;
+			Fukidasi.SetActive( false );
+			Baloon.SetActive( flag );
+		}
 }
 }

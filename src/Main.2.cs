@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
+using DataUseful;
 
 namespace Yandere
 {
@@ -562,6 +563,340 @@ namespace Yandere
 		public void missionSave(){
 			SaveData.SetClass("mis1", mis1);
 			SaveData.Save();
+		}
+
+		/// <summary>
+		///  ミッション達成 (0:未達成 1:達成:報酬受取可 2:報酬受取済)
+		/// </summary>
+		public void SetMissionComplete(int no){
+			if (mis1.locked[no] == 0) {
+				mis1.locked[no] = 1;
+				missionSave();
+			}
+		}
+
+		// 多言語変換 (英語の文をスペイン語に) 無い時はそのまま
+		public string TL(string text){
+			if (Spanish && MultiLang.ContainsKey(text)) {
+				return (string)MultiLang[text];
+			}
+			return text;
+		}
+
+		// 子孫を名前(部分一致)で探す
+		GameObject FindDeep(GameObject self, string name){
+			foreach (Transform t in self.GetComponentsInChildren<Transform>()) {
+				if (t.name.IndexOf(name) >= 0) {
+					return t.gameObject;
+				}
+			}
+			return null;
+		}
+
+		// 直下の子を名前で表示/非表示
+		void SetActive(GameObject parent, string name, bool b){
+			foreach (Transform ob in parent.transform) {
+				if (ob.name == name) {
+					ob.gameObject.SetActive(b);
+					return;
+				}
+			}
+		}
+
+		// じゃんけんの手を出す 0:グー 1:チョキ 2:パー
+		int jankenPose(int no){
+			int hand = UnityEngine.Random.Range(0, 3);
+			if (hand == 0) { chcc[no].anim.CrossFade("JankenGu", 0); }
+			else if (hand == 1) { chcc[no].anim.CrossFade("JankenChoki", 0); }
+			else { chcc[no].anim.CrossFade("JankenPa", 0); }
+			return hand;
+		}
+
+		// じゃんけんの結果
+		System.Collections.IEnumerator jankenResult(int no1, int hand1, int no2, int hand2){
+			string[] handE = { "Rock", "Scissors", "Paper" };
+			string[] handJ = { "グー", "チョキ", "パー" };
+			chcc[no2].LookAtNow(no1);
+			if (English) { chcc[no2].showTalkText(handE[hand2]); } else { chcc[no2].showTalkText(handJ[hand2]); }
+			yield return new WaitForSeconds(1.5f);
+
+			int result = (hand1 - hand2 + 3) % 3; // 0:あいこ 1:no1の負け 2:no1の勝ち
+			if (result == 0) {
+				if (English) { chcc[no2].showTalkText("Draw"); } else { chcc[no2].showTalkText("あいこ"); }
+			} else if (result == 2) {
+				chcc[no1].anim.SetTrigger("Joy");
+				chcc[no2].anim.SetTrigger("Sad");
+				if (English) { chcc[no2].showTalkText("You win"); } else { chcc[no2].showTalkText("負けた"); }
+			} else {
+				chcc[no1].anim.SetTrigger("Sad");
+				if (English) { chcc[no2].showTalkText("I win!"); } else { chcc[no2].showTalkText("勝った！"); }
+				chcc[no2].sendEval0(no1, UnityEngine.Random.Range(5, 15));
+			}
+			chcc[no2].talkTimer = 1;
+		}
+
+		// 帽子か
+		bool isHat(string name){
+			return Array.IndexOf(hats, name) >= 0;
+		}
+		// 帽子番号 (0は帽子なし)
+		int hatNo(string name){
+			return Array.IndexOf(hats, name) + 1;
+		}
+		// 猫耳か
+		bool isNekoMimi(string name){
+			return nekoMimiNo(name) > 0;
+		}
+		// 猫耳番号 Neko02:1 Neko01:2 Neko03:3 (0はなし)
+		int nekoMimiNo(string name){
+			if (name == "Neko02") return 1;
+			if (name == "Neko01") return 2;
+			if (name == "Neko03") return 3;
+			return 0;
+		}
+
+		/// <summary>
+		///  髪型・眼鏡・衣装を適用
+		/// </summary>
+		public void setupHair(int no, int hairNo, bool rev, int hairColor, int eyeColor, int megane, int cosNo){
+			Character c = chcc[no];
+			if (c.playerHead != null && c.model <= 1) {
+				string hairName = "Hair00" + hairNo.ToString();
+				string meganeName = (megane >= 2) ? "megane" + megane : "megane";
+				foreach (MeshRenderer r in c.playerHead.GetComponentsInChildren<MeshRenderer>()) {
+					if (c.sex == 0 && r.name.StartsWith("Hair00")) {
+						r.enabled = (r.name == hairName);
+						Vector3 s = r.transform.localScale;
+						r.transform.localScale = new Vector3(rev ? -Mathf.Abs(s.x) : Mathf.Abs(s.x), s.y, s.z); // 左右反転
+					}
+					if (r.name.StartsWith("megane")) {
+						r.enabled = (megane >= 1 && r.name == meganeName);
+					}
+				}
+				c.myHairMeganeSetup();
+			}
+			// 衣装のメッシュ (LODの近距離と同じ)
+			if (c.sex == 0 && c.model <= 1 && c.skinRender) {
+				Mesh[] meshes = (c.model == 0) ? humanoidMeshes : humanoidMeshes2;
+				if (cosNo == 0) {
+					c.skinRender.sharedMesh = meshes[0];
+				} else if (cosNo >= 8 && cosNo <= 10 || (cosNo >= 13 && cosNo <= 23 || cosNo == 1)) {
+					c.skinRender.sharedMesh = meshes[1];
+				}
+			}
+			costumeEyeChange(no, cosNo, eyeColor, 0);
+		}
+
+		// キャラごとの顔マテリアル (LODから戻す時用)
+		System.Collections.Generic.Dictionary<int, Material> faceMaterials = new System.Collections.Generic.Dictionary<int, Material>();
+
+		// 衣装と目(顔)のマテリアルを適用 flag 1:LODから戻す時
+		public void costumeEyeChange(int no, int cosNo, int eyeColor, int flag = 0){
+			SkinnedMeshRenderer sr = chcc[no].skinRender;
+			if (sr == null || sr.sharedMaterials.Length < 2) return; // 顔と衣装の2枠が必要
+			Material[] mats = sr.sharedMaterials;
+			if (mats[0] == LODFaceMat) {
+				if (faceMaterials.ContainsKey(no)) mats[0] = faceMaterials[no];
+			} else {
+				faceMaterials[no] = mats[0];
+			}
+			mats[1] = costuneMaterials[cosNo];
+			sr.sharedMaterials = mats;
+		}
+
+		// 洋服チケット番号から衣装番号 (制服設定と同じ番号 モデル別)
+		public int getTicket2CosNo(int ticketNo, int model){
+			int[] cos0 = { 1, 0, 30, 31, 1, 36, 37, 38, 42, 43, 44 };
+			int[] cos1 = { 1, 0, 30, 31, 1, 33, 34, 35, 39, 40, 41 };
+			if (ticketNo == 4) return UnityEngine.Random.Range(0, 2); // ランダム 0か1
+			if (ticketNo < 0 || ticketNo >= cos0.Length) return 0;
+			return (model == 0) ? cos0[ticketNo] : cos1[ticketNo];
+		}
+
+		// キャラ枠線 ON/OFF
+		public void setOutline(){
+			Shader sh = Shader.Find(env1.outline ? "Toon/Basic Outline" : "Toon/Basic");
+			for (int i = 0; i < chcc.Count; i++) {
+				if (chcc[i] == null || chcc[i].skinRender == null) continue;
+				foreach (Material m in chcc[i].skinRender.sharedMaterials) {
+					if (m) m.shader = sh;
+				}
+			}
+		}
+
+		// ロードしたデータをコピー
+		void userCopy(){
+			p1.day = p2.day;
+			p1.hp = p2.hp;
+			p1.inteli = p2.inteli;
+			p1.clubNo = p2.clubNo;
+			p1.zombieKillCount = p2.zombieKillCount;
+		}
+		void userCopy2(){
+			p1b.reputation = (float[])p2b.reputation.Clone();
+			p1b.money = (int[])p2b.money.Clone();
+			p1b.lover = (int[])p2b.lover.Clone();
+		}
+		// セーブデータをキャラに反映
+		void copyUser2chcc(){
+			day = p1.day;
+			chcc[playerNo].hp = p1.hp;
+			chcc[playerNo].inteli = p1.inteli;
+			chcc[playerNo].clubNo = p1.clubNo;
+			chcc[playerNo].zombieKillCount = p1.zombieKillCount;
+			for (int i = 0; i < chcc.Count && i < p1b.money.Length; i++) {
+				if (chcc[i] == null) continue;
+				chcc[i].reputation[playerNo] = p1b.reputation[i];
+				chcc[i].money = p1b.money[i];
+				chcc[i].lover = p1b.lover[i];
+			}
+		}
+		// キャラをセーブデータに
+		void copyChcc2user(){
+			p1 = new user();
+			p1.day = day;
+			p1.hp = chcc[playerNo].hp;
+			p1.inteli = chcc[playerNo].inteli;
+			p1.clubNo = chcc[playerNo].clubNo;
+			p1.zombieKillCount = chcc[playerNo].zombieKillCount;
+			p1b = new user2();
+			p1b.reputation = new float[chcc.Count];
+			p1b.money = new int[chcc.Count];
+			p1b.lover = new int[chcc.Count];
+			for (int i = 0; i < chcc.Count; i++) {
+				p1b.lover[i] = -1;
+				if (chcc[i] == null) continue;
+				p1b.reputation[i] = chcc[i].reputation[playerNo];
+				p1b.money[i] = chcc[i].money;
+				p1b.lover[i] = chcc[i].lover;
+			}
+		}
+
+		// 一緒に乗る恋人 (いなければ-1)
+		public int getLover(int no){
+			int lover = chcc[no].lover;
+			if (lover < 0 || chcc[lover] == null) return -1;
+			if (chcc[lover].isDead || chcc[lover].isSleep || chcc[lover].isExit || chcc[lover].type >= 50) return -1;
+			if (Vector3.Distance(ch[no].transform.position, ch[lover].transform.position) > 3f) return -1;
+			return lover;
+		}
+
+		// 血しぶき
+		public void getBloodFlush(Vector3 pos, GameObject target){
+			if (BloodOk && caniOS()) {
+				GameObject obj = (GameObject)Instantiate(bloodEffect, pos, Quaternion.identity, target.transform);
+				Destroy(obj, 3f);
+			}
+		}
+
+		// コインを落とす (100円で1枚 最大10枚) 金額はプレーヤの所持金へ
+		public void dropCoin(float value, Vector3 pos){
+			GameObject coin = Resources.Load("coin") as GameObject;
+			int n = Mathf.Clamp((int)(value / 100f), 1, 10);
+			for (int i = 0; i < n && coin; i++) {
+				Vector3 v = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), 1f, UnityEngine.Random.Range(-0.5f, 0.5f));
+				GameObject obj = Instantiate(coin, pos + v, Quaternion.identity);
+				obj.name = obj.name.Replace("(Clone)", string.Empty);
+				Destroy(obj, 10f);
+			}
+			chcc[playerNo].money += (int)value;
+		}
+
+		// 踊る
+		public void dance(int no){
+			string[] dances = { "Dance", "Dance2", "Dance3", "Dance4", "Dance5" };
+			chcc[no].anim.CrossFade(dances[UnityEngine.Random.Range(0, dances.Length)], 0);
+		}
+
+		// 全員のnoに対する評判を変える
+		public void setAllReputation(int no, float v){
+			for (int i = 0; i < chcc.Count; i++) {
+				if (i == no || chcc[i] == null || chcc[i].isDead || chcc[i].type >= 50) continue;
+				chcc[i].reputation[no] += v;
+				if (chcc[i].reputation[no] > 700) chcc[i].reputation[no] = 700;
+				if (chcc[i].reputation[no] < -100) chcc[i].reputation[no] = -100;
+			}
+		}
+
+		// 足音などのループ音
+		public void playSoundLoop2(AudioClip au){
+			audioSource2.volume = env1.vol2;
+			audioSource2.loop = true;
+			audioSource2.clip = au;
+			audioSource2.Play();
+		}
+		public void stopSound2(){
+			audioSource2.Stop();
+		}
+
+		// 残酷表現OKか (iOSはNG)
+		public bool caniOS(){
+			return Application.platform != RuntimePlatform.IPhonePlayer;
+		}
+
+		// 子も含めて削除
+		public void AllDestroy(GameObject ob){
+			foreach (Transform t in ob.transform) {
+				Destroy(t.gameObject);
+			}
+			Destroy(ob);
+		}
+		// 子だけ削除 (親は残す)
+		public void AllDestroy2(GameObject ob){
+			foreach (Transform t in ob.transform) {
+				Destroy(t.gameObject);
+			}
+		}
+
+		// ポーズを同じ名前の子にコピー
+		public void CopyTransformRecursively(Transform src, Transform dst){
+			dst.localPosition = src.localPosition;
+			dst.localRotation = src.localRotation;
+			foreach (Transform child in dst) {
+				Transform srcChild = src.Find(child.name);
+				if (srcChild) {
+					CopyTransformRecursively(srcChild, child);
+				}
+			}
+		}
+
+		// パッド (画面上のボタンも)
+		public bool buttonA(){
+			return Input.GetButtonDown("A") || _joypadA.onClicked;
+		}
+		public bool buttonB(){
+			return Input.GetButtonDown("B") || _joypadB.onClicked;
+		}
+		public bool buttonX(){
+			return Input.GetButtonDown("X") || _joypadX.onClicked;
+		}
+		public bool buttonY(){
+			return Input.GetButtonDown("Y") || _joypadY.onClicked;
+		}
+		public bool buttonL(){
+			return Input.GetButtonDown("L") || _joypadL.onClicked;
+		}
+		// 押している間
+		public bool buttonLdown(){
+			return Input.GetButton("L") || _joypadL.onClicked;
+		}
+		public bool buttonRdown(){
+			return Input.GetButton("R") || _joypadR.onClicked;
+		}
+		public float joystickLx(){
+			return Input.GetAxis("Horizontal");
+		}
+		public float joystickLy(){
+			return Input.GetAxis("Vertical");
+		}
+		public float joystickRx(){
+			return Input.GetAxis("Horizontal2");
+		}
+		public float joystickRy(){
+			return Input.GetAxis("Vertical2");
+		}
+		public float joystickAxis3(){
+			return Input.GetAxis("Axis3");
 		}
 	}
 }

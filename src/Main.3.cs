@@ -3,8 +3,6 @@ namespace Yandere
     using System.Security.Cryptography;
     using UnityEngine;
     using UnityEngine.AI;
-    using UnityEngine.EventSystems;
-    using UnityEngine.SocialPlatforms;
     using UnityEngine.UI;
 
     public partial class Main : MonoBehaviour

@@ -1,17 +1,12 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using UnityEngine.UI;
 using System.Collections;
 using System.Text.RegularExpressions;
-using Facebook.Unity;
-using UnityEngine.Purchasing;
-using GooglePlayGames.BasicApi.SavedGame;
-using GooglePlayGames.BasicApi;
-using GooglePlayGames;
 using UnityEngine.Advertisements;
-using CI.QuickSave;
 using DataUseful;
 
 
@@ -32,6 +27,97 @@ namespace Yandere
 		public static List<string[]> qq = new List<string[]>();//csvの配列用
 		public static Hashtable MultiLang = new Hashtable();//多言語変換用に使用
 		public static bool AdFlag = false;//広告表示中は１
+		public static bool English = false;//英語表示
+		public static bool Spanish = false;//スペイン語表示 (英語の文をTLで変換)
+		public static List<GameObject> ch = new List<GameObject>();//キャラ (キャラ番号順 2はプレーヤ)
+		public static List<Character> chcc = new List<Character>();//chのCharacter
+		public static GameObject canvas;// /Canvas
+		public static int axis = 0;//パッド 0:Xbox 1:PS4
+		public static int vr = 0;//VR 1:ON
+		public static bool isTopMenu = false;//トップメニュー表示中
+		public static bool pause = false;//ポーズ中
+		public static bool isGameOver = false;//ゲームオーバー中
+		public static bool isGunUse = false;//銃使用中
+		public static int humanKillerCount = 0;//殺した人数 (目撃されると0)
+		public static int teacherKillCount = 0;//倒した先生の数
+		public static int footStep = 0;//プレーヤの足音 0:なし 1:歩き 2:走り
+		public static int nurseNo = -1;//保健の先生のキャラ番号 (-1:いない)
+		public static int shopperNo = -1;//購買の店員のキャラ番号 (-1:いない)
+		public static int mesure1 = -1;//身体測定中のキャラ番号 (-1:空き)
+		public static int mesure2 = -1;
+		public static int Toilet01 = -1;//トイレ使用中のキャラ番号 (-1:空き)
+		public static int Toilet02 = -1;
+		public static GameObject Toilet01Pos, Toilet02Pos;//トイレの位置
+		public static bool[] startStudy = new bool[classMax];//クラスごとの授業開始フラグ
+		public static int[] FreeSeats = Enumerable.Repeat(-1, 37).ToArray();//自由席 Chair (0)～(36) を取ったキャラ番号 (-1:空き)
+		public static int[] sittingSeat = Enumerable.Repeat(-1, 37).ToArray();//自由席に座っているキャラ番号 (-1:空き)
+		public static GameObject[] freeSeat = new GameObject[37];//自由席の椅子
+		public static List<GameObject> studentChair = new List<GameObject>();//生徒の椅子 (キャラ番号順)
+
+		public int playerNo = 2;//プレーヤのキャラ番号
+		public envData env1 = new envData();//設定 (保存名 "env1")
+		public missionData mis1 = new missionData();//ミッション進捗 (保存名 "mis1")
+		public user p1, p2;//セーブデータ (p2は読込用)
+		public user2 p1b, p2b;
+		public string uuid;
+		public int state;
+		public int day;//日数 (day%7 0～4:平日)
+		public float datetime;//時刻 (0時からの秒)
+		public float timeSchedule;
+		public int whether;//天気 1:雨
+		public int UImode;//UIモード 0/1/2
+		public bool noZombie;//ゾンビなし
+		public bool loadComplete, loadComplete3;//読込完了 (それまでキャラは動かない)
+		public bool isZombie, isSniper;
+		public bool inPrecra, inKrutil, inBatterBox;//プリクラ中、回転リフト(krutil)乗車中、バッターボックス内
+		public Ads ads;//動画広告
+		public Joypad _joypadA, _joypadB, _joypadX, _joypadY, _joypadL, _joypadR;//画面上のボタン
+		public Joystick _joystickR;//画面上の右スティック
+
+		public string[] foods;//食べ物の名前 (アイテムNo 0～)
+		public string[] weapons;//武器の名前 (100～)
+		public string[] items;//アイテムの名前 (200～)
+		public string[] hats;//帽子の名前 (hatNo-1)
+		public string[] missionJ, missionE;//ミッション (名前,報酬(円),GP の3つ組)
+		public int missionMax;//表示するミッション数
+		public List<GameObject> mission = new List<GameObject>();//ミッション一覧の項目
+		public int[] leaders = Enumerable.Repeat(-1, 10).ToArray();//部活1～9の部長のキャラ番号 (-1:いない)
+		public int[] mobiles = Enumerable.Repeat(-1, 10).ToArray();//乗り物に乗っているキャラ番号 (-1:空き)
+		public int barber = -1, barber2 = -1;//床屋 散髪中の客、床屋のキャラ番号 (-1:いない)
+		public int clothes = -1, clothes2 = -1;//洋服屋 着替え中の客、店員のキャラ番号 (-1:いない)
+		public int pitcherNo = -1;//野球のピッチャーのキャラ番号 (-1:いない)
+		public int stateBaseBall;//0:待ち 1:投球中 2:スイング中
+		public int pitcherBallSpeed, strikeBall, unfairBall, outCount, homeRun;
+		public int MiniGameMode;//1以上:トランプ中
+		public TrumpGame trumpGame;//トランプ (member[0..3]:参加者のキャラ番号)
+		public int playMusic = -1;
+		public int zanKnife;//残りナイフ
+		public float safeTimer;
+		public bool onSwing, onSwing2;//ブランコ乗車中
+		public float swing_axis, swing_axis2;
+		public int kujiNumber, kujiPrize;//おみくじ番号、賞金
+		public string kujiRet;//おみくじ結果
+		public int reimuNo = -1;//巫女のキャラ番号
+
+		public GameObject talkWindow;//会話ウィンドウ
+		public Image PanelImage, ScopeFrame, SmartPhoneFrame;
+		public Text ChatText;
+		public GameObject shadow;//影 (MeshRenderer)
+		public GameObject bloodEffect, zomHead, cookingFood;//血しぶき、ゾンビの頭、出来た料理
+		public ParticleSystem gas;//コンロの火
+		public GameObject baseBall, bat0, swing, swing2, krutil, liftStart, liftGoal;
+		public GameObject[] gameItems;
+		public GameObject[] points;//行き先
+		public Transform[] myHome;//キャラ8～27の家
+		public GameObject[] CafeChair, CafeFood, CafeFood2;//カフェの椅子、料理
+		public AudioSource audioSource2;//足音などのループ音
+		public AudioClip se2, se3, se4, se5, se6, se11, se12, se14, se15, se21, se22, se23, se24, se25, se27, se28, se31, se35;
+		public Material LODFaceMat, black, iced, petrify;//LODの顔、黒、凍結、石化
+		public Material[] costuneMaterials;//衣装 (cosNo順)
+		public Material[] armBands;//腕章 ([3]:生徒会)
+		public Material[] syringeMat;//注射器 ([0]:空)
+		public Mesh LODMESH, LODMESH_L, badGirlMesh, badGirlMesh2;
+		public Mesh[] humanoidMeshes, humanoidMeshes2;//モデル0、1の体
 
 		//名前ランダム用		
 		public static string[] lnames = {"あい", "あいこ", "あいな", "あいみ", "あいり", "あかね", "あかり", "あきよ", "あきら", "あけみ", "あさこ", "あさみ", "あやか", "あやこ", "あやみ",

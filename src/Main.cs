@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
-using iRobi;
 
 namespace Yandere {
 	public partial class Main: MonoBehaviour {

@@ -9,7 +9,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
         internal bool registered;
-        internal bool awakened;
         Transform transformValue;
 
         public string tag = "Untagged";
@@ -58,6 +57,9 @@ namespace UnityEngine
         }
 
         public bool isStatic { get; set; }
+
+        [Obsolete("Use activeInHierarchy and SetActive.")]
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         public void SetActive(bool value)
         {

@@ -19,7 +19,9 @@ namespace UnityEngine
         // Called by the frame loop each fixed step, after the bodies have moved.
         internal void Hold()
         {
-            if (connected) connected.transform.position = transform.TransformPoint(offset);
+            if (!connected) return;
+            connected.transform.position = transform.TransformPoint(offset);
+            connected.velocity = Vector3.zero;
         }
     }
 }

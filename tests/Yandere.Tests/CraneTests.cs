@@ -3,7 +3,8 @@ using Xunit;
 
 namespace Yandere.Tests
 {
-    // The crane as a scene holds it: the moving claw head with the trigger, the hinge and two arms, and a toy below.
+    // The crane as a scene holds it: the moving claw head with the trigger, the hinge and two arms, and a toy on the
+    // floor below.
     public class CraneTests
     {
         static CrawTrigger Crane(out GameObject toy, float toyOffsetX)
@@ -13,6 +14,10 @@ namespace Yandere.Tests
             Engine.Load(() =>
             {
                 var machine = new GameObject("CrawMachine");
+                var floor = new GameObject("floor");
+                floor.transform.SetParent(machine.transform);
+                floor.AddComponent<BoxCollider>().size = new Vector3(2f, 0.1f, 2f);
+                floor.transform.localPosition = new Vector3(0f, 0.75f, 0f);
                 var head = new GameObject("craw");
                 head.transform.SetParent(machine.transform);
                 var trigger = head.AddComponent<SphereCollider>();
@@ -70,7 +75,7 @@ namespace Yandere.Tests
             Assert.Null(toy.transform.parent);
             Assert.Equal("Toy", toy.tag);
             Assert.InRange(toy.transform.position.x, -0.25f, -0.1f);
-            Assert.InRange(toy.transform.position.y, 0.86f, 1.2f);
+            Assert.InRange(toy.transform.position.z, -0.35f, -0.25f);
         }
 
         [Fact]

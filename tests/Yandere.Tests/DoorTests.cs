@@ -5,14 +5,15 @@ using Xunit;
 
 namespace Yandere.Tests
 {
-    // The doors as a scene holds them: the leaves under a trigger box, and a walker with a body moving in and out.
+    // The doors as a scene holds them: the leaves under a trigger box, and a walker with a kinematic body (as the
+    // characters have while they walk) moving in and out.
     public class DoorTests
     {
         static GameObject Walker(string name, Vector3 at)
         {
             var w = new GameObject(name);
             w.AddComponent<CapsuleCollider>();
-            w.AddComponent<Rigidbody>();
+            w.AddComponent<Rigidbody>().isKinematic = true;
             w.transform.position = at;
             return w;
         }

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+namespace Yandere {
+/// <summary>
+/// A rocket from the rocket launcher or the helicopter (Character.fire, heliFire; prefab
+/// "Rocket"). It flies along fw and explodes on the first character other than the shooter or
+/// the first solid collider it touches, or after 5 seconds in the air. The blast hurts every
+/// living character within radius, more the nearer it is, through Character.getDamage2b.
+/// </summary>
+public class Rocket : MonoBehaviour {
+	public Vector3 fw;			// direction of flight, a unit vector
+	public int owner;			// character number of the shooter
+	public float damage = 150f;	// at the centre of the blast
+	public float speed = 20f;	// units per second
+	public float radius = 5f;
+	float timer = 5f;
+
+	void Update() {
+		transform.position += fw * speed * Time.deltaTime;
+		timer -= Time.deltaTime;
+		if (timer <= 0f) explode();
+	}
+
+	void OnTriggerEnter(Collider other) {
+		Character c = other.transform.root.GetComponent<Character>();
+		if (c != null ? c.no != owner : !other.isTrigger) explode();
+	}
+
+	void explode() {
+		Vector3 pos = transform.position;
+		for (int i = 0; i < Main.ch.Count; i++) {
+			Character c = Main.chcc[i];
+			if (c == null || c.isDead || c.isExit) continue;
+			Vector3 d = Main.ch[i].transform.position + Vector3.up - pos;
+			if (d.magnitude > radius) continue;
+			float hit = damage * (1f - d.magnitude / radius);
+			c.getDamage2b(owner, "Spine", pos, d.normalized, hit / 2f, hit);
+		}
+		Destroy(gameObject);
+	}
+}
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: the frame loop's switch for echoing UI text changes to standard output.
+namespace UnityEngine
+{
+    public static partial class Engine
+    {
+        // When true, every change of a UI Text's text is printed as "[UI] <path>: <text>".
+        public static bool PrintUi;
+    }
+}
