@@ -565,6 +565,87 @@ namespace Yandere
 			SaveData.Save();
 		}
 
+		// キャラ登録 (キャラ番号順)・言語 : キャラのStartより先に必要
+		void Awake(){
+			English = Application.systemLanguage != SystemLanguage.Japanese;
+			Spanish = Application.systemLanguage == SystemLanguage.Spanish;
+			canvas = GameObject.Find("/Canvas");
+			ch = new System.Collections.Generic.List<GameObject>();
+			chcc = new System.Collections.Generic.List<Character>();
+			foreach (Character c in FindObjectsOfType<Character>()) {
+				while (chcc.Count <= c.no) {
+					ch.Add(null);
+					chcc.Add(null);
+				}
+				ch[c.no] = c.gameObject;
+				chcc[c.no] = c;
+				if (c.type == 4) nurseNo = c.no;
+				if (c.type == 2) shopperNo = c.no;
+			}
+			playerNo = 2;
+			// 生徒の椅子 (キャラ番号順)・自由席・トイレの位置
+			studentChair.Clear();
+			for (int i = 0; i < classMax * classStudentMax; i++) {
+				int k = i / classStudentMax;
+				studentChair.Add(GameObject.Find("/School/ClassRoom" + (k == 0 ? "" : " (" + k + ")") + "/Chair (" + (i % classStudentMax) + ")"));
+			}
+			for (int i = 0; i < freeSeat.Length; i++) freeSeat[i] = GameObject.Find("/School/FreeSeat/Chair (" + i + ")");
+			Toilet01Pos = GameObject.Find("/School/Toilet/Toilet01");
+			Toilet02Pos = GameObject.Find("/School/Toilet/Toilet02");
+		}
+
+		// 設定・ミッション・多言語の読込, 最後にloadCompleteでキャラが動き出す
+		void Start(){
+			env1 = SaveData.GetClass<envData>("env1", new envData());
+			if (env1.email == null || env1.email.Length < ch.Count) Array.Resize(ref env1.email, Math.Max(256, ch.Count));
+			if (env1.lockItem == null) env1.lockItem = new int[100];
+			mis1 = SaveData.GetClass<missionData>("mis1", new missionData());
+			if (mis1.locked == null || mis1.locked.Length < missionMax) Array.Resize(ref mis1.locked, Math.Max(100, missionMax));
+
+			// envSaveで保存した値を戻す
+			uuid = env1.uuid;
+			axis = env1.axis;
+			BloodOk = env1.BloodOK;
+			ZombieSpawn = env1.ZombieSpawn;
+			Character p = chcc[playerNo];
+			p.clubNo = env1.clubNo;
+			p.sex = env1.sex;
+			p.hairNo = env1.hairNo;
+			p.rev = env1.rev;
+			p.hairColor = env1.hairColor;
+			p.megane = env1.megane;
+			p.eyeColor = env1.eyeColor;
+			p.cosNo = env1.cosNo;
+			p.zombieKillCount = env1.zombieKillerCount;
+			p.hatNo = env1.hatNo;
+			p.nekoMimi = env1.nekoMimi;
+			setupHair(playerNo, p.hairNo, p.rev, p.hairColor, p.eyeColor, p.megane, p.cosNo);
+
+			loadMultiLang();
+			setButton();
+			if (env1.chatOnOff) {
+				StartCoroutine(ChatUpdate());
+				webGetKujiNumber();
+			}
+			if (env1.ghostMax > 0) {
+				StartCoroutine(UserUpdate());
+				StartCoroutine(CmdUpdate());
+			}
+			datetime = 7 * 60 * 60;
+			loadComplete = true;
+			loadComplete3 = true;
+		}
+
+		// 時計 : ゲーム内1分 = 1秒, 24時で翌日
+		void Update(){
+			datetime += Time.deltaTime * 60f;
+			if (datetime >= 24 * 60 * 60) {
+				datetime -= 24 * 60 * 60;
+				day++;
+				for (int i = 0; i < startStudy.Length; i++) startStudy[i] = false;
+			}
+		}
+
 		/// <summary>
 		///  ミッション達成 (0:未達成 1:達成:報酬受取可 2:報酬受取済)
 		/// </summary>

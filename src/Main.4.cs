@@ -78,8 +78,17 @@ namespace Yandere
 		public string[] weapons;//武器の名前 (100～)
 		public string[] items;//アイテムの名前 (200～)
 		public string[] hats;//帽子の名前 (hatNo-1)
-		public string[] missionJ, missionE;//ミッション (名前,報酬(円),GP の3つ組)
-		public int missionMax;//表示するミッション数
+		public string[] missionJ = { "ミッション1", "0", "0", "ミッション2", "0", "0", "誰かをほめる", "1000", "10", "ミッション4", "0", "0", "ミッション5", "0", "0", "ミッション6", "0", "0",
+			"ゾンビを倒す", "2000", "20", "ゾンビを10体倒す", "10000", "100", "ゾンビを100体倒す", "50000", "500", "ゾンビを200体倒す", "100000", "1000", "他の人がゾンビを倒す", "2000", "20",
+			"ゾンビを人間に戻す", "5000", "50", "見られずに人を殺す", "3000", "30", "見られずに5人殺す", "20000", "200", "見られずに30人殺す", "100000", "1000", "ミッション16", "0", "0",
+			"部活か生徒会に入る", "1000", "10", "ミッション18", "0", "0", "誰かにアプローチする", "1000", "10", "誰かとキスする", "3000", "30", "ミッション21", "0", "0", "恋人を作る", "5000", "50",
+			"恋人に告白を見られる", "2000", "20", "恋人にキスを見られる", "2000", "20" };//ミッション (名前,報酬(円),GP の3つ組)
+		public string[] missionE = { "Mission 1", "0", "0", "Mission 2", "0", "0", "Compliment someone", "1000", "10", "Mission 4", "0", "0", "Mission 5", "0", "0", "Mission 6", "0", "0",
+			"Kill a zombie", "2000", "20", "Kill 10 zombies", "10000", "100", "Kill 100 zombies", "50000", "500", "Kill 200 zombies", "100000", "1000", "Someone else kills a zombie", "2000", "20",
+			"Turn a zombie back into a human", "5000", "50", "Kill someone unseen", "3000", "30", "Kill 5 people unseen", "20000", "200", "Kill 30 people unseen", "100000", "1000", "Mission 16", "0", "0",
+			"Join a club or the council", "1000", "10", "Mission 18", "0", "0", "Ask someone out", "1000", "10", "Kiss someone", "3000", "30", "Mission 21", "0", "0", "Get a lover", "5000", "50",
+			"Get caught confessing by your lover", "2000", "20", "Get caught kissing by your lover", "2000", "20" };
+		public int missionMax = 24;//表示するミッション数
 		public List<GameObject> mission = new List<GameObject>();//ミッション一覧の項目
 		public int[] leaders = Enumerable.Repeat(-1, 10).ToArray();//部活1～9の部長のキャラ番号 (-1:いない)
 		public int[] mobiles = Enumerable.Repeat(-1, 10).ToArray();//乗り物に乗っているキャラ番号 (-1:空き)

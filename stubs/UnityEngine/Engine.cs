@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the frame loop that the host runs (scene registry, script messages, coroutines,
-// delayed calls, trigger messages, destruction at the end of the frame). The example and the tests drive it.
+// delayed calls, trigger messages, inverse kinematics on animated objects, destruction at the end of the frame). The example and the tests drive it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,10 +29,31 @@ namespace UnityEngine
         // Exceptions thrown by scripts; like the engine, the loop logs them and goes on.
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
-        // Every live object in the scene, in the order they were made.
-        public static IEnumerable<GameObject> Objects { get { return objects.Where(o => !o.destroyed).ToArray(); } }
+        // Bumped whenever an object or a component comes or goes, so the lists below are rebuilt only then.
+        internal static int version;
+        static int cachedVersion = -1;
+        static GameObject[] cachedObjects;
+        static Collider[] cachedColliders;
 
-        internal static void Add(GameObject go) { objects.Add(go); }
+        static void Refresh()
+        {
+            if (cachedVersion == version) return;
+            cachedObjects = objects.Where(o => !o.destroyed).ToArray();
+            cachedColliders = cachedObjects.SelectMany(o => o.GetComponents<Collider>()).ToArray();
+            cachedVersion = version;
+        }
+
+        // Every live object in the scene, in the order they were made.
+        public static IEnumerable<GameObject> Objects { get { Refresh(); return cachedObjects; } }
+
+        // Every live collider in the scene (active or not).
+        internal static Collider[] Colliders { get { Refresh(); return cachedColliders; } }
+
+        internal static void Add(GameObject go)
+        {
+            objects.Add(go);
+            version++;
+        }
 
         // Builds a scene the way the engine loads one: the build sets the objects' fields first, then every
         // active script gets Awake and OnEnable, and Start comes before its first Update.
@@ -105,6 +126,7 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
+            version++;
             if (obj is GameObject go)
             {
                 foreach (Transform child in go.transform) DestroyNow(child.gameObject);
@@ -221,6 +243,11 @@ namespace UnityEngine
                 foreach (var co in mb.coroutines.ToArray())
                     if (co.startFrame != Time.frameCount) co.Step();
             }
+            foreach (var mb in Scripts())
+            {
+                var animator = mb.GetComponent<Animator>();
+                if (mb.started && mb.enabled && animator != null && animator.enabled) CallMessage(mb, "OnAnimatorIK", 0);
+            }
             Broadcast("LateUpdate");
             foreach (var d in doomed.ToArray())
                 if (d.due <= Time.time + 1e-6f)
@@ -251,12 +278,8 @@ namespace UnityEngine
         static void Triggers()
         {
             var all = new List<(Collider c, Bounds b, bool moves)>();
-            foreach (var go in Objects)
-            {
-                if (!go.activeInHierarchy) continue;
-                foreach (var c in go.GetComponents<Collider>())
-                    if (c.enabled) all.Add((c, c.bounds, Moves(c)));
-            }
+            foreach (var c in Colliders)
+                if (c.enabled && !c.destroyed && c.gameObject.activeInHierarchy) all.Add((c, c.bounds, Moves(c)));
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int k = i + 1; k < all.Count; k++)

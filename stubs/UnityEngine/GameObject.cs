@@ -80,6 +80,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectValue = this;
             components.Add(c);
+            Engine.version++;
             if (registered && activeInHierarchy) Engine.Activate(c);
             return c;
         }

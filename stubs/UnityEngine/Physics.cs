@@ -22,17 +22,15 @@ namespace UnityEngine
             Vector3 dir = direction.normalized;
             if (dir == Vector3.zero) return false;
             bool found = false;
-            foreach (var go in Engine.Objects)
+            foreach (var c in Engine.Colliders)
             {
-                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
-                foreach (var c in go.GetComponents<Collider>())
+                var go = c.gameObject;
+                if (c.destroyed || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
+                if (!c.enabled || (c.isTrigger && !triggers) || (ignore != null && c.transform.IsChildOf(ignore))) continue;
+                if (Enter(c.bounds, origin, dir, out float d) && d <= maxDistance && (!found || d < hitInfo.distance))
                 {
-                    if (!c.enabled || (c.isTrigger && !triggers) || (ignore != null && c.transform.IsChildOf(ignore))) continue;
-                    if (Enter(c.bounds, origin, dir, out float d) && d <= maxDistance && (!found || d < hitInfo.distance))
-                    {
-                        hitInfo = new RaycastHit(c, origin + dir * d, d);
-                        found = true;
-                    }
+                    hitInfo = new RaycastHit(c, origin + dir * d, d);
+                    found = true;
                 }
             }
             return found;

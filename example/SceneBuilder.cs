@@ -1,0 +1,467 @@
+// Builds the scene the game's code expects, as Unity loads it from the scene file: the managers (/Main, /Main2) with
+// their Inspector values, the camera, light and ground, the canvas, the places the characters go to, the vehicles and
+// the characters by number. Art is blank: empty objects, meshes, materials and silent clips.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+using Yandere;
+
+public static class SceneBuilder
+{
+    public const string FirstScene = "School";
+
+    // Characters and door triggers are on the "Ignore Raycast" layer: guns' rays find them, the line-of-sight checks
+    // (layer 1) look past them.
+    const int IgnoreRaycast = 2;
+    static readonly int[] Boys = { 7, 14, 22, 30, 34, 36, 38, 40, 44, 45 };   // male students, by their fixed names and lockers
+    // Type and sex after the class teachers: clerk, principal, nurse, two crowd, Sakura, two bad girls (models 0 and 1),
+    // Reimu, a bad boy, the lecturer, a zombie, two Naoko (cafe maid and clothes shop), the hairdresser, a zombie girl.
+    static readonly Dictionary<int, (int type, int sex)> Staff = new Dictionary<int, (int type, int sex)> {
+        { 54, (2, 0) }, { 55, (3, 1) }, { 56, (4, 0) }, { 57, (40, 1) }, { 58, (41, 0) }, { 59, (45, 0) }, { 60, (46, 0) },
+        { 61, (46, 0) }, { 62, (49, 0) }, { 63, (48, 1) }, { 64, (5, 1) }, { 65, (50, 1) }, { 66, (47, 0) }, { 67, (44, 0) },
+        { 68, (47, 0) }, { 69, (54, 0) } };
+    static readonly Shader Toon = Shader.Find("Toon/Basic Outline");
+
+    // The game has one scene; any name the game loads builds it again.
+    public static void Build(string sceneName)
+    {
+        var main = Obj("/Main").AddComponent<Main>();
+        Obj("/Main").AddComponent<MainMenu>();
+        var main2 = Obj("/Main2").AddComponent<Main2>();
+
+        var camera = Place("/Main Camera", 0f, -14f, 1.6f);
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        Obj("/Directional light").AddComponent<Light>().shadows = LightShadows.Hard;
+        var ground = Obj("/Ground").AddComponent<BoxCollider>();
+        ground.center = new Vector3(0f, -0.5f, 0f);
+        ground.size = new Vector3(400f, 1f, 400f);
+        Place("/GunTarget", 0f, 0f);
+        main.shadow = Obj("/Shadow");
+        main.shadow.AddComponent<MeshRenderer>();
+
+        BuildCanvas(main);
+        BuildPlaces(main, main2);
+        BuildMobiles();
+        BuildDoors();
+        SetMain(main);
+        for (int no = 0; no <= 69; no++) AddCharacter(main, no);
+    }
+
+    // The object at a path from a root ("/School/TeacherRoom/Chair"), made together with any missing parents.
+    static GameObject Obj(string path)
+    {
+        Transform t = null;
+        foreach (var part in path.TrimStart('/').Split('/'))
+        {
+            Transform next = t != null ? t.Find(part) : Engine.Objects.Where(o => o.transform.parent == null && o.name == part).Select(o => o.transform).FirstOrDefault();
+            if (next == null)
+            {
+                next = new GameObject(part).transform;
+                next.SetParent(t, false);
+            }
+            t = next;
+        }
+        return t.gameObject;
+    }
+
+    // The same, standing on the ground at x, z (y above it).
+    static GameObject Place(string path, float x, float z, float y = 0f)
+    {
+        var go = Obj(path);
+        go.transform.position = new Vector3(x, y, z);
+        return go;
+    }
+
+    // A new object under the one at parentPath, though one of that name is there already (seats of one kind).
+    static GameObject Another(string parentPath, string name, float x, float z)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(Obj(parentPath).transform, false);
+        go.transform.position = new Vector3(x, 0f, z);
+        return go;
+    }
+
+    // Class k's room (class k + 1): "/School/ClassRoom", "/School/ClassRoom (1)" ...
+    static string ClassRoom(int k)
+    {
+        return "/School/ClassRoom" + (k == 0 ? "" : " (" + k + ")");
+    }
+
+    static Text Label(string path)
+    {
+        return Obj(path).AddComponent<Text>();
+    }
+
+    static Button AddButton(string path, Action click)
+    {
+        var button = Obj(path).AddComponent<Button>();
+        button.onClick.AddListener(click);
+        return button;
+    }
+
+    static void BuildCanvas(Main main)
+    {
+        foreach (var name in new[] { "crosshair", "crosshair2", "Panel" }) Obj("/Canvas/Game/" + name).AddComponent<Image>();
+        foreach (var name in new[] { "Text", "ActionText", "ActionText (1)", "ActionText (2)", "ActionStatic", "StatusText2", "Message" })
+            Label("/Canvas/Game/" + name);
+        Obj("/Canvas/Game/Button8");
+        main.PanelImage = Obj("/Canvas/Game/Panel").GetComponent<Image>();
+        main.ScopeFrame = Obj("/Canvas/Game/ScopeFrame").AddComponent<Image>();
+        main.SmartPhoneFrame = Obj("/Canvas/Game/SmartPhoneFrame").AddComponent<Image>();
+        main.ScopeFrame.enabled = main.SmartPhoneFrame.enabled = false;
+        main._joypadA = Obj("/Canvas/Game/ButtonA").AddComponent<Joypad>();
+        main._joypadB = Obj("/Canvas/Game/ButtonB").AddComponent<Joypad>();
+        main._joypadX = Obj("/Canvas/Game/ButtonX").AddComponent<Joypad>();
+        main._joypadY = Obj("/Canvas/Game/ButtonY").AddComponent<Joypad>();
+        main._joypadL = Obj("/Canvas/Game/ButtonL").AddComponent<Joypad>();
+        main._joypadR = Obj("/Canvas/Game/ButtonR").AddComponent<Joypad>();
+        main._joystickR = Obj("/Canvas/Game/JoystickR").AddComponent<Joystick>();
+
+        // The menus whose labels Main.setButton keeps up to date.
+        foreach (int n in new[] { 13, 17, 21, 25, 26, 36, 37, 38, 42, 43, 45, 46, 49, 50, 51, 52, 53, 54, 55, 56, 57, 58, 59, 60, 61 })
+            Label("/Canvas/SetupMenu/Button" + n + "/Text");
+        foreach (int n in new[] { 18, 20, 21 }) Label("/Canvas/TopMenu/Button" + n + "/Text");
+        Label("/Canvas/Chat/Button (2)/Text");
+        main.ChatText = Label("/Canvas/Chat/ChatText");
+        Label("/Canvas/Ghost/Button/Text");
+        Label("/Canvas/Ghost/Button (1)/Text");
+
+        // Panels the code opens itself start hidden.
+        Label("/Canvas/Mission/Text");
+        Obj("/Canvas/Mission/ScrollView/Content");
+        Obj("/Canvas/Mission").SetActive(false);
+
+        // The talk window's buttons call Main.talkWindowButtonClick(n); the method is private, so it is found by name,
+        // as a persistent onClick call finds its method.
+        MethodInfo talk = typeof(Main).GetMethod("talkWindowButtonClick", BindingFlags.Instance | BindingFlags.NonPublic);
+        for (int b = 1; b <= 12; b++)
+        {
+            int n = b;
+            AddButton("/Canvas/TalkWindow/Button" + n, () => talk.Invoke(main, new object[] { n }));
+        }
+        main.talkWindow = Obj("/Canvas/TalkWindow");
+        main.talkWindow.SetActive(false);
+
+        // Wardrobe and save slots: the public handlers Main has for them.
+        for (int b = 2; b <= 67; b++)
+        {
+            int n = b;
+            AddButton("/Canvas/ItemMenu/Button" + n, () => main.setLockItems(n));
+        }
+        for (int slot = 1; slot <= 2; slot++)
+        {
+            int n = slot;
+            AddButton("/Canvas/SaveMenu/Save" + n, () => main.playSave(n));
+            AddButton("/Canvas/SaveMenu/Load" + n, () => main.playLoad(n));
+        }
+    }
+
+    static void BuildPlaces(Main main, Main2 main2)
+    {
+        // Way points found by path.
+        var ways = new (string name, float x, float z)[] {
+            ("way", -20, 0), ("way2", -10, 10), ("way3", 0, 15), ("way4", 10, 10), ("way5", 20, 0), ("home", 0, -40),
+            ("SpawnP", 0, -30), ("Spawn", -30, -40), ("Spawn2", 30, -40), ("myDress", 25, 30), ("nurse", 40, 20),
+            ("nurse2", 42, 22), ("nurse3", 44, 22), ("nurse4", 40, 24), ("shop2", 10, -2), ("tennis", -40, 30),
+            ("pool", -40, 50), ("game", 0, 50), ("karate", 20, 50), ("baske", 40, 50), ("Gym0", 60, 40), ("Gym1", 62, 40),
+            ("Gym2", 64, 40) };
+        foreach (var w in ways) Place("/WayPoint/" + w.name, w.x, w.z);
+
+        // School: the teachers' room (Chair (6) is the principal's, Chair (7) the lecturer's), class rooms with the
+        // teacher's place and a chair and desk per student, the free seats, the shop and the toilets.
+        for (int i = 0; i <= 7; i++) Place("/School/TeacherRoom/Chair" + (i == 0 ? "" : " (" + i + ")"), 28f + i, 20f);
+        for (int k = 0; k < Main.classMax; k++) Place(ClassRoom(k) + "/Teacher", -30f + 10f * k, 34f);
+        for (int no = 0; no < Main.classMax * Main.classStudentMax; no++)
+        {
+            int k = no / Main.classStudentMax, seat = no % Main.classStudentMax;
+            float x = -31.5f + 10f * k + seat % 4, z = 28f - seat / 4 * 1.5f;
+            Place(ClassRoom(k) + "/Chair (" + seat + ")", x, z).AddComponent<chair>();
+            Place(ClassRoom(k) + "/schoolDesk (" + seat + ")", x, z + 0.6f).AddComponent<desk>();
+        }
+        for (int i = 0; i < Main.freeSeat.Length; i++)
+            Place("/School/FreeSeat/Chair (" + i + ")", -30f + i % 10 * 1.5f, 45f + i / 10 * 2f).AddComponent<chair>();
+        Place("/School/shopChair", 10f, 0f);
+        Place("/School/shop2", 10f, 1f);
+        Place("/School/Toilet/MirrorCamera", 50f, 0f, 1.5f);
+        Place("/School/Toilet/Toilet03", 52f, 0f);
+        Place("/School/Toilet/Toilet01", 50f, 2f);
+        Place("/School/Toilet/Toilet02", 52f, 2f);
+        main.trumpGame = Place("/School/TrumpTable", -10f, 40f).AddComponent<TrumpGame>();
+
+        // Lockers: girls' by number + 1, boys' 1..7, shoe lockers per class ((8) for staff) with eight doors each.
+        for (int i = 1; i <= 48; i++) Place("/SCHOOL_ALL/lockers/locker" + i + "/door", -20f + i * 0.6f, 60f);
+        for (int i = 1; i <= 7; i++) Place("/SCHOOL_ALL/Menslockers/locker" + i + "/door", -20f + i * 0.6f, 62f);
+        for (int k = 0; k <= 8; k++)
+            for (int d = 1; d <= 8; d++) Place("/SCHOOL_ALL/SCHOOL_EQUIP/shoesLocker (" + k + ")/door" + d, -5f + k * 2f + d * 0.2f, -5f);
+        Place("/SCHOOL_ALL/RESTAURANT/cold", 15f, -2f);
+        Place("/SCHOOL_ALL/RESTAURANT/cold2", 16f, -2f);
+        Place("/SCHOOL_ALL/RESTAURANT/cold3", 17f, -2f);
+        main.gas = Place("/SCHOOL_ALL/RESTAURANT/stove", 18f, -2f).AddComponent<ParticleSystem>();
+        main.CafeChair = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            main.CafeChair[i] = Place("/SCHOOL_ALL/CAFE/Chair (" + i + ")", 20f + i, 5f);
+            main.CafeChair[i].AddComponent<chair>().type = i / 2;
+        }
+        main.CafeFood = new[] { "Onigiri", "icecream", "Apple" }.Select((n, i) => Place("/SCHOOL_ALL/CAFE/" + n, 20f + i, 7f)).ToArray();
+        main.CafeFood2 = new[] { "burger", "cheese_burger", "double_burger", "double_cheese_burger", "fish_burger" }
+            .Select((n, i) => Place("/SCHOOL_ALL/FASTFOOD/" + n, 26f + i, 7f)).ToArray();
+        foreach (var food in main.CafeFood.Concat(main.CafeFood2)) food.tag = "CafeFood";
+
+        Place("/Beach/cold", 0f, -80f);
+        Place("/ball", -40f, 32f, 0.1f);
+        Place("/ball2", 40f, 52f, 0.1f);
+        Place("/ball3", 0f, 52f, 0.1f);
+        foreach (var name in new[] { "/ball", "/ball2", "/ball3" })
+        {
+            Obj(name).AddComponent<Rigidbody>();
+            Obj(name).AddComponent<SphereCollider>().radius = 0.1f;
+        }
+
+        // Homes: one-room flats of characters 4..7, the houses of 8..27, and the fixed points Main sends people to.
+        string[] rooms = { "OneRoomM4", "OneRoomM5", "OneRoomL6", "OneRoomR7" };
+        for (int i = 0; i < rooms.Length; i++)
+        {
+            var room = Place("/OneRooms/" + rooms[i], -60f, -40f - 5f * i).AddComponent<OneRoom>();
+            room.home = Place("/OneRooms/" + rooms[i] + "/0door", -58f, -40f - 5f * i);
+            room.bed = Place("/OneRooms/" + rooms[i] + "/0bed", -61f, -41f - 5f * i);
+            room.chair = Place("/OneRooms/" + rooms[i] + "/0sofa", -61f, -39f - 5f * i);
+        }
+        main.myHome = Enumerable.Range(8, 20).Select(no => Place("/Town/House (" + no + ")", -50f + (no - 8) * 5f, -60f).transform).ToArray();
+        main.points = Enumerable.Range(0, 24).Select(i => Place("/Points/Point (" + i + ")", -46f + i * 4f, -50f)).ToArray();
+
+        // Main2: way points and the seats and toilets characters take for themselves.
+        main2.wayPoints = Enumerable.Range(0, 29).Select(i => Place("/WayPoints2/wayPoint (" + i + ")", -56f + i * 4f, 70f)).ToArray();
+        main2.libChairs = Enumerable.Range(0, 26).Select(i => Place("/School/Library/Chair (" + i + ")", -10f + i % 13, 75f + i / 13)).ToArray();
+        main2.SeaChairs = new[] { "loungeChair", "loungeChair", "arbor_bench", "arbor_bench" }.Select((n, i) => Another("/Beach", n, i * 3f, -78f)).ToArray();
+        main2.CouncilChairs = Enumerable.Range(0, 4).Select(i => Place("/School/CouncilRoom/Chair (" + i + ")", 10f + i, 75f)).ToArray();
+        main2.mensToilets = new[] { "wct", "wct", "toilet02", "toilet02" }.Select((n, i) => Another("/School/MensToilet", n, 55f + i, 2f)).ToArray();
+
+        // Rides and games.
+        main.baseBall = Place("/BaseBall/ball", 60f, 10f, 1f);
+        main.baseBall.AddComponent<baseBall>();
+        main.bat0 = Place("/BaseBall/bat", 60f, 20f, 1f);
+        main.swing = Place("/Park/swing", -40f, -20f);
+        main.swing2 = Place("/Park/swing2", -38f, -20f);
+        main.krutil = Place("/Park/krutil", -30f, -20f);
+        main.liftStart = Place("/Ski/liftStart", 80f, -40f);
+        main.liftGoal = Place("/Ski/liftGoal", 80f, -80f, 30f);
+    }
+
+    // The vehicles Character.Start finds, each with the markers mobileRide places the rider's hands and feet on.
+    static void BuildMobiles()
+    {
+        var mobiles = new (string name, string[] parts)[] {
+            ("mountine_bike2", new[] { "PedalPivot", "HandleSet", "Cylinder098", "Cylinder105" }),
+            ("Vespa", new[] { "TireFront", "TireBack" }),
+            ("yacht", new string[0]),
+            ("Jeep", new[] { "wheel_F_L_LOD2", "wheel_F_R_LOD2", "wheel_B_L_LOD2", "wheel_B_R_LOD2" }),
+            ("Heli", new[] { "Special_Forces_Helicopter_mainrotor8", "Special_Forces_Helicopter_backrotor8", "gunFire" }),
+            ("Car", new[] { "Wheel_L", "Wheel_R", "Wheel_Back_L", "Wheel_Back_R" }),
+            ("Bike", new[] { "FrontWheel", "BackWheel" }),
+            ("OpenCar", new[] { "Wheel_L", "Wheel_R", "Wheel_Back_L", "Wheel_Back_R" }) };
+        for (int i = 0; i < mobiles.Length; i++)
+        {
+            var go = Place("/Mobiles/" + mobiles[i].name, -20f + 6f * i, -25f);
+            go.AddComponent<CharacterController>().enabled = false;
+            go.AddComponent<Rigidbody>().isKinematic = true;
+            foreach (var part in new[] { "RightGrip", "LeftGrip", "gravity", "BikeLookAt", "RightFoot", "LeftFoot" }.Concat(mobiles[i].parts))
+                Obj("/Mobiles/" + mobiles[i].name + "/" + part);
+        }
+    }
+
+    // Doors that open while someone stands in their trigger (the double door on the way into school), and the claw
+    // crane with a toy to catch.
+    static void BuildDoors()
+    {
+        var basement = Place("/School/Basement/Door", 0f, 62f).AddComponent<DoorOpen>();
+        basement.doorL = Child(basement.gameObject, "doorL");
+        basement.doorR = Child(basement.gameObject, "doorR");
+        var door = Place("/School/Door", 40f, 18f).AddComponent<DoorOpen2>();
+        door.door = Child(door.gameObject, "door");
+        door.openAngle = 90f;
+        var entrance = Place("/School/Entrance", 0f, 5f).AddComponent<DoorOpen3>();
+        entrance.doorL = Child(entrance.gameObject, "doorL");
+        entrance.doorR = Child(entrance.gameObject, "doorR");
+        entrance.openAngle = 90f;
+        foreach (var trigger in new Component[] { basement, door, entrance })
+        {
+            trigger.gameObject.layer = IgnoreRaycast;     // no wall for the line-of-sight checks
+            var box = trigger.gameObject.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.center = new Vector3(0f, 1f, 0f);
+            box.size = trigger == entrance ? new Vector3(80f, 2f, 1f) : new Vector3(2f, 2f, 2f);
+        }
+
+        var craw = Child(Place("/Arcade/toycraw", 70f, -10f), "craw");
+        var crane = Child(craw, "catcher").AddComponent<CrawTrigger>();
+        crane.craw = craw;
+        crane.RightCraw = Child(craw, "RightCraw");
+        crane.LeftCraw = Child(craw, "LeftCraw");
+        crane.gameObject.AddComponent<HingeJoint>();
+        crane.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        var claw = crane.gameObject.AddComponent<SphereCollider>();
+        claw.isTrigger = true;
+        claw.radius = 0.2f;
+        var toy = Place("/Arcade/toycraw/Toy", 70.4f, -9.6f, 0.1f);
+        toy.tag = "Toy";
+        toy.AddComponent<Rigidbody>();
+        toy.AddComponent<SphereCollider>().radius = 0.1f;
+    }
+
+    // Main's Inspector values that the code reads and nothing assigns.
+    static void SetMain(Main main)
+    {
+        main.ads = main.gameObject.AddComponent<Ads>();
+        main.audioSource2 = main.gameObject.AddComponent<AudioSource>();
+
+        // Items by name. foods: the shop sells 2..10 and 16..20, 13 is not eaten; the first ones sell to the clerk.
+        main.foods = new[] { "Shark", "Tuna", "Onigiri", "Apple", "banana", "grape", "icecream", "Watermelon", "Cola", "Milk",
+            "water_bottle", "Orca", "Dolphin", "Cauldron", "Turtle", "Pumpkin", "IceCream", "mushroom", "choco", "drink", "Beer" };
+        main.weapons = new[] { "Knife", "Bat", "Pistol", "Revolver", "UZI", "Shotgun", "Ak-47", "M4_Rifle", "Mk98", "flamegun",
+            "RocketLauncher", "katana", "Axe", "Sword", "Claymore", "Halberd", "Flail", "Shovel", "ThrowingKnife", "bow", "Wand" };
+        main.items = new[] { "bag", "cart", "TimeBomb", "BigTimeBomb", "Mine", "BigMine", "FireWorks", "HairTicket",
+            "HairUndoTicket", "ClothTicket", "ClothUndoTicket", "Anbumask", "Anbumask2", "scarf", "Cat", "Bunny", "Bear" };
+        main.hats = new[] { "SunHat", "Rin_hat", "crown", "Hat", "Hat2", "Hat3", "Tsuyu_hat", "witchCap", "Soldier_helmet",
+            "PoliceCap", "ArmyHat", "CapHat", "XmasHat", "CowboyHat", "EarFlapsHat", "WinterHat" };
+        // Prefabs by index: 0 the hair band, 5 and 6 the music club's instruments, 10 the third cat ears, 12 the helmet.
+        main.gameItems = new GameObject[13];
+        main.gameItems[0] = Resources.Load<GameObject>("Hairband");
+        main.gameItems[5] = Resources.Load<GameObject>("guitar");
+        main.gameItems[6] = Resources.Load<GameObject>("flute");
+        main.gameItems[10] = Resources.Load<GameObject>("Neko03");
+        main.gameItems[12] = Resources.Load<GameObject>("Soldier_helmet");
+        main.bloodEffect = Resources.Load<GameObject>("BloodEffect");
+        main.zomHead = Resources.Load<GameObject>("ZomHead");
+
+        // Club leaders (clubs 1..9): students 11..19, whose club is their number's last digit.
+        for (int k = 1; k <= 9; k++) main.leaders[k] = 10 + k;
+        main.reimuNo = 62;      // type 49, Reimu
+
+        // Sounds, meshes and materials: blank.
+        foreach (var f in typeof(Main).GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.FieldType == typeof(AudioClip)))
+            f.SetValue(main, AudioClip.Create(f.Name, 22050, 1, 44100, false));
+        main.LODFaceMat = Mat("LODFace");
+        main.black = Mat("black");
+        main.iced = Mat("iced");
+        main.petrify = Mat("petrify");
+        main.costuneMaterials = Enumerable.Range(0, 51).Select(i => Mat("costume" + i)).ToArray();
+        main.armBands = Enumerable.Range(0, 4).Select(i => Mat("armBand" + i)).ToArray();
+        main.syringeMat = new[] { Mat("syringeEmpty") };
+        main.LODMESH = new Mesh { name = "LOD" };
+        main.LODMESH_L = new Mesh { name = "LOD_L" };
+        main.badGirlMesh = new Mesh { name = "badGirl" };
+        main.badGirlMesh2 = new Mesh { name = "badGirl2" };
+        main.humanoidMeshes = new[] { new Mesh { name = "girl1" }, new Mesh { name = "girl1_uniform" } };
+        main.humanoidMeshes2 = new[] { new Mesh { name = "girl2" }, new Mesh { name = "girl2_uniform" } };
+    }
+
+    static Material Mat(string name)
+    {
+        return new Material(Toon) { name = name };
+    }
+
+    // Character no: students 0..47 (6 classes of 8; 2 is the player), class teachers 48..53, then staff and the named
+    // characters at the numbers the code gives them (RestoreZombie, UpdateStatusName, the fixed names).
+    static void AddCharacter(Main main, int no)
+    {
+        int type = 0, sex = Boys.Contains(no) ? 1 : 0;
+        if (no >= Main.TeacherStartNo) (type, sex) = no < Main.TeacherStartNo + Main.classMax ? (1, no % 2) : Staff[no];
+        int model = type == 47 ? 2 : type == 45 ? 3 : sex == 0 ? no % 2 : 0;
+        string body = type == 50 ? "ZomOyaji_noRag" : type == 54 ? "zgirl_noRag" : type == 48 ? "furyo_norag" : type == 49 ? "Reimu_norag"
+            : type == 45 ? "Sakura" : type == 47 ? "Naoko" : sex == 1 ? "m01_h_noRag" : model == 1 ? "f05_h_noRag" : "f02_h_noRag";
+
+        var go = new GameObject(no == 2 ? "Player" : type == 45 ? "Sakura" : type == 47 ? "Naoko" : "npc");
+        go.layer = IgnoreRaycast;
+        go.transform.position = no == 2 ? new Vector3(0f, 0f, -10f) : new Vector3(-18f + no % 10 * 4f, 0f, -20f - no / 10 * 4f);
+        var c = go.AddComponent<Character>();
+        c.no = no;
+        c.type = type;
+        c.sex = sex;
+        c.model = model;
+        c.height = 1f;
+        c.hairNo = sex == 0 && no != 2 ? no % 8 : 0;
+        c.fname = no * 7 % Main.fnames.Length;
+        c.lname = no * 11 % Main.lnames.Length;
+        c.cosNo = type >= 1 && type <= 3 ? 2 : type == 4 ? 12 : type == 5 ? 11 : type == 40 || type == 41 ? 7 : type == 46 ? 41 : 0;
+        c.clubNo = type == 0 && no != 2 ? no % 10 : 0;
+        c.reputation = new float[70];   // toward every character number
+        go.AddComponent<Rigidbody>().isKinematic = true;
+        var capsule = go.AddComponent<CapsuleCollider>();
+        capsule.center = new Vector3(0f, 0.8f, 0f);
+        capsule.height = 1.6f;
+        capsule.radius = 0.3f;
+        go.AddComponent<NavMeshAgent>();
+        go.AddComponent<AudioSource>();
+        go.AddComponent<FixedJoint>();
+        if (no == 2)
+        {
+            var controller = go.AddComponent<CharacterController>();
+            controller.center = new Vector3(0f, 0.8f, 0f);
+            controller.height = 1.6f;
+            controller.radius = 0.3f;
+            go.AddComponent<LineRenderer>();
+        }
+
+        // The animated model (mecanim) with its Animator, skin and bones.
+        var model0 = Child(go, body);
+        model0.AddComponent<Animator>();
+        c.mecanim = model0;
+        GameObject head, rightHand;
+        if (type == 45 || type == 47 || type == 54)
+        {
+            var spine = Child(Child(model0, "Root_M", 0.9f), "Spine1_M", 0.3f);
+            head = Child(Child(spine, "Neck_M", 0.3f), "Head_M", 0.1f);
+            Child(spine, "Wrist_L", 0f);
+            rightHand = Child(spine, "Wrist_R", 0f);
+        }
+        else
+        {
+            if (body == "f02_h_noRag" || body == "f05_h_noRag" || body == "m01_h_noRag")
+            {
+                var skin = Child(model0, sex == 0 ? "f02_h_Merged" : "m01_schoolwear_000_h").AddComponent<SkinnedMeshRenderer>();
+                skin.sharedMesh = sex == 1 ? new Mesh { name = "boy" } : model == 0 ? main.humanoidMeshes[0] : main.humanoidMeshes2[0];
+                skin.sharedMaterials = new[] { Mat("face" + no), main.costuneMaterials[c.cosNo] };
+            }
+            var spine = Child(Child(Child(model0, "PelvisRoot"), "Hips", 0.9f), "Spine", 0.2f);
+            head = Child(Child(spine, "Neck", 0.3f), "Head", 0.1f);
+            Child(head, "eyebrow_b_Left", 0.1f);
+            Child(head, "eyebrow_b_Right", 0.1f);
+            Child(Child(spine, "LeftArm", 0.2f), "LeftHand", -0.5f);
+            rightHand = Child(Child(spine, "RightArm", 0.2f), "RightHand", -0.5f);
+        }
+        // Hair styles under the head (the player has every style, a girl her own), glasses for the player.
+        if (sex == 0)
+            for (int h = no == 2 ? 0 : c.hairNo; h <= (no == 2 ? 45 : c.hairNo); h++)
+                Child(head, "Hair00" + h, 0.1f).AddComponent<MeshRenderer>().enabled = h == c.hairNo;
+        if (no == 2)
+            foreach (var name in new[] { "megane", "megane2", "megane3", "megane4" }) Child(head, name, 0f).AddComponent<MeshRenderer>().enabled = false;
+        // The pen a student writes with, the chalk a teacher writes with.
+        if (type == 0) c.ob1 = Child(rightHand, "writing_implements01_pen", 0f);
+        if (type == 1 || no == 2) c.ob2 = Child(rightHand, "chalk01_white", 0f);
+        if (type == 0) c.myDesk = Obj(ClassRoom(no / Main.classStudentMax) + "/schoolDesk (" + no % Main.classStudentMax + ")");
+
+        // The balloon over the head: speech bubble, face marks, the name plate.
+        var ui = Child(go, "characterUI", 2f);
+        foreach (var name in new[] { "FukidasiImage", "SmileImage", "NamidaImage", "WarnImage" }) Child(ui, name, 0f).AddComponent<SpriteRenderer>();
+        foreach (var name in new[] { "FukidasiText", "StatusText", "StatusTextOutline" }) Child(ui, name, 0f).AddComponent<TextMesh>();
+        Child(go, "HeartParticle", 1.8f).AddComponent<ParticleSystem>();
+        Child(go, "RIK", 1f);
+        Child(go, "LIK", 1f);
+    }
+
+    // A child at a height above its parent.
+    static GameObject Child(GameObject parent, string name, float y = 0f)
+    {
+        var go = new GameObject(name);
+        go.layer = parent.layer;
+        go.transform.SetParent(parent.transform, false);
+        go.transform.localPosition = new Vector3(0f, y, 0f);
+        return go;
+    }
+}

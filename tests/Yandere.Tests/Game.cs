@@ -1,0 +1,26 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Yandere.Tests
+{
+    // Starts the game the way the example does: the scene is loaded through the scene manager, then frames run.
+    // Saved records go to a folder of this test run.
+    static class Game
+    {
+        static Game()
+        {
+            Environment.SetEnvironmentVariable("YANDERE_SAVE_DIR", Path.Combine(Path.GetTempPath(), "yandere-tests-" + Guid.NewGuid().ToString("N")));
+        }
+
+        public static Main Start()
+        {
+            Engine.Reset();
+            SceneManager.sceneBuilder = name => Engine.Load(() => SceneBuilder.Build(name));
+            SceneManager.LoadScene(SceneBuilder.FirstScene);
+            Engine.Step();
+            return GameObject.Find("/Main").GetComponent<Main>();
+        }
+    }
+}
