@@ -413,6 +413,9 @@ public static class SceneBuilder
         model0.AddComponent<Animator>();
         c.mecanim = model0;
         GameObject head, rightHand;
+        var skin = Child(model0, sex == 0 ? "f02_h_Merged" : "m01_schoolwear_000_h").AddComponent<SkinnedMeshRenderer>();
+        skin.sharedMesh = sex == 1 ? new Mesh { name = "boy" } : model == 0 ? main.humanoidMeshes[0] : main.humanoidMeshes2[0];
+        skin.sharedMaterials = new[] { Mat("face" + no), main.costuneMaterials[c.cosNo] };
         if (type == 45 || type == 47 || type == 54)
         {
             var spine = Child(Child(model0, "Root_M", 0.9f), "Spine1_M", 0.3f);
@@ -422,12 +425,6 @@ public static class SceneBuilder
         }
         else
         {
-            if (body == "f02_h_noRag" || body == "f05_h_noRag" || body == "m01_h_noRag")
-            {
-                var skin = Child(model0, sex == 0 ? "f02_h_Merged" : "m01_schoolwear_000_h").AddComponent<SkinnedMeshRenderer>();
-                skin.sharedMesh = sex == 1 ? new Mesh { name = "boy" } : model == 0 ? main.humanoidMeshes[0] : main.humanoidMeshes2[0];
-                skin.sharedMaterials = new[] { Mat("face" + no), main.costuneMaterials[c.cosNo] };
-            }
             var spine = Child(Child(Child(model0, "PelvisRoot"), "Hips", 0.9f), "Spine", 0.2f);
             head = Child(Child(spine, "Neck", 0.3f), "Head", 0.1f);
             Child(head, "eyebrow_b_Left", 0.1f);

@@ -74,7 +74,9 @@ namespace UnityEngine
             if (field == null && property == null)
                 throw new InvalidOperationException("Resources/prefabs.txt: " + component.GetType().Name + " has no member " + member);
             Type type = field != null ? field.FieldType : property.PropertyType;
-            object v = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+            object v = type.IsEnum ? Enum.Parse(type, value)
+                : type == typeof(Material[]) ? Array.ConvertAll(value.Split('|'), n => new Material((Shader)null) { name = n })
+                : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
             if (field != null) field.SetValue(component, v); else property.SetValue(component, v);
         }
 
