@@ -129,6 +129,7 @@ public static class SceneBuilder
         Label("/Canvas/Chat/Button (2)/Text");
         main.ChatText = Label("/Canvas/Chat/ChatText");
         Label("/Canvas/Ghost/Button/Text");
+        AddButton("/Canvas/Ghost/Button", () => main.webPosSendNow(main.env1.chatUserName));   // "Position Update"
         Label("/Canvas/Ghost/Button (1)/Text");
 
         // Panels the code opens itself start hidden.
@@ -180,7 +181,7 @@ public static class SceneBuilder
         {
             int k = no / Main.classStudentMax, seat = no % Main.classStudentMax;
             float x = -31.5f + 10f * k + seat % 4, z = 28f - seat / 4 * 1.5f;
-            Place(ClassRoom(k) + "/Chair (" + seat + ")", x, z).AddComponent<chair>();
+            Place("/Chair (" + no + ")", x, z).AddComponent<chair>();   // a seat is its own root: the code sits at goal.transform.root
             Place(ClassRoom(k) + "/schoolDesk (" + seat + ")", x, z + 0.6f).AddComponent<desk>();
         }
         for (int i = 0; i < Main.freeSeat.Length; i++)
@@ -390,7 +391,9 @@ public static class SceneBuilder
         c.lname = no * 11 % Main.lnames.Length;
         c.cosNo = type >= 1 && type <= 3 ? 2 : type == 4 ? 12 : type == 5 ? 11 : type == 40 || type == 41 ? 7 : type == 46 ? 41 : 0;
         c.clubNo = type == 0 && no != 2 ? no % 10 : 0;
+        if (no == 20) c.clubNo = 100;   // the student council's president
         c.reputation = new float[70];   // toward every character number
+        c.isNoRagDoll = true;           // starts on its animated ("_noRag") model
         go.AddComponent<Rigidbody>().isKinematic = true;
         var capsule = go.AddComponent<CapsuleCollider>();
         capsule.center = new Vector3(0f, 0.8f, 0f);

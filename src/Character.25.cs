@@ -518,6 +518,8 @@ private void talkNearest()
                         }
 
                         Main.chcc[chara].startTalk2(no, string.Empty);
+                        main.talkWindow.SetActive(true);
+                        main.PanelImage.enabled = true;
 
                         return;
                     }

@@ -305,6 +305,7 @@ namespace Yandere
 			freeze = false;
 			if (no == playerNo && !Main.Auto)
 			{
+				main.talkWindow.SetActive(false);
 				if ((bool)cc && !cc.enabled)
 				{
 					cc.enabled = true;
@@ -347,6 +348,8 @@ namespace Yandere
 			Main.chcc[no2].freeze = false;
 			if (no == playerNo && !Main.Auto)
 			{
+				main.talkWindow.SetActive(false);
+				main.PanelImage.enabled = false;
 				return ;
 			}
 			if (Main.chcc[no2].state != 54 && Main.chcc[no2].holdItem != null && Main.chcc[no2].holdItem.name == "HairTicket")
@@ -1010,6 +1013,7 @@ namespace Yandere
 				{
 					main.ads.ShowAd();
 				}
+				Main.isGameOver = false;
 				Application.LoadLevel(Application.loadedLevelName);
 			}
 		}
@@ -1064,6 +1068,7 @@ namespace Yandere
 				{
 					main.ads.ShowAd();
 				}
+				Main.isGameOver = false;
 				Application.LoadLevel(Application.loadedLevelName);
 			}
 		}

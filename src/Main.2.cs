@@ -585,17 +585,14 @@ namespace Yandere
 			playerNo = 2;
 			// 生徒の椅子 (キャラ番号順)・自由席・トイレの位置
 			studentChair.Clear();
-			for (int i = 0; i < classMax * classStudentMax; i++) {
-				int k = i / classStudentMax;
-				studentChair.Add(GameObject.Find("/School/ClassRoom" + (k == 0 ? "" : " (" + k + ")") + "/Chair (" + (i % classStudentMax) + ")"));
-			}
+			for (int i = 0; i < classMax * classStudentMax; i++) studentChair.Add(GameObject.Find("/Chair (" + i + ")"));
 			for (int i = 0; i < freeSeat.Length; i++) freeSeat[i] = GameObject.Find("/School/FreeSeat/Chair (" + i + ")");
 			Toilet01Pos = GameObject.Find("/School/Toilet/Toilet01");
 			Toilet02Pos = GameObject.Find("/School/Toilet/Toilet02");
 		}
 
 		// 設定・ミッション・多言語の読込, 最後にloadCompleteでキャラが動き出す
-		void Start(){
+		System.Collections.IEnumerator Start(){
 			env1 = SaveData.GetClass<envData>("env1", new envData());
 			if (env1.email == null || env1.email.Length < ch.Count) Array.Resize(ref env1.email, Math.Max(256, ch.Count));
 			if (env1.lockItem == null) env1.lockItem = new int[100];
@@ -619,7 +616,15 @@ namespace Yandere
 			p.zombieKillCount = env1.zombieKillerCount;
 			p.hatNo = env1.hatNo;
 			p.nekoMimi = env1.nekoMimi;
-			setupHair(playerNo, p.hairNo, p.rev, p.hairColor, p.eyeColor, p.megane, p.cosNo);
+			if (p.clubNo == 102) { // 生徒会の腕章 (入会時と同じ)
+				GameObject armBandTmp = (GameObject)Instantiate((GameObject)Resources.Load("Yandere/ArmBand"), Vector3.zero, Quaternion.identity, FindDeep(ch[playerNo], "LeftArm").transform);
+				armBandTmp.name = armBandTmp.name.Replace("(Clone)", string.Empty);
+				armBandTmp.transform.localPosition = new Vector3(-0.08f, -0.008f, 0.003f);
+				armBandTmp.transform.localRotation = Quaternion.Euler(-85.36f, 194.9f, 73.9f);
+				p.armBand = armBandTmp.GetComponent<MeshRenderer>();
+				p.armBand.sharedMaterial = armBands[3];
+				p.isArmBand = true;
+			}
 
 			loadMultiLang();
 			setButton();
@@ -634,7 +639,13 @@ namespace Yandere
 			datetime = 7 * 60 * 60;
 			loadComplete = true;
 			loadComplete3 = true;
+			yield return null; // 見た目 (髪・衣装・枠線) はキャラのStart (playerHead・skinRender) の後
+			setupHair(playerNo, p.hairNo, p.rev, p.hairColor, p.eyeColor, p.megane, p.cosNo);
+			setOutline();
 		}
+
+		// 時間割 (時刻[分], キャラの状態) : 7:00 登校, 授業の終わり 8:30～13:30, 14:30 本日の授業の終わり
+		static readonly int[,] schedule = { { 7 * 60, 7 }, { 8 * 60 + 30, 14 }, { 9 * 60 + 30, 14 }, { 10 * 60 + 30, 14 }, { 11 * 60 + 30, 14 }, { 13 * 60 + 30, 14 }, { 14 * 60 + 30, 15 } };
 
 		// 時計 : ゲーム内1分 = 1秒, 24時で翌日
 		void Update(){
@@ -642,7 +653,22 @@ namespace Yandere
 			if (datetime >= 24 * 60 * 60) {
 				datetime -= 24 * 60 * 60;
 				day++;
+				timeSchedule = 0f;
 				for (int i = 0; i < startStudy.Length; i++) startStudy[i] = false;
+			}
+			// 時間割の時刻が来たら、登校は家か暇な人、授業の終わりは教室の人 (生徒と先生) の状態を変える
+			int plan = -1;
+			for (int i = 0; i < schedule.GetLength(0); i++) {
+				if (datetime < schedule[i, 0] * 60 || timeSchedule >= schedule[i, 0] * 60) continue;
+				timeSchedule = schedule[i, 0] * 60;
+				state = plan = schedule[i, 1];
+				if (plan != 7) for (int k = 0; k < startStudy.Length; k++) startStudy[k] = false;
+			}
+			// その状態を配り、夜は外履きで暇な人を家に帰す (出番のない生徒と操作中のプレーヤは除く)
+			foreach (Character c in chcc) {
+				if (c == null || c.type > 5 || c.isDead || c.isExit || (c.no == playerNo && !Auto) || (c.type == 0 && env1.studentMax != -1 && c.no > env1.studentMax)) continue;
+				if (plan >= 0 && (plan == 7 ? (c.state == 0 || c.state == 24 || c.state == 32) : c.state == 11)) { c.state = plan; c.newGoal(); }
+				else if (datetime >= 18 * 3600 && c.state == 0 && c.shoes == 0) { c.state = 13; c.newGoal(); }
 			}
 		}
 
@@ -711,7 +737,6 @@ namespace Yandere
 			} else {
 				chcc[no1].anim.SetTrigger("Sad");
 				if (English) { chcc[no2].showTalkText("I win!"); } else { chcc[no2].showTalkText("勝った！"); }
-				chcc[no2].sendEval0(no1, UnityEngine.Random.Range(5, 15));
 			}
 			chcc[no2].talkTimer = 1;
 		}

@@ -8,7 +8,7 @@ namespace Yandere {
 [System.Serializable]
 public class user {
 	public int day;			// Main.day
-	public float hp;		// the player's hp
+	public float hp = 100f;	// the player's hp (an empty slot loads as a new game's)
 	public float inteli;	// the player's intelligence
 	public int clubNo;		// the player's club
 	public int zombieKillCount;

@@ -6,8 +6,8 @@ namespace Yandere {
 /// </summary>
 [System.Serializable]
 public class user2 {
-	public float[] reputation;	// Main.chcc[i].reputation[playerNo]
-	public int[] money;			// Main.chcc[i].money
-	public int[] lover;			// Main.chcc[i].lover, -1 none
+	public float[] reputation = new float[0];	// Main.chcc[i].reputation[playerNo]
+	public int[] money = new int[0];			// Main.chcc[i].money
+	public int[] lover = new int[0];			// Main.chcc[i].lover, -1 none
 }
 }

@@ -1,13 +1,13 @@
-// Stand-in for the Unity ad service (not rebuilt): there is no ad service here, so no ad is ever ready and showing fails.
+// Stand-in for the Unity ad service (not rebuilt): every placement is ready, and showing an ad plays it to its end at once.
 namespace UnityEngine.Advertisements
 {
     public static class Advertisement
     {
-        public static bool IsReady(string placementId) { return false; }
+        public static bool IsReady(string placementId) { return true; }
 
         public static void Show(string placementId, ShowOptions options)
         {
-            if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Failed);
+            if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
         }
     }
 }

@@ -1,0 +1,111 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Yandere.Tests
+{
+    // Danger, bodies, zombies and game over, from the game's start.
+    public class DangerTests
+    {
+        static string Screen() { return GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text; }
+
+        [Fact]
+        public void ADeadPlayerContinuesAfterWatchingTheAd()
+        {
+            var main = Game.Start();
+            Engine.Run(1f);
+            var p = Main.chcc[main.playerNo];
+            p.kill(p.transform.forward, 0f, 0f);
+            Engine.Run(1f);
+
+            Assert.True(p.isDead);
+            Assert.Contains("You died", Screen());
+            Assert.Contains("(B)Continue by watching Ad", Screen());
+            Input.Press("B");
+            Engine.Run(1f);
+
+            Assert.False(p.isDead);
+            Assert.False(Main.isGameOver);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ATeacherWhoSawASwingArrestsThePlayerAndTryAgainReloadsTheScene()
+        {
+            var main = Game.Start();
+            Engine.Run(1f);
+            var p = Main.chcc[main.playerNo];
+            var t = System.Linq.Enumerable.First(Main.chcc, c => c.type >= 1 && c.type <= 5);
+            t.transform.position = p.transform.position + Vector3.forward;
+            // What a teacher does on seeing the player swing a weapon (Character.2.cs).
+            t.murderNo = p.no; t.goal = p.gameObject; t.goalNo = p.no; t.captureReason = 3; t.state = 4; t.newGoal();
+            Engine.Run(5f);
+
+            Assert.True(Main.isGameOver);
+            Assert.Equal(3, p.captureReason);
+            Assert.Contains("You were Arrested", Screen());
+            Input.Press("A");
+            Engine.Run(1f);
+
+            Assert.NotSame(main, GameObject.Find("/Main").GetComponent<Main>());
+            Assert.False(Main.isGameOver);
+            Assert.DoesNotContain("GAME OVER", Screen());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        static Character First(System.Func<Character, bool> which)
+        {
+            return System.Linq.Enumerable.First(Main.chcc, c => c != null && !c.isDead && !c.isExit && which(c));
+        }
+
+        [Fact]
+        public void AStudentWhoSeesTheMurderGoesToTellATeacher()
+        {
+            var main = Game.Start();
+            Engine.Run(5.5f); // a character takes no hit for its first 5 s
+            var p = Main.chcc[main.playerNo];
+            var victim = First(c => c.type == 0 && c.no != p.no);
+            var witness = First(c => c.type == 0 && c.no != p.no && c != victim);
+            victim.transform.position = p.transform.position + Vector3.right;
+            witness.transform.position = p.transform.position + Vector3.forward * 3f;
+            witness.transform.rotation = Quaternion.LookRotation(Vector3.back);
+            victim.getDamage2(p.no, "Spine", victim.transform.position, Vector3.right, 10f, 1000f);
+            Engine.Run(0.1f);
+
+            Assert.True(victim.isDead);
+            Assert.Equal(1, witness.state);
+            Assert.Equal(p.no, witness.murderNo);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ABittenPlayerTurnsIntoAZombieWithoutGameOver()
+        {
+            var main = Game.Start();
+            var p = Main.chcc[main.playerNo];
+            var zombie = First(c => c.type == 50);
+            zombie.transform.position = p.transform.position + Vector3.forward;
+            zombie.transform.rotation = Quaternion.LookRotation(Vector3.back);
+            Engine.Run(13f);
+
+            Assert.Equal(51, p.type);
+            Assert.False(p.isDead || Main.isGameOver);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void OnlyThePlayersZombieKillsAreCounted()
+        {
+            var main = Game.Start();
+            Engine.Run(5.5f);
+            var p = Main.chcc[main.playerNo];
+            var zombies = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(Main.chcc, c => c != null && c.type >= 50));
+            zombies[0].getDamage2(First(c => c.type == 45).no, "Spine", zombies[0].transform.position, Vector3.forward, 10f, 1000f);
+            zombies[1].getDamage2(p.no, "Spine", zombies[1].transform.position, Vector3.forward, 10f, 1000f);
+
+            Assert.True(zombies[0].isDead && zombies[1].isDead);
+            Assert.Equal(1, p.zombieKillCount);
+            Assert.Equal(1, main.env1.zombieKillerCount);
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Yandere.Tests
+{
+    public class DisplayTests
+    {
+        // J33: the player drops the fireworks it holds; 5 s later the show starts where it lies.
+        [Fact]
+        public void DroppedFireworksStartAShowThatNearbyStudentsWatchAndLeave()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            // As the shop code leaves a bought item: the prefab spawned, named plainly, in the right hand.
+            var item = (GameObject)Object.Instantiate(Resources.Load("FireWorks"), player.transform.position, Quaternion.identity);
+            item.name = item.name.Replace("(Clone)", string.Empty);
+            player.itemEquipRightHand(item);
+            player.holdItem = item;
+
+            player.ItemDrop();
+            Engine.Run(4.5f, 0.1f);
+            Assert.True(item != null);
+            Engine.Run(1f, 0.1f);
+
+            Assert.True(item == null);
+            Assert.Contains(Engine.Objects, o => o.name.StartsWith("Eff_FireWorks_"));
+            var near = Main.chcc.Where(c => c.no != main.playerNo && c.type < 50 && !c.isExit
+                && Vector3.Distance(c.transform.position, player.transform.position) < 10f).ToList();
+            Assert.NotEmpty(near);
+            Assert.All(near, c => Assert.True(c.wait && c.fukidasi.text == "Tamaya!"));
+            Assert.All(Main.chcc.Where(c => Vector3.Distance(c.transform.position, player.transform.position) > 20f),
+                c => Assert.False(c.fukidasi != null && c.fukidasi.text == "Tamaya!"));
+            Engine.Run(16.5f, 0.1f);
+            Assert.All(near, c => Assert.False(c.wait));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J38: a student's detail follows the camera's distance.
+        [Fact]
+        public void StudentsFarFromTheCameraAreHiddenAndNearOnesDrawnInFull()
+        {
+            var main = Game.Start();
+            var camera = GameObject.Find("/Main Camera").transform;
+            var boy = Main.chcc.First(c => c.no != main.playerNo && c.type == 0 && c.sex == 1);
+            Engine.Run(0.2f);
+
+            camera.position = boy.transform.position + new Vector3(0f, 1.6f, 40f);
+            Engine.Run(0.1f);
+            Assert.Equal(3, boy.useLOD);
+            Assert.False(boy.skinRender.enabled);
+
+            camera.position = boy.transform.position + new Vector3(0f, 1.6f, 20f);
+            Engine.Run(0.1f);
+            Assert.Equal(2, boy.useLOD);
+            Assert.True(boy.skinRender.enabled);
+            Assert.Equal(SkinQuality.Bone1, boy.skinRender.quality);
+
+            camera.position = boy.transform.position + new Vector3(0f, 1.6f, 3f);
+            Engine.Run(0.1f);
+            Assert.Equal(1, boy.useLOD);
+            Assert.True(boy.skinRender.enabled && boy.anim.enabled);
+            Assert.Equal(SkinQuality.Bone2, boy.skinRender.quality);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // A killed student's animated body gives way to its ragdoll, which physics then moves.
+        [Fact]
+        public void AKilledStudentSwitchesToItsRagdollBody()
+        {
+            var main = Game.Start();
+            var boy = Main.chcc.First(c => c.no != main.playerNo && c.type == 0 && c.sex == 1);
+            var animated = boy.mecanim;
+
+            boy.kill(Vector3.forward, 4f, 0f);
+            Engine.Run(0.2f);
+
+            Assert.True(boy.isDead);
+            Assert.True(animated == null);
+            Assert.Equal("m01_h_rag", boy.mecanim.name);
+            Assert.Same(boy.transform, boy.mecanim.transform.parent);
+            Assert.False(boy.rb.isKinematic);
+            Assert.True(boy.skinRender.enabled && boy.skinRender.transform.IsChildOf(boy.mecanim.transform));
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}
