@@ -610,19 +610,7 @@ namespace Yandere
 		/// isItemHave themselves.
 		/// </summary>
 		public void itemEquipRightHand(GameObject ob) {
-			if (ob.GetComponent<Rigidbody> ()) {
-				ob.GetComponent<Rigidbody> ().isKinematic = true;
-				ob.GetComponent<Rigidbody> ().useGravity = false;
-			}
-			if (ob.GetComponent<BoxCollider> ())
-				ob.GetComponent<BoxCollider> ().isTrigger = true;
-			else if (ob.GetComponent<CapsuleCollider> ())
-				ob.GetComponent<CapsuleCollider> ().isTrigger = true;
-			else if (ob.GetComponent<SphereCollider> ())
-				ob.GetComponent<SphereCollider> ().isTrigger = true;
-			ob.transform.SetParent (playerRightHand.transform);
-			ob.transform.localPosition = Vector3.zero;
-			ob.transform.localRotation = Quaternion.identity;
+			itemEquip(ob, playerRightHand);
 		}
 
 		/// <summary>
@@ -630,6 +618,10 @@ namespace Yandere
 		/// and a hand item moved aside.
 		/// </summary>
 		public void itemEquipTorso(GameObject ob) {
+			itemEquip(ob, playerTorso);
+		}
+
+		void itemEquip(GameObject ob, GameObject bone) {
 			if (ob.GetComponent<Rigidbody> ()) {
 				ob.GetComponent<Rigidbody> ().isKinematic = true;
 				ob.GetComponent<Rigidbody> ().useGravity = false;
@@ -640,7 +632,7 @@ namespace Yandere
 				ob.GetComponent<CapsuleCollider> ().isTrigger = true;
 			else if (ob.GetComponent<SphereCollider> ())
 				ob.GetComponent<SphereCollider> ().isTrigger = true;
-			ob.transform.SetParent (playerTorso.transform);
+			ob.transform.SetParent (bone.transform);
 			ob.transform.localPosition = Vector3.zero;
 			ob.transform.localRotation = Quaternion.identity;
 		}
