@@ -7,29 +7,9 @@ namespace Yandere {
 /// shooter, loses hp through Character.getDamage, which ends the game when the player dies. A
 /// solid collider stops it too.
 /// </summary>
-public class PoliceBullet : MonoBehaviour {
-	public Vector3 fw;			// direction of flight, a unit vector
-	public int owner;			// character number of the shooter
-	public float damage = 20f;
-	public float speed = 25f;	// units per second
-
-	void Start() {
-		Destroy(gameObject, 3f);
-	}
-
-	void Update() {
-		transform.position += fw * speed * Time.deltaTime;
-	}
-
-	void OnTriggerEnter(Collider other) {
-		Character c = other.transform.root.GetComponent<Character>();
-		if (c != null) {
-			if (c.no == owner) return;	// still leaving the shooter's body and gun
-			c.getDamage(owner, other.name, transform.position, fw, (int)(damage / 2f), damage);
-		} else if (other.isTrigger) {
-			return;	// trigger zones do not stop a bullet
-		}
-		Destroy(gameObject);
+public class PoliceBullet : bullet {
+	protected override void hit(Character c, string part) {
+		c.getDamage(owner, part, transform.position, fw, (int)(damage / 2f), damage);
 	}
 }
 }

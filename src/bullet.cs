@@ -25,12 +25,16 @@ public class bullet : MonoBehaviour {
 		Character c = other.transform.root.GetComponent<Character>();
 		if (c != null) {
 			if (c.no == owner) return;	// still leaving the shooter's body and gun
-			// The push grows with the damage: half of it.
-			c.getDamage2b(owner, other.name, transform.position, fw, damage / 2f, damage);
+			hit(c, other.name);
 		} else if (other.isTrigger) {
 			return;	// trigger zones do not stop a bullet
 		}
 		Destroy(gameObject);
+	}
+
+	// The push grows with the damage: half of it.
+	protected virtual void hit(Character c, string part) {
+		c.getDamage2b(owner, part, transform.position, fw, damage / 2f, damage);
 	}
 }
 }
