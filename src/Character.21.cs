@@ -638,31 +638,11 @@ namespace Yandere
 		}
 
 		/// <summary>
-		/// Releases the given item as ItemDrop() releases holdItem: bombs, mines and fireworks are
-		/// armed, and the item is unparented and falls. An item without a Rigidbody only comes
-		/// loose. The callers empty their own slot afterwards.
+		/// Callers pass the slot they drop from: holdItem goes through ItemDrop, holdItem2 through ItemDrop2.
 		/// </summary>
 		public void ItemDrop(GameObject item) {
-			if (item.name == "TimeBomb" || item.name == "BigTimeBomb")
-				item.GetComponent<TimeBomb> ().trigger = true;
-			if (item.name == "Mine" || item.name == "BigMine")
-				item.GetComponent<Mime> ().trigger = true;
-			if (item.name == "FireWorks")
-				item.GetComponent<FireWorks> ().timer = 5f;
-			item.transform.parent = null;
-			if (item.GetComponent<Rigidbody> ()) {
-				item.GetComponent<Rigidbody> ().useGravity = true;
-				item.GetComponent<Rigidbody> ().isKinematic = false;
-			}
-			if (item.GetComponent<BoxCollider> ())
-				item.GetComponent<BoxCollider> ().isTrigger = false;
-			else if (item.GetComponent<CapsuleCollider> ())
-				item.GetComponent<CapsuleCollider> ().isTrigger = false;
-			else if (item.GetComponent<SphereCollider> ())
-				item.GetComponent<SphereCollider> ().isTrigger = false;
-			// Aiming ends only when the player drops the aimed weapon in its hand.
-			if (item == holdItem && isAimWeapon() && no == playerNo)
-				AimWeaponOff ();
+			if (item == holdItem) ItemDrop();
+			else if (item == holdItem2) ItemDrop2();
 		}
 	}
 }
