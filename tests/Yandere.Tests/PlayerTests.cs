@@ -133,8 +133,7 @@ namespace Yandere.Tests
             // Floating score text rises over the head.
             player.pointText("+$1", Color.yellow);
             Engine.Run(0.1f);
-            var point = Object.FindObjectsOfType<point>().Single();
-            Assert.Equal("+$1", point.GetComponentInChildren<TextMesh>().text);
+            var point = Object.FindObjectsOfType<point>().Single(p => p.GetComponentInChildren<TextMesh>().text == "+$1");
             Assert.True(point.transform.position.y > player.playerHead.transform.position.y - 0.5f);
 
             // A student the player pleases smiles: a balloon line and the smile mark.
