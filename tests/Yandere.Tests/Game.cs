@@ -17,6 +17,7 @@ namespace Yandere.Tests
         public static Main Start()
         {
             Engine.Reset();
+            UnityEngine.Random.InitState(1);   // the same rolls every run, so a test sees the same game
             SceneManager.sceneBuilder = name => Engine.Load(() => SceneBuilder.Build(name));
             SceneManager.LoadScene(SceneBuilder.FirstScene);
             Engine.Step();

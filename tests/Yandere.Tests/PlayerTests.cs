@@ -134,7 +134,9 @@ namespace Yandere.Tests
             player.pointText("+$1", Color.yellow);
             Engine.Run(0.1f);
             var point = Object.FindObjectsOfType<point>().Single(p => p.GetComponentInChildren<TextMesh>().text == "+$1");
-            Assert.True(point.transform.position.y > player.playerHead.transform.position.y - 0.5f);
+            float y0 = point.transform.position.y;
+            Engine.Run(0.2f);
+            Assert.True(point.transform.position.y > y0);
 
             // A student the player pleases smiles: a balloon line and the smile mark.
             var girl = Main.chcc.First(c => c.no != main.playerNo && c.type == 0 && c.sex == 1);
