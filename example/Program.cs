@@ -4,7 +4,7 @@
 //   press <A|B|X|Y|L|R>      press a pad button for one frame
 //   hold <button> <on|off>   hold a pad button down or let it go
 //   click <path>             click the UI button at that path ("/Canvas/TalkWindow/Button1")
-//   state                    one line per character: number, state, position
+//   state                    one line per character: number, state, position; then the camera's position
 //   quit
 // Set YANDERE_PRINT_SOUND=1 to see the sounds played.
 using System;
@@ -71,6 +71,8 @@ static class Program
                     Vector3 p = c.transform.position;
                     Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "#{0} state {1} ({2:F1}, {3:F1}, {4:F1})", c.no, c.state, p.x, p.y, p.z));
                 }
+                Vector3 cam = Camera.main.transform.position;
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "camera ({0:F1}, {1:F1}, {2:F1})", cam.x, cam.y, cam.z));
                 return true;
         }
         return false;

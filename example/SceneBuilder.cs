@@ -50,6 +50,17 @@ public static class SceneBuilder
         BuildDoors();
         SetMain(main);
         for (int no = 0; no <= 69; no++) AddCharacter(main, no);
+
+        // The camera keeps its place behind the player as the player goes (a position constraint: it moves, not
+        // turns, so the stick stays camera-relative), and the commands to the people nearby are the player's buttons.
+        var player = GameObject.Find("/Player").GetComponent<Character>();
+        var follow = camera.AddComponent<UnityEngine.Animations.PositionConstraint>();
+        follow.AddSource(new UnityEngine.Animations.ConstraintSource { sourceTransform = player.transform, weight = 1f });
+        follow.translationOffset = camera.transform.position - player.transform.position;
+        follow.constraintActive = true;
+        AddButton("/Canvas/Command/FollowMe", player.sendFollowMe);
+        AddButton("/Canvas/Command/Call", player.sendCall);
+        AddButton("/Canvas/Command/ByeBye", player.sendByeBye);
     }
 
     // The object at a path from a root ("/School/TeacherRoom/Chair"), made together with any missing parents.
@@ -195,10 +206,11 @@ public static class SceneBuilder
         main.trumpGame = Place("/School/TrumpTable", -10f, 40f).AddComponent<TrumpGame>();
 
         // Lockers: girls' by number + 1, boys' 1..7, shoe lockers per class ((8) for staff) with eight doors each.
-        for (int i = 1; i <= 48; i++) Place("/SCHOOL_ALL/lockers/locker" + i + "/door", -20f + i * 0.6f, 60f);
-        for (int i = 1; i <= 7; i++) Place("/SCHOOL_ALL/Menslockers/locker" + i + "/door", -20f + i * 0.6f, 62f);
+        // A shut door is at its locker's place: the code opens it by its local place and shuts it at zero.
+        for (int i = 1; i <= 48; i++) Child(Place("/SCHOOL_ALL/lockers/locker" + i, -20f + i * 0.6f, 60f), "door");
+        for (int i = 1; i <= 7; i++) Child(Place("/SCHOOL_ALL/Menslockers/locker" + i, -20f + i * 0.6f, 62f), "door");
         for (int k = 0; k <= 8; k++)
-            for (int d = 1; d <= 8; d++) Place("/SCHOOL_ALL/SCHOOL_EQUIP/shoesLocker (" + k + ")/door" + d, -5f + k * 2f + d * 0.2f, -5f);
+            for (int d = 1; d <= 8; d++) Child(Place("/SCHOOL_ALL/SCHOOL_EQUIP/shoesLocker (" + k + ")", -5f + k * 2f, -5f), "door" + d);
         Place("/SCHOOL_ALL/RESTAURANT/cold", 15f, -2f);
         Place("/SCHOOL_ALL/RESTAURANT/cold2", 16f, -2f);
         Place("/SCHOOL_ALL/RESTAURANT/cold3", 17f, -2f);
@@ -220,7 +232,7 @@ public static class SceneBuilder
         Place("/ball3", 0f, 52f, 0.1f);
         foreach (var name in new[] { "/ball", "/ball2", "/ball3" })
         {
-            Obj(name).AddComponent<Rigidbody>();
+            Obj(name).AddComponent<Rigidbody>().drag = 1f;    // rolls to a stop
             Obj(name).AddComponent<SphereCollider>().radius = 0.1f;
         }
 
@@ -250,6 +262,14 @@ public static class SceneBuilder
         main.swing = Place("/Park/swing", -40f, -20f);
         main.swing2 = Place("/Park/swing2", -38f, -20f);
         main.krutil = Place("/Park/krutil", -30f, -20f);
+        main.krutil.transform.rotation = Quaternion.Euler(-90f, 0f, 0f);   // the roundabout's model stands on its z axis, which it turns about
+        // A bus, a tram and a goat: the player standing on one rides along with it (Character.Player finds them by name).
+        foreach (var (name, x) in new[] { ("bus", -20f), ("Tram", -10f), ("goat", -36f) })
+        {
+            var floor = Place("/Town/" + name, x, -35f).AddComponent<BoxCollider>();
+            floor.center = new Vector3(0f, 0.15f, 0f);
+            floor.size = new Vector3(2f, 0.3f, 4f);
+        }
         main.liftStart = Place("/Ski/liftStart", 80f, -40f);
         main.liftGoal = Place("/Ski/liftGoal", 80f, -80f, 30f);
     }
@@ -269,7 +289,9 @@ public static class SceneBuilder
         for (int i = 0; i < mobiles.Length; i++)
         {
             var go = Place("/Mobiles/" + mobiles[i].name, -20f + 6f * i, -25f);
-            go.AddComponent<CharacterController>().enabled = false;
+            var controller = go.AddComponent<CharacterController>();
+            controller.center = new Vector3(0f, 1f, 0f);   // the vehicle's origin on the ground under it
+            controller.enabled = false;
             go.AddComponent<Rigidbody>().isKinematic = true;
             foreach (var part in new[] { "RightGrip", "LeftGrip", "gravity", "BikeLookAt", "RightFoot", "LeftFoot" }.Concat(mobiles[i].parts))
                 Obj("/Mobiles/" + mobiles[i].name + "/" + part);
@@ -402,6 +424,7 @@ public static class SceneBuilder
         go.AddComponent<NavMeshAgent>();
         go.AddComponent<AudioSource>();
         go.AddComponent<FixedJoint>();
+        go.AddComponent<Animator>();    // its IK pass calls Character.OnAnimatorIK, which sets the model's (anim) goals
         if (no == 2)
         {
             var controller = go.AddComponent<CharacterController>();
@@ -444,7 +467,17 @@ public static class SceneBuilder
         // The pen a student writes with, the chalk a teacher writes with.
         if (type == 0) c.ob1 = Child(rightHand, "writing_implements01_pen", 0f);
         if (type == 1 || no == 2) c.ob2 = Child(rightHand, "chalk01_white", 0f);
+        // Sakura's pistol, whose muzzle her shots leave from.
+        if (type == 45) c.gunfire = Child(Child(rightHand, "pistol", 0f), "gunFire", 0.1f).transform;
         if (type == 0) c.myDesk = Obj(ClassRoom(no / Main.classStudentMax) + "/schoolDesk (" + no % Main.classStudentMax + ")");
+        // A student's school bag, at her feet; she takes it up on the way to school.
+        if (type == 0 && no != 2)
+        {
+            c.myBag = new GameObject("bag");
+            c.myBag.transform.position = go.transform.position + Vector3.up * 0.15f;
+            c.myBag.AddComponent<Rigidbody>();
+            c.myBag.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.3f, 0.1f);
+        }
 
         // The balloon over the head: speech bubble, face marks, the name plate.
         var ui = Child(go, "characterUI", 2f);

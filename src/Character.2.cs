@@ -1914,7 +1914,7 @@ namespace Yandere
                 {
                     if (holdItem != null && isFoods(holdItem))
                     {
-                        StartCoroutine(eatFood());
+                        if (!isStateEat) StartCoroutine(eatFood());
                     }
                     else if (money >= 120)
                     {

@@ -20,7 +20,10 @@ namespace Yandere
                 yield break;
             }
 
+            // Update starts this every 0.4 s while hunger is 80 or more; isStateEat lets one start eat the food.
+            isStateEat = true;
             yield return new WaitForSeconds(1);
+            isStateEat = false;
 
             anim.SetTrigger("Eat2");
             EatOrDrinkSound();

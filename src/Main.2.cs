@@ -636,10 +636,10 @@ namespace Yandere
 				StartCoroutine(UserUpdate());
 				StartCoroutine(CmdUpdate());
 			}
-			datetime = 7 * 60 * 60;
 			loadComplete = true;
 			loadComplete3 = true;
 			yield return null; // 見た目 (髪・衣装・枠線) はキャラのStart (playerHead・skinRender) の後
+			datetime = 7 * 60 * 60;	// 時間割 (7:00 登校) はキャラの骨 (setupNPC, 最初のUpdate) が揃ってから
 			setupHair(playerNo, p.hairNo, p.rev, p.hairColor, p.eyeColor, p.megane, p.cosNo);
 			setOutline();
 		}
@@ -666,7 +666,9 @@ namespace Yandere
 			}
 			// その状態を配り、夜は外履きで暇な人を家に帰す (出番のない生徒と操作中のプレーヤは除く)
 			foreach (Character c in chcc) {
-				if (c == null || c.type > 5 || c.isDead || c.isExit || (c.no == playerNo && !Auto) || (c.type == 0 && env1.studentMax != -1 && c.no > env1.studentMax)) continue;
+				if (plan == 7 && c != null && c.isExit && !c.isDead && c.state == 13) { c.isExit = false; c.state = 0; }	// 家で消えた人 (8番以降) も朝は家から登校する
+				// 登校 (7) は町の人 (40～49) にも配る: 登校・下校の動きは40以上を暇 (0) にする
+				if (c == null || c.type >= 50 || (c.type > 5 && plan != 7) || c.isDead || c.isExit || (c.no == playerNo && !Auto) || (c.type == 0 && env1.studentMax != -1 && c.no > env1.studentMax)) continue;
 				if (plan >= 0 && (plan == 7 ? (c.state == 0 || c.state == 24 || c.state == 32) : c.state == 11)) { c.state = plan; c.newGoal(); }
 				else if (datetime >= 18 * 3600 && c.state == 0 && c.shoes == 0) { c.state = 13; c.newGoal(); }
 			}

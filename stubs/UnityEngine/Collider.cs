@@ -9,6 +9,11 @@ namespace UnityEngine
         // The collider's box in world space; each shape works out its own.
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
+        // The bounds the physics scene holds: those of the last physics step (queries do not see moves made since).
+        int step = -1;
+        Bounds stepBounds;
+        internal Bounds physicsBounds { get { if (step != Engine.physicsStep) { stepBounds = bounds; step = Engine.physicsStep; } return stepBounds; } }
+
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         // The world bounds of a local box, turned and scaled with the transform.

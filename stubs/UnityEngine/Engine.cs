@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the frame loop that the host runs (scene registry, script messages, coroutines,
-// delayed calls, trigger messages, inverse kinematics on animated objects, destruction at the end of the frame). The example and the tests drive it.
+// delayed calls, trigger messages, inverse kinematics on animated objects, position constraints, destruction at the end of the frame). The example and the tests drive it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,15 +31,18 @@ namespace UnityEngine
 
         // Bumped whenever an object or a component comes or goes, so the lists below are rebuilt only then.
         internal static int version;
+        internal static int physicsStep;    // counts the physics steps (colliders keep their bounds for one)
         static int cachedVersion = -1;
         static GameObject[] cachedObjects;
         static Collider[] cachedColliders;
+        static Animations.PositionConstraint[] cachedConstraints;
 
         static void Refresh()
         {
             if (cachedVersion == version) return;
             cachedObjects = objects.Where(o => !o.destroyed).ToArray();
             cachedColliders = cachedObjects.SelectMany(o => o.GetComponents<Collider>()).ToArray();
+            cachedConstraints = cachedObjects.SelectMany(o => o.GetComponents<Animations.PositionConstraint>()).ToArray();
             cachedVersion = version;
         }
 
@@ -151,13 +154,14 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
-        // Finds a method by name on the type or its bases, private ones too, as the engine does for messages.
+        // Finds a method by name on the type or its bases, private ones too, as the engine does for messages; of two
+        // overloads the one without parameters, which is the one Invoke calls.
         internal static MethodInfo FindMethod(Type type, string name)
         {
             if (methods.TryGetValue((type, name), out var m)) return m;
             for (var t = type; t != null && m == null; t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
+                    .Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
             methods[(type, name)] = m;
             return m;
         }
@@ -227,6 +231,7 @@ namespace UnityEngine
                 }
                 foreach (var go in Objects)
                     if (go.activeInHierarchy) foreach (var j in go.GetComponents<Joint>()) j.Hold();
+                physicsStep++;
                 Triggers();
             }
             Time.deltaTime = deltaTime;
@@ -243,6 +248,9 @@ namespace UnityEngine
                 foreach (var co in mb.coroutines.ToArray())
                     if (co.startFrame != Time.frameCount) co.Step();
             }
+            Refresh();
+            foreach (var pc in cachedConstraints)
+                if (pc.gameObject.activeInHierarchy) pc.Apply();
             foreach (var mb in Scripts())
             {
                 var animator = mb.GetComponent<Animator>();
@@ -279,14 +287,16 @@ namespace UnityEngine
         {
             var all = new List<(Collider c, Bounds b, bool moves)>();
             foreach (var c in Colliders)
-                if (c.enabled && !c.destroyed && c.gameObject.activeInHierarchy) all.Add((c, c.bounds, Moves(c)));
+                if (c.enabled && !c.destroyed && c.gameObject.activeInHierarchy) all.Add((c, c.physicsBounds, Moves(c)));
             var now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < all.Count; i++)
-                for (int k = i + 1; k < all.Count; k++)
+            // Each pair with a trigger in it, once: from the trigger, or from the first of two triggers.
+            for (int t = 0; t < all.Count; t++)
+                if (all[t].c.isTrigger) for (int o = 0; o < all.Count; o++)
                 {
-                    var a = all[i];
-                    var b = all[k];
-                    if (!(a.c.isTrigger || b.c.isTrigger) || !(a.moves || b.moves)) continue;
+                    if (o == t || (all[o].c.isTrigger && o < t)) continue;
+                    var a = all[Math.Min(t, o)];
+                    var b = all[Math.Max(t, o)];
+                    if (!(a.moves || b.moves)) continue;
                     if (a.c.attachedRigidbody != null && a.c.attachedRigidbody == b.c.attachedRigidbody) continue;
                     if (a.b.Intersects(b.b)) now.Add((a.c, b.c));
                 }

@@ -27,7 +27,7 @@ namespace UnityEngine
                 var go = c.gameObject;
                 if (c.destroyed || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
                 if (!c.enabled || (c.isTrigger && !triggers) || (ignore != null && c.transform.IsChildOf(ignore))) continue;
-                if (Enter(c.bounds, origin, dir, out float d) && d <= maxDistance && (!found || d < hitInfo.distance))
+                if (Enter(c.physicsBounds, origin, dir, out float d) && d <= maxDistance && (!found || d < hitInfo.distance))
                 {
                     hitInfo = new RaycastHit(c, origin + dir * d, d);
                     found = true;

@@ -41,7 +41,8 @@ namespace UnityEngine
         }
 
         // "Component" goes on the prefab itself; "child/path:Component" on that child; "child/path:" only makes the child.
-        // Settings "member=value" may follow the component's name, separated by spaces.
+        // Settings "member=value" may follow the component's name, separated by spaces; "Transform" sets the part's own
+        // transform (a Vector3 is written x|y|z).
         static void AddPart(GameObject template, string part)
         {
             int colon = part.IndexOf(':');
@@ -62,7 +63,7 @@ namespace UnityEngine
             }
             if (part.Length == 0) return;
             string[] words = part.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            var component = target.AddComponent(ComponentType(words[0]));
+            var component = words[0] == "Transform" ? target.transform : target.AddComponent(ComponentType(words[0]));
             for (int i = 1; i < words.Length; i++) Set(component, words[i].Split('=')[0], words[i].Split('=')[1]);
         }
 
@@ -76,9 +77,13 @@ namespace UnityEngine
             Type type = field != null ? field.FieldType : property.PropertyType;
             object v = type.IsEnum ? Enum.Parse(type, value)
                 : type == typeof(Material[]) ? Array.ConvertAll(value.Split('|'), n => new Material((Shader)null) { name = n })
+                : type == typeof(Vector3) ? new Vector3(Number(value, 0), Number(value, 1), Number(value, 2))
                 : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
             if (field != null) field.SetValue(component, v); else property.SetValue(component, v);
         }
+
+        // Part i of "x|y|z".
+        static float Number(string value, int i) { return float.Parse(value.Split('|')[i], CultureInfo.InvariantCulture); }
 
         // Game types live in namespace Yandere, engine types in UnityEngine and UnityEngine.UI.
         static Type ComponentType(string name)

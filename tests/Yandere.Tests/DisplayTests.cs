@@ -42,6 +42,7 @@ namespace Yandere.Tests
         {
             var main = Game.Start();
             var camera = GameObject.Find("/Main Camera").transform;
+            camera.GetComponent<UnityEngine.Animations.PositionConstraint>().constraintActive = false;   // placed by hand here, not after the player
             var boy = Main.chcc.First(c => c.no != main.playerNo && c.type == 0 && c.sex == 1);
             Engine.Run(0.2f);
 

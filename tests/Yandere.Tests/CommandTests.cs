@@ -1,0 +1,55 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Yandere.Tests
+{
+    public class CommandTests
+    {
+        static void Click(string path) { GameObject.Find(path).GetComponent<Button>().onClick.Invoke(); Engine.Step(); }
+
+        // J16: the camera goes along with the walking player, keeping its place behind and its facing.
+        [Fact]
+        public void TheCameraFollowsThePlayerWithoutTurning()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            Transform camera = Camera.main.transform;
+            Vector3 offset = camera.position - player.transform.position;
+            Input.SetAxis("Horizontal", 1f);
+            try { Engine.Run(1f); }
+            finally { Input.SetAxis("Horizontal", 0f); }
+            Assert.True(player.transform.position.x > 4f);
+            Assert.True((camera.position - player.transform.position - offset).magnitude < 0.01f);
+            Assert.Equal(Quaternion.identity, camera.rotation);
+        }
+
+        // J22: the command buttons: a student called by "Follow me" walks after the player, "Bye Bye" lets them go,
+        // "Call" brings one to where the player stood.
+        [Fact]
+        public void CommandButtonsMakeNearbyPeopleFollowLeaveAndCome()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            var student = Main.chcc.First(c => c.no != main.playerNo && c.type == 0);
+            student.transform.position = player.transform.position + Vector3.back * 2f;
+
+            Click("/Canvas/Command/FollowMe");
+            Assert.Equal(20, student.state);
+            player.transform.position += Vector3.right * 6f;
+            Engine.Run(3f);
+            Assert.InRange(Vector3.Distance(student.transform.position, player.transform.position), 0f, 3.5f);   // from 6.3
+
+            Click("/Canvas/Command/ByeBye");
+            Assert.Equal(0, student.state);
+
+            student.transform.position = player.transform.position + Vector3.back * 5f;
+            Click("/Canvas/Command/Call");
+            Assert.Equal(21, student.state);
+            Engine.Run(1f);
+            Assert.InRange(Vector3.Distance(student.transform.position, player.transform.position), 0f, 4f);
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}

@@ -1,0 +1,196 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Yandere.Tests
+{
+    // The other characters' day (J25 to J28): clubs, needs, talks between them, places; and going home and back.
+    public class LifeTests
+    {
+        // Runs frames until done or the time is over, and gathers what the given characters say.
+        static List<string> Run(float seconds, System.Func<bool> done, params Character[] who)
+        {
+            var said = new List<string>();
+            for (float t = 0f; t < seconds && !done(); t += 0.02f)
+            {
+                Engine.Step();
+                foreach (var c in who) if (c.fukidasi && c.fukidasi.text != string.Empty && !said.Contains(c.fukidasi.text)) said.Add(c.fukidasi.text);
+            }
+            return said;
+        }
+
+        static void Put(Character c, Vector3 at) { c.transform.position = at; }
+
+        // J25: a karate club boy in class when the last lesson ends changes into his jersey at his locker and goes to
+        // the karate club.
+        [Fact]
+        public void AfterTheLastLessonAKarateBoyChangesAtHisLockerAndGoesToTheClub()
+        {
+            var main = Game.Start();
+            Engine.Run(0.5f);   // balloons are bound
+            var boy = Main.chcc[14];
+            Assert.Equal(4, boy.clubNo);
+            Put(boy, GameObject.Find("/SCHOOL_ALL/Menslockers/locker3").transform.position + Vector3.back);
+            boy.state = 11;     // in class
+            main.datetime = 14 * 3600 + 30 * 60 - 1;
+            var said = Run(10f, () => boy.state == 25, boy);
+
+            Assert.Equal(25, boy.state);
+            Assert.Equal(2, boy.cosNo);
+            Assert.Equal(new[] { "Karate club \nI'll go to my locker", "I changed to jersey" }, said);
+            Run(0.1f, () => false);
+            Assert.Equal("I'll go to\n the karate club", boy.fukidasi.text);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J26: a hungry student with money for the school shop only (not the cafe) buys food from the clerk.
+        [Fact]
+        public void AHungryStudentBuysFoodFromTheClerk()
+        {
+            var main = Game.Start();
+            var s = Main.chcc[9];
+            var clerk = Main.chcc[Main.shopperNo];
+            Put(clerk, GameObject.Find("/School/shopChair").transform.position);
+            Put(s, GameObject.Find("/School/shop2").transform.position + Vector3.left * 2f);
+            s.money = 140;
+            s.hungry = 80f;
+            int clerkMoney = clerk.money;
+            var said = Run(20f, () => s.holdItem != null, s);
+
+            Assert.Equal(16, s.state);
+            Assert.Contains("I need to \nhurry to the store", said);
+            Assert.Contains("I’ll take this.", said);
+            Assert.Equal(20, s.money);
+            Assert.Equal(clerkMoney + 120, clerk.money);
+            Assert.True(s.isFoods(s.holdItem) && s.holdItem.transform.parent != null);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J26: one who cannot hold it any longer wets herself: a puddle, the bladder empty.
+        [Fact]
+        public void AFullBladderEndsInAnAccident()
+        {
+            Game.Start();
+            var s = Main.chcc[9];
+            s.urine = 100f;
+            var said = Run(5f, () => s.urine < 1f, s);
+
+            Assert.Contains("I had an accident.", said);
+            Assert.True(s.wait);
+            Assert.True(s.urine < 1f);
+            Assert.Contains(Engine.Objects, o => o.name.StartsWith("Urine"));
+        }
+
+        // J27: two students who love each other talk; one confesses, the other accepts, and they are lovers.
+        [Fact]
+        public void TwoStudentsInLoveTalkAndBecomeLovers()
+        {
+            Game.Start();
+            Character a = Main.chcc[9], b = Main.chcc[10];
+            Put(a, new Vector3(-100f, 0f, 100f));
+            foreach (var c in new[] { a, b }) { c.state = 0; c.newGoal(); }
+            a.reputation[b.no] = b.reputation[a.no] = 150f;
+            var said = new List<string>();
+            for (int round = 0; round < 6 && a.lover == -1; round++)
+            {
+                a.timer2 = b.timer2 = 0f;           // both free to talk again, side by side
+                Put(b, a.transform.position + Vector3.left * 0.6f);
+                said.AddRange(Run(1f, () => a.isCommunicate, a, b));
+                Assert.True(a.talkingNo == b.no && b.talkingNo == a.no);
+                said.AddRange(Run(7f, () => a.lover != -1, a, b));
+                Run(0.1f, () => false);
+                a.talkTimer = 0f;                   // the talk is over
+                Run(0.1f, () => false);
+            }
+
+            Assert.Equal(b.no, a.lover);
+            Assert.Equal(a.no, b.lover);
+            Assert.Contains("I love you", said);
+            Assert.Contains("Of Course!", said);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J27: a good rumour passes on in a talk: the one who tells it spends some of it, the listener thinks better
+        // of its subject and carries it on stronger.
+        [Fact]
+        public void AGoodRumourGetsAround()
+        {
+            var main = Game.Start();
+            Character a = Main.chcc[9], b = Main.chcc[10];
+            Put(a, new Vector3(-100f, 0f, 100f));
+            Put(b, a.transform.position + Vector3.left * 0.6f);
+            foreach (var c in new[] { a, b }) { c.state = 0; c.newGoal(); c.goodRumorNo = 20; c.goodRumorPower = 40; c.timer2 = 0f; }
+            var said = Run(8f, () => a.goodRumorPower != 40, a, b);
+
+            Character teller = a.goodRumorPower == 28 ? a : b, listener = teller == a ? b : a;
+            Assert.Contains(said, t => t.EndsWith("\n is kind."));
+            Assert.Equal(28, teller.goodRumorPower);
+            Assert.Equal(60, listener.goodRumorPower);
+            Assert.Equal(20f, listener.reputation[20]);
+            Assert.Equal(0f, teller.reputation[20]);
+            Assert.EndsWith("good rumor get around(#" + (teller.no + 1) + "->#" + (listener.no + 1) + ")", Main.chcc[main.playerNo].gameMessage.text);
+        }
+
+        // J28: a student holding a hair ticket goes to the hair salon; the hairdresser cuts her hair and takes the
+        // ticket.
+        [Fact]
+        public void AStudentWithAHairTicketGetsANewHairstyle()
+        {
+            var main = Game.Start();
+            var s = Main.chcc[9];
+            var hairdresser = Main.chcc.First(c => c.type == 44);
+            Put(hairdresser, hairdresser.main2.wayPoints[25].transform.position);
+            Put(s, s.main2.wayPoints[23].transform.position + Vector3.back);
+            var ticket = (GameObject)Object.Instantiate(Resources.Load("HairTicket"), s.transform.position, Quaternion.identity);
+            ticket.name = "HairTicket";
+            s.itemEquipRightHand(ticket);
+            s.holdItem = ticket;
+            int hair = s.hairNo;
+            s.state = 0; s.newGoal();
+            var said = Run(25f, () => s.state != 54 && s.fukidasi.text == "Thanks", hairdresser, s);
+
+            var order = new[] { "Please", "I'll cut hair", "complete!", "Thanks" };
+            Assert.Equal(order, said.Where(order.Contains));
+            Assert.NotEqual(hair, s.hairNo);
+            Assert.True(ticket == null);
+            Assert.Equal(-1, main.barber);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J24, J28: at night a student of a one-room flat goes home and lies down in his bed, one who lives in a house
+        // leaves the world at its door; at 7:00 both set out for school again.
+        [Fact]
+        public void AtNightStudentsGoHomeAndInTheMorningTheyComeBack()
+        {
+            var main = Game.Start();
+            Engine.Run(0.1f);   // the clock has started
+            Character flat = Main.chcc[7], house = Main.chcc[14];
+            var room = GameObject.Find("/OneRooms/OneRoomR7").GetComponent<OneRoom>();
+            Put(flat, room.home.transform.position + Vector3.right);
+            Put(house, main.myHome[14 - 8].position + main.myHome[14 - 8].forward - main.myHome[14 - 8].right * 3f);
+            main.datetime = 23 * 3600;
+            foreach (var c in new[] { flat, house }) { c.state = 13; c.newGoal(); }
+            Run(10f, () => house.isExit && flat.anim.GetBool("Sleep"));
+
+            Assert.Equal(32, flat.state);
+            Assert.True(flat.anim.GetBool("Sleep"));
+            Assert.Equal(room.bed.transform.position, flat.transform.position);
+            Assert.True(house.isExit);
+            Assert.Equal(13, house.state);
+
+            main.datetime = 24 * 3600 - 0.1f;       // the day rolls over
+            Engine.Step();
+            main.datetime = 7 * 3600 - 0.1f;
+            Run(0.2f, () => false);
+            Assert.Equal(7, main.state);
+            Assert.False(house.isExit);
+            Assert.Equal(7, house.state);
+            Assert.Equal(7, flat.state);
+            Vector3 from = house.transform.position;
+            Run(2f, () => false);
+            Assert.True(Vector3.Distance(from, house.transform.position) > 0.5f);
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}

@@ -1,0 +1,169 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Yandere.Tests
+{
+    public class RideTests
+    {
+        // Walks the player with the left stick (read against the camera, as the game does) until it is that near the spot
+        // on the ground's plan.
+        static void WalkTo(Character player, Vector3 spot, float near)
+        {
+            for (int i = 0; i < 1000; i++)
+            {
+                Vector3 way = spot - player.transform.position;
+                way.y = 0f;
+                if (way.magnitude <= near) break;
+                way = way.normalized;
+                Transform cam = player.cameraTransform;
+                Input.SetAxis("Horizontal", Vector3.Dot(way, cam.right));
+                Input.SetAxis("Vertical", Vector3.Dot(way, cam.forward));
+                Engine.Step(0.02f);
+            }
+            Input.SetAxis("Horizontal", 0f);
+            Input.SetAxis("Vertical", 0f);
+        }
+
+        // J17: walked onto the roundabout, the player goes round with it and takes a student nearby along; walking off
+        // leaves it and lets the student go.
+        [Fact]
+        public void TheRoundaboutCarriesThePlayerAndPeopleNearbyUntilThePlayerWalksOff()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            Vector3 hub = main.krutil.transform.position;
+            player.transform.position = hub + Vector3.right * 4f;
+            var student = Main.chcc[0];
+            student.transform.position = hub - Vector3.right * 2f;
+            WalkTo(player, hub + Vector3.right, 0.3f);
+            Engine.Run(0.4f);
+            Assert.True(main.inKrutil);
+            Assert.Same(main.krutil.transform, player.transform.parent);
+            Assert.Same(main.krutil.transform, student.transform.parent);
+            Assert.True(student.wait);
+
+            Vector3 before = player.transform.position - hub;
+            Engine.Run(1f);
+            Vector3 after = player.transform.position - hub;
+            Assert.InRange(Vector3.Angle(new Vector3(before.x, 0f, before.z), new Vector3(after.x, 0f, after.z)), 65f, 75f);
+            Assert.Equal(before.y, after.y, 2);
+
+            WalkTo(player, hub + (player.transform.position - hub).normalized * 4f, 0.3f);
+            Engine.Run(0.4f);
+            Assert.False(main.inKrutil);
+            Assert.Null(player.transform.parent);
+            Assert.Null(student.transform.parent);
+            Assert.False(student.wait);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J17: standing on the bus, the player goes where it goes; stepped off onto the ground, it is off the bus.
+        [Fact]
+        public void ThePlayerStandingOnTheBusGoesWithItUntilItStepsOff()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            Transform bus = GameObject.Find("/Town/bus").transform;
+            player.transform.position = bus.position + Vector3.up * 0.3f;
+            Engine.Step();
+            Assert.True(player.isBus);
+            Assert.Same(bus, player.transform.parent);
+            bus.position += Vector3.forward * 5f;
+            Assert.Equal(bus.position + Vector3.up * 0.3f, player.transform.position);
+
+            WalkTo(player, bus.position + Vector3.right * 3f, 0.3f);
+            Assert.False(player.isBus);
+            Assert.Null(player.transform.parent);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // Nothing in the code calls mobileRide (boarding): the tests board as that call would.
+        static void Board(Character player, int kind)
+        {
+            typeof(Character).GetMethod("mobileRide", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(player, new object[] { kind });
+        }
+
+        // J17: on the Jeep the stick drives it ahead up to its cap of 6 and the rider goes with it; with the stick let go
+        // it slows by 2 a second.
+        [Fact]
+        public void TheStickDrivesTheJeepUpToItsCapAndItSlowsWhenLetGo()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            Board(player, 3);
+            Vector3 start = player.Mobile.transform.position;
+            Input.SetAxis("Vertical", 1f);
+            Engine.Run(3.5f);
+            Input.SetAxis("Vertical", 0f);
+            Assert.Equal(6f, player.speed, 3);
+            Assert.InRange(player.Mobile.transform.position.z - start.z, 23.5f, 24.5f);   // 2 × speed a second, speed +2 a second
+            Assert.Equal(start.y, player.Mobile.transform.position.y, 3);
+            Assert.Equal(player.Mobile.transform.position, player.transform.position);
+            Engine.Run(1f);
+            Assert.Equal(4f, player.speed, 1);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J17: the helicopter rises while R is held and sinks while L is, down to the ground; boarding arms its gun, and
+        // its fire spends bullets, then rockets and bombs by weaponNo.
+        [Fact]
+        public void TheHelicopterRisesOnRSinksOnLAndFiresByWeaponNo()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            Board(player, 4);
+            Assert.Equal((300, 10, 0), (player.reload, player.magazine, player.weaponNo));
+            Transform heli = player.Mobile.transform;
+            Input.SetButton("R", true);
+            Engine.Run(1f);
+            Input.SetButton("R", false);
+            Assert.Equal(5f, heli.position.y, 1);
+            Input.SetButton("L", true);
+            Engine.Run(1f);
+            float sunk = heli.position.y;
+            Engine.Run(1f);
+            Input.SetButton("L", false);
+            Assert.Equal(1.5f, sunk, 1);
+            Assert.Equal(0f, heli.position.y, 2);
+
+            var fire = typeof(Character).GetMethod("heliFire", BindingFlags.NonPublic | BindingFlags.Instance);
+            fire.Invoke(player, null);
+            player.weaponNo = 1;
+            fire.Invoke(player, null);
+            player.weaponNo = 2;
+            fire.Invoke(player, null);
+            Assert.Equal((299, 8), (player.reload, player.magazine));
+            Assert.NotNull(GameObject.Find("Bullet"));
+            Assert.NotNull(GameObject.Find("Rocket"));
+            Assert.NotNull(GameObject.Find("TimeBomb"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J17: killed on the scooter, the player is put down where it is and off it; the lover riding behind is set
+        // down behind it and cries out.
+        [Fact]
+        public void KilledOnTheScooterThePlayerAndTheLoverBehindAreSetDown()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            var lover = Main.chcc[0];
+            Engine.Run(0.5f);
+            player.lover = lover.no;
+            lover.transform.position = player.transform.position + Vector3.right;
+            Board(player, 1);
+            Assert.Same(player.Mobile.transform, lover.transform.parent);
+            Assert.True(lover.freeze);
+
+            player.kill(Vector3.forward, 10f, 0f);
+            Assert.False(player.isMobile);
+            Assert.Null(player.transform.parent);
+            Assert.Equal(player.Mobile.transform.position, player.transform.position);
+            Assert.Null(lover.transform.parent);
+            Assert.Equal(player.Mobile.transform.position - player.Mobile.transform.forward * 1.5f, lover.transform.position);
+            Assert.False(lover.freeze);
+            Assert.Equal("Oh!\nno!!!", lover.fukidasi.text);
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}
