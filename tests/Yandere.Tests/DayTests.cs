@@ -10,17 +10,7 @@ namespace Yandere.Tests
         // Runs frames and gathers what the given characters say.
         static List<string> Run(float seconds, params Character[] who) { return Run(seconds, () => false, who); }
 
-        // Runs frames until done or the time is over, and gathers what the given characters say.
-        static List<string> Run(float seconds, System.Func<bool> done, params Character[] who)
-        {
-            var said = new List<string>();
-            for (float t = 0f; t < seconds && !done(); t += 0.02f)
-            {
-                Engine.Step();
-                foreach (var c in who) if (c.fukidasi && c.fukidasi.text != string.Empty && !said.Contains(c.fukidasi.text)) said.Add(c.fukidasi.text);
-            }
-            return said;
-        }
+        static List<string> Run(float seconds, System.Func<bool> done, params Character[] who) { return Game.Run(seconds, done, who); }
 
         [Fact]
         public void TheClockSendsEveryoneToSchoolEndsTheLessonsAndSendsThemHome()

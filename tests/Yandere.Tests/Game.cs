@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -22,6 +23,18 @@ namespace Yandere.Tests
             SceneManager.LoadScene(SceneBuilder.FirstScene);
             Engine.Step();
             return GameObject.Find("/Main").GetComponent<Main>();
+        }
+
+        // Runs frames until done or the time is over, and gathers what the given characters say.
+        public static List<string> Run(float seconds, Func<bool> done, params Character[] who)
+        {
+            var said = new List<string>();
+            for (float t = 0f; t < seconds && !done(); t += 0.02f)
+            {
+                Engine.Step();
+                foreach (var c in who) if (c.fukidasi && c.fukidasi.text != string.Empty && !said.Contains(c.fukidasi.text)) said.Add(c.fukidasi.text);
+            }
+            return said;
         }
     }
 }

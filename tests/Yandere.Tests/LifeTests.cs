@@ -8,17 +8,7 @@ namespace Yandere.Tests
     // The other characters' day (J25 to J28): clubs, needs, talks between them, places; and going home and back.
     public class LifeTests
     {
-        // Runs frames until done or the time is over, and gathers what the given characters say.
-        static List<string> Run(float seconds, System.Func<bool> done, params Character[] who)
-        {
-            var said = new List<string>();
-            for (float t = 0f; t < seconds && !done(); t += 0.02f)
-            {
-                Engine.Step();
-                foreach (var c in who) if (c.fukidasi && c.fukidasi.text != string.Empty && !said.Contains(c.fukidasi.text)) said.Add(c.fukidasi.text);
-            }
-            return said;
-        }
+        static List<string> Run(float seconds, System.Func<bool> done, params Character[] who) { return Game.Run(seconds, done, who); }
 
         static void Put(Character c, Vector3 at) { c.transform.position = at; }
 
