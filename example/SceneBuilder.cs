@@ -48,6 +48,7 @@ public static class SceneBuilder
         BuildPlaces(main, main2);
         BuildMobiles();
         BuildDoors();
+        BuildItems();
         SetMain(main);
         for (int no = 0; no <= 69; no++) AddCharacter(main, no);
 
@@ -331,10 +332,46 @@ public static class SceneBuilder
         var claw = crane.gameObject.AddComponent<SphereCollider>();
         claw.isTrigger = true;
         claw.radius = 0.2f;
-        var toy = Place("/Arcade/toycraw/Toy", 70.4f, -9.6f, 0.1f);
+        var machine = craw.transform.parent.gameObject.AddComponent<BoxCollider>();   // the player reaches the machine
+        machine.isTrigger = true;
+        machine.center = new Vector3(0f, 1f, 0f);
+        machine.size = new Vector3(2f, 2f, 2f);
+        var floor = Child(machine.gameObject, "floor", 0.75f).AddComponent<BoxCollider>();
+        floor.size = new Vector3(2f, 0.1f, 2f);
+        var toy = Place("/Arcade/toycraw/Toy", 69.6f, -10.3f, 0.9f);   // where the claw goes down
         toy.tag = "Toy";
         toy.AddComponent<Rigidbody>();
         toy.AddComponent<SphereCollider>().radius = 0.1f;
+    }
+
+    // Things the player can take up near the start (each by the name the code compares), skis at the ski lift and a
+    // sand spot to dig (the hole is the child the player stands in).
+    static void BuildItems()
+    {
+        string[] names = { "Pistol", "Knife", "Syringe", "Bat", "Shovel", "Apple", "Onigiri", "FireWorks" };
+        for (int i = 0; i < names.Length; i++)
+        {
+            var item = Place("/Items/" + names[i], 2f + i, -8f, 0.1f);
+            item.AddComponent<Rigidbody>();
+            item.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
+        }
+        var pistol = Obj("/Items/Pistol");
+        pistol.AddComponent<weapon>();
+        Child(pistol, "gunFire", 0.05f);
+        var syringe = Obj("/Items/Syringe").AddComponent<Syringe>();
+        syringe.no = 2;
+        syringe.mname = "sleeping drug";
+        syringe.gameObject.AddComponent<MeshRenderer>();
+        Obj("/Items/FireWorks").AddComponent<FireWorks>();
+
+        var ski = Place("/Ski/Ski", 83f, -40f, 0.05f);
+        ski.AddComponent<Rigidbody>();
+        ski.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.1f, 1.6f);
+
+        var hole = Child(Place("/Park/Sand", -5f, -10f).AddComponent<Suna>().gameObject, "suna");
+        var sand = hole.AddComponent<BoxCollider>();
+        sand.isTrigger = true;
+        sand.size = new Vector3(2f, 1f, 2f);
     }
 
     // Main's Inspector values that the code reads and nothing assigns.
@@ -432,6 +469,10 @@ public static class SceneBuilder
             controller.height = 1.6f;
             controller.radius = 0.3f;
             go.AddComponent<LineRenderer>();
+            var reach = go.AddComponent<SphereCollider>();   // what the player comes near (Character.OnTriggerEnter)
+            reach.isTrigger = true;
+            reach.center = new Vector3(0f, 0.5f, 0f);
+            reach.radius = 0.6f;
         }
 
         // The animated model (mecanim) with its Animator, skin and bones.

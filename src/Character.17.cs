@@ -849,11 +849,201 @@ namespace Yandere
 		}
 
 		/// <summary>
-		/// The input step of Player() (Character.15.cs), which resets the joypad clicks after it.
+		/// The input step of Player() (Character.15.cs), which resets the joypad clicks after it:
+		/// the sticks, then the pad buttons of the player on foot or riding (README's controls).
+		/// A vending machine within 1 m reads A itself.
 		/// </summary>
 		void Player2()
 		{
 			PlayerControl();
+			if(no != playerNo || type >= 50 || Main.Auto || wait || sleep || freeze || isCommunicate || isStateEat)
+				return;
+			if(informationWindow)
+				information(informationNo);
+			if(autoBender(drink, "Cola") || autoBender(drink2, "Milk") || autoBender(drink3, "water_bottle") || autoBender(drink4, "drink"))
+				return;
+			if(main.buttonA())
+				playerAct();
+			else if(main.buttonB())
+				playerUse();
+			else if(main.buttonX())
+				playerLetGo();
+			else if(main.buttonY())
+			{
+				informationWindow = !informationWindow;
+				informationNo = lookableNearestNo >= 0 ? lookableNearestNo : no;
+			}
+			else if(main.buttonL() && !isMobile)
+				isCrouch = !isCrouch;
+		}
+
+		// A: get off, ride the ski lift, take skis off, use or pick up what is near, drag a body,
+		// board a vehicle, or talk to the one nearest.
+		void playerAct()
+		{
+			if(isMobile)
+			{
+				getOff();
+				AimWeaponOff();
+				anim.SetBool("SitDown", false);
+				return;
+			}
+			if(Vector3.Distance(transform.root.position, main.liftStart.transform.position) < 2f)
+			{
+				StartCoroutine(moveLift());
+				return;
+			}
+			if(Vector3.Distance(transform.root.position, main.liftGoal.transform.position) < 2f)
+			{
+				StartCoroutine(moveLift2());
+				return;
+			}
+			if(isSki)
+			{
+				transform.parent = null;
+				isSki = false;
+				skiRb = null;
+				return;
+			}
+			if(pickupItemObj != null)
+			{
+				CrawTrigger craw = pickupItemObj.GetComponentInChildren<CrawTrigger>();
+				if(pickupItemObj.name == "Ski")
+				{
+					transform.SetParent(pickupItemObj.transform);
+					skiRb = pickupItemObj.GetComponent<Rigidbody>();
+					isSki = true;
+				}
+				else if(craw != null && craw.crawState == 0)
+					craw.StartCoroutine(craw.ToyCrawMoving());
+				else if(noPickup() && holdItem == null)
+				{
+					holdItem = pickupItemObj;
+					itemPickup();
+					if(isAimWeapon())
+						AimWeaponOn();
+					if(noPickupItem())
+						StartCoroutine(stateEat());
+					pickupItemObj = null;
+				}
+				return;
+			}
+			int dead = GetNearestDead();
+			if(holdItem == null && isDrag < 0 && dead >= 0 && getDistance(dead) <= 1.5f)
+			{
+				dragConnect(dead, Main.chcc[dead].playerHead.name);
+				isDrag = dead;
+				isCrouch = true;
+				return;
+			}
+			for(int i = 0; i < mobiles.Length; i++)
+			{
+				if(mobiles[i] != null && main.mobiles[i] == -1 && Vector3.Distance(transform.position, mobiles[i].transform.position) <= 2f)
+				{
+					mobileRide(i);
+					return;
+				}
+			}
+			int t = lookableNearestNo;
+			if(t >= 0 && Main.chcc[t].Talkable2(no))
+			{
+				if(Main.English) startTalk2(t, "Can we talk?");
+				else startTalk2(t, "お話しよう");
+				Main.chcc[t].startTalk2(no, string.Empty);
+				main.talkWindow.SetActive(true);
+				main.PanelImage.enabled = true;
+			}
+		}
+
+		// B: fire the helicopter's weapon, or use the held item.
+		void playerUse()
+		{
+			int near = GetNearestHuman();
+			bool close = near >= 0 && getDistance(near) <= 1f;
+			if(isMobile && mobileNo == 4)
+			{
+				if(weaponNo == 0 ? reload > 0 : magazine > 0)
+					heliFire();
+			}
+			else if(holdItem == null)
+				return;
+			else if(isAimWeapon())
+			{
+				fire();
+				playSound(main.se2);
+				anim.SetTrigger("Fire");
+			}
+			else if(holdItem.name == "sball" || holdItem.name == "vball" || holdItem.name == "bball")
+				StartCoroutine(shootBall(0.4f));
+			else if(holdItem.name == "Racket")
+				StartCoroutine(serveTennis(0.4f));
+			else if(holdItem.name == "Bat" && main.inBatterBox)
+				StartCoroutine(bat0Swing());
+			else if(holdItem.name == "Shovel" && sunaObj != null)
+				StartCoroutine(DigFill());
+			else if(close && (holdItem.name == "Syringe" || holdItem.name == "Knife" || holdItem.name == "tacticKnife"))
+			{
+				freeze = Main.chcc[near].freeze = true;
+				StartCoroutine(holdItem.name == "Syringe" ? SyringeAttack(near) : KnifeAttack(near));
+			}
+			else if(isSwingWeapon())
+			{
+				anim.SetTrigger("Swing");
+				setNowSwing();
+			}
+			else if(isDrink(holdItem))
+				StartCoroutine(stateDrink());
+			else if(isFoods(holdItem))
+				StartCoroutine(stateEat());
+			else if(holdItem.GetComponent<tray>())
+				StartCoroutine(stateEat2());
+		}
+
+		// X: switch the helicopter's weapon, throw the dragged body, or let the held item go.
+		void playerLetGo()
+		{
+			if(isMobile && mobileNo == 4)
+				weaponNo = (weaponNo + 1) % 3;
+			else if(isDrag >= 0)
+				StartCoroutine(BodyThrow());
+			else if(isAimWeapon())
+				gunDrop();
+			else if(isCrouch)
+				StartCoroutine(ItemRolling());
+			else
+				StartCoroutine(ItemDrop(false));
+		}
+
+		// What the player comes near: a sand spot to dig, or a thing to use or pick up (one on
+		// noPickup's list, or a loose item with a body). The player's own things and people are not.
+		void OnTriggerEnter(Collider other)
+		{
+			if(no != playerNo || other.transform.IsChildOf(transform) || other.GetComponentInParent<Character>() != null)
+				return;
+			Suna suna = other.GetComponentInParent<Suna>();
+			GameObject was = pickupItemObj;
+			pickupItemObj = other.gameObject;
+			if(suna != null)
+			{
+				triggerItemObj = other.gameObject;
+				sunaObj = suna;
+				pickupItemObj = was;
+			}
+			else if(noPickup() && (other.attachedRigidbody == null || other.attachedRigidbody.isKinematic))
+				pickupItemObj = was;
+		}
+
+		void OnTriggerExit(Collider other)
+		{
+			if(no != playerNo)
+				return;
+			if(other.gameObject == triggerItemObj)
+			{
+				triggerItemObj = null;
+				sunaObj = null;
+			}
+			if(other.gameObject == pickupItemObj)
+				pickupItemObj = null;
 		}
 	}
 }

@@ -264,6 +264,28 @@ namespace Yandere
 			Baloon.transform.rotation = Quaternion.LookRotation(Baloon.transform.position - Camera.main.transform.position);
 		}
 
+		// The player steps off the vehicle where it stands; a lover riding behind is set down behind it.
+		void getOff () {
+			gameObject.transform.parent = null;
+			transform.position = Mobile.transform.position;
+			isMobile = false;
+			mobileNo = -1;
+			stopSound ();
+			if (lover >= 0 && Main.ch[lover].transform.parent!=null) {
+				Main.ch [lover].transform.parent = null;
+				Main.ch [lover].transform.position = Mobile.transform.position - Mobile.transform.forward*1.5f;
+				Main.chcc [lover].anim.SetBool ("SitDown", false);
+				Main.chcc [lover].freeze = false;
+				Main.chcc [lover].wait = false;
+				if(Main.English){
+					Main.chcc [lover].showTalkText ("Oh!\nno!!!");
+				}else{
+					Main.chcc [lover].showTalkText ("うわーー!");
+				}
+				Main.chcc [lover].LookAtNow (no);
+			}
+		}
+
 		public void kill(Vector3 forward,float attackpower, float delay){//Perform a killing motion
 			if (isDead) {
 				return;
@@ -309,24 +331,7 @@ namespace Yandere
 				mobileNo = -1;
 			}
 			if (no == playerNo && isMobile) {			
-				gameObject.transform.parent = null;
-				transform.position = Mobile.transform.position;
-				isMobile = false;
-				mobileNo = -1;
-				stopSound ();
-				if (lover >= 0 && Main.ch[lover].transform.parent!=null) {
-					Main.ch [lover].transform.parent = null;
-					Main.ch [lover].transform.position = Mobile.transform.position - Mobile.transform.forward*1.5f;
-					Main.chcc [lover].anim.SetBool ("SitDown", false);
-					Main.chcc [lover].freeze = false;
-					Main.chcc [lover].wait = false;
-					if(Main.English){
-						Main.chcc [lover].showTalkText ("Oh!\nno!!!");
-					}else{
-						Main.chcc [lover].showTalkText ("うわーー!");
-					}
-					Main.chcc [lover].LookAtNow (no);
-				}
+				getOff ();
 			}
 			if (Main.chcc[2].isDakko==no) {
 				transform.parent = null;

@@ -829,11 +829,11 @@ namespace Yandere
 
                         if (Main.English)
                         {
-                            showTalkText("What are you up to?");
+                            Main.chcc[i].showTalkText("What are you up to?");
                         }
                         else
                         {
-                            showTalkText("なにやってるの！？");
+                            Main.chcc[i].showTalkText("なにやってるの！？");
                         }
                         Main.chcc[i].murderNo = no;
                         Main.chcc[i].goal = Main.ch[no];

@@ -1,0 +1,204 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Yandere.Tests
+{
+    // The player's pad buttons (Character.Player2) on what the scene holds: vehicles, the ski lift, items, weapons,
+    // bodies, the sand spot, talks and the claw crane.
+    public class PadTests
+    {
+        // A started game whose first 5 s (no harm taken) have passed, with the player put at a spot.
+        static Character PlayerAt(Vector3 spot)
+        {
+            var main = Game.Start();
+            Engine.Run(6f);
+            var player = Main.chcc[main.playerNo];
+            player.transform.position = spot;
+            Engine.Run(0.1f);
+            return player;
+        }
+
+        // Lets go of what the player holds and takes up the item lying at x in the row by the start.
+        static void TakeUp(Character player, float x)
+        {
+            Press("X");
+            player.transform.position = new Vector3(x, 0f, -8f);
+            Engine.Run(0.2f);
+            Press("A");
+        }
+
+        static void Press(string button, float then = 0.1f)
+        {
+            Input.Press(button);
+            Engine.Step(0.02f);
+            Engine.Run(then);
+        }
+
+        // J17: A by the Jeep boards it, the stick drives it, A gets off where it stands.
+        [Fact]
+        public void ABoardsTheJeepTheStickDrivesItAndAGetsOff()
+        {
+            var player = PlayerAt(new Vector3(-1f, 0f, -25f));
+            Transform jeep = GameObject.Find("/Mobiles/Jeep").transform;
+            Press("A");
+            Assert.True(player.isMobile);
+            Assert.Same(jeep, player.transform.parent);
+            Input.SetAxis("Vertical", 1f);
+            Engine.Run(2f);
+            Input.SetAxis("Vertical", 0f);
+            Assert.True(jeep.position.z > -20f);
+            Press("A");
+            Assert.False(player.isMobile);
+            Assert.Null(player.transform.parent);
+            Assert.Equal(jeep.position, player.transform.position);
+            Assert.Empty(Engine.Exceptions);
+        }
+        // J17: in the helicopter R held lifts it, B fires its gun, X switches to rockets, which B fires too.
+        [Fact]
+        public void InTheHelicopterRLiftsBFiresAndXSwitchesTheWeapon()
+        {
+            var player = PlayerAt(new Vector3(5f, 0f, -25f));
+            Press("A");
+            Assert.Equal(4, player.mobileNo);
+            Input.SetButton("R", true);
+            Engine.Run(1f);
+            Input.SetButton("R", false);
+            Assert.InRange(player.Mobile.transform.position.y, 4f, 6f);
+            Press("B");
+            Assert.Equal(299, player.reload);
+            Press("X");
+            Press("B", 0f);
+            Assert.Equal((1, 9), (player.weaponNo, player.magazine));
+            Assert.NotNull(GameObject.Find("Rocket"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J17: A at the ski lift's foot carries the player up to its top.
+        [Fact]
+        public void AAtTheSkiLiftCarriesThePlayerToTheTop()
+        {
+            var player = PlayerAt(new Vector3(80f, 0f, -41f));
+            Press("A", 12f);
+            Assert.Equal(GameObject.Find("/Ski/liftGoal").transform.position, player.transform.position);
+            Assert.False(player.freeze);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J18: A on an apple takes it up and eats it: hunger falls by 50 and the apple is gone. A at a vending machine
+        // buys: 120 less money and the product comes out.
+        [Fact]
+        public void AEatsAnAppleAndBuysAtTheVendingMachine()
+        {
+            var player = PlayerAt(new Vector3(7f, 0f, -8f));
+            player.hungry = 80f;
+            Press("A");
+            Assert.Equal("Apple", player.holdItem.name);
+            Engine.Run(6.5f);
+            Assert.Equal(30f, player.hungry, 0);
+            Assert.Null(player.holdItem);
+
+            player.transform.position = new Vector3(15f, 0f, -1.5f);
+            float money = player.money;
+            Press("A");
+            Assert.Equal(money - 120f, player.money);
+            Assert.NotNull(GameObject.Find("Cola"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J19: the pistol taken up with A fires with B: the student in front loses HP. The syringe and the knife on a
+        // student within 1 m: sleep after the injection, a stab after 3.2 s.
+        [Fact]
+        public void TheGunShootsTheSyringePutsToSleepAndTheKnifeStabs()
+        {
+            var player = PlayerAt(new Vector3(2f, 0f, -8f));
+            var two = Main.chcc.Where(c => c.no != player.no && c.type == 0).Take(2).ToArray();
+            Press("A");
+            Assert.Equal(30, player.reload);
+            two[0].transform.position = new Vector3(2f, 0f, -4f);
+            two[0].freeze = true;
+            Engine.Run(0.2f);
+            Press("B", 0.5f);
+            Assert.True(two[0].hp < 100f);
+            Assert.Equal(29, player.reload);
+
+            TakeUp(player, 4f);
+            Assert.Equal("Syringe", player.holdItem.name);
+            two[1].transform.position = player.transform.position + player.transform.forward * 0.8f;
+            Press("B", 1.7f);
+            Assert.Equal("I injected sleeping drug", player.fukidasi.text);
+            Engine.Run(5f);
+            Assert.True(two[1].sleep);
+
+            TakeUp(player, 3f);
+            Assert.Equal("Knife", player.holdItem.name);
+            two[1].transform.position = player.transform.position + player.transform.forward * 0.8f;
+            float hp = two[1].hp;
+            Press("B", 3.5f);
+            Assert.True(two[1].hp < hp);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J20: A by a body drags it, X throws it; the shovel digs the sand spot in five B presses and five more fill it,
+        // burying the body lying there.
+        [Fact]
+        public void ABodyIsDraggedAndThrownAndTheShovelBuriesOne()
+        {
+            var player = PlayerAt(new Vector3(-5f, 0f, -12f));
+            var two = Main.chcc.Where(c => c.no != player.no && c.type == 0).Take(2).ToArray();
+            two[0].transform.position = player.transform.position + Vector3.right;
+            two[0].kill(Vector3.forward, 1f, 0f);
+            Engine.Run(1f);
+            Press("A");
+            Assert.Equal(two[0].no, player.isDrag);
+            Press("X", 1f);
+            Assert.Equal(-1, player.isDrag);
+
+            TakeUp(player, 6f);
+            Assert.Equal("Shovel", player.holdItem.name);
+            player.transform.position = new Vector3(-5f, 0f, -10f);
+            two[1].transform.position = new Vector3(-4f, 0f, -10f);
+            two[1].kill(Vector3.forward, 1f, 0f);
+            Engine.Run(0.2f);
+            var sand = GameObject.Find("/Park/Sand").GetComponent<Suna>();
+            for (int i = 0; i < 5; i++) Press("B", 1.1f);
+            Assert.True(sand.flag);
+            for (int i = 0; i < 5; i++) Press("B", 1.1f);
+            Assert.False(sand.flag);
+            Assert.True(two[1].isExit);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J07: A by a student starts a talk: both talk and the talk window opens.
+        [Fact]
+        public void AByAStudentStartsATalk()
+        {
+            var player = PlayerAt(new Vector3(0f, 0f, -10f));
+            var s = Main.chcc.First(c => c.no != player.no && c.type == 0);
+            s.transform.position = player.transform.position + Vector3.forward * 0.6f;
+            s.wait = true;      // stays on the spot
+            Engine.Run(0.4f);
+            Press("A");
+            Assert.Equal(s.no, player.talkingNo);
+            Assert.Equal(player.no, s.talkingNo);
+            Assert.True(GameObject.Find("/Canvas/TalkWindow") != null);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J37: A at the claw crane starts a play: the claw goes to the toy, takes it up and carries it home.
+        [Fact]
+        public void AAtTheClawCraneCatchesTheToy()
+        {
+            var player = PlayerAt(new Vector3(70f, 0f, -8.5f));
+            var crane = GameObject.Find("/Arcade/toycraw").GetComponentInChildren<CrawTrigger>();
+            var toy = GameObject.Find("/Arcade/toycraw/Toy");
+            Press("A");
+            Assert.Equal(1f, crane.crawState);
+            Engine.Run(60f);
+            Assert.Equal(0f, crane.crawState);
+            Assert.Equal("Untagged", toy.tag);
+            Assert.InRange(toy.transform.position.x, 70.35f, 70.45f);   // the claw's home, 0.4 across the machine
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}
