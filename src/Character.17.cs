@@ -872,6 +872,8 @@ namespace Yandere
 			{
 				informationWindow = !informationWindow;
 				informationNo = lookableNearestNo >= 0 ? lookableNearestNo : no;
+				if(!informationWindow)
+					Text.text = string.Empty;
 			}
 			else if(main.buttonL() && !isMobile)
 				isCrouch = !isCrouch;

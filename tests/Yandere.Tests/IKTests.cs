@@ -40,7 +40,9 @@ namespace Yandere.Tests
         {
             var main = Game.Start();
             var player = Main.chcc[main.playerNo];
-            typeof(Character).GetMethod("mobileRide", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(player, new object[] { 4 });
+            player.transform.position = player.mobiles[4].transform.position + Vector3.right;
+            Engine.Step();
+            Input.Press("A");   // boards
             Engine.Run(0.1f);
             Assert.True(player.crosshair2.enabled && !player.crosshair.enabled);
             Assert.Equal((Vector2)player.mainCamera.WorldToScreenPoint(player.gunTarget.position), (Vector2)player.crosshair2.rectTransform.position);

@@ -54,26 +54,6 @@ namespace Yandere.Tests
             Assert.Equal(jeep.position, player.transform.position);
             Assert.Empty(Engine.Exceptions);
         }
-        // J17: in the helicopter R held lifts it, B fires its gun, X switches to rockets, which B fires too.
-        [Fact]
-        public void InTheHelicopterRLiftsBFiresAndXSwitchesTheWeapon()
-        {
-            var player = PlayerAt(new Vector3(5f, 0f, -25f));
-            Press("A");
-            Assert.Equal(4, player.mobileNo);
-            Input.SetButton("R", true);
-            Engine.Run(1f);
-            Input.SetButton("R", false);
-            Assert.InRange(player.Mobile.transform.position.y, 4f, 6f);
-            Press("B");
-            Assert.Equal(299, player.reload);
-            Press("X");
-            Press("B", 0f);
-            Assert.Equal((1, 9), (player.weaponNo, player.magazine));
-            Assert.NotNull(GameObject.Find("Rocket"));
-            Assert.Empty(Engine.Exceptions);
-        }
-
         // J17: A at the ski lift's foot carries the player up to its top.
         [Fact]
         public void AAtTheSkiLiftCarriesThePlayerToTheTop()

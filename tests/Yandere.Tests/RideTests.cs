@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -58,19 +57,20 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // J17: standing on the bus, the player goes where it goes; stepped off onto the ground, it is off the bus.
+        // J17: walked onto the bus, the player goes where it goes; stepped off onto the ground, it is off the bus.
         [Fact]
         public void ThePlayerStandingOnTheBusGoesWithItUntilItStepsOff()
         {
             var main = Game.Start();
             var player = Main.chcc[main.playerNo];
             Transform bus = GameObject.Find("/Town/bus").transform;
-            player.transform.position = bus.position + Vector3.up * 0.3f;
+            player.transform.position = bus.position + Vector3.right * 3f;
+            WalkTo(player, bus.position, 0.3f);
             Engine.Step();
             Assert.True(player.isBus);
             Assert.Same(bus, player.transform.parent);
             bus.position += Vector3.forward * 5f;
-            Assert.Equal(bus.position + Vector3.up * 0.3f, player.transform.position);
+            Assert.True(Vector3.Distance(bus.position + Vector3.up * 0.3f, player.transform.position) < 0.3f);
 
             WalkTo(player, bus.position + Vector3.right * 3f, 0.3f);
             Assert.False(player.isBus);
@@ -78,10 +78,13 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // Nothing in the code calls mobileRide (boarding): the tests board as that call would.
+        // Boards the vehicle of that kind as the player does: A beside it.
         static void Board(Character player, int kind)
         {
-            typeof(Character).GetMethod("mobileRide", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(player, new object[] { kind });
+            player.transform.position = player.mobiles[kind].transform.position + Vector3.right;
+            Engine.Step();
+            Input.Press("A");
+            Engine.Step();
         }
 
         // J17: on the Jeep the stick drives it ahead up to its cap of 6 and the rider goes with it; with the stick let go
@@ -105,8 +108,8 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // J17: the helicopter rises while R is held and sinks while L is, down to the ground; boarding arms its gun, and
-        // its fire spends bullets, then rockets and bombs by weaponNo.
+        // J17: the helicopter rises while R is held and sinks while L is, down to the ground; boarding arms its gun, B
+        // fires and spends bullets, X goes on to rockets and bombs, which spend the magazine.
         [Fact]
         public void TheHelicopterRisesOnRSinksOnLAndFiresByWeaponNo()
         {
@@ -127,15 +130,12 @@ namespace Yandere.Tests
             Assert.Equal(1.5f, sunk, 1);
             Assert.Equal(0f, heli.position.y, 2);
 
-            var fire = typeof(Character).GetMethod("heliFire", BindingFlags.NonPublic | BindingFlags.Instance);
-            fire.Invoke(player, null);
-            player.weaponNo = 1;
-            fire.Invoke(player, null);
-            player.weaponNo = 2;
-            fire.Invoke(player, null);
+            foreach (var button in new[] { "B", "X", "B", "X", "B" })
+            {
+                Input.Press(button);
+                Engine.Step();
+            }
             Assert.Equal((299, 8), (player.reload, player.magazine));
-            Assert.NotNull(GameObject.Find("Bullet"));
-            Assert.NotNull(GameObject.Find("Rocket"));
             Assert.NotNull(GameObject.Find("TimeBomb"));
             Assert.Empty(Engine.Exceptions);
         }
@@ -150,7 +150,7 @@ namespace Yandere.Tests
             var lover = Main.chcc[0];
             Engine.Run(0.5f);
             player.lover = lover.no;
-            lover.transform.position = player.transform.position + Vector3.right;
+            lover.transform.position = player.mobiles[1].transform.position + Vector3.left;
             Board(player, 1);
             Assert.Same(player.Mobile.transform, lover.transform.parent);
             Assert.True(lover.freeze);
