@@ -4,7 +4,9 @@
 //   press <A|B|X|Y|L|R>      press a pad button for one frame
 //   hold <button> <on|off>   hold a pad button down or let it go
 //   click <path>             click the UI button at that path ("/Canvas/TalkWindow/Button1")
-//   state                    one line per character: number, state, position; then the camera's position
+//   type <path> <text>       type a line into the text field at that path ("/Canvas/Chat/InputField hello")
+//   state                    one line per character: number, state, position; then the camera's position and
+//                            each door's leaves (local x of a sliding leaf, angle of a swinging one)
 //   quit
 // Set YANDERE_PRINT_SOUND=1 to see the sounds played.
 using System;
@@ -33,7 +35,7 @@ static class Program
             string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0) continue;
             if (w[0] == "quit") break;
-            if (!Run(w)) Console.WriteLine("error: " + line.Trim() + " (commands: wait, stick, press, hold, click, state, quit)");
+            if (!Run(w)) Console.WriteLine("error: " + line.Trim() + " (commands: wait, stick, press, hold, click, type, state, quit)");
         }
     }
 
@@ -64,6 +66,9 @@ static class Program
             case "click":
                 if (w.Length < 2) return false;
                 return Click(string.Join(" ", w.Skip(1)));
+            case "type":
+                if (w.Length < 2) return false;
+                return Type(w[1], string.Join(" ", w.Skip(2)));
             case "state":
                 if (w.Length != 1) return false;
                 foreach (var c in UnityEngine.Object.FindObjectsOfType<Yandere.Character>().OrderBy(c => c.no))
@@ -73,6 +78,9 @@ static class Program
                 }
                 Vector3 cam = Camera.main.transform.position;
                 Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "camera ({0:F1}, {1:F1}, {2:F1})", cam.x, cam.y, cam.z));
+                foreach (var d in UnityEngine.Object.FindObjectsOfType<Yandere.DoorOpen>()) Door("x", d.doorL, d.doorR);
+                foreach (var d in UnityEngine.Object.FindObjectsOfType<DoorOpen2>()) Door("angle", d.door);
+                foreach (var d in UnityEngine.Object.FindObjectsOfType<DoorOpen3>()) Door("angle", d.doorL, d.doorR);
                 return true;
         }
         return false;
@@ -99,6 +107,29 @@ static class Program
         Engine.Step(Frame);
         return true;
     }
+
+    // A line typed into a text field that is on screen (the whole line at once, as a paste).
+    static bool Type(string path, string text)
+    {
+        Transform t = Lookup(path);
+        InputField field = t == null ? null : t.GetComponent<InputField>();
+        if (field == null || !field.isActiveAndEnabled) Console.WriteLine("error: no text field shown at " + path);
+        else field.text = text;
+        return true;
+    }
+
+    // One line per leaf of a door: its path and local x (sliding) or angle about y (swinging).
+    static void Door(string measure, params GameObject[] leaves)
+    {
+        foreach (var leaf in leaves)
+        {
+            Transform t = leaf.transform;
+            float v = measure == "x" ? t.localPosition.x : t.localEulerAngles.y;
+            Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "door {0} {1} {2:F2}", Path(t), measure, v));
+        }
+    }
+
+    static string Path(Transform t) { return t.parent == null ? "/" + t.name : Path(t.parent) + "/" + t.name; }
 
     // The object at an absolute path ("/Root/Child/..."), shown or not.
     static Transform Lookup(string path)

@@ -142,11 +142,22 @@ public static class SceneBuilder
         Label("/Canvas/Ghost/Button/Text");
         AddButton("/Canvas/Ghost/Button", () => main.webPosSendNow(main.env1.chatUserName));   // "Position Update"
         Label("/Canvas/Ghost/Button (1)/Text");
+        // Lines typed into the text fields: a chat line, the name a "come here" order goes to, the lottery guess at
+        // the shrine.
+        var chatLine = Obj("/Canvas/Chat/InputField").AddComponent<InputField>();
+        AddButton("/Canvas/Chat/Send", () => main.chatSend(chatLine));
+        var target = Obj("/Canvas/Ghost/InputField").AddComponent<InputField>();
+        AddButton("/Canvas/Ghost/Command", () => main.cmdSend(target));
+        var guess = Obj("/Canvas/Kuji/InputField").AddComponent<InputField>();
+        AddButton("/Canvas/Kuji/Buy", () => main.buyKuji(guess));
 
         // Panels the code opens itself start hidden.
         Label("/Canvas/Mission/Text");
         Obj("/Canvas/Mission/ScrollView/Content");
         Obj("/Canvas/Mission").SetActive(false);
+        // The mission list's button; loadMission is private, so it is found by name (as the talk window's below).
+        MethodInfo missions = typeof(Main).GetMethod("loadMission", BindingFlags.Instance | BindingFlags.NonPublic);
+        AddButton("/Canvas/TopMenu/Mission", () => missions.Invoke(main, null));
 
         // The talk window's buttons call Main.talkWindowButtonClick(n); the method is private, so it is found by name,
         // as a persistent onClick call finds its method.
@@ -479,9 +490,9 @@ public static class SceneBuilder
             c.myBag.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.3f, 0.1f);
         }
 
-        // The balloon over the head: speech bubble, face marks, the name plate.
+        // The balloon over the head: speech bubble and face marks (hidden till the code shows them), the name plate.
         var ui = Child(go, "characterUI", 2f);
-        foreach (var name in new[] { "FukidasiImage", "SmileImage", "NamidaImage", "WarnImage" }) Child(ui, name, 0f).AddComponent<SpriteRenderer>();
+        foreach (var name in new[] { "FukidasiImage", "SmileImage", "NamidaImage", "WarnImage" }) Child(ui, name, 0f).AddComponent<SpriteRenderer>().enabled = false;
         foreach (var name in new[] { "FukidasiText", "StatusText", "StatusTextOutline" }) Child(ui, name, 0f).AddComponent<TextMesh>();
         Child(go, "HeartParticle", 1.8f).AddComponent<ParticleSystem>();
         Child(go, "RIK", 1f);

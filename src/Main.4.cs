@@ -256,6 +256,7 @@ namespace Yandere
 
 		private void loadMission()
         {
+			SetActive(canvas, "Mission", true);
 			if (English)
 			{
 				GameObject.Find("/Canvas/Mission/Text").GetComponent<Text>().text = "Get the rewards from the principal in the teacher room";
@@ -265,7 +266,6 @@ namespace Yandere
 				GameObject.Find("/Canvas/Mission/Text").GetComponent<Text>().text = "達成報酬は職員室で校長より受け取れます";
 			}
 			
-			SetActive(canvas, "Mission", true);
 			GameObject content = GameObject.Find("/Canvas/Mission/ScrollView/Content");
 			for(int i = 0; i < missionJ.Length; i += 3)
             {
@@ -469,6 +469,36 @@ namespace Yandere
 		public void webBuyKuji(string value)
 		{
 			StartCoroutine(HttpGetKuji("http://almetix.example/kuji.cgi?act=kuji&val=" + value));
+		}
+
+		//チャット欄の1行を送信 (空の行は送らない)
+		public void chatSend(InputField field)
+		{
+			if (field.text == string.Empty) return;
+			webChat(env1.chatUserName, field.text);
+		}
+
+		//名前を入れた相手に、自分のいる所へ来る命令を送信
+		public void cmdSend(InputField field)
+		{
+			if (field.text == string.Empty) return;
+			webCmdSend(env1.chatUserName, field.text, ch[2].transform.position.x.ToString("N1") + "," + ch[2].transform.position.y.ToString("N1") + "," + ch[2].transform.position.z.ToString("N1"));
+		}
+
+		//神社で数を入れておみくじ購入 (連続挑戦は１時間後から)
+		public void buyKuji(InputField field)
+		{
+			int guess;
+			if (!int.TryParse(field.text, out guess)) return;
+			if ((long)(System.DateTime.Now - new System.DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds < env1.kujiTimer2)
+			{
+				chcc[reimuNo].showTalkText(English ? "Next try\nin an hour" : "連続挑戦は１時間後から");
+				return;
+			}
+			kujiNumber = guess;
+			chcc[2].wait = chcc[2].isKuji = true;
+			chcc[reimuNo].wait = chcc[reimuNo].isKuji = true;
+			webBuyKuji(guess.ToString());
 		}
 
 		//おみくじ番号取得
@@ -791,7 +821,7 @@ namespace Yandere
 								{									
 									if (fn2[1] != env1.uniqueStr)
 									{
-										this.GetComponent<MainMenu>().doCommand(ch[m], chcc[m],fn2[1], readData[z * 2 + 1]);
+										if (this.GetComponent<MainMenu>().doCommand(ch[m], chcc[m],fn2[1], readData[z * 2 + 1])) StartCoroutine(CmdUnsetUpdateNow(readData[z * 2 + 1]));
 									}
 								}
 							}

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
@@ -7,20 +6,18 @@ namespace Yandere {
 /// Online side of the main menu, on the Main object. Main polls the shared room and hands each
 /// record to this component: UserUpdate gives other players' positions to the characters that
 /// stand in for them (isDataOn), CmdUpdate gives orders to the character the own chat name is
-/// set on (doCommand). Both records are "x,y,z,rotY,sex,hairNo,cosNo,megane,isItemHave,speed"
-/// as Main.webPosSendNow writes it.
+/// set on (doCommand). A position is "x,y,z,rotY,sex,hairNo,cosNo,megane,isItemHave,speed" as
+/// Main.webPosSendNow writes it, an order "target<>x,y,z" as Main.cmdSend writes it.
 /// </summary>
 public class MainMenu : MonoBehaviour {
 	// Online name per character number; character m stands in for the player named profiles[m].
 	// Main reads a name only when it has 5 characters at most.
 	public string[] profiles;
 
-	// The last order taken from each sender (its unique key), so one order is carried out once
-	// although Main hands it over at every poll.
-	Dictionary<string, string> lastCommand = new Dictionary<string, string>();
-
-	// Main reads profiles[m] for every character number, so there is a name, empty if unset, for each.
+	// The names saved in the settings (env1.profiles), else the scene's. Main reads profiles[m] for
+	// every character number, so there is a name, empty if unset, for each.
 	void Start() {
+		if (GetComponent<Main>().env1.profiles != null) profiles = GetComponent<Main>().env1.profiles;
 		if (profiles == null || profiles.Length < Main.ch.Count) System.Array.Resize(ref profiles, Main.ch.Count);
 		for (int i = 0; i < profiles.Length; i++) {
 			if (profiles[i] == null) profiles[i] = string.Empty;
@@ -33,6 +30,7 @@ public class MainMenu : MonoBehaviour {
 	/// body and hands stay its own.
 	/// </summary>
 	public void isDataOn(string[] data, GameObject chObj, Character c) {
+		if (!named(c)) return;
 		Vector3 pos;
 		float rotY, speed;
 		int hairNo, cosNo, megane;
@@ -52,19 +50,24 @@ public class MainMenu : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A move order (CmdUnsetUpdateNow: "移動命令"): the character walks to the position at the
-	/// head of the order, as one called over does (state 21, Call), and waits there. A repeat of
-	/// the sender's last order is skipped.
+	/// A move order (CmdUnsetUpdateNow: "移動命令"), "target<>x,y,z" as Main.cmdSend sends it: when
+	/// it is addressed to the own chat name, the character walks to the position, as one called
+	/// over does (state 21, Call), and waits there. True when it was carried out (Main then clears
+	/// it on the server); another record, such as a plain position, is left alone.
 	/// </summary>
-	public void doCommand(GameObject chObj, Character c, string sender, string command) {
-		string last;
-		if (lastCommand.TryGetValue(sender, out last) && last == command) return;
-		lastCommand[sender] = command;
+	public bool doCommand(GameObject chObj, Character c, string sender, string command) {
+		string[] order = command.Split(new[] { "<>" }, System.StringSplitOptions.None);
 		Vector3 pos;
-		if (!toVector(command.Split(','), out pos)) return;
+		if (!named(c) || order.Length != 2 || order[0] != GetComponent<Main>().env1.chatUserName || !toVector(order[1].Split(','), out pos)) return false;
 		c.reportNo = -1;	// nobody to look at when it gets there
 		c.goalPos = pos;
 		c.newGoal0(21, null);
+		return true;
+	}
+
+	// Only a character with a name stands in for a player; the own player is never moved.
+	bool named(Character c) {
+		return profiles[c.no] != string.Empty && c.no != GetComponent<Main>().playerNo;
 	}
 
 	// Numbers are read with '.' as the decimal mark, as the sender writes them in most cultures.

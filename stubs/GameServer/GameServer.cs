@@ -140,7 +140,8 @@ public class GameServer : IDisposable
                     Room(positions, no)[v[0]] = v[1];
                     return "ok";
                 }
-                if (act == "pos") return string.Join("#", Room(positions, no).Select(p => p.Key + "#" + p.Value));
+                // The room's positions, then the commands waiting (set carries no room): sender:key#target<>text.
+                if (act == "pos") return string.Join("#", Room(positions, no).Select(p => p.Key + "#" + p.Value).Concat(commands.Select(c => c[0] + "#" + c[1] + "<>" + c[2])));
                 if (act == "set" && val != null)
                 {
                     // val: sender:key<>target<>text
@@ -151,7 +152,7 @@ public class GameServer : IDisposable
                 }
                 if (act == "unset" && val != null)
                 {
-                    commands.RemoveAll(c => c[2] == val);
+                    commands.RemoveAll(c => c[1] + "<>" + c[2] == val);   // val: target<>text as the list gave it
                     return "ok";
                 }
             }

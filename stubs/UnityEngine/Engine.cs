@@ -24,7 +24,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly MethodInfo integrate = typeof(Rigidbody).GetMethod("Integrate", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         static float fixedTime;
-        static int loading;
+        internal static int loading;
 
         // Exceptions thrown by scripts; like the engine, the loop logs them and goes on.
         public static readonly List<Exception> Exceptions = new List<Exception>();

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
+        public virtual bool enabled { get; set; } = true;
         Material[] shared = new Material[0];
         // Copies made by material/materials; they belong to this renderer and are not copied again.
         List<Material> owned = new List<Material>();

@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading.Tasks;
 using DataUseful;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Yandere.Tests
@@ -49,13 +50,18 @@ namespace Yandere.Tests
                 return client.GetStringAsync("http://almetix.example/" + query).Result;
         }
 
-        // The game with its saved settings for the room.
-        static Main Start(bool chat, int ghosts, params (int no, string name)[] profiles)
+        // The game with its saved settings for the room: Ai, with players' names on characters by number.
+        static Main Start(bool chat, int ghosts, params string[] profiles)
         {
-            SaveData.SetClass("env1", new Main.envData { chatOnOff = chat, ghostMax = ghosts, chatUserName = "Ai", chatRoomNo = 2 });
-            var main = Game.Start();
-            foreach (var p in profiles) main.GetComponent<MainMenu>().profiles[p.no] = p.name;
-            return main;
+            SaveData.SetClass("env1", new Main.envData { chatOnOff = chat, ghostMax = ghosts, chatUserName = "Ai", chatRoomNo = 2, profiles = profiles.Length > 0 ? profiles : null });
+            return Game.Start();
+        }
+
+        // A line typed into a text field, then its button clicked.
+        static void Send(string field, string text, string button)
+        {
+            GameObject.Find(field).GetComponent<InputField>().text = text;
+            GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
         }
 
         // Time up to the rooms' next poll (every 3 s) and its answer.
@@ -86,10 +92,11 @@ namespace Yandere.Tests
         }
 
         [Fact]
-        public void ChatPostsALineAndTheRoomsChatIsShownAndRefreshed()
+        public void ChatPostsATypedLineAndTheRoomsChatIsShownAndRefreshed()
         {
             var main = Start(true, 0);
-            main.webChat("Ai", "hello all");
+            Send("/Canvas/Chat/InputField", "", "/Canvas/Chat/Send");     // an empty line is not sent
+            Send("/Canvas/Chat/InputField", "hello all", "/Canvas/Chat/Send");
             Engine.Run(0.5f);
             Assert.Equal("Ai: hello all", main.ChatText.text);
 
@@ -100,37 +107,48 @@ namespace Yandere.Tests
         }
 
         [Fact]
-        public void ThePlayersPositionIsPostedAndAnotherPlayersIsAppliedToTheirGhost()
+        public void ThePlayersPositionIsPostedAndAnotherPlayersIsAppliedToTheCharacterNamedForThem()
         {
-            var main = Start(false, 1, (5, "Bob"), (6, "Cy"));
-            main.webPosSendNow("Ai");
+            var main = Start(false, 1, "", "", "", "", "", "Bob", "Cy");
+            GameObject.Find("/Canvas/Ghost/Button").GetComponent<Button>().onClick.Invoke();
             Other("share.cgi?act=pos&no=2&val=Bob%3Ak2<>5.0,0.0,-3.0,90.0,1,2,1,0,False,1.5");
             Other("share.cgi?act=pos&no=2&val=Cy%3Ak3<>6.0,0.0,-3.0");   // too few fields: skipped
-            Poll();
+            Other("share.cgi?act=pos&no=2&val=%3Ak4<>7.0,0.0,-3.0,90.0,1,2,1,0,False,1.5");   // no name: nobody's
+            Game.Run(5f, () => Main.chcc[5].hairNo == 2);   // the first poll's answer
 
             Assert.Contains("Ai:" + main.env1.uniqueStr + "#", Other("share.cgi?act=pos&no=2"));
             Assert.True(Vector3.Distance(new Vector3(5f, 0f, -3f), Main.ch[5].transform.position) < 1f);
             Assert.Equal(2, Main.chcc[5].hairNo);
             Assert.Equal(1, Main.chcc[5].cosNo);
             Assert.True(Vector3.Distance(new Vector3(6f, 0f, -3f), Main.ch[6].transform.position) > 1f);
+            Assert.DoesNotContain(Main.ch, c => Vector3.Distance(new Vector3(7f, 0f, -3f), c.transform.position) < 1f);
             Assert.Empty(Engine.Exceptions);
         }
 
         [Fact]
-        public void ACommandIsSentAndTheCharacterOfTheOwnNameIsOrderedToAnotherPlayersPlace()
+        public void AnOrderByNameIsSentAndOneToTheOwnNameMovesItsCharacterOnceButNeverThePlayer()
         {
-            var main = Start(false, 1, (7, "Ai"));
-            main.webCmdSend("Ai", "Bob", "come");
-            Other("share.cgi?act=pos&no=2&val=Bob%3Ak2<>5.0,0.0,-3.0,90.0,1,2,1,0,False,1.5");
-            Poll();
+            var main = Start(false, 1, "", "", "Ai", "", "", "", "", "Ai");
+            Send("/Canvas/Ghost/InputField", "Bob", "/Canvas/Ghost/Command");
+            Engine.Run(0.5f);
+            Assert.Contains("Ai:" + main.env1.uniqueStr + "#Bob<>0.0,0.0,-10.0", Other("share.cgi?act=pos&no=2"));
 
-            Assert.Contains("webApi success:ok", log.ToString());
+            Other("share.cgi?act=pos&no=2&val=Bob%3Ak2<>5.0,0.0,-3.0,90.0,1,2,1,0,False,1.5");   // a position orders nobody
+            Poll();
+            Assert.NotEqual(21, Main.chcc[7].state);
+            Other("share.cgi?act=set&val=Bob%3Ak2<>Ai<>5.0,0.0,-3.0");
+            Game.Run(5f, () => Main.chcc[7].state == 21);    // the next poll
+
+            Assert.Equal(21, Main.chcc[7].state);
             Assert.True(Vector3.Distance(new Vector3(5f, 0f, -3f), Main.chcc[7].goalPos) < 2.5f);
+            Assert.True(Vector3.Distance(new Vector3(0f, 0f, -10f), Main.ch[2].transform.position) < 0.1f);
+            Engine.Run(1f);
+            Assert.DoesNotContain("Ai<>", Other("share.cgi?act=pos&no=2"));     // cleared after it was carried out
             Assert.Empty(Engine.Exceptions);
         }
 
         [Fact]
-        public void TheLotteryAnswersUpperOrLowerForAFeeUntilTheGuessWinsThePrizeAndAnHoursWait()
+        public void TheLotteryAnswersUpperOrLowerForAFeeUntilTheGuessWinsThePrizeAndAnotherTryWaitsAnHour()
         {
             Other("kuji.cgi?act=kuji&val=101");
             var main = Start(true, 0);
@@ -138,20 +156,28 @@ namespace Yandere.Tests
             Assert.Equal(101, main.kujiNumber);
             Assert.Equal(1, main.kujiPrize);
 
-            var p = Main.chcc[2];
+            Character p = Main.chcc[2], reimu = Main.chcc[main.reimuNo];
             int lo = 1, hi = 100;
             for (int round = 0; round < 7; round++)
             {
                 int guess = (lo + hi) / 2, money = p.money;
                 main.kujiRet = null;
-                main.webBuyKuji(guess.ToString());
+                main.env1.kujiTimer2 = 0;     // an hour later
+                Send("/Canvas/Kuji/InputField", guess.ToString(), "/Canvas/Kuji/Buy");
+                Assert.True(p.isKuji && p.wait && reimu.isKuji && reimu.wait);
                 for (int i = 0; i < 100 && main.kujiRet == null; i++) Engine.Step();
-                Assert.Equal(main.kujiRet, Main.chcc[main.reimuNo].fukidasi.text);
+                Assert.Equal(main.kujiRet, reimu.fukidasi.text);
+                if (round == 0)
+                {
+                    Engine.Run(8.1f);
+                    Assert.False(p.isKuji || p.wait || reimu.isKuji || reimu.wait);
+                }
                 if (main.kujiRet.StartsWith("Correct!"))
                 {
                     Assert.Equal(money + 2000 + main.kujiPrize * 100, p.money);
                     break;
                 }
+                Assert.EndsWith("\n" + guess, main.kujiRet);     // above or below the guess
                 Assert.Equal(money - 500, p.money);
                 if (main.kujiRet.Contains("upper")) lo = guess + 1;
                 else hi = guess - 1;
@@ -159,6 +185,11 @@ namespace Yandere.Tests
             Assert.StartsWith("Correct!", main.kujiRet);
             long now = (long)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
             Assert.InRange(main.env1.kujiTimer2, now + 3590, now + 3600);
+            int paid = p.money;
+            Send("/Canvas/Kuji/InputField", "50", "/Canvas/Kuji/Buy");
+            Engine.Run(1f);
+            Assert.Equal("Next try\nin an hour", reimu.fukidasi.text);
+            Assert.Equal(paid, p.money);
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using DataUseful;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,12 +21,7 @@ namespace Yandere.Tests
 
         static string Label(string path) => GameObject.Find(path).GetComponent<Text>().text;
 
-        // Nothing in the code opens the mission list: the panel is shown and loadMission called as a menu would.
-        static void OpenMissions(Main main)
-        {
-            GameObject.Find("/Canvas").transform.Find("Mission").gameObject.SetActive(true);
-            typeof(Main).GetMethod("loadMission", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, null);
-        }
+        static void OpenMissions() { GameObject.Find("/Canvas/TopMenu/Mission").GetComponent<Button>().onClick.Invoke(); }
 
         [Fact]
         public void TheLookAndTheCouncilSavedByEnvSaveComeBackAtTheNextStart()
@@ -97,7 +91,7 @@ namespace Yandere.Tests
             Assert.Equal(1, SaveData.GetClass<missionData>("mis1", null).locked[2]);
             Assert.Equal(2, main.mis1.locked[3]);
 
-            OpenMissions(main);
+            OpenMissions();
             var lines = main.mission.Select(m => m.GetComponentInChildren<Text>().text).ToList();
             Assert.Equal(main.missionMax, lines.Count);
             Assert.Equal("#1. Mission 1 [Not Achieved] Reward:$0 0GP", lines[0]);
@@ -106,7 +100,7 @@ namespace Yandere.Tests
 
             Environment.SetEnvironmentVariable("YANDERE_LANGUAGE", "Japanese");
             main = Game.Start();
-            OpenMissions(main);
+            OpenMissions();
             Assert.Equal("#3. 誰かをほめる [達成:報酬受取可] 報酬:1000円 10GP", main.mission[2].GetComponentInChildren<Text>().text);
             Assert.Equal("達成報酬は職員室で校長より受け取れます", Label("/Canvas/Mission/Text"));
         }
