@@ -282,8 +282,8 @@ public static class SceneBuilder
             floor.center = new Vector3(0f, 0.15f, 0f);
             floor.size = new Vector3(2f, 0.3f, 4f);
         }
-        main.liftStart = Place("/Ski/liftStart", 80f, -40f);
-        main.liftGoal = Place("/Ski/liftGoal", 80f, -80f, 30f);
+        main.liftStart = Place("/SkiLift/liftStart", 80f, -40f);
+        main.liftGoal = Place("/SkiLift/liftGoal", 80f, -80f, 30f);
     }
 
     // The vehicles Character.Start finds, each with the markers mobileRide places the rider's hands and feet on.
@@ -375,8 +375,8 @@ public static class SceneBuilder
         syringe.gameObject.AddComponent<MeshRenderer>();
         Obj("/Items/FireWorks").AddComponent<FireWorks>();
 
-        var ski = Place("/Ski/Ski", 83f, -40f, 0.05f);
-        ski.AddComponent<Rigidbody>();
+        var ski = Place("/Ski", 81.5f, -40f, 0.05f);   // a root: skiing moves and turns transform.root
+        ski.AddComponent<Rigidbody>().drag = 1f;   // slides to a stop
         ski.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.1f, 1.6f);
 
         var hole = Child(Place("/Park/Sand", -5f, -10f).AddComponent<Suna>().gameObject, "suna");

@@ -54,14 +54,21 @@ namespace Yandere.Tests
             Assert.Equal(jeep.position, player.transform.position);
             Assert.Empty(Engine.Exceptions);
         }
-        // J17: A at the ski lift's foot carries the player up to its top.
+        // J17: A at the skis puts them on; A at the ski lift's foot carries the skier up to its top; A takes them off.
         [Fact]
-        public void AAtTheSkiLiftCarriesThePlayerToTheTop()
+        public void AOnSkisRidesTheSkiLiftToTheTop()
         {
-            var player = PlayerAt(new Vector3(80f, 0f, -41f));
+            var player = PlayerAt(new Vector3(82.1f, 0f, -40f));
+            Transform ski = GameObject.Find("/Ski").transform;
+            Press("A");
+            Assert.True(player.isSki);
+            Assert.Same(ski, player.transform.parent);
             Press("A", 12f);
-            Assert.Equal(GameObject.Find("/Ski/liftGoal").transform.position, player.transform.position);
+            Assert.Equal(-80f, ski.position.z, 1);   // the top, where the skis are let go
             Assert.False(player.freeze);
+            Press("A");
+            Assert.False(player.isSki);
+            Assert.Null(player.transform.parent);
             Assert.Empty(Engine.Exceptions);
         }
 
