@@ -331,7 +331,13 @@ public static class SceneBuilder
         var claw = crane.gameObject.AddComponent<SphereCollider>();
         claw.isTrigger = true;
         claw.radius = 0.2f;
-        var toy = Place("/Arcade/toycraw/Toy", 70.4f, -9.6f, 0.1f);
+        var machine = craw.transform.parent.gameObject.AddComponent<BoxCollider>();   // the player reaches the machine
+        machine.isTrigger = true;
+        machine.center = new Vector3(0f, 1f, 0f);
+        machine.size = new Vector3(2f, 2f, 2f);
+        var floor = Child(machine.gameObject, "floor", 0.75f).AddComponent<BoxCollider>();
+        floor.size = new Vector3(2f, 0.1f, 2f);
+        var toy = Place("/Arcade/toycraw/Toy", 69.6f, -10.3f, 0.9f);   // where the claw goes down
         toy.tag = "Toy";
         toy.AddComponent<Rigidbody>();
         toy.AddComponent<SphereCollider>().radius = 0.1f;

@@ -292,6 +292,7 @@ namespace Yandere
 			if ((bool)PanelImage && PanelImage.enabled)
 			{
 				PanelImage.enabled = false;
+				main.talkWindow.SetActive(false);	// 会話ウィンドウはパネルと一緒に閉じる (PanelImageはプレーヤだけ)
 			}
 			if (!isCommunicate)
 			{
@@ -305,7 +306,6 @@ namespace Yandere
 			freeze = false;
 			if (no == playerNo && !Main.Auto)
 			{
-				main.talkWindow.SetActive(false);
 				if ((bool)cc && !cc.enabled)
 				{
 					cc.enabled = true;
@@ -348,8 +348,7 @@ namespace Yandere
 			Main.chcc[no2].freeze = false;
 			if (no == playerNo && !Main.Auto)
 			{
-				main.talkWindow.SetActive(false);
-				main.PanelImage.enabled = false;
+				stopTalking();
 				return ;
 			}
 			if (Main.chcc[no2].state != 54 && Main.chcc[no2].holdItem != null && Main.chcc[no2].holdItem.name == "HairTicket")
@@ -1013,7 +1012,6 @@ namespace Yandere
 				{
 					main.ads.ShowAd();
 				}
-				Main.isGameOver = false;
 				Application.LoadLevel(Application.loadedLevelName);
 			}
 		}
@@ -1068,7 +1066,6 @@ namespace Yandere
 				{
 					main.ads.ShowAd();
 				}
-				Main.isGameOver = false;
 				Application.LoadLevel(Application.loadedLevelName);
 			}
 		}

@@ -351,7 +351,7 @@ namespace Yandere
 					goal = GameObject.Find ("/School/shopChair");
 				} else if (type == 4) {
 					goal = GameObject.Find ("/WayPoint/nurse");
-				} else if (no < Main.TeacherStartNo || type == 1) {// 担任は教室の教壇へ (授業を始める場所)
+				} else if (no < Main.TeacherStartNo) {
 					goal = getMyDesk (no);
 				} else {
 					if (no == Main.TeacherStartNo) {

@@ -583,8 +583,12 @@ namespace Yandere
 				if (c.type == 2) shopperNo = c.no;
 			}
 			playerNo = 2;
-			// 生徒の椅子 (キャラ番号順)・自由席・トイレの位置
+			// 生徒の椅子 (キャラ番号順)・自由席・トイレの位置 (staticはLoadLevelの後も残るので空きに戻す)
 			studentChair.Clear();
+			Array.Clear(startStudy, 0, startStudy.Length);
+			for (int i = 0; i < FreeSeats.Length; i++) FreeSeats[i] = sittingSeat[i] = -1;
+			Toilet01 = Toilet02 = mesure1 = mesure2 = -1;
+			isGameOver = false;
 			for (int i = 0; i < classMax * classStudentMax; i++) studentChair.Add(GameObject.Find("/Chair (" + i + ")"));
 			for (int i = 0; i < freeSeat.Length; i++) freeSeat[i] = GameObject.Find("/School/FreeSeat/Chair (" + i + ")");
 			Toilet01Pos = GameObject.Find("/School/Toilet/Toilet01");
@@ -594,10 +598,7 @@ namespace Yandere
 		// 設定・ミッション・多言語の読込, 最後にloadCompleteでキャラが動き出す
 		System.Collections.IEnumerator Start(){
 			env1 = SaveData.GetClass<envData>("env1", new envData());
-			if (env1.email == null || env1.email.Length < ch.Count) Array.Resize(ref env1.email, Math.Max(256, ch.Count));
-			if (env1.lockItem == null) env1.lockItem = new int[100];
 			mis1 = SaveData.GetClass<missionData>("mis1", new missionData());
-			if (mis1.locked == null || mis1.locked.Length < missionMax) Array.Resize(ref mis1.locked, Math.Max(100, missionMax));
 
 			// envSaveで保存した値を戻す
 			uuid = env1.uuid;
@@ -615,7 +616,6 @@ namespace Yandere
 			p.cosNo = env1.cosNo;
 			p.zombieKillCount = env1.zombieKillerCount;
 			p.hatNo = env1.hatNo;
-			p.nekoMimi = env1.nekoMimi;
 			if (p.clubNo == 102) { // 生徒会の腕章 (入会時と同じ)
 				GameObject armBandTmp = (GameObject)Instantiate((GameObject)Resources.Load("Yandere/ArmBand"), Vector3.zero, Quaternion.identity, FindDeep(ch[playerNo], "LeftArm").transform);
 				armBandTmp.name = armBandTmp.name.Replace("(Clone)", string.Empty);
@@ -641,6 +641,8 @@ namespace Yandere
 			yield return null; // 見た目 (髪・衣装・枠線) はキャラのStart (playerHead・skinRender) の後
 			datetime = 7 * 60 * 60;	// 時間割 (7:00 登校) はキャラの骨 (setupNPC, 最初のUpdate) が揃ってから
 			setupHair(playerNo, p.hairNo, p.rev, p.hairColor, p.eyeColor, p.megane, p.cosNo);
+			if (env1.nekoMimi > 0) setLockItems(new[] { 3, 2, 38 }[env1.nekoMimi - 1]);	// 猫耳 (setLockItemsが番号も戻す)
+			if (p.hatNo > 0) { GameObject hat = Instantiate(Resources.Load("hats/" + hats[p.hatNo - 1])) as GameObject; hat.name = hats[p.hatNo - 1]; p.AcceEquip(hat); }
 			setOutline();
 		}
 
@@ -671,6 +673,8 @@ namespace Yandere
 				if (c == null || c.type >= 50 || (c.type > 5 && plan != 7) || c.isDead || c.isExit || (c.no == playerNo && !Auto) || (c.type == 0 && env1.studentMax != -1 && c.no > env1.studentMax)) continue;
 				if (plan >= 0 && (plan == 7 ? (c.state == 0 || c.state == 24 || c.state == 32) : c.state == 11)) { c.state = plan; c.newGoal(); }
 				else if (datetime >= 18 * 3600 && c.state == 0 && c.shoes == 0) { c.state = 13; c.newGoal(); }
+				// 授業 (11) の始まり: 担任 (職員室へ向かう) は受け持ちの教室の教壇 (Teacher) へ。着くと授業が始まる (startStudy)
+				if (c.type == 1 && c.state == 11 && c.goal && c.goal.name != "Teacher") c.newGoal0(11, GameObject.Find("/School/ClassRoom" + (c.no > TeacherStartNo ? " (" + (c.no - TeacherStartNo) + ")" : "") + "/Teacher"));
 			}
 		}
 
@@ -897,7 +901,7 @@ namespace Yandere
 			}
 		}
 
-		// コインを落とす (100円で1枚 最大10枚) 金額はプレーヤの所持金へ
+		// コインを落とす (100円で1枚 最大10枚)
 		public void dropCoin(float value, Vector3 pos){
 			GameObject coin = Resources.Load("coin") as GameObject;
 			int n = Mathf.Clamp((int)(value / 100f), 1, 10);
@@ -907,7 +911,6 @@ namespace Yandere
 				obj.name = obj.name.Replace("(Clone)", string.Empty);
 				Destroy(obj, 10f);
 			}
-			chcc[playerNo].money += (int)value;
 		}
 
 		// 踊る

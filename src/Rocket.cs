@@ -27,15 +27,7 @@ public class Rocket : MonoBehaviour {
 	}
 
 	void explode() {
-		Vector3 pos = transform.position;
-		for (int i = 0; i < Main.ch.Count; i++) {
-			Character c = Main.chcc[i];
-			if (c == null || c.isDead || c.isExit) continue;
-			Vector3 d = Main.ch[i].transform.position + Vector3.up - pos;
-			if (d.magnitude > radius) continue;
-			float hit = damage * (1f - d.magnitude / radius);
-			c.getDamage2b(owner, "Spine", pos, d.normalized, hit / 2f, hit);
-		}
+		TimeBomb.Explode(transform.position, radius, damage, owner);
 		Destroy(gameObject);
 	}
 }

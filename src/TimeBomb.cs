@@ -9,30 +9,29 @@ namespace Yandere {
 public class TimeBomb : MonoBehaviour {
 	public bool trigger;		// armed: the clock is running
 	public float timer = 10f;	// seconds from arming to the blast
-	public float radius = 5f;
-	public float damage = 150f;	// at the centre of the blast
 
 	void Update() {
 		if (!trigger) return;
 		timer -= Time.deltaTime;
 		if (timer > 0f) return;
-		Explode(transform.position, radius, damage);
+		Explode(transform.position, 5f, 150f);
 		Destroy(gameObject);
 	}
 
 	/// <summary>
-	/// A blast at pos (also used by the mine, Mime): every living character within radius loses
-	/// hp through Character.getDamage, more the nearer it is, and is thrown away from pos. A blast
-	/// has no attacker (-1).
+	/// A blast at pos (also used by the mine, Mime, and the Rocket): every living character within
+	/// radius loses hp, more the nearer it is, and is thrown away from pos: through
+	/// Character.getDamage2b when the blast has an attacker (owner), else through getDamage (-1).
 	/// </summary>
-	public static void Explode(Vector3 pos, float radius, float damage) {
+	public static void Explode(Vector3 pos, float radius, float damage, int owner = -1) {
 		for (int i = 0; i < Main.ch.Count; i++) {
 			Character c = Main.chcc[i];
 			if (c == null || c.isDead || c.isExit) continue;
 			Vector3 d = Main.ch[i].transform.position + Vector3.up - pos;
 			if (d.magnitude > radius) continue;
 			float hit = damage * (1f - d.magnitude / radius);
-			c.getDamage(-1, "Spine", pos, d.normalized, (int)(hit / 2f), hit);
+			if (owner >= 0) c.getDamage2b(owner, "Spine", pos, d.normalized, hit / 2f, hit);
+			else c.getDamage(-1, "Spine", pos, d.normalized, (int)(hit / 2f), hit);
 		}
 	}
 }

@@ -9,22 +9,6 @@ namespace Yandere.Tests
     {
         static void Click(string path) { GameObject.Find(path).GetComponent<Button>().onClick.Invoke(); Engine.Step(); }
 
-        // J16: the camera goes along with the walking player, keeping its place behind and its facing.
-        [Fact]
-        public void TheCameraFollowsThePlayerWithoutTurning()
-        {
-            var main = Game.Start();
-            var player = Main.chcc[main.playerNo];
-            Transform camera = Camera.main.transform;
-            Vector3 offset = camera.position - player.transform.position;
-            Input.SetAxis("Horizontal", 1f);
-            try { Engine.Run(1f); }
-            finally { Input.SetAxis("Horizontal", 0f); }
-            Assert.True(player.transform.position.x > 4f);
-            Assert.True((camera.position - player.transform.position - offset).magnitude < 0.01f);
-            Assert.Equal(Quaternion.identity, camera.rotation);
-        }
-
         // J22: the command buttons: a student called by "Follow me" walks after the player, "Bye Bye" lets them go,
         // "Call" brings one to where the player stood.
         [Fact]

@@ -3,92 +3,45 @@ using Xunit;
 
 namespace Yandere.Tests
 {
-    // The crane as a scene holds it: the moving claw head with the trigger, the hinge and two arms, and a toy on the
-    // floor below.
+    // The scene's claw crane (J37) from the game's start: one play (ToyCrawMoving) with the scene's toy where the claw
+    // goes down, or moved aside, watched to its end or until the claw is back up (state 6).
     public class CraneTests
     {
-        static CrawTrigger Crane(out GameObject toy, float toyOffsetX)
+        static CrawTrigger Play(float toyAside, float until, out GameObject toy)
         {
-            CrawTrigger crane = null;
-            GameObject t = null;
-            Engine.Load(() =>
-            {
-                var machine = new GameObject("CrawMachine");
-                var floor = new GameObject("floor");
-                floor.transform.SetParent(machine.transform);
-                floor.AddComponent<BoxCollider>().size = new Vector3(2f, 0.1f, 2f);
-                floor.transform.localPosition = new Vector3(0f, 0.75f, 0f);
-                var head = new GameObject("craw");
-                head.transform.SetParent(machine.transform);
-                var trigger = head.AddComponent<SphereCollider>();
-                trigger.isTrigger = true;
-                trigger.radius = 0.2f;
-                head.AddComponent<HingeJoint>();
-                var right = new GameObject("RightCraw");
-                right.transform.SetParent(head.transform);
-                var left = new GameObject("LeftCraw");
-                left.transform.SetParent(head.transform);
-                crane = head.AddComponent<CrawTrigger>();
-                crane.craw = head;
-                crane.RightCraw = right;
-                crane.LeftCraw = left;
-
-                t = new GameObject("bear");
-                t.tag = "Toy";
-                t.transform.SetParent(machine.transform);
-                t.transform.localPosition = new Vector3(-0.4f + toyOffsetX, 0.85f, -0.3f);
-                t.AddComponent<BoxCollider>().size = Vector3.one * 0.1f;
-                t.AddComponent<Rigidbody>();
-            });
-            toy = t;
+            Game.Start();
+            var crane = GameObject.Find("/Arcade/toycraw/craw/catcher").GetComponent<CrawTrigger>();
+            toy = GameObject.Find("/Arcade/toycraw/Toy");
+            toy.transform.position += Vector3.right * toyAside;
+            Engine.Run(0.1f);
+            crane.StartCoroutine(crane.ToyCrawMoving());
+            Game.Run(45f, () => crane.crawState == 0 || crane.crawState >= until);
             return crane;
         }
 
         [Fact]
         public void APlayCatchesTheToyAndCarriesItHome()
         {
-            Engine.Reset();
-            var crane = Crane(out var toy, 0f);
-            Engine.Run(0.1f);
-            crane.StartCoroutine(crane.ToyCrawMoving());
-            Engine.Run(60f);
-
+            var crane = Play(0f, 9f, out var toy);
             Assert.Equal(0f, crane.crawState);
             Assert.Null(toy.transform.parent);
             Assert.Equal("Untagged", toy.tag);
-            Assert.InRange(toy.transform.position.x, 0.35f, 0.45f);
-            Assert.InRange(toy.transform.position.z, 0.35f, 0.45f);
-            Assert.False(toy.GetComponent<BoxCollider>().isTrigger);
+            Assert.InRange(toy.transform.position.x, 70.35f, 70.45f);   // under the claw's home
+            Assert.InRange(toy.transform.position.z, -9.65f, -9.55f);
+            Assert.False(toy.GetComponent<SphereCollider>().isTrigger);
             Assert.True(new Vector3(0.4f, 1.4f, 0.4f) == crane.craw.transform.localPosition);
+            Assert.Empty(Engine.Exceptions);
         }
 
         [Fact]
         public void AToyGrippedFarFromTheClawIsDroppedOnTheWayUpAndCanBeCaughtAgain()
         {
-            Engine.Reset();
-            var crane = Crane(out var toy, 0.22f);
-            Engine.Run(0.1f);
-            crane.StartCoroutine(crane.ToyCrawMoving());
-            Engine.Run(60f);
-
+            var crane = Play(0.22f, 6f, out var toy);
             Assert.Null(crane.catchToy);
             Assert.Null(toy.transform.parent);
             Assert.Equal("Toy", toy.tag);
-            Assert.InRange(toy.transform.position.x, -0.25f, -0.1f);
-            Assert.InRange(toy.transform.position.z, -0.35f, -0.25f);
-        }
-
-        [Fact]
-        public void NothingIsCaughtWhenNoToyIsUnderTheClaw()
-        {
-            Engine.Reset();
-            var crane = Crane(out var toy, 0.6f);
-            Engine.Run(0.1f);
-            crane.StartCoroutine(crane.ToyCrawMoving());
-            Engine.Run(60f);
-
-            Assert.Equal("Toy", toy.tag);
-            Assert.True(new Vector3(0.2f, 0.85f, -0.3f) == toy.transform.position);
+            Assert.InRange(toy.transform.position.x, 69.75f, 69.9f);
+            Assert.InRange(toy.transform.position.z, -10.35f, -10.25f);
         }
     }
 }

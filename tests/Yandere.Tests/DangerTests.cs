@@ -79,21 +79,6 @@ namespace Yandere.Tests
         }
 
         [Fact]
-        public void ABittenPlayerTurnsIntoAZombieWithoutGameOver()
-        {
-            var main = Game.Start();
-            var p = Main.chcc[main.playerNo];
-            var zombie = First(c => c.type == 50);
-            zombie.transform.position = p.transform.position + Vector3.forward;
-            zombie.transform.rotation = Quaternion.LookRotation(Vector3.back);
-            Engine.Run(13f);
-
-            Assert.Equal(51, p.type);
-            Assert.False(p.isDead || Main.isGameOver);
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        [Fact]
         public void OnlyThePlayersZombieKillsAreCounted()
         {
             var main = Game.Start();

@@ -12,11 +12,7 @@ namespace Yandere.Tests
         {
             var main = Game.Start();
             var player = Main.chcc[main.playerNo];
-            // As the shop code leaves a bought item: the prefab spawned, named plainly, in the right hand.
-            var item = (GameObject)Object.Instantiate(Resources.Load("FireWorks"), player.transform.position, Quaternion.identity);
-            item.name = item.name.Replace("(Clone)", string.Empty);
-            player.itemEquipRightHand(item);
-            player.holdItem = item;
+            var item = Game.Hold(player, "FireWorks");
 
             player.ItemDrop();
             Engine.Run(4.5f, 0.1f);

@@ -132,10 +132,7 @@ namespace Yandere.Tests
             var hairdresser = Main.chcc.First(c => c.type == 44);
             Put(hairdresser, hairdresser.main2.wayPoints[25].transform.position);
             Put(s, s.main2.wayPoints[23].transform.position + Vector3.back);
-            var ticket = (GameObject)Object.Instantiate(Resources.Load("HairTicket"), s.transform.position, Quaternion.identity);
-            ticket.name = "HairTicket";
-            s.itemEquipRightHand(ticket);
-            s.holdItem = ticket;
+            var ticket = Game.Hold(s, "HairTicket");
             int hair = s.hairNo;
             s.state = 0; s.newGoal();
             var said = Run(25f, () => s.state != 54 && s.fukidasi.text == "Thanks", hairdresser, s);

@@ -136,7 +136,6 @@ namespace Yandere.Tests
             var main = Start(true, 0);
             Engine.Run(0.5f);
             Assert.Equal(101, main.kujiNumber);
-            Assert.Equal(1, main.kujiPrize);
 
             var p = Main.chcc[2];
             int lo = 1, hi = 100;

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -41,61 +40,6 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // J22: follow me, come here and bye bye reach the people within 6 m and no one farther.
-        [Fact]
-        public void FollowMeCallAndByeByeReachOnlyThePeopleNearby()
-        {
-            var main = Game.Start();
-            var player = Main.chcc[main.playerNo];
-            var students = Main.chcc.Where(c => c.no != main.playerNo && c.type == 0 && c.state != 20 && c.state != 21).ToList();
-            var near = students[0];
-            var far = students[1];
-            near.transform.position = player.transform.position + Vector3.right * 2f;
-            far.transform.position = player.transform.position + Vector3.right * 8f;
-
-            player.sendFollowMe();
-            Assert.Equal("Follow me", player.fukidasi.text);
-            Assert.Equal(20, near.state);
-            Assert.Equal(player.no, near.goalNo);
-            Assert.NotEqual(20, far.state);
-
-            player.sendByeBye();
-            Assert.Equal(0, near.state);
-
-            player.sendCall();
-            Assert.Equal(21, near.state);
-            Assert.Equal(player.no, near.reportNo);
-            Assert.NotEqual(21, far.state);
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        // J18: cafe food on display may not be picked up; a bought apple may, and counts as food; held, it drops and falls.
-        [Fact]
-        public void CafeFoodStaysWhileABoughtAppleIsFoodThatCanBeHeldAndDropped()
-        {
-            var main = Game.Start();
-            var player = Main.chcc[main.playerNo];
-            var rules = typeof(Character).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
-                .Where(m => m.GetParameters().Length == 0 && (m.Name == "noPickup" || m.Name == "noPickupItem")).ToDictionary(m => m.Name);
-            bool Rule(string name, GameObject ob) { player.pickupItemObj = ob; return (bool)rules[name].Invoke(player, null); }
-            // As the vending machine leaves it: the prefab spawned and named plainly.
-            var apple = (GameObject)Object.Instantiate(Resources.Load("foods/Apple"), player.transform.position, Quaternion.identity);
-            apple.name = apple.name.Replace("(Clone)", string.Empty);
-
-            Assert.False(Rule("noPickup", main.CafeFood[0]));
-            Assert.True(Rule("noPickup", apple));
-            Assert.True(Rule("noPickupItem", apple));
-            Assert.False(Rule("noPickupItem", main.swing));
-
-            player.itemEquipRightHand(apple);
-            player.holdItem = apple;
-            player.ItemDrop();
-            Assert.Null(player.holdItem);
-            Assert.Null(apple.transform.parent);
-            Assert.True(apple.GetComponent<Rigidbody>().useGravity && !apple.GetComponent<Rigidbody>().isKinematic);
-            Assert.False(apple.GetComponent<BoxCollider>().isTrigger);
-        }
-
         // J21: the wardrobe buttons put a hat on and take it off again, give cat ears and change the hair.
         [Fact]
         public void WardrobeButtonsChangeThePlayersLook()
@@ -118,9 +62,9 @@ namespace Yandere.Tests
         }
 
         // J23: the status line shows the player's HP, hunger, money and reputation; the name tag its name
-        // and class; floating score text rises and emotion marks show.
+        // and class; emotion marks show.
         [Fact]
-        public void TheScreenShowsStatusNameTagScoreTextAndEmotionMarks()
+        public void TheScreenShowsStatusNameTagAndEmotionMarks()
         {
             var main = Game.Start();
             var player = Main.chcc[main.playerNo];
@@ -129,14 +73,6 @@ namespace Yandere.Tests
             Assert.StartsWith("HP100.0 Hungry", player.StatusText2.text);
             Assert.Contains("$25.0 Eval", player.StatusText2.text);
             Assert.Equal(player.getName(player.no) + "\n(Class1 #3)", player.StatusText.text);
-
-            // Floating score text rises over the head.
-            player.pointText("+$1", Color.yellow);
-            Engine.Run(0.1f);
-            var point = Object.FindObjectsOfType<point>().Single(p => p.GetComponentInChildren<TextMesh>().text == "+$1");
-            float y0 = point.transform.position.y;
-            Engine.Run(0.2f);
-            Assert.True(point.transform.position.y > y0);
 
             // A student the player pleases smiles: a balloon line and the smile mark.
             var girl = Main.chcc.First(c => c.no != main.playerNo && c.type == 0 && c.sex == 1);

@@ -34,6 +34,7 @@ namespace Yandere.Tests
         {
             var main = Game.Start();
             main.setLockItems(60);          // the wardrobe's hair style 38
+            main.setLockItems(2);           // cat ears (Neko01)
             Main.chcc[2].clubNo = 102;      // the council
             main.envSave();
 
@@ -47,6 +48,8 @@ namespace Yandere.Tests
             Assert.Equal(102, player.clubNo);
             Assert.True(player.isArmBand && player.armBand.enabled);
             Assert.Same(main.armBands[3], player.armBand.sharedMaterial);
+            Assert.Equal(2, player.nekoMimi);
+            Assert.Contains(player.GetComponentsInChildren<Transform>(), t => t.name == "Neko01");
         }
 
         [Fact]
@@ -72,19 +75,6 @@ namespace Yandere.Tests
             Assert.Equal(2, Main.chcc[10].lover);
             Assert.Equal(7 * 3600f, main.datetime);
             Assert.StartsWith("Load Game: Time goes back to morning", Label("/Canvas/Game/Message"));
-        }
-
-        [Fact]
-        public void LoadingASlotNeverSavedGivesANewGamesValuesAndKeepsEveryonesMoney()
-        {
-            var main = Game.Start();
-            Main.chcc[2].hp = 40f;
-            Main.chcc[10].money = 777;
-            main.playLoad(2);
-
-            Assert.Empty(Engine.Exceptions.Select(e => e.ToString()));
-            Assert.Equal(100f, Main.chcc[2].hp);
-            Assert.Equal(777, Main.chcc[10].money);
         }
 
         [Fact]

@@ -44,15 +44,6 @@ namespace Yandere.Tests
             main.talkWindow.transform.Find("Button" + b).GetComponent<Button>().onClick.Invoke();
         }
 
-        GameObject Hold(string name)
-        {
-            var item = (GameObject)Object.Instantiate(Resources.Load(name));
-            item.name = name;
-            player.holdItem = item;
-            player.itemEquipRightHand(item);
-            return item;
-        }
-
         [Fact]
         public void ACharacterStartsATalkWithThePlayerAndAComplimentRaisesItsRegard()
         {
@@ -119,24 +110,29 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        // J12: a kiss (mission 19) and a hug raise the player's emotion and the other's regard; "do you like me?"
+        // (mission 18) gets its answer.
         [Fact]
-        public void KissHugAndLoveYouStartWithTheirTimer()
+        public void KissHugAndLoveYouPlayOutTheirOutcome()
         {
             foreach (int b in new[] { 4, 12, 7 })
             {
                 TalkWith(3);
+                float emotion = player.emotion, regard = other.reputation[2];
                 Click(b);
-                Assert.Contains(other.kissTimer, new[] { 15f, 240f });
-                Engine.Run(1f);
+                var said = Game.Run(8f, () => false, player, other);
+                if (b == 7) Assert.Contains(said, s => s == "Of Course!" || s == "I’m sorry");
+                else Assert.True(player.emotion > emotion && other.reputation[2] > regard);
                 Assert.Empty(Engine.Exceptions);
             }
+            Assert.True(main.mis1.locked[19] > 0 && main.mis1.locked[18] > 0);
         }
 
         [Fact]
         public void AShopkeeperBuysAHeldItemOnlyWithMoneyEnough()
         {
             StartTalk(54);
-            GameObject tuna = Hold("Tuna");
+            GameObject tuna = Game.Hold(player, "Tuna");
             int money = player.money, shop = other.money;
             Click(3);
             Engine.Step();
@@ -145,7 +141,7 @@ namespace Yandere.Tests
             Assert.True(tuna == null && player.holdItem == null);
 
             StartTalk(54);
-            GameObject shark = Hold("Shark");
+            GameObject shark = Game.Hold(player, "Shark");
             other.money = 10;
             Click(3);
             Assert.Same(shark, player.holdItem);
@@ -156,7 +152,7 @@ namespace Yandere.Tests
         public void PresentsAreTakenWornOrRefused()
         {
             StartTalk(3);
-            GameObject cat = Hold("Cat");
+            GameObject cat = Game.Hold(player, "Cat");
             float before = other.reputation[2];
             Click(3);
             Assert.Null(player.holdItem);
@@ -165,7 +161,7 @@ namespace Yandere.Tests
 
             StartTalk(3);
             other.wantAny = 0;
-            GameObject food = Hold(main.foods[0]);
+            GameObject food = Game.Hold(player, main.foods[0]);
             before = other.reputation[2];
             Click(3);
             Assert.Same(food, other.holdItem);
@@ -173,14 +169,14 @@ namespace Yandere.Tests
             Assert.InRange(other.reputation[2] - before, 40f, 100f);
 
             StartTalk(3);
-            GameObject bomb = Hold("TimeBomb");
+            GameObject bomb = Game.Hold(player, "TimeBomb");
             Assert.NotNull(bomb.GetComponent<TimeBomb>());
             Click(3);
             Assert.True(bomb.GetComponent<TimeBomb>().trigger);
 
             StartTalk(3);
             other.reputation[2] = -1f;
-            GameObject bear = Hold("Bear");
+            GameObject bear = Game.Hold(player, "Bear");
             Click(3);
             Assert.Same(bear, player.holdItem);
             Assert.Null(other.holdItem);

@@ -30,6 +30,7 @@ namespace Yandere.Tests
             zombie.transform.rotation = Quaternion.LookRotation(Vector3.back);
             for (int i = 0; i < 750 && player.type < 50; i++) Engine.Step();
             Assert.Equal(51, player.type);
+            Assert.False(player.isDead || Main.isGameOver);
 
             // Naoko, the maid, 7 m in front of the new zombie.
             var naoko = Main.chcc[66];
