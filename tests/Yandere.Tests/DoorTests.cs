@@ -5,58 +5,62 @@ using Xunit;
 
 namespace Yandere.Tests
 {
-    // The scene's doors, with the player standing in each one's trigger and then going away.
+    // The scene's doors (J34-J36) from the game's start: the player steps into a door's trigger and away again.
     public class DoorTests
     {
-        static Transform Leaf(string path) { return GameObject.Find(path).transform; }
+        static Transform player;
 
-        // The player steps into the door's trigger and stays for the given time.
-        static void Stand(string door, float seconds)
+        static T Door<T>(string path) where T : Component
         {
-            Main.ch[2].transform.position = GameObject.Find(door).transform.position;
-            Engine.Run(seconds);
+            var main = Game.Start();
+            player = Main.chcc[main.playerNo].transform;
+            var door = GameObject.Find(path).GetComponent<T>();
+            player.position = door.transform.position;
+            return door;
         }
 
         [Fact]
-        public void BasementDoorsSlideOpenWhileThePlayerStaysAndCloseAfterTheyLeave()
+        public void BasementDoorsSlideOpenWhileSomeoneStaysAndCloseAfterTheyLeave()
         {
-            Game.Start();
-            Stand("/School/Basement/Door", 1.5f);
-            Assert.InRange(Leaf("/School/Basement/Door/doorR").localPosition.x, -0.83f, -0.8f);
-            Assert.InRange(Leaf("/School/Basement/Door/doorL").localPosition.x, 0.8f, 0.83f);
-
-            Main.ch[2].transform.position += new Vector3(10f, 0f, 0f);
-            Engine.Run(0.5f);
-            Assert.InRange(Leaf("/School/Basement/Door/doorR").localPosition.x, -0.6f, -0.5f);
+            var door = Door<DoorOpen>("/School/Basement/Door");
             Engine.Run(1.5f);
-            Assert.Equal(0f, Leaf("/School/Basement/Door/doorR").localPosition.x);
-            Assert.Equal(0f, Leaf("/School/Basement/Door/doorL").localPosition.x);
+            Assert.InRange(door.doorR.transform.localPosition.x, -0.83f, -0.8f);
+            Assert.InRange(door.doorL.transform.localPosition.x, 0.8f, 0.83f);
+
+            player.position += Vector3.back * 5f;
+            Engine.Run(0.5f);
+            Assert.InRange(door.doorR.transform.localPosition.x, -0.6f, -0.5f);
+            Engine.Run(1.5f);
+            Assert.True(Vector3.zero == door.doorR.transform.localPosition && Vector3.zero == door.doorL.transform.localPosition);
+            Assert.Empty(Engine.Exceptions);
         }
 
         [Fact]
-        public void ASwingingDoorOpensWhileThePlayerStaysAndSnapsShutThreeSecondsAfter()
+        public void SwingingDoorOpensWhileSomeoneStaysAndSnapsShutThreeSecondsAfter()
         {
-            Game.Start();
-            Stand("/School/Door", 1f);
-            Main.ch[2].transform.position += new Vector3(10f, 0f, 0f);
+            var door = Door<DoorOpen2>("/School/Door");
+            Engine.Run(1f);
+            Assert.InRange(door.door.transform.localEulerAngles.y, 80f, 90f);
+
+            player.position += Vector3.back * 5f;
             Engine.Run(2.5f);
-            Assert.InRange(Leaf("/School/Door/door").localEulerAngles.y, 80f, 90f);
+            Assert.InRange(door.door.transform.localEulerAngles.y, 80f, 90f);
             Engine.Run(0.6f);
-            Assert.Equal(0f, Leaf("/School/Door/door").localEulerAngles.y, 2);
+            Assert.Equal(0f, door.door.transform.localEulerAngles.y, 2);
         }
 
         [Fact]
-        public void TheDoubleDoorTurnsBothLeavesAndClosesThemTogether()
+        public void DoubleDoorTurnsBothLeavesAndClosesThemTogether()
         {
-            Game.Start();
-            Stand("/School/Entrance", 1.5f);
-            Assert.InRange(Leaf("/School/Entrance/doorL").localEulerAngles.y, 85f, 90f);
-            Assert.InRange(Leaf("/School/Entrance/doorR").localEulerAngles.y, 85f, 90f);
+            var door = Door<DoorOpen3>("/School/Entrance");
+            Engine.Run(1.5f);
+            Assert.InRange(door.doorL.transform.localEulerAngles.y, 85f, 90f);
+            Assert.InRange(door.doorR.transform.localEulerAngles.y, 85f, 90f);
 
-            Main.ch[2].transform.position += new Vector3(0f, 0f, -10f);
+            player.position += Vector3.back * 5f;
             Engine.Run(3.2f);
-            Assert.Equal(0f, Leaf("/School/Entrance/doorL").localEulerAngles.y, 2);
-            Assert.Equal(0f, Leaf("/School/Entrance/doorR").localEulerAngles.y, 2);
+            Assert.Equal(0f, door.doorL.transform.localEulerAngles.y, 2);
+            Assert.Equal(0f, door.doorR.transform.localEulerAngles.y, 2);
         }
     }
 }

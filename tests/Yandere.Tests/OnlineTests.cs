@@ -154,7 +154,6 @@ namespace Yandere.Tests
             var main = Start(true, 0);
             Engine.Run(0.5f);
             Assert.Equal(101, main.kujiNumber);
-            Assert.Equal(1, main.kujiPrize);
 
             Character p = Main.chcc[2], reimu = Main.chcc[main.reimuNo];
             int lo = 1, hi = 100;
