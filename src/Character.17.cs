@@ -851,7 +851,7 @@ namespace Yandere
 		/// <summary>
 		/// The input step of Player() (Character.15.cs), which resets the joypad clicks after it:
 		/// the sticks, then the pad buttons of the player on foot or riding (README's controls).
-		/// A vending machine within 1 m reads A itself.
+		/// A vending machine within 1 m reads A itself, unless there is a thing to take up (what it sold).
 		/// </summary>
 		void Player2()
 		{
@@ -860,7 +860,7 @@ namespace Yandere
 				return;
 			if(informationWindow)
 				information(informationNo);
-			if(autoBender(drink, "Cola") || autoBender(drink2, "Milk") || autoBender(drink3, "water_bottle") || autoBender(drink4, "drink"))
+			if(pickupItemObj == null && (autoBender(drink, "Cola") || autoBender(drink2, "Milk") || autoBender(drink3, "water_bottle") || autoBender(drink4, "drink")))
 				return;
 			if(main.buttonA())
 				playerAct();

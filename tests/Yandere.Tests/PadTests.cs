@@ -156,22 +156,6 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // J07: A by a student starts a talk: both talk and the talk window opens.
-        [Fact]
-        public void AByAStudentStartsATalk()
-        {
-            var player = PlayerAt(new Vector3(0f, 0f, -10f));
-            var s = Main.chcc.First(c => c.no != player.no && c.type == 0);
-            s.transform.position = player.transform.position + Vector3.forward * 0.6f;
-            s.wait = true;      // stays on the spot
-            Engine.Run(0.4f);
-            Press("A");
-            Assert.Equal(s.no, player.talkingNo);
-            Assert.Equal(player.no, s.talkingNo);
-            Assert.True(GameObject.Find("/Canvas/TalkWindow") != null);
-            Assert.Empty(Engine.Exceptions);
-        }
-
         // J37: A at the claw crane starts a play: the claw goes to the toy, takes it up and carries it home.
         [Fact]
         public void AAtTheClawCraneCatchesTheToy()

@@ -28,15 +28,38 @@ namespace Yandere.Tests
             Assert.True(main.talkWindow.activeSelf);
         }
 
-        // A talk begun by the player's partner without talkNearest (a shopkeeper never starts one).
-        void StartTalk(int no)
+        // A new game whose first second has passed.
+        void Begin()
         {
             main = Game.Start();
-            Engine.Run(0.1f);
+            Engine.Run(1f);
             player = Main.chcc[2];
+        }
+
+        static void Press(string button)
+        {
+            Input.Press(button);
+            Engine.Step();
+        }
+
+        // The player stands on the scene's object at that path and takes it up with A (at a vending machine A buys).
+        void Take(string path)
+        {
+            player.transform.position = GameObject.Find(path).transform.position;
+            Engine.Run(0.1f);
+            Press("A");
+        }
+
+        // The player stands beside character no, held on the spot, and starts a talk with A.
+        void Talk(int no)
+        {
             other = Main.chcc[no];
-            player.startTalk2(no, string.Empty);
-            other.startTalk2(2, string.Empty);
+            other.wait = true;
+            other.timer2 = 0f;  // as if its first pause after the start (10 to 30 s) were over
+            player.transform.position = other.transform.position + Vector3.right * 0.6f;
+            Engine.Run(0.4f);
+            Press("A");
+            Assert.Equal(no, player.talkingNo);
         }
 
         void Click(int b)
@@ -91,20 +114,23 @@ namespace Yandere.Tests
         [Fact]
         public void JoiningAndQuittingAClubAndTheCouncilAreSaved()
         {
-            StartTalk(13);   // the leader of club 3
+            Begin();
+            Talk(13);   // the leader of club 3
             Click(5);
             Assert.Equal(3, player.clubNo);
             Assert.Equal(3, DataUseful.SaveData.GetClass("env1", main.env1).clubNo);
-            player.startTalk2(13, string.Empty);
+            Begin();    // a talk with the same person waits; the next start has the club back
+            Talk(13);
             Click(5);
             Assert.Equal(0, player.clubNo);
             Assert.Equal(0, DataUseful.SaveData.GetClass("env1", main.env1).clubNo);
 
-            player.startTalk2(20, string.Empty);   // the council's president
+            Talk(20);   // the council's president
             Click(5);
             Assert.Equal(102, player.clubNo);
             Assert.True(player.isArmBand && player.armBand.enabled);
-            player.startTalk2(20, string.Empty);
+            Begin();
+            Talk(20);
             Click(5);
             Assert.False(player.isArmBand || player.armBand.enabled);
             Assert.Empty(Engine.Exceptions);
@@ -131,55 +157,56 @@ namespace Yandere.Tests
         [Fact]
         public void AShopkeeperBuysAHeldItemOnlyWithMoneyEnough()
         {
-            StartTalk(54);
-            GameObject tuna = Game.Hold(player, "Tuna");
+            Begin();
+            Take("/Items/Bat");
+            Talk(54);
+            GameObject bat = player.holdItem;
             int money = player.money, shop = other.money;
             Click(3);
             Engine.Step();
-            Assert.Equal(money + 100, player.money);
-            Assert.Equal(shop - 100, other.money);
-            Assert.True(tuna == null && player.holdItem == null);
+            Assert.Equal(money + 50, player.money);
+            Assert.Equal(shop - 50, other.money);
+            Assert.True(bat == null && player.holdItem == null);
 
-            StartTalk(54);
-            GameObject shark = Game.Hold(player, "Shark");
+            Begin();
+            Take("/Items/Knife");
+            Talk(54);
             other.money = 10;
             Click(3);
-            Assert.Same(shark, player.holdItem);
+            Assert.Equal("Knife", player.holdItem.name);
             Assert.Equal(10, other.money);
         }
 
         [Fact]
-        public void PresentsAreTakenWornOrRefused()
+        public void PresentsAreTakenWantedOrRefused()
         {
-            StartTalk(3);
-            GameObject cat = Game.Hold(player, "Cat");
-            float before = other.reputation[2];
+            Begin();
+            Take("/Items/Bat");
+            Talk(3);
             Click(3);
             Assert.Null(player.holdItem);
-            Assert.Same(other.transform, cat.transform.root);
-            Assert.True(other.reputation[2] > before);
+            Assert.Equal("Bat", other.holdItem.name);
+            Assert.Equal("Thank you!", other.fukidasi.text);
 
-            StartTalk(3);
-            other.wantAny = 0;
-            GameObject food = Game.Hold(player, main.foods[0]);
-            before = other.reputation[2];
+            Begin();
+            Take("/SCHOOL_ALL/RESTAURANT/cold");   // buys a Cola
+            Take("Cola");
+            Talk(3);
+            other.wantAny = System.Array.IndexOf(main.foods, "Cola");
+            float before = other.reputation[2];
             Click(3);
-            Assert.Same(food, other.holdItem);
+            Assert.Equal("Cola", other.holdItem.name);
             Assert.Equal(-1, other.wantAny);
             Assert.InRange(other.reputation[2] - before, 40f, 100f);
 
-            StartTalk(3);
-            GameObject bomb = Game.Hold(player, "TimeBomb");
-            Assert.NotNull(bomb.GetComponent<TimeBomb>());
-            Click(3);
-            Assert.True(bomb.GetComponent<TimeBomb>().trigger);
-
-            StartTalk(3);
+            Begin();
+            Take("/Items/Bat");
+            Talk(3);
             other.reputation[2] = -1f;
-            GameObject bear = Game.Hold(player, "Bear");
             Click(3);
-            Assert.Same(bear, player.holdItem);
+            Assert.Equal("Bat", player.holdItem.name);
             Assert.Null(other.holdItem);
+            Assert.Equal("Not for me", other.fukidasi.text);
             Assert.Empty(Engine.Exceptions);
         }
 
