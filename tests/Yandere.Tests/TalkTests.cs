@@ -145,7 +145,18 @@ namespace Yandere.Tests
             {
                 TalkWith(3);
                 float emotion = player.emotion, regard = other.reputation[2];
+                var teacher = Main.chcc[48];   // a teacher 3 m off, facing the two, sees a kiss
+                teacher.transform.position = other.transform.position + Vector3.forward * 3f;
+                teacher.transform.LookAt(other.transform);
+                teacher.wait = true;
+                var printed = new System.IO.StringWriter();
+                var console = System.Console.Out;
+                System.Console.SetOut(printed);
+                Engine.PrintUi = true;
                 Click(b);
+                Engine.PrintUi = false;
+                System.Console.SetOut(console);
+                if (b == 4) Assert.Contains("[3D] npc/characterUI/FukidasiText: What are you up to?", printed.ToString());   // the teacher's balloon
                 var said = Game.Run(8f, () => false, player, other);
                 if (b == 7) Assert.Contains(said, s => s == "Of Course!" || s == "I’m sorry");
                 else Assert.True(player.emotion > emotion && other.reputation[2] > regard);
