@@ -4,7 +4,8 @@
 //   press <A|B|X|Y|L|R>      press a pad button for one frame
 //   hold <button> <on|off>   hold a pad button down or let it go
 //   click <path>             click the UI button at that path ("/Canvas/TalkWindow/Button1")
-//   state                    one line per character: number, state, position; then the camera's position
+//   state                    one line per character: number, state, position, model (body in use/detail tier); then
+//                            the camera's position
 //   quit
 // Set YANDERE_PRINT_SOUND=1 to see the sounds played.
 using System;
@@ -69,7 +70,8 @@ static class Program
                 foreach (var c in UnityEngine.Object.FindObjectsOfType<Yandere.Character>().OrderBy(c => c.no))
                 {
                     Vector3 p = c.transform.position;
-                    Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "#{0} state {1} ({2:F1}, {3:F1}, {4:F1})", c.no, c.state, p.x, p.y, p.z));
+                    Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "#{0} state {1} ({2:F1}, {3:F1}, {4:F1}) model {5}/{6}", c.no, c.state, p.x, p.y, p.z,
+                        c.mecanim ? c.mecanim.name : "-", c.useLOD));
                 }
                 Vector3 cam = Camera.main.transform.position;
                 Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "camera ({0:F1}, {1:F1}, {2:F1})", cam.x, cam.y, cam.z));

@@ -104,6 +104,16 @@ public static class SceneBuilder
         return "/School/ClassRoom" + (k == 0 ? "" : " (" + k + ")");
     }
 
+    // A blank trigger area of that size (x, z), 2 m high, standing on the ground at x, z; no wall for the line of sight.
+    static void Area(string path, float x, float z, float sizeX, float sizeZ)
+    {
+        var box = Place(path, x, z).AddComponent<BoxCollider>();
+        box.gameObject.layer = IgnoreRaycast;
+        box.isTrigger = true;
+        box.center = new Vector3(0f, 1f, 0f);
+        box.size = new Vector3(sizeX, 2f, sizeZ);
+    }
+
     static Text Label(string path)
     {
         return Obj(path).AddComponent<Text>();
@@ -206,10 +216,11 @@ public static class SceneBuilder
         Place("/School/Toilet/Toilet02", 52f, 2f);
         main.trumpGame = Place("/School/TrumpTable", -10f, 40f).AddComponent<TrumpGame>();
 
-        // Lockers: girls' by number + 1, boys' 1..7, shoe lockers per class ((8) for staff) with eight doors each.
+        // Lockers: girls' by number + 1, boys' 1..7 (in front, so boys need not pass where the girls change), shoe
+        // lockers per class ((8) for staff) with eight doors each.
         // A shut door is at its locker's place: the code opens it by its local place and shuts it at zero.
         for (int i = 1; i <= 48; i++) Child(Place("/SCHOOL_ALL/lockers/locker" + i, -20f + i * 0.6f, 60f), "door");
-        for (int i = 1; i <= 7; i++) Child(Place("/SCHOOL_ALL/Menslockers/locker" + i, -20f + i * 0.6f, 62f), "door");
+        for (int i = 1; i <= 7; i++) Child(Place("/SCHOOL_ALL/Menslockers/locker" + i, -20f + i * 0.6f, 56f), "door");
         for (int k = 0; k <= 8; k++)
             for (int d = 1; d <= 8; d++) Child(Place("/SCHOOL_ALL/SCHOOL_EQUIP/shoesLocker (" + k + ")", -5f + k * 2f, -5f), "door" + d);
         Place("/SCHOOL_ALL/RESTAURANT/cold", 15f, -2f);
@@ -255,6 +266,17 @@ public static class SceneBuilder
         main2.SeaChairs = new[] { "loungeChair", "loungeChair", "arbor_bench", "arbor_bench" }.Select((n, i) => Another("/Beach", n, i * 3f, -78f)).ToArray();
         main2.CouncilChairs = Enumerable.Range(0, 4).Select(i => Place("/School/CouncilRoom/Chair (" + i + ")", 10f + i, 75f)).ToArray();
         main2.mensToilets = new[] { "wct", "wct", "toilet02", "toilet02" }.Select((n, i) => Another("/School/MensToilet", n, 55f + i, 2f)).ToArray();
+
+        // The places whose flags the characters keep (Character.setPlace): blank trigger areas named after them, on the
+        // girls' toilet, the boys' toilet, the girls' lockers they change at, the pool and its water, past the basement
+        // door, and at the bat.
+        Area("/School/Toilet/WomensToilet", 51f, 1f, 4f, 4f);
+        Area("/School/MensToilet/MensToilet", 56.5f, 2f, 4f, 3f);
+        Area("/SCHOOL_ALL/lockers/DressingArea", -5.5f, 60.5f, 30f, 1.5f);
+        Area("/School/Pool", -40f, 50f, 14f, 10f);
+        Area("/School/Pool/Water", -40f, 50f, 10f, 6f);
+        Area("/School/Basement/Basement", 0f, 64f, 2f, 2f);
+        Area("/BaseBall/BatterBox", 60f, 20f, 2f, 2f);
 
         // Rides and games.
         main.baseBall = Place("/BaseBall/ball", 60f, 10f, 1f);
@@ -431,6 +453,7 @@ public static class SceneBuilder
     static void AddCharacter(Main main, int no)
     {
         int type = 0, sex = Boys.Contains(no) ? 1 : 0;
+        if (no == 2) sex = DataUseful.SaveData.GetClass("env1", new Main.envData()).sex;   // the body of the saved look (Main.Start)
         if (no >= Main.TeacherStartNo) (type, sex) = no < Main.TeacherStartNo + Main.classMax ? (1, no % 2) : Staff[no];
         int model = type == 47 ? 2 : type == 45 ? 3 : sex == 0 ? no % 2 : 0;
         string body = type == 50 ? "ZomOyaji_noRag" : type == 54 ? "zgirl_noRag" : type == 48 ? "furyo_norag" : type == 49 ? "Reimu_norag"

@@ -1018,6 +1018,7 @@ namespace Yandere
 		// noPickup's list, or a loose item with a body). The player's own things and people are not.
 		void OnTriggerEnter(Collider other)
 		{
+			setPlace(other.name, true);
 			if(no != playerNo || other.transform.IsChildOf(transform) || other.GetComponentInParent<Character>() != null)
 				return;
 			Suna suna = other.GetComponentInParent<Suna>();
@@ -1035,6 +1036,7 @@ namespace Yandere
 
 		void OnTriggerExit(Collider other)
 		{
+			setPlace(other.name, false);
 			if(no != playerNo)
 				return;
 			if(other.gameObject == triggerItemObj)
@@ -1044,6 +1046,19 @@ namespace Yandere
 			}
 			if(other.gameObject == pickupItemObj)
 				pickupItemObj = null;
+		}
+
+		// The place flags follow the blank areas named after them: any character entering one sets
+		// its own flag and leaving clears it; the batter's box is the player's (Main.inBatterBox).
+		void setPlace(string place, bool on)
+		{
+			if(place == "WomensToilet") inWomensToilet = on;
+			else if(place == "MensToilet") inMensToilet = on;
+			else if(place == "DressingArea") inDressingArea = on;
+			else if(place == "Pool") inPool = on;
+			else if(place == "Water") inWater = on;
+			else if(place == "Basement") inBasement = on;
+			else if(place == "BatterBox" && no == playerNo) main.inBatterBox = on;
 		}
 	}
 }

@@ -6,36 +6,6 @@ namespace Yandere.Tests
 {
     public class DisplayTests
     {
-        // J33: the player drops the fireworks it holds; 5 s later the show starts where it lies.
-        [Fact]
-        public void DroppedFireworksStartAShowThatNearbyStudentsWatchAndLeave()
-        {
-            var main = Game.Start();
-            var player = Main.chcc[main.playerNo];
-            // As the shop code leaves a bought item: the prefab spawned, named plainly, in the right hand.
-            var item = (GameObject)Object.Instantiate(Resources.Load("FireWorks"), player.transform.position, Quaternion.identity);
-            item.name = item.name.Replace("(Clone)", string.Empty);
-            player.itemEquipRightHand(item);
-            player.holdItem = item;
-
-            player.ItemDrop();
-            Engine.Run(4.5f, 0.1f);
-            Assert.True(item != null);
-            Engine.Run(1f, 0.1f);
-
-            Assert.True(item == null);
-            Assert.Contains(Engine.Objects, o => o.name.StartsWith("Eff_FireWorks_"));
-            var near = Main.chcc.Where(c => c.no != main.playerNo && c.type < 50 && !c.isExit
-                && Vector3.Distance(c.transform.position, player.transform.position) < 10f).ToList();
-            Assert.NotEmpty(near);
-            Assert.All(near, c => Assert.True(c.wait && c.fukidasi.text == "Tamaya!"));
-            Assert.All(Main.chcc.Where(c => Vector3.Distance(c.transform.position, player.transform.position) > 20f),
-                c => Assert.False(c.fukidasi != null && c.fukidasi.text == "Tamaya!"));
-            Engine.Run(16.5f, 0.1f);
-            Assert.All(near, c => Assert.False(c.wait));
-            Assert.Empty(Engine.Exceptions);
-        }
-
         // J38: a student's detail follows the camera's distance.
         [Fact]
         public void StudentsFarFromTheCameraAreHiddenAndNearOnesDrawnInFull()

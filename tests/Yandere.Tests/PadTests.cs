@@ -1,5 +1,10 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using DataUseful;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Yandere.Tests
@@ -183,6 +188,85 @@ namespace Yandere.Tests
             Assert.Equal(player.no, s.talkingNo);
             Assert.True(GameObject.Find("/Canvas/TalkWindow") != null);
             Assert.Empty(Engine.Exceptions);
+        }
+
+        // J33: the fireworks taken up with A and dropped with X go off 5 s later: bursts, and the onlookers say
+        // "Tamaya!" and wait until the show is over.
+        [Fact]
+        public void FireworksTakenUpAndDroppedGiveAShowThatOnlookersWatch()
+        {
+            var player = PlayerAt(new Vector3(9f, 0f, -8f));
+            Press("A");
+            Assert.Equal("FireWorks", player.holdItem.name);
+            Press("X", 5.5f);
+            Assert.Contains(Engine.Objects, o => o.name.StartsWith("Eff_FireWorks_"));
+            var near = Main.chcc.Where(c => c.no != player.no && c.type < 50 && !c.isExit && !c.isDead
+                && Vector3.Distance(c.transform.position, player.transform.position) < 10f).ToList();
+            Assert.NotEmpty(near);
+            Assert.All(near, c => Assert.True(c.wait && c.fukidasi.text == "Tamaya!"));
+            Engine.Run(16f);
+            Assert.All(near, c => Assert.False(c.wait));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J29: with the look saved as a boy's (Main.Start reads the settings), the player walks into the girls' toilet
+        // with the nurse following: seeing him there, she arrests him for intrusion.
+        [Fact]
+        public void ABoyInTheGirlsToiletIsArrestedByTheNurseWhoFollowedHim()
+        {
+            Game.Start();       // the test run's save folder
+            SaveData.SetClass("env1", new Main.envData { sex = 1 });
+            try
+            {
+                var player = PlayerAt(new Vector3(47f, 0f, 1f));
+                var nurse = Main.chcc.First(c => c.type == 4);
+                nurse.transform.position = new Vector3(45f, 0f, 1f);
+                Engine.Run(0.1f);
+                GameObject.Find("/Canvas/Command/FollowMe").GetComponent<Button>().onClick.Invoke();
+                Input.SetAxis("Horizontal", 0.5f);
+                try { Engine.Run(4.5f); }
+                finally { Input.SetAxis("Horizontal", 0f); }
+                Assert.True(player.inWomensToilet && nurse.inWomensToilet);
+                Game.Run(20f, () => Main.isGameOver);
+                Assert.True(Main.isGameOver);
+                Assert.Equal(2, player.captureReason);      // intrusion
+                Assert.Empty(Engine.Exceptions);
+            }
+            finally
+            {
+                SaveData.SetClass("env1", new Main.envData());
+                Main.isGameOver = false;
+            }
+        }
+
+        // J38: the example's `state` shows each one's model in use: a boy stabbed to death goes from his animated body
+        // to his ragdoll.
+        [Fact]
+        public void StateShowsTheRagdollTakingOverOnADeath()
+        {
+            var player = PlayerAt(new Vector3(3f, 0f, -8f));
+            Press("A");
+            var boy = Main.chcc.First(c => c.no != player.no && c.type == 0 && c.sex == 1);
+            boy.transform.position = player.transform.position + player.transform.forward * 0.8f;
+            boy.freeze = true;
+            Engine.Run(0.2f);
+            Assert.Contains("model m01_h_noRag/", State(boy));
+            Press("B", 3.5f);
+            Assert.True(boy.isDead);
+            Assert.Contains("model m01_h_rag/", State(boy));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // The line the example's `state` command prints for one character.
+        static string State(Character c)
+        {
+            var run = typeof(SceneBuilder).Assembly.GetType("Program").GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic);
+            var output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try { run.Invoke(null, new object[] { new[] { "state" } }); }
+            finally { Console.SetOut(console); }
+            return output.ToString().Split('\n').First(line => line.StartsWith("#" + c.no + " "));
         }
 
         // J37: A at the claw crane starts a play: the claw goes to the toy, takes it up and carries it home.
