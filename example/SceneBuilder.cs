@@ -226,7 +226,7 @@ public static class SceneBuilder
             .Select((n, i) => Place("/SCHOOL_ALL/FASTFOOD/" + n, 26f + i, 7f)).ToArray();
         foreach (var food in main.CafeFood.Concat(main.CafeFood2)) food.tag = "CafeFood";
 
-        Place("/Beach/cold", 0f, -80f);
+        Place("/Beach/cold", 0f, -186f);
         Place("/ball", -40f, 32f, 0.1f);
         Place("/ball2", 40f, 52f, 0.1f);
         Place("/ball3", 0f, 52f, 0.1f);
@@ -250,8 +250,10 @@ public static class SceneBuilder
 
         // Main2: way points and the seats and toilets characters take for themselves.
         main2.wayPoints = Enumerable.Range(0, 29).Select(i => Place("/WayPoints2/wayPoint (" + i + ")", -56f + i * 4f, 70f)).ToArray();
+        main2.wayPoints[1].transform.position = new Vector3(56.5f, 0f, 0f);     // the way into the boys' toilets, before their stalls
+        main2.wayPoints[3].transform.position = new Vector3(0f, 0f, -190f);     // the beach: stateSea keeps its people at z -182 and beyond
         main2.libChairs = Enumerable.Range(0, 26).Select(i => Place("/School/Library/Chair (" + i + ")", -10f + i % 13, 75f + i / 13)).ToArray();
-        main2.SeaChairs = new[] { "loungeChair", "loungeChair", "arbor_bench", "arbor_bench" }.Select((n, i) => Another("/Beach", n, i * 3f, -78f)).ToArray();
+        main2.SeaChairs = new[] { "loungeChair", "loungeChair", "arbor_bench", "arbor_bench" }.Select((n, i) => Another("/Beach", n, i * 3f, -192f)).ToArray();
         main2.CouncilChairs = Enumerable.Range(0, 4).Select(i => Place("/School/CouncilRoom/Chair (" + i + ")", 10f + i, 75f)).ToArray();
         main2.mensToilets = new[] { "wct", "wct", "toilet02", "toilet02" }.Select((n, i) => Another("/School/MensToilet", n, 55f + i, 2f)).ToArray();
 

@@ -247,7 +247,7 @@ namespace Yandere
             // An exited character gets the same teardown as a character over the student cap:
             // items dropped, bag destroyed, ragdoll restored, every renderer and the balloon
             // hidden, and the umbrella (kasa) destroyed. It returns before any timer or need is
-            // touched.
+            // touched. One who went home (state 13) keeps the bag left at home for the morning.
             if (isExit)
             {
                 setupNPC2(no, true);
@@ -263,7 +263,7 @@ namespace Yandere
                     isItemHave2 = -1;
                     holdItem2 = null;
                 }
-                if ((bool)myBag)
+                if ((bool)myBag && state != 13)
                 {
                     UnityEngine.Object.Destroy(myBag);
                 }
@@ -1582,6 +1582,12 @@ namespace Yandere
                 {
                     Main.Toilet02 = -1;
                 }
+                // The boys' toilets and the library, beach and council seats are released the
+                // same way, once their holder is 1.5 units or more from the seat.
+                freeSeats(main2.mensToilets, main2.mensToiletsOwn);
+                freeSeats(main2.libChairs, main2.libChairsOwn);
+                freeSeats(main2.SeaChairs, main2.SeaChairsOwn);
+                freeSeats(main2.CouncilChairs, main2.CouncilChairsOwn);
                 // A corpse or zombie only counts if it is lookable within 15. Otherwise the result
                 // is set back to -1, so the checks below treat it as unseen.
                 int nearestHumanDead = GetNearestHumanDead();
@@ -2387,6 +2393,18 @@ namespace Yandere
                             hungry += speed * Time.deltaTime * 0.06f;
                         }
                     }
+                }
+            }
+        }
+
+        // Frees each seat this character holds once it is 1.5 units or more from that seat.
+        void freeSeats(GameObject[] seats, int[] own)
+        {
+            for (int i = 0; i < own.Length; i++)
+            {
+                if (own[i] == no && Vector3.Distance(base.transform.position, seats[i].transform.position) >= 1.5f)
+                {
+                    own[i] = -1;
                 }
             }
         }

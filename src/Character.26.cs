@@ -236,6 +236,11 @@ namespace Yandere
 				float value = UnityEngine.Random.Range(5, 15);
 				emotion -= 3f;
 				Main.chcc[talkingNo].sendEval(no, no2, value);
+				if (Main.chcc[talkingNo].goodRumorNo == -1)
+				{
+					Main.chcc[talkingNo].goodRumorNo = no;
+					Main.chcc[talkingNo].goodRumorPower = (int)value;
+				}
 			}
 			else
 			{
@@ -266,6 +271,11 @@ namespace Yandere
 					float value2 = UnityEngine.Random.Range(5, 15);
 					emotion += 20f;
 					Main.chcc[talkingNo].sendEval(no, no2, 0f - value2);
+					if (Main.chcc[talkingNo].badRumorNo == -1)
+					{
+						Main.chcc[talkingNo].badRumorNo = no;
+						Main.chcc[talkingNo].badRumorPower = (int)value2;
+					}
 				}
 				else
 				{

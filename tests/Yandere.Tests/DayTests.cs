@@ -75,5 +75,117 @@ namespace Yandere.Tests
             Assert.Contains("I have to pee\nreally bad!", said);
             Assert.Contains("hurry up", said);
         }
+
+        // J24, J25: at 18:00 the clubs end; a member at her club takes the way home (state 8).
+        [Fact]
+        public void AtSixTheClubsEndAndTheirMembersSetOffHome()
+        {
+            var main = Game.Start();
+            Run(0.1f);
+            var member = Main.chcc[3];
+            member.state = 23; member.newGoal();
+            main.datetime = 18 * 3600 - 1;
+            Run(0.1f);
+
+            Assert.Equal(8, main.state);
+            Assert.Equal(8, member.state);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J26: a boy uses a boys' toilet; once he has left it, it is free for the next one.
+        [Fact]
+        public void ABoyUsesTheBoysToiletAndLeavesItFree()
+        {
+            var main = Game.Start();
+            var boy = Main.chcc[7];
+            boy.transform.position = boy.main2.wayPoints[1].transform.position;
+            boy.urine = 90f;
+            var said = Run(20f, () => boy.urine < 20f, boy);
+            Assert.Contains("I'll go to\n the boys restroom.", said);
+            Assert.Contains("good", said);
+            Assert.Contains(boy.no, boy.main2.mensToiletsOwn);
+            Run(10f, () => !boy.main2.mensToiletsOwn.Contains(boy.no));
+
+            Assert.DoesNotContain(boy.no, boy.main2.mensToiletsOwn);
+        }
+
+        // J28: on Monday at 8:35 the school gathers in the gym; the principal opens the all-school meeting.
+        [Fact]
+        public void OnMondayMorningThePrincipalHoldsTheAllSchoolMeeting()
+        {
+            var main = Game.Start();
+            Run(0.1f);
+            Character principal = Main.chcc.First(c => c.type == 3), student = Main.chcc[0];
+            principal.transform.position = GameObject.Find("/WayPoint/Gym0").transform.position + Vector3.back;
+            foreach (var c in new[] { principal, student }) { c.state = 0; c.newGoal(); }
+            main.datetime = 8 * 3600 + 35 * 60 - 1;
+            Run(0.1f);
+            Assert.Equal(30, principal.state);
+            Assert.Equal(30, student.state);
+            var said = Run(15f, () => false, Main.chcc[principal.no - 2]);
+
+            Assert.Contains("We will start \n the all school meeting", said);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J28: on Tuesday at 8:35 an idle girl goes to her locker for the physical measurement, a boy carries on; the
+        // girl in the queue calls the nurse, who starts measuring.
+        [Fact]
+        public void OnTuesdayTheGirlsGoToThePhysicalMeasurement()
+        {
+            var main = Game.Start();
+            Run(0.1f);
+            Character girl = Main.chcc[0], boy = Main.chcc[7], nurse = Main.chcc[Main.nurseNo];
+            girl.transform.position = GameObject.Find("/SCHOOL_ALL/lockers/locker1").transform.position + Vector3.back;
+            foreach (var c in new[] { girl, boy }) { c.state = 0; c.newGoal(); }
+            main.day = 1;
+            main.datetime = 8 * 3600 + 35 * 60 - 1;
+            var said = Run(1f, girl);
+            Assert.Equal(31, girl.state);
+            Assert.Contains("Phyical Mesurement\nI'll go to my locker", said);
+            Assert.Equal(0, boy.state);
+
+            Assert.Contains("Start \nPhisical Mesurement!", Run(90f, () => nurse.fukidasi.text.StartsWith("Start"), nurse));
+            Assert.Equal(31, nurse.state);
+        }
+
+        // J28: at 12:30 idle students clean round their desks with a deck brush; at 12:55 the cleaning ends.
+        [Fact]
+        public void AtHalfPastTwelveTheStudentsCleanTillFiveToOne()
+        {
+            var main = Game.Start();
+            Run(0.1f);
+            var student = Main.chcc[0];
+            student.state = 0; student.newGoal();
+            main.datetime = 12 * 3600 + 30 * 60 - 1;
+            var said = Run(1f, student);
+            Assert.Equal(50, student.state);
+            Assert.Contains("Let's clean", said);
+            main.datetime = 12 * 3600 + 55 * 60 - 1;
+            Run(0.1f);
+
+            Assert.Equal(0, student.state);
+        }
+
+        // J25, J28: on Monday at 13:00 idle students in uniform have the tea ceremony class (taikuNo 10); its end
+        // at 13:30 sends them to free time.
+        [Fact]
+        public void OnMondayAtOneTheStudentsHaveTheTeaCeremonyClass()
+        {
+            var main = Game.Start();
+            Run(0.1f);
+            var student = Main.chcc[0];
+            student.state = 0; student.newGoal();
+            main.datetime = 13 * 3600 - 1;
+            Run(0.1f);
+            Assert.Equal(10, student.taikuNo);
+            Assert.Equal(53, student.state);
+            main.datetime = 13 * 3600 + 30 * 60 - 1;
+            Run(0.1f);
+
+            Assert.Equal(0, student.taikuNo);
+            Assert.Equal(0, student.state);
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

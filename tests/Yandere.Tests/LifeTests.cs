@@ -168,6 +168,8 @@ namespace Yandere.Tests
             Assert.Equal(room.bed.transform.position, flat.transform.position);
             Assert.True(house.isExit);
             Assert.Equal(13, house.state);
+            Run(0.1f, () => false);
+            Assert.True(house.myBag != null);      // the bag waits at home
 
             main.datetime = 24 * 3600 - 0.1f;       // the day rolls over
             Engine.Step();
@@ -178,9 +180,43 @@ namespace Yandere.Tests
             Assert.Equal(7, house.state);
             Assert.Equal(7, flat.state);
             Vector3 from = house.transform.position;
-            Run(2f, () => false);
+            Assert.DoesNotContain("My bag \nis gone!", Run(2f, () => false, house));
             Assert.True(Vector3.Distance(from, house.transform.position) > 0.5f);
+            Assert.True(house.myBag != null && house.holdItem2 == house.myBag);
             Assert.Empty(Engine.Exceptions);
+        }
+
+        // J28: a student who goes to the sea changes into swimwear at the beach and stays on it (z -182 and beyond).
+        [Fact]
+        public void AStudentGoesToTheBeachAndStaysOnIt()
+        {
+            Game.Start();
+            Engine.Run(0.1f);   // the clock has started
+            var s = Main.chcc[9];
+            Put(s, s.main2.wayPoints[3].transform.position + Vector3.forward * 3f);
+            s.state = 40; s.newGoal();
+            var said = Run(15f, () => false, s);
+
+            Assert.Contains("I changed to swimware", said);
+            Assert.Equal(40, s.state);
+            Assert.True(s.transform.position.z <= -182f);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J27: one who is complimented in a talk starts a good rumour about the one who was kind.
+        [Fact]
+        public void AComplimentInATalkStartsAGoodRumour()
+        {
+            Game.Start();
+            Character a = Main.chcc[9], b = Main.chcc[10];
+            Put(a, new Vector3(-100f, 0f, 100f));
+            Put(b, a.transform.position + Vector3.left * 0.6f);
+            foreach (var c in new[] { a, b }) { c.state = 0; c.newGoal(); c.timer2 = 0f; }
+            a.reputation[b.no] = b.reputation[a.no] = 100f;
+            Run(10f, () => a.goodRumorNo != -1 || b.goodRumorNo != -1);
+
+            Assert.True(a.goodRumorNo == b.no || b.goodRumorNo == a.no);
+            Assert.True(a.goodRumorPower + b.goodRumorPower > 0);
         }
     }
 }
