@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using DataUseful;
 using UnityEngine;
@@ -24,10 +25,14 @@ namespace Yandere.Tests
 
         static OnlineTests() { Environment.SetEnvironmentVariable("http_proxy", proxy); }
 
-        public OnlineTests() { Console.SetOut(log); }
+        // Frames keep the pace of real time, as the engine's do, so the server's answers come within the frames waited.
+        public OnlineTests() { Console.SetOut(log); Engine.EndFrame += Pace; }
+
+        static void Pace() { Thread.Sleep(20); }
 
         public void Dispose()
         {
+            Engine.EndFrame -= Pace;
             Console.SetOut(console);
             server?.Dispose();
             fake?.Stop();
