@@ -227,10 +227,10 @@ public static class SceneBuilder
         Place("/School/Toilet/Toilet02", 52f, 2f);
         main.trumpGame = Place("/School/TrumpTable", -10f, 40f).AddComponent<TrumpGame>();
 
-        // Lockers: girls' by number + 1, boys' 1..7 (in front, so boys need not pass where the girls change), shoe
-        // lockers per class ((8) for staff) with eight doors each.
+        // Lockers: girls' by number + 1 (behind the library, where no boy passes on his way), boys' 1..7, shoe lockers
+        // per class ((8) for staff) with eight doors each.
         // A shut door is at its locker's place: the code opens it by its local place and shuts it at zero.
-        for (int i = 1; i <= 48; i++) Child(Place("/SCHOOL_ALL/lockers/locker" + i, -20f + i * 0.6f, 60f), "door");
+        for (int i = 1; i <= 48; i++) Child(Place("/SCHOOL_ALL/lockers/locker" + i, -20f + i * 0.6f, 90f), "door");
         for (int i = 1; i <= 7; i++) Child(Place("/SCHOOL_ALL/Menslockers/locker" + i, -20f + i * 0.6f, 56f), "door");
         for (int k = 0; k <= 8; k++)
             for (int d = 1; d <= 8; d++) Child(Place("/SCHOOL_ALL/SCHOOL_EQUIP/shoesLocker (" + k + ")", -5f + k * 2f, -5f), "door" + d);
@@ -285,7 +285,7 @@ public static class SceneBuilder
         // door, and at the bat.
         Area("/School/Toilet/WomensToilet", 51f, 1f, 4f, 4f);
         Area("/School/MensToilet/MensToilet", 56.5f, 2f, 4f, 3f);
-        Area("/SCHOOL_ALL/lockers/DressingArea", -5.5f, 60.5f, 30f, 1.5f);
+        Area("/SCHOOL_ALL/lockers/DressingArea", -5.5f, 90.5f, 30f, 1.5f);
         Area("/School/Pool", -40f, 50f, 14f, 10f);
         Area("/School/Pool/Water", -40f, 50f, 10f, 6f);
         Area("/School/Basement/Basement", 0f, 64f, 2f, 2f);
@@ -383,7 +383,7 @@ public static class SceneBuilder
     // sand spot to dig (the hole is the child the player stands in).
     static void BuildItems()
     {
-        string[] names = { "Pistol", "Knife", "Syringe", "Bat", "Shovel", "Apple", "Onigiri", "FireWorks" };
+        string[] names = { "Pistol", "Knife", "Syringe", "Bat", "Shovel", "Apple", "Onigiri", "FireWorks", "HairTicket", "ClothTicket" };
         for (int i = 0; i < names.Length; i++)
         {
             var item = Place("/Items/" + names[i], 2f + i, -8f, 0.1f);

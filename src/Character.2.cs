@@ -247,7 +247,7 @@ namespace Yandere
             // An exited character gets the same teardown as a character over the student cap:
             // items dropped, bag destroyed, ragdoll restored, every renderer and the balloon
             // hidden, and the umbrella (kasa) destroyed. It returns before any timer or need is
-            // touched. One who went home (state 13) keeps the bag left at home for the morning.
+            // touched. One who went home (alive) keeps the bag left at home for the morning.
             if (isExit)
             {
                 setupNPC2(no, true);
@@ -263,7 +263,7 @@ namespace Yandere
                     isItemHave2 = -1;
                     holdItem2 = null;
                 }
-                if ((bool)myBag && state != 13)
+                if ((bool)myBag && isDead)
                 {
                     UnityEngine.Object.Destroy(myBag);
                 }
@@ -1424,6 +1424,7 @@ namespace Yandere
                             }
                             else
                             {
+                                targetNo = i;
                                 state = 2;
                                 newGoal();
                             }
@@ -1477,6 +1478,7 @@ namespace Yandere
                             }
                             else
                             {
+                                targetNo = j;
                                 state = 2;
                                 newGoal();
                             }

@@ -682,10 +682,10 @@ namespace Yandere
 			}
 			// その状態を配り、夜は外履きで暇な人を家に、22時～7時は長い活動の人を帰り道に、7時～8時はまだ家の人を学校に送る (出番のない生徒と操作中のプレーヤは除く)
 			foreach (Character c in chcc) {
-				if (plan == 7 && c != null && c.isExit && !c.isDead && c.state == 13) { c.isExit = false; c.state = 0; }	// 家で消えた人 (8番以降) も朝は家から登校する
+				if (plan == 7 && c != null && c.isExit && !c.isDead) { c.isExit = false; c.state = 0; }	// 家で消えた人 (8番以降) も朝は家から登校する
 				// 登校 (7) は町の人 (40～49) にも配る: 登校・下校の動きは40以上を暇 (0) にする
 				if (c == null || c.type >= 50 || (c.type > 5 && plan != 7) || c.isDead || c.isExit || (c.no == playerNo && !Auto) || (c.type == 0 && env1.studentMax != -1 && c.no > env1.studentMax)) continue;
-				if (plan >= 0 && (plan == 8 || plan == 0 || c.taikuNo != 0) && c.isCommunicate) c.stopTaklingEachOther();	// 終わりの時刻は話も終え、話の前の状態で受ける
+				if (plan >= 0 && (plan != 7 && plan != 14 && plan != 15 || c.taikuNo != 0) && c.isCommunicate) c.stopTaklingEachOther();	// 行事と終わりの時刻は話も終え、話の前の状態で受ける
 				if (plan >= 0 && onSchedule(c, plan)) { c.taikuNo = plan == 5 ? 10 : 0; c.state = plan; c.newGoal(); }
 				else if (datetime >= 18 * 3600 && c.state == 0 && c.shoes == 0) { c.state = 13; c.newGoal(); }
 				else if ((datetime >= 22 * 3600 || datetime < 7 * 3600) && onSchedule(c, 8)) { c.state = 8; c.newGoal(); }

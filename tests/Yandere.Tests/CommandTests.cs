@@ -35,5 +35,26 @@ namespace Yandere.Tests
             Assert.InRange(Vector3.Distance(student.transform.position, player.transform.position), 0f, 4f);
             Assert.Empty(Engine.Exceptions);
         }
+
+        // J28: a student led into the basement and let go there stays as its prisoner.
+        [Fact]
+        public void AStudentLedIntoTheBasementAndLetGoThereIsItsPrisoner()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            var student = Main.chcc.First(c => c.no != main.playerNo && c.type == 0);
+            player.transform.position = new Vector3(0f, 0f, 60f);
+            student.transform.position = new Vector3(0f, 0f, 58f);
+            Engine.Step();
+
+            Click("/Canvas/Command/FollowMe");
+            player.transform.position = new Vector3(0f, 0f, 64.8f);
+            Game.Run(10f, () => student.inBasement);
+            Click("/Canvas/Command/ByeBye");
+            Game.Run(2f, () => student.state == 47);
+            Assert.Equal(47, student.state);
+            Assert.Equal("help me", student.fukidasi.text);
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

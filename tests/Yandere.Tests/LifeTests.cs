@@ -122,29 +122,6 @@ namespace Yandere.Tests
             Assert.EndsWith("good rumor get around(#" + (teller.no + 1) + "->#" + (listener.no + 1) + ")", Main.chcc[main.playerNo].gameMessage.text);
         }
 
-        // J28: a student holding a hair ticket goes to the hair salon; the hairdresser cuts her hair and takes the
-        // ticket.
-        [Fact]
-        public void AStudentWithAHairTicketGetsANewHairstyle()
-        {
-            var main = Game.Start();
-            var s = Main.chcc[9];
-            var hairdresser = Main.chcc.First(c => c.type == 44);
-            Put(hairdresser, hairdresser.main2.wayPoints[25].transform.position);
-            Put(s, s.main2.wayPoints[23].transform.position + Vector3.back);
-            var ticket = Game.Hold(s, "HairTicket");
-            int hair = s.hairNo;
-            s.state = 0; s.newGoal();
-            var said = Run(25f, () => s.state != 54 && s.fukidasi.text == "Thanks", hairdresser, s);
-
-            var order = new[] { "Please", "I'll cut hair", "complete!", "Thanks" };
-            Assert.Equal(order, said.Where(order.Contains));
-            Assert.NotEqual(hair, s.hairNo);
-            Assert.True(ticket == null);
-            Assert.Equal(-1, main.barber);
-            Assert.Empty(Engine.Exceptions);
-        }
-
         // J24, J28: at night a student of a one-room flat goes home and lies down in his bed, one who lives in a house
         // leaves the world at its door; at 7:00 both set out for school again.
         [Fact]
@@ -165,6 +142,7 @@ namespace Yandere.Tests
             Assert.Equal(room.bed.transform.position, flat.transform.position);
             Assert.True(house.isExit);
             Assert.Equal(13, house.state);
+            house.state = 19;                       // a need comes up as he gets in: he is home all the same
             Run(0.1f, () => false);
             Assert.True(house.myBag != null);      // the bag waits at home
 

@@ -210,6 +210,31 @@ namespace Yandere.Tests
             }
         }
 
+        // J29: a girl at her locker who sees a boy come where the girls change cries out and runs from him, then goes on.
+        [Fact]
+        public void AGirlAtHerLockerRunsFromABoyWhoComesInAndGoesOn()
+        {
+            Game.Start();
+            SaveData.SetClass("env1", new Main.envData { sex = 1 });
+            try
+            {
+                Vector3 locker = GameObject.Find("/SCHOOL_ALL/lockers/locker1").transform.position;
+                var player = PlayerAt(locker + new Vector3(0f, 0f, -0.1f));
+                var girl = Main.chcc[0];
+                girl.transform.position = locker + new Vector3(0f, 0f, 1.1f);
+                girl.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+                Assert.Contains("Get out!", Game.Run(2f, () => girl.state == 2, girl));
+                Assert.Equal(player.no, girl.targetNo);
+                Game.Run(120f, () => girl.state != 2);
+                Assert.NotEqual(2, girl.state);
+                Assert.Empty(Engine.Exceptions);
+            }
+            finally
+            {
+                SaveData.SetClass("env1", new Main.envData());
+            }
+        }
+
         // J38: the example's `state` shows each one's model in use: a boy stabbed to death goes from his animated body
         // to his ragdoll.
         [Fact]

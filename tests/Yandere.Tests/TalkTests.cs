@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -218,6 +219,30 @@ namespace Yandere.Tests
             Assert.Equal("Bat", player.holdItem.name);
             Assert.Null(other.holdItem);
             Assert.Equal("Not for me", other.fukidasi.text);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J14, J28: a hair ticket taken up by the start and given as a present sends the student to the hair salon
+        // when the talk ends; the hairdresser cuts her hair and takes the ticket.
+        [Fact]
+        public void AHairTicketGivenAsAPresentGetsTheStudentANewHairstyle()
+        {
+            Begin();
+            var hairdresser = Main.chcc.First(c => c.type == 44);
+            Take("/Items/HairTicket");
+            var ticket = player.holdItem;
+            Talk(9);
+            int hair = other.hairNo;
+            Click(3);
+            other.wait = false;
+            Assert.Same(ticket, other.holdItem);
+            var said = Game.Run(120f, () => other.state != 54 && other.fukidasi.text == "Thanks", hairdresser, other);
+
+            var order = new[] { "Please", "I'll cut hair", "complete!", "Thanks" };
+            Assert.Equal(order, said.Where(order.Contains));
+            Assert.NotEqual(hair, other.hairNo);
+            Assert.True(ticket == null);
+            Assert.Equal(-1, main.barber);
             Assert.Empty(Engine.Exceptions);
         }
 
