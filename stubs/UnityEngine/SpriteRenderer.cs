@@ -13,10 +13,8 @@ namespace UnityEngine
             {
                 if (base.enabled == value) return;
                 base.enabled = value;
-                if (Engine.PrintUi && Engine.loading == 0) Console.WriteLine("[2D] " + Path(transform) + ": " + (value ? "shown" : "hidden"));
+                if (Engine.PrintUi && Engine.loading == 0) Console.WriteLine("[2D] " + Engine.Path(transform) + ": " + (value ? "shown" : "hidden"));
             }
         }
-
-        static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
     }
 }

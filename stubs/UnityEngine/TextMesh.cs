@@ -16,10 +16,8 @@ namespace UnityEngine
             {
                 if (textValue == value) return;
                 textValue = value;
-                if (Engine.PrintUi) Console.WriteLine("[3D] " + Path(transform) + ": " + value);
+                if (Engine.PrintUi) Console.WriteLine("[3D] " + Engine.Path(transform) + ": " + value);
             }
         }
-
-        static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
     }
 }

@@ -36,16 +36,5 @@ namespace Yandere.Tests
             }
             return said;
         }
-
-        // Puts an item in a character's right hand as the shop code leaves a bought one: the prefab spawned and named
-        // plainly.
-        public static GameObject Hold(Character c, string prefab)
-        {
-            var item = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab), c.transform.position, Quaternion.identity);
-            item.name = item.name.Replace("(Clone)", string.Empty);
-            c.itemEquipRightHand(item);
-            c.holdItem = item;
-            return item;
-        }
     }
 }

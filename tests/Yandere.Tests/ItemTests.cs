@@ -4,30 +4,10 @@ using Xunit;
 
 namespace Yandere.Tests
 {
-    // Items and weapons (J18, J19) through the game's own code. The player has no pick-up, fire, knife or syringe
-    // input in the code, so the items are put in a hand as the shop does and the hits come as the code deals them.
+    // Items and weapons (J18, J19) through the game's own code: what the player takes up with A, and the hits as the
+    // code deals them.
     public class ItemTests
     {
-        // J18: a student whose hunger reaches 80 eats the food in hand, once: "delicious", 50 less hunger, 30 more
-        // HP, and the food is gone.
-        [Fact]
-        public void AHungryStudentEatsTheFoodInHandOnce()
-        {
-            var main = Game.Start();
-            Engine.Run(0.5f);
-            var s = Main.chcc.First(c => c.no != main.playerNo && c.type == 0 && !c.isDead);
-            var apple = Game.Hold(s, "foods/Apple");
-            s.hungry = 85f;
-            s.hp = 50f;
-            Engine.Run(1.5f);
-            Assert.Equal("delicious", s.fukidasi.text);
-            Engine.Run(2f);
-            Assert.InRange(s.hungry, 35f, 36f);
-            Assert.Equal(80f, s.hp);
-            Assert.True(apple == null && s.holdItem == null);
-            Assert.Empty(Engine.Exceptions);
-        }
-
         // J18, J19: the player killed with something in hand: game over, and the item falls from the hand.
         [Fact]
         public void ThePlayerKilledDropsWhatItHolds()
@@ -36,14 +16,19 @@ namespace Yandere.Tests
             Engine.Run(0.5f);
             var p = Main.chcc[main.playerNo];
             var zombie = Main.chcc.First(c => c.type == 50);
-            var apple = Game.Hold(p, "foods/Apple");
+            p.transform.position = GameObject.Find("/Items/Bat").transform.position;
+            Engine.Run(0.1f);
+            Input.Press("A");
+            Engine.Step();
+            var bat = p.holdItem;
+            Assert.Equal("Bat", bat.name);
             p.timer3 = 0f; // as if the first 5 s had passed
             p.getDamage2(zombie.no, "Spine", p.transform.position, Vector3.forward, 1f, 1000f);
             Engine.Run(0.5f);
             Assert.True(p.isDead && Main.isGameOver);
             Assert.Null(p.holdItem);
-            Assert.Null(apple.transform.parent);
-            Assert.True(apple.GetComponent<Rigidbody>().useGravity && !apple.GetComponent<BoxCollider>().isTrigger);
+            Assert.Null(bat.transform.parent);
+            Assert.True(bat.GetComponent<Rigidbody>().useGravity && !bat.GetComponent<BoxCollider>().isTrigger);
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -222,6 +222,27 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        // J14, J18: a Cola bought at the vending machine and given to a hungry student: she eats it once, 50 less
+        // hunger, 30 more HP, and the Cola is gone.
+        [Fact]
+        public void AHungryStudentGivenFoodEatsItOnce()
+        {
+            Begin();
+            Take("/SCHOOL_ALL/RESTAURANT/cold");   // buys a Cola
+            Take("Cola");
+            Talk(3);
+            var cola = player.holdItem;
+            other.hungry = 85f;
+            other.hp = 50f;
+            Click(3);
+            Assert.Equal("Thank you!", other.fukidasi.text);
+            Engine.Run(3.5f);
+            Assert.InRange(other.hungry, 35f, 36f);
+            Assert.Equal(80f, other.hp);
+            Assert.True(cola == null && other.holdItem == null);
+            Assert.Empty(Engine.Exceptions);
+        }
+
         // J14, J28: a hair ticket taken up by the start and given as a present sends the student to the hair salon
         // when the talk ends; the hairdresser cuts her hair and takes the ticket.
         [Fact]
