@@ -30,7 +30,7 @@ public static class SceneBuilder
     public static void Build(string sceneName)
     {
         var main = Obj("/Main").AddComponent<Main>();
-        Obj("/Main").AddComponent<MainMenu>();
+        Obj("/Main").AddComponent<MainMenu>().profiles = new[] { "", "", "", "Ai", "Bob", "Cy" };   // players' names by character number
         var main2 = Obj("/Main2").AddComponent<Main2>();
 
         var camera = Place("/Main Camera", 0f, -14f, 1.6f);
@@ -165,10 +165,12 @@ public static class SceneBuilder
         // Panels the code opens itself start hidden.
         Label("/Canvas/Mission/Text");
         Obj("/Canvas/Mission/ScrollView/Content");
-        Obj("/Canvas/Mission").SetActive(false);
-        // The mission list's button; loadMission is private, so it is found by name (as the talk window's below).
+        var missionPanel = Obj("/Canvas/Mission");
+        missionPanel.SetActive(false);
+        // The mission list's button shows the panel, then calls loadMission; loadMission is private, so it is found
+        // by name (as the talk window's below).
         MethodInfo missions = typeof(Main).GetMethod("loadMission", BindingFlags.Instance | BindingFlags.NonPublic);
-        AddButton("/Canvas/TopMenu/Mission", () => missions.Invoke(main, null));
+        AddButton("/Canvas/TopMenu/Mission", () => missionPanel.SetActive(true)).onClick.AddListener(() => missions.Invoke(main, null));
 
         // The talk window's buttons call Main.talkWindowButtonClick(n); the method is private, so it is found by name,
         // as a persistent onClick call finds its method.

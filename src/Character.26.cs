@@ -302,7 +302,7 @@ namespace Yandere
 			if ((bool)PanelImage && PanelImage.enabled)
 			{
 				PanelImage.enabled = false;
-				main.talkWindow.SetActive(false);	// 会話ウィンドウはパネルと一緒に閉じる (PanelImageはプレーヤだけ)
+				main.talkWindow.SetActive(false);
 			}
 			if (!isCommunicate)
 			{

@@ -256,7 +256,6 @@ namespace Yandere
 
 		private void loadMission()
         {
-			SetActive(canvas, "Mission", true);
 			if (English)
 			{
 				GameObject.Find("/Canvas/Mission/Text").GetComponent<Text>().text = "Get the rewards from the principal in the teacher room";
@@ -266,6 +265,7 @@ namespace Yandere
 				GameObject.Find("/Canvas/Mission/Text").GetComponent<Text>().text = "達成報酬は職員室で校長より受け取れます";
 			}
 			
+			SetActive(canvas, "Mission", true);
 			GameObject content = GameObject.Find("/Canvas/Mission/ScrollView/Content");
 			for(int i = 0; i < missionJ.Length; i += 3)
             {
@@ -492,7 +492,14 @@ namespace Yandere
 			if (!int.TryParse(field.text, out guess)) return;
 			if ((long)(System.DateTime.Now - new System.DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds < env1.kujiTimer2)
 			{
-				chcc[reimuNo].showTalkText(English ? "Next try\nin an hour" : "連続挑戦は１時間後から");
+				if (English)
+				{
+					chcc[reimuNo].showTalkText("Next try\nin an hour");
+				}
+				else
+				{
+					chcc[reimuNo].showTalkText("連続挑戦は１時間後から");
+				}
 				return;
 			}
 			kujiNumber = guess;

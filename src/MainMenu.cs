@@ -14,10 +14,8 @@ public class MainMenu : MonoBehaviour {
 	// Main reads a name only when it has 5 characters at most.
 	public string[] profiles;
 
-	// The names saved in the settings (env1.profiles), else the scene's. Main reads profiles[m] for
-	// every character number, so there is a name, empty if unset, for each.
+	// Main reads profiles[m] for every character number, so there is a name, empty if unset, for each.
 	void Start() {
-		if (GetComponent<Main>().env1.profiles != null) profiles = GetComponent<Main>().env1.profiles;
 		if (profiles == null || profiles.Length < Main.ch.Count) System.Array.Resize(ref profiles, Main.ch.Count);
 		for (int i = 0; i < profiles.Length; i++) {
 			if (profiles[i] == null) profiles[i] = string.Empty;

@@ -1,8 +1,6 @@
 namespace Yandere {
 public partial class Main {
 	public partial class envData {
-		public string[] profiles;	// online names by character number (MainMenu.profiles), none if unset
-
 		/// <summary>
 		/// Settings a first start begins with (a stored "env1" record overwrites them on load).
 		/// email and lockItem get a slot per character number and per item number.

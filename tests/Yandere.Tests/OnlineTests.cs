@@ -55,10 +55,10 @@ namespace Yandere.Tests
                 return client.GetStringAsync("http://almetix.example/" + query).Result;
         }
 
-        // The game with its saved settings for the room: Ai, with players' names on characters by number.
-        static Main Start(bool chat, int ghosts, params string[] profiles)
+        // The game with its saved settings for the room: Ai (the scene names #3 Ai, #4 Bob, #5 Cy).
+        static Main Start(bool chat, int ghosts)
         {
-            SaveData.SetClass("env1", new Main.envData { chatOnOff = chat, ghostMax = ghosts, chatUserName = "Ai", chatRoomNo = 2, profiles = profiles.Length > 0 ? profiles : null });
+            SaveData.SetClass("env1", new Main.envData { chatOnOff = chat, ghostMax = ghosts, chatUserName = "Ai", chatRoomNo = 2 });
             return Game.Start();
         }
 
@@ -114,18 +114,18 @@ namespace Yandere.Tests
         [Fact]
         public void ThePlayersPositionIsPostedAndAnotherPlayersIsAppliedToTheCharacterNamedForThem()
         {
-            var main = Start(false, 1, "", "", "", "", "", "Bob", "Cy");
+            var main = Start(false, 1);
             GameObject.Find("/Canvas/Ghost/Button").GetComponent<Button>().onClick.Invoke();
             Other("share.cgi?act=pos&no=2&val=Bob%3Ak2<>5.0,0.0,-3.0,90.0,1,2,1,0,False,1.5");
             Other("share.cgi?act=pos&no=2&val=Cy%3Ak3<>6.0,0.0,-3.0");   // too few fields: skipped
             Other("share.cgi?act=pos&no=2&val=%3Ak4<>7.0,0.0,-3.0,90.0,1,2,1,0,False,1.5");   // no name: nobody's
-            Game.Run(5f, () => Main.chcc[5].hairNo == 2);   // the first poll's answer
+            Game.Run(5f, () => Main.chcc[4].hairNo == 2);   // the first poll's answer
 
             Assert.Contains("Ai:" + main.env1.uniqueStr + "#", Other("share.cgi?act=pos&no=2"));
-            Assert.True(Vector3.Distance(new Vector3(5f, 0f, -3f), Main.ch[5].transform.position) < 1f);
-            Assert.Equal(2, Main.chcc[5].hairNo);
-            Assert.Equal(1, Main.chcc[5].cosNo);
-            Assert.True(Vector3.Distance(new Vector3(6f, 0f, -3f), Main.ch[6].transform.position) > 1f);
+            Assert.True(Vector3.Distance(new Vector3(5f, 0f, -3f), Main.ch[4].transform.position) < 1f);
+            Assert.Equal(2, Main.chcc[4].hairNo);
+            Assert.Equal(1, Main.chcc[4].cosNo);
+            Assert.True(Vector3.Distance(new Vector3(6f, 0f, -3f), Main.ch[5].transform.position) > 1f);
             Assert.DoesNotContain(Main.ch, c => Vector3.Distance(new Vector3(7f, 0f, -3f), c.transform.position) < 1f);
             Assert.Empty(Engine.Exceptions);
         }
@@ -133,19 +133,19 @@ namespace Yandere.Tests
         [Fact]
         public void AnOrderByNameIsSentAndOneToTheOwnNameMovesItsCharacterOnceButNeverThePlayer()
         {
-            var main = Start(false, 1, "", "", "Ai", "", "", "", "", "Ai");
+            var main = Start(false, 1);
             Send("/Canvas/Ghost/InputField", "Bob", "/Canvas/Ghost/Command");
             Engine.Run(0.5f);
             Assert.Contains("Ai:" + main.env1.uniqueStr + "#Bob<>0.0,0.0,-10.0", Other("share.cgi?act=pos&no=2"));
 
             Other("share.cgi?act=pos&no=2&val=Bob%3Ak2<>5.0,0.0,-3.0,90.0,1,2,1,0,False,1.5");   // a position orders nobody
             Poll();
-            Assert.NotEqual(21, Main.chcc[7].state);
+            Assert.NotEqual(21, Main.chcc[3].state);
             Other("share.cgi?act=set&val=Bob%3Ak2<>Ai<>5.0,0.0,-3.0");
-            Game.Run(5f, () => Main.chcc[7].state == 21);    // the next poll
+            Game.Run(5f, () => Main.chcc[3].state == 21);    // the next poll
 
-            Assert.Equal(21, Main.chcc[7].state);
-            Assert.True(Vector3.Distance(new Vector3(5f, 0f, -3f), Main.chcc[7].goalPos) < 2.5f);
+            Assert.Equal(21, Main.chcc[3].state);
+            Assert.True(Vector3.Distance(new Vector3(5f, 0f, -3f), Main.chcc[3].goalPos) < 2.5f);
             Assert.True(Vector3.Distance(new Vector3(0f, 0f, -10f), Main.ch[2].transform.position) < 0.1f);
             Engine.Run(1f);
             Assert.DoesNotContain("Ai<>", Other("share.cgi?act=pos&no=2"));     // cleared after it was carried out
@@ -204,8 +204,8 @@ namespace Yandere.Tests
             server.Dispose();
             server = null;
             int money = Main.chcc[2].money;
-            main.webBuyKuji("50");
-            main.webChat("Ai", "hello");
+            Send("/Canvas/Kuji/InputField", "50", "/Canvas/Kuji/Buy");
+            Send("/Canvas/Chat/InputField", "hello", "/Canvas/Chat/Send");
             Engine.Run(1f);
 
             Assert.Equal(2, log.ToString().Split("webApi error:").Length - 1);
@@ -217,9 +217,9 @@ namespace Yandere.Tests
         [Fact]
         public void AChatPostGivesUpAfterFiveSecondsWithoutAnAnswer()
         {
-            var main = Start(false, 0);
+            Start(false, 0);
             Fake(null);
-            main.webChat("Ai", "hello");
+            Send("/Canvas/Chat/InputField", "hello", "/Canvas/Chat/Send");
             Engine.Run(4.5f);
             Assert.DoesNotContain("TimeOut", log.ToString());
             Engine.Run(1f);
@@ -232,7 +232,7 @@ namespace Yandere.Tests
             var main = Start(false, 0);
             Fake("oops");
             int money = Main.chcc[2].money;
-            main.webBuyKuji("50");
+            Send("/Canvas/Kuji/InputField", "50", "/Canvas/Kuji/Buy");
             for (int i = 0; i < 100 && main.kujiRet == null; i++) Engine.Step();
             Assert.Equal("failed", main.kujiRet);
             Assert.Equal(money, Main.chcc[2].money);
