@@ -332,6 +332,7 @@ public static class SceneBuilder
             foreach (var part in new[] { "RightGrip", "LeftGrip", "gravity", "BikeLookAt", "RightFoot", "LeftFoot" }.Concat(mobiles[i].parts))
                 Obj("/Mobiles/" + mobiles[i].name + "/" + part);
         }
+        Obj("/Mobiles/Heli/gunFire").transform.localPosition = new Vector3(0f, 1f, 3f);   // the muzzle at the nose, clear of the rider and the body
     }
 
     // Doors that open while someone stands in their trigger (the double door on the way into school), and the claw

@@ -22,7 +22,7 @@ public class Rocket : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider other) {
-		Character c = other.transform.root.GetComponent<Character>();
+		Character c = other.GetComponentInParent<Character>();
 		if (c != null ? c.no != owner : !other.isTrigger) explode();
 	}
 

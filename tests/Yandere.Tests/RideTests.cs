@@ -140,6 +140,36 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        // J17: at 7 m the helicopter's rocket (X, B) flies off ahead and bursts far from it, and its bomb (X, B) falls and
+        // bursts on the ground; the pilot keeps all HP.
+        [Fact]
+        public void TheHelicoptersRocketAndBombBurstAwayFromThePilot()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            Board(player, 4);
+            Input.SetButton("R", true);
+            Engine.Run(1.4f);
+            Input.SetButton("R", false);
+            Vector3 heli = player.Mobile.transform.position;
+            Assert.Equal(7f, heli.y, 0);
+            foreach (var shot in new[] { "Rocket", "TimeBomb" })
+            {
+                Input.Press("X");
+                Engine.Step();
+                Input.Press("B");
+                Engine.Step();
+                Transform t = GameObject.Find(shot).transform;
+                Vector3 at = t.position;
+                Game.Run(12f, () => { if (t) at = t.position; return !t; });
+                Assert.False(t);
+                if (shot == "Rocket") Assert.True(Vector3.Distance(at, heli) > 50f);
+                else Assert.True(at.y < 1f && Vector3.Distance(at, heli) > 7f);
+            }
+            Assert.Equal(100f, player.hp);
+            Assert.Empty(Engine.Exceptions);
+        }
+
         // J17: killed on the scooter, the player is put down where it is and off it; the lover riding behind is set
         // down behind it and cries out.
         [Fact]
