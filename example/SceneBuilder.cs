@@ -535,6 +535,7 @@ public static class SceneBuilder
             Child(head, "eyebrow_b_Right", 0.1f);
             Child(Child(spine, "LeftArm", 0.2f), "LeftHand", -0.5f);
             rightHand = Child(Child(spine, "RightArm", 0.2f), "RightHand", -0.5f);
+            rightHand.transform.localPosition += Vector3.right * 0.4f;   // beside the hip, clear of the body: what it lets go falls there
         }
         // Hair styles under the head (the player has every style, a girl her own), glasses for the player.
         if (sex == 0)

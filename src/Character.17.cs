@@ -860,7 +860,7 @@ namespace Yandere
 				return;
 			if(informationWindow)
 				information(informationNo);
-			if(pickupItemObj == null && (autoBender(drink, "Cola") || autoBender(drink2, "Milk") || autoBender(drink3, "water_bottle") || autoBender(drink4, "drink")))
+			if(pickupItemObj == null && (autoBender(drink, "Cola") || autoBender(drink2, "Milk") || autoBender(drink3, "water_bottle") || autoBender(drink4, "drink")) && main.buttonA())
 				return;
 			if(main.buttonA())
 				playerAct();
@@ -1034,6 +1034,13 @@ namespace Yandere
 			}
 			else if(noPickup() && (other.attachedRigidbody == null || other.attachedRigidbody.isKinematic))
 				pickupItemObj = was;
+		}
+
+		// A thing that stays in reach is what A takes when nothing else is: an item let go lies there.
+		void OnTriggerStay(Collider other)
+		{
+			if(pickupItemObj == null)
+				OnTriggerEnter(other);
 		}
 
 		void OnTriggerExit(Collider other)

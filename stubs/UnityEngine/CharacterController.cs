@@ -27,10 +27,10 @@ namespace UnityEngine
             {
                 // The capsule's own object and its children (its ragdoll limbs) are not ground.
                 var b = bounds;
-                var from = new Vector3(b.center.x, b.min.y + stepOffset + radius, b.center.z);
-                if (Physics.Cast(from, Vector3.down, out RaycastHit hit, stepOffset + radius + fall, ~0, false, transform))
+                var from = new Vector3(b.center.x, b.min.y + stepOffset, b.center.z);
+                if (Physics.Cast(from, Vector3.down, out RaycastHit hit, stepOffset + fall, ~0, false, transform))
                 {
-                    fall = hit.distance - radius - stepOffset;
+                    fall = hit.distance - stepOffset;
                     isGrounded = true;
                 }
             }

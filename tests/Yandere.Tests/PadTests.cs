@@ -77,14 +77,20 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // J18: A on an apple takes it up and eats it: hunger falls by 50 and the apple is gone. A at a vending machine
-        // buys: 120 less money and the product comes out.
+        // J18: X lets the Bat go beside the player, who stays on the ground, and A takes it up again. A on an apple takes
+        // it up and eats it: hunger falls by 50 and the apple is gone. A at a vending machine buys: 120 less money and the
+        // product comes out; A takes it up, B drinks it there, and A buys again.
         [Fact]
         public void AEatsAnAppleAndBuysAtTheVendingMachine()
         {
-            var player = PlayerAt(new Vector3(7f, 0f, -8f));
-            player.hungry = 80f;
+            var player = PlayerAt(new Vector3(5f, 0f, -8.5f));
             Press("A");
+            Press("X", 1f);
+            Assert.Equal(0f, player.transform.position.y);
+            Press("A");
+            Assert.Equal("Bat", player.holdItem.name);
+            player.hungry = 80f;
+            TakeUp(player, 7f);
             Assert.Equal("Apple", player.holdItem.name);
             Engine.Run(6.5f);
             Assert.Equal(30f, player.hungry, 0);
@@ -92,9 +98,15 @@ namespace Yandere.Tests
 
             player.transform.position = new Vector3(15f, 0f, -1.5f);
             float money = player.money;
-            Press("A");
+            Press("A", 1f);
             Assert.Equal(money - 120f, player.money);
-            Assert.NotNull(GameObject.Find("Cola"));
+            Press("A");
+            Assert.Equal("Cola", player.holdItem.name);
+            Press("B", 6.5f);
+            Assert.Equal(0f, player.hungry, 0);
+            Assert.Null(player.holdItem);
+            Press("A");
+            Assert.Equal(money - 240f, player.money);
             Assert.Empty(Engine.Exceptions);
         }
 
