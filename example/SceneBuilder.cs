@@ -308,6 +308,9 @@ public static class SceneBuilder
         }
         main.liftStart = Place("/SkiLift/liftStart", 80f, -40f);
         main.liftGoal = Place("/SkiLift/liftGoal", 80f, -80f, 30f);
+        var top = Child(main.liftGoal, "Top", -0.1f).AddComponent<BoxCollider>();   // the hilltop the lift carries up to
+        top.center = new Vector3(0f, -0.5f, 0f);
+        top.size = new Vector3(40f, 1f, 40f);
     }
 
     // The vehicles Character.Start finds, each with the markers mobileRide places the rider's hands and feet on.
@@ -400,7 +403,7 @@ public static class SceneBuilder
         syringe.gameObject.AddComponent<MeshRenderer>();
         Obj("/Items/FireWorks").AddComponent<FireWorks>();
 
-        var ski = Place("/Ski", 81.5f, -40f, 0.05f);   // a root: skiing moves and turns transform.root
+        var ski = Place("/Ski", 80f, -44f, 0.05f);   // a root: skiing moves and turns transform.root
         ski.AddComponent<Rigidbody>().drag = 1f;   // slides to a stop
         ski.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.1f, 1.6f);
 

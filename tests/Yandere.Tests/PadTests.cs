@@ -59,22 +59,38 @@ namespace Yandere.Tests
             Assert.Equal(jeep.position, player.transform.position);
             Assert.Empty(Engine.Exceptions);
         }
-        // J17: A at the skis puts them on; A at the ski lift's foot carries the skier up to its top; A takes them off.
+        // J17: A at the skis puts them on (SPEED in the status); the stick skis to the ski lift's foot, where A carries the
+        // skier up to its top; there the skier stands on the hilltop and skis on; A takes the skis off.
         [Fact]
         public void AOnSkisRidesTheSkiLiftToTheTop()
         {
-            var player = PlayerAt(new Vector3(82.1f, 0f, -40f));
+            var player = PlayerAt(new Vector3(80.6f, 0f, -44f));
             Transform ski = GameObject.Find("/Ski").transform;
-            Press("A");
+            Press("A", 1f);
             Assert.True(player.isSki);
             Assert.Same(ski, player.transform.parent);
-            Press("A", 12f);
-            Assert.Equal(-80f, ski.position.z, 1);   // the top, where the skis are let go
+            Assert.Contains("SPEED", GameObject.Find("/Canvas/Game/StatusText2").GetComponent<Text>().text);
+            Ski(0.1f, 2f);
+            Press("A", 20f);
+            Assert.InRange(ski.position.z, -80f, -79f);   // the top, where the skis are let go to glide on
+            Assert.InRange(ski.position.y, 29.9f, 30f);
             Assert.False(player.freeze);
+            Ski(0.3f, 3f);
+            Assert.True(ski.position.z > -75f);
+            Assert.InRange(ski.position.y, 29.9f, 30f);
             Press("A");
             Assert.False(player.isSki);
             Assert.Null(player.transform.parent);
             Assert.Empty(Engine.Exceptions);
+        }
+
+        // Pushes the stick ahead for a while, then lets the skis glide.
+        static void Ski(float push, float glide)
+        {
+            Input.SetAxis("Vertical", 1f);
+            Engine.Run(push);
+            Input.SetAxis("Vertical", 0f);
+            Engine.Run(glide);
         }
 
         // J18: X lets the Bat go beside the player, who stays on the ground, and A takes it up again. A on an apple takes
