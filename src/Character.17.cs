@@ -850,13 +850,13 @@ namespace Yandere
 
 		/// <summary>
 		/// The input step of Player() (Character.15.cs), which resets the joypad clicks after it:
-		/// the sticks, then the pad buttons of the player on foot or riding (README's controls).
+		/// the sticks, then the pad buttons of the player, on foot or riding.
 		/// A vending machine within 1 m reads A itself, unless there is a thing to take up (what it sold).
 		/// </summary>
 		void Player2()
 		{
 			PlayerControl();
-			if(no != playerNo || type >= 50 || Main.Auto || wait || sleep || freeze || isCommunicate || isStateEat)
+			if(no != playerNo || type >= 50 || Main.Auto || wait || sleep || freeze || isCommunicate || isStateEat || Main.isGameOver)
 				return;
 			if(informationWindow)
 				information(informationNo);

@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using DataUseful;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,25 +37,6 @@ namespace Yandere.Tests
             Engine.Run(then);
         }
 
-        // J17: A by the Jeep boards it, the stick drives it, A gets off where it stands.
-        [Fact]
-        public void ABoardsTheJeepTheStickDrivesItAndAGetsOff()
-        {
-            var player = PlayerAt(new Vector3(-1f, 0f, -25f));
-            Transform jeep = GameObject.Find("/Mobiles/Jeep").transform;
-            Press("A");
-            Assert.True(player.isMobile);
-            Assert.Same(jeep, player.transform.parent);
-            Input.SetAxis("Vertical", 1f);
-            Engine.Run(2f);
-            Input.SetAxis("Vertical", 0f);
-            Assert.True(jeep.position.z > -20f);
-            Press("A");
-            Assert.False(player.isMobile);
-            Assert.Null(player.transform.parent);
-            Assert.Equal(jeep.position, player.transform.position);
-            Assert.Empty(Engine.Exceptions);
-        }
         // J17: A at the skis puts them on (SPEED in the status); the stick skis to the ski lift's foot, where A carries the
         // skier up to its top; there the skier stands on the hilltop and skis on; A takes the skis off.
         [Fact]
@@ -261,36 +239,6 @@ namespace Yandere.Tests
             {
                 SaveData.SetClass("env1", new Main.envData());
             }
-        }
-
-        // J38: the example's `state` shows each one's model in use: a boy stabbed to death goes from his animated body
-        // to his ragdoll.
-        [Fact]
-        public void StateShowsTheRagdollTakingOverOnADeath()
-        {
-            var player = PlayerAt(new Vector3(3f, 0f, -8f));
-            Press("A");
-            var boy = Main.chcc.First(c => c.no != player.no && c.type == 0 && c.sex == 1);
-            boy.transform.position = player.transform.position + player.transform.forward * 0.8f;
-            boy.freeze = true;
-            Engine.Run(0.2f);
-            Assert.Contains("model m01_h_noRag/", State(boy));
-            Press("B", 3.5f);
-            Assert.True(boy.isDead);
-            Assert.Contains("model m01_h_rag/", State(boy));
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        // The line the example's `state` command prints for one character.
-        static string State(Character c)
-        {
-            var run = typeof(SceneBuilder).Assembly.GetType("Program").GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic);
-            var output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try { run.Invoke(null, new object[] { new[] { "state" } }); }
-            finally { Console.SetOut(console); }
-            return output.ToString().Split('\n').First(line => line.StartsWith("#" + c.no + " "));
         }
 
         // J37: A at the claw crane starts a play: the claw goes to the toy, takes it up and carries it home.

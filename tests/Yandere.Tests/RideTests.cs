@@ -88,7 +88,7 @@ namespace Yandere.Tests
         }
 
         // J17: on the Jeep the stick drives it ahead up to its cap of 6 and the rider goes with it; with the stick let go
-        // it slows by 2 a second.
+        // it slows by 2 a second; A gets off where it stands.
         [Fact]
         public void TheStickDrivesTheJeepUpToItsCapAndItSlowsWhenLetGo()
         {
@@ -105,6 +105,11 @@ namespace Yandere.Tests
             Assert.Equal(player.Mobile.transform.position, player.transform.position);
             Engine.Run(1f);
             Assert.Equal(4f, player.speed, 1);
+            Input.Press("A");
+            Engine.Step();
+            Assert.False(player.isMobile);
+            Assert.Null(player.transform.parent);
+            Assert.Equal(player.Mobile.transform.position, player.transform.position);
             Assert.Empty(Engine.Exceptions);
         }
 
