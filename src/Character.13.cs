@@ -618,6 +618,7 @@ namespace Yandere
 						firstAttack=false;
 						yield return new WaitForSeconds(0.1f);
 						firstAttack=true;
+						swingHit();
 						yield return new WaitForSeconds(2f);
 						if(type!=48 && type!=46)break;
 						wait=false;

@@ -992,6 +992,7 @@ namespace Yandere
 			{
 				anim.SetTrigger("Swing");
 				setNowSwing();
+				swingHit();
 			}
 			else if(isDrink(holdItem))
 				StartCoroutine(stateDrink());
@@ -999,6 +1000,20 @@ namespace Yandere
 				StartCoroutine(stateEat());
 			else if(holdItem.GetComponent<tray>())
 				StartCoroutine(stateEat2());
+		}
+
+		// The blow of a swing or a kick: the first one standing within 1 m in front takes it.
+		void swingHit()
+		{
+			for(int i = 0; i < Main.ch.Count; i++)
+			{
+				Vector3 d = Main.ch[i].transform.position - transform.position;
+				if(i != no && Main.chcc[i] != null && !Main.chcc[i].isDead && d.magnitude <= 1f && Vector3.Dot(d, transform.forward) > 0f)
+				{
+					Main.chcc[i].getDamage2(no, "Spine", Main.ch[i].transform.position + Vector3.up, transform.forward, 10f, 20f);
+					return;
+				}
+			}
 		}
 
 		// X: switch the helicopter's weapon, throw the dragged body, or let the held item go.

@@ -137,6 +137,26 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        // J19: B with the Bat swings at the boy in front: he loses HP (its point text) and, set on capturing the player,
+        // hits back from 1 m: the player loses HP.
+        [Fact]
+        public void ASwingOfTheBatHurtsTheBoyInFrontWhoHitsBack()
+        {
+            var player = PlayerAt(new Vector3(5f, 0f, -8.5f));
+            Press("A");
+            Assert.Equal("Bat", player.holdItem.name);
+            var boy = Main.chcc.First(c => c.no != player.no && c.type == 0 && c.sex == 1);
+            boy.transform.position = player.transform.position + player.transform.forward * 0.8f;
+            Engine.Run(0.1f);
+            Press("B");
+            Assert.Equal(61f, boy.hp, 1);
+            Assert.Contains(Engine.Objects, o => o.GetComponent<TextMesh>() is TextMesh t && t.text == "-39hp");
+            Assert.Equal(4, boy.state);
+            Game.Run(10f, () => player.hp < 100f);
+            Assert.True(player.hp < 100f);
+            Assert.Empty(Engine.Exceptions);
+        }
+
         // J20: A by a body drags it, X throws it; the shovel digs the sand spot in five B presses and five more fill it,
         // burying the body lying there.
         [Fact]
