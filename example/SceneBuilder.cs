@@ -493,7 +493,10 @@ public static class SceneBuilder
         if (no == 20) c.clubNo = 100;   // the student council's president
         c.reputation = new float[70];   // toward every character number
         c.isNoRagDoll = true;           // starts on its animated ("_noRag") model
-        go.AddComponent<Rigidbody>().isKinematic = true;
+        var rb = go.AddComponent<Rigidbody>();
+        rb.isKinematic = true;
+        rb.mass = 40f;    // a body let fall, pushed or thrown slides to a stop
+        rb.drag = 3f;
         var capsule = go.AddComponent<CapsuleCollider>();
         capsule.center = new Vector3(0f, 0.8f, 0f);
         capsule.height = 1.6f;

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: the base of the joints; a joint holds its connected body where it was when connected.
+// Stand-in for the Unity engine: the base of the joints; a joint holds its connected body where it was when connected
+// (moving the whole body the connected one is a part of; a part of its own body is held already).
 namespace UnityEngine
 {
     public class Joint : Component
@@ -20,8 +21,11 @@ namespace UnityEngine
         internal void Hold()
         {
             if (!connected) return;
-            connected.transform.position = transform.TransformPoint(offset);
-            connected.velocity = Vector3.zero;
+            var body = connected.Outer();
+            var own = GetComponentInParent<Rigidbody>();
+            if (own != null && own.Outer() == body) return;
+            body.transform.position += transform.TransformPoint(offset) - connected.transform.position;
+            body.velocity = Vector3.zero;
         }
     }
 }

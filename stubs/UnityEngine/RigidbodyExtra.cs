@@ -14,12 +14,26 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity += mode == ForceMode.Impulse ? force / mass : force;
+            var body = Outer();
+            body.velocity += mode == ForceMode.Impulse ? force / body.mass : force;
+        }
+
+        // The stand-in has no joints between a ragdoll's limbs: a body inside a moving (not kinematic) one is a part of
+        // the outermost such body, which a push on it moves and which it moves with.
+        internal Rigidbody Outer()
+        {
+            var outer = this;
+            for (var t = transform.parent; t != null; t = t.parent)
+            {
+                var rb = t.GetComponent<Rigidbody>();
+                if (rb != null && !rb.isKinematic) outer = rb;
+            }
+            return outer;
         }
 
         internal void Integrate(float dt)
         {
-            if (isKinematic) return;
+            if (isKinematic || Outer() != this) return;
             if (useGravity) velocity += new Vector3(0f, -9.81f, 0f) * dt;
             velocity *= Mathf.Clamp01(1f - drag * dt);
             var step = velocity * dt;

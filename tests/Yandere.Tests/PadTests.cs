@@ -157,20 +157,29 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // J20: A by a body drags it, X throws it; the shovel digs the sand spot in five B presses and five more fill it,
-        // burying the body lying there.
+        // J20: a body lies where it fell; A by it drags it along after the walking player, X throws it a few metres; the
+        // shovel digs the sand spot in five B presses and five more fill it, burying the body lying there.
         [Fact]
         public void ABodyIsDraggedAndThrownAndTheShovelBuriesOne()
         {
             var player = PlayerAt(new Vector3(-5f, 0f, -12f));
             var two = Main.chcc.Where(c => c.no != player.no && c.type == 0).Take(2).ToArray();
-            two[0].transform.position = player.transform.position + Vector3.right;
+            Vector3 fell = player.transform.position + Vector3.right;
+            two[0].transform.position = fell;
             two[0].kill(Vector3.forward, 1f, 0f);
-            Engine.Run(1f);
+            Engine.Run(4f);
+            Assert.True(Vector3.Distance(fell, two[0].transform.position) < 0.5f);
             Press("A");
             Assert.Equal(two[0].no, player.isDrag);
-            Press("X", 1f);
+            Input.SetAxis("Vertical", 1f);
+            Engine.Run(2f);
+            Input.SetAxis("Vertical", 0f);
+            Vector3 gap = two[0].transform.position - player.transform.position;
+            Assert.True(player.transform.position.z > -8f && new Vector3(gap.x, 0f, gap.z).magnitude < 2f);
+            Vector3 dragged = two[0].transform.position;
+            Press("X", 2f);
             Assert.Equal(-1, player.isDrag);
+            Assert.InRange(Vector3.Distance(dragged, two[0].transform.position), 1.5f, 5f);
 
             TakeUp(player, 6f);
             Assert.Equal("Shovel", player.holdItem.name);
