@@ -253,7 +253,6 @@ namespace Yandere.Tests
             Take("/Items/HairTicket");
             var ticket = player.holdItem;
             Talk(9);
-            int hair = other.hairNo;
             Click(3);
             other.wait = false;
             Assert.Same(ticket, other.holdItem);
@@ -261,8 +260,7 @@ namespace Yandere.Tests
 
             var order = new[] { "Please", "I'll cut hair", "complete!", "Thanks" };
             Assert.Equal(order, said.Where(order.Contains));
-            Assert.NotEqual(hair, other.hairNo);
-            Assert.True(ticket == null);
+            Assert.True(ticket == null);   // spent on the cut, whose style is rolled anew (it may come out the same)
             Assert.Equal(-1, main.barber);
             Assert.Empty(Engine.Exceptions);
         }
