@@ -310,6 +310,9 @@ public static class SceneBuilder
         }
         main.liftStart = Place("/SkiLift/liftStart", 80f, -40f);
         main.liftGoal = Place("/SkiLift/liftGoal", 80f, -80f, 30f);
+        var top = Child(main.liftGoal, "Top", -0.1f).AddComponent<BoxCollider>();   // the hilltop the lift carries up to
+        top.center = new Vector3(0f, -0.5f, 0f);
+        top.size = new Vector3(40f, 1f, 40f);
     }
 
     // The vehicles Character.Start finds, each with the markers mobileRide places the rider's hands and feet on.
@@ -334,6 +337,7 @@ public static class SceneBuilder
             foreach (var part in new[] { "RightGrip", "LeftGrip", "gravity", "BikeLookAt", "RightFoot", "LeftFoot" }.Concat(mobiles[i].parts))
                 Obj("/Mobiles/" + mobiles[i].name + "/" + part);
         }
+        Obj("/Mobiles/Heli/gunFire").transform.localPosition = new Vector3(0f, 1f, 3f);   // the muzzle at the nose, clear of the rider and the body
     }
 
     // Doors that open while someone stands in their trigger (the double door on the way into school), and the claw
@@ -401,7 +405,7 @@ public static class SceneBuilder
         syringe.gameObject.AddComponent<MeshRenderer>();
         Obj("/Items/FireWorks").AddComponent<FireWorks>();
 
-        var ski = Place("/Ski", 81.5f, -40f, 0.05f);   // a root: skiing moves and turns transform.root
+        var ski = Place("/Ski", 80f, -44f, 0.05f);   // a root: skiing moves and turns transform.root
         ski.AddComponent<Rigidbody>().drag = 1f;   // slides to a stop
         ski.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.1f, 1.6f);
 
@@ -491,7 +495,10 @@ public static class SceneBuilder
         if (no == 20) c.clubNo = 100;   // the student council's president
         c.reputation = new float[70];   // toward every character number
         c.isNoRagDoll = true;           // starts on its animated ("_noRag") model
-        go.AddComponent<Rigidbody>().isKinematic = true;
+        var rb = go.AddComponent<Rigidbody>();
+        rb.isKinematic = true;
+        rb.mass = 40f;    // a body let fall, pushed or thrown slides to a stop
+        rb.drag = 3f;
         var capsule = go.AddComponent<CapsuleCollider>();
         capsule.center = new Vector3(0f, 0.8f, 0f);
         capsule.height = 1.6f;
@@ -536,6 +543,7 @@ public static class SceneBuilder
             Child(head, "eyebrow_b_Right", 0.1f);
             Child(Child(spine, "LeftArm", 0.2f), "LeftHand", -0.5f);
             rightHand = Child(Child(spine, "RightArm", 0.2f), "RightHand", -0.5f);
+            rightHand.transform.localPosition += Vector3.right * 0.4f;   // beside the hip, clear of the body: what it lets go falls there
         }
         // Hair styles under the head (the player has every style, a girl her own), glasses for the player.
         if (sex == 0)

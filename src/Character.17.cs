@@ -850,17 +850,17 @@ namespace Yandere
 
 		/// <summary>
 		/// The input step of Player() (Character.15.cs), which resets the joypad clicks after it:
-		/// the sticks, then the pad buttons of the player on foot or riding (README's controls).
+		/// the sticks, then the pad buttons of the player, on foot or riding.
 		/// A vending machine within 1 m reads A itself, unless there is a thing to take up (what it sold).
 		/// </summary>
 		void Player2()
 		{
 			PlayerControl();
-			if(no != playerNo || type >= 50 || Main.Auto || wait || sleep || freeze || isCommunicate || isStateEat)
+			if(no != playerNo || type >= 50 || Main.Auto || wait || sleep || freeze || isCommunicate || isStateEat || Main.isGameOver)
 				return;
 			if(informationWindow)
 				information(informationNo);
-			if(pickupItemObj == null && (autoBender(drink, "Cola") || autoBender(drink2, "Milk") || autoBender(drink3, "water_bottle") || autoBender(drink4, "drink")))
+			if(pickupItemObj == null && (autoBender(drink, "Cola") || autoBender(drink2, "Milk") || autoBender(drink3, "water_bottle") || autoBender(drink4, "drink")) && main.buttonA())
 				return;
 			if(main.buttonA())
 				playerAct();
@@ -992,6 +992,7 @@ namespace Yandere
 			{
 				anim.SetTrigger("Swing");
 				setNowSwing();
+				swingHit();
 			}
 			else if(isDrink(holdItem))
 				StartCoroutine(stateDrink());
@@ -999,6 +1000,20 @@ namespace Yandere
 				StartCoroutine(stateEat());
 			else if(holdItem.GetComponent<tray>())
 				StartCoroutine(stateEat2());
+		}
+
+		// The blow of a swing or a kick: the first one standing within 1 m in front takes it.
+		void swingHit()
+		{
+			for(int i = 0; i < Main.ch.Count; i++)
+			{
+				Vector3 d = Main.ch[i].transform.position - transform.position;
+				if(i != no && Main.chcc[i] != null && !Main.chcc[i].isDead && d.magnitude <= 1f && Vector3.Dot(d, transform.forward) > 0f)
+				{
+					Main.chcc[i].getDamage2(no, "Spine", Main.ch[i].transform.position + Vector3.up, transform.forward, 10f, 20f);
+					return;
+				}
+			}
 		}
 
 		// X: switch the helicopter's weapon, throw the dragged body, or let the held item go.
@@ -1034,6 +1049,13 @@ namespace Yandere
 			}
 			else if(noPickup() && (other.attachedRigidbody == null || other.attachedRigidbody.isKinematic))
 				pickupItemObj = was;
+		}
+
+		// A thing that stays in reach is what A takes when nothing else is: an item let go lies there.
+		void OnTriggerStay(Collider other)
+		{
+			if(pickupItemObj == null)
+				OnTriggerEnter(other);
 		}
 
 		void OnTriggerExit(Collider other)

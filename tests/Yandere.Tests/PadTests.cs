@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using DataUseful;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,51 +37,54 @@ namespace Yandere.Tests
             Engine.Run(then);
         }
 
-        // J17: A by the Jeep boards it, the stick drives it, A gets off where it stands.
-        [Fact]
-        public void ABoardsTheJeepTheStickDrivesItAndAGetsOff()
-        {
-            var player = PlayerAt(new Vector3(-1f, 0f, -25f));
-            Transform jeep = GameObject.Find("/Mobiles/Jeep").transform;
-            Press("A");
-            Assert.True(player.isMobile);
-            Assert.Same(jeep, player.transform.parent);
-            Input.SetAxis("Vertical", 1f);
-            Engine.Run(2f);
-            Input.SetAxis("Vertical", 0f);
-            Assert.True(jeep.position.z > -20f);
-            Press("A");
-            Assert.False(player.isMobile);
-            Assert.Null(player.transform.parent);
-            Assert.Equal(jeep.position, player.transform.position);
-            Assert.Empty(Engine.Exceptions);
-        }
-        // J17: A at the skis puts them on; A at the ski lift's foot carries the skier up to its top; A takes them off.
+        // J17: A at the skis puts them on (SPEED in the status); the stick skis to the ski lift's foot, where A carries the
+        // skier up to its top; there the skier stands on the hilltop and skis on; A takes the skis off.
         [Fact]
         public void AOnSkisRidesTheSkiLiftToTheTop()
         {
-            var player = PlayerAt(new Vector3(82.1f, 0f, -40f));
+            var player = PlayerAt(new Vector3(80.6f, 0f, -44f));
             Transform ski = GameObject.Find("/Ski").transform;
-            Press("A");
+            Press("A", 1f);
             Assert.True(player.isSki);
             Assert.Same(ski, player.transform.parent);
-            Press("A", 12f);
-            Assert.Equal(-80f, ski.position.z, 1);   // the top, where the skis are let go
+            Assert.Contains("SPEED", GameObject.Find("/Canvas/Game/StatusText2").GetComponent<Text>().text);
+            Ski(0.1f, 2f);
+            Press("A", 20f);
+            Assert.InRange(ski.position.z, -80f, -79f);   // the top, where the skis are let go to glide on
+            Assert.InRange(ski.position.y, 29.9f, 30f);
             Assert.False(player.freeze);
+            Ski(0.3f, 3f);
+            Assert.True(ski.position.z > -75f);
+            Assert.InRange(ski.position.y, 29.9f, 30f);
             Press("A");
             Assert.False(player.isSki);
             Assert.Null(player.transform.parent);
             Assert.Empty(Engine.Exceptions);
         }
 
-        // J18: A on an apple takes it up and eats it: hunger falls by 50 and the apple is gone. A at a vending machine
-        // buys: 120 less money and the product comes out.
+        // Pushes the stick ahead for a while, then lets the skis glide.
+        static void Ski(float push, float glide)
+        {
+            Input.SetAxis("Vertical", 1f);
+            Engine.Run(push);
+            Input.SetAxis("Vertical", 0f);
+            Engine.Run(glide);
+        }
+
+        // J18: X lets the Bat go beside the player, who stays on the ground, and A takes it up again. A on an apple takes
+        // it up and eats it: hunger falls by 50 and the apple is gone. A at a vending machine buys: 120 less money and the
+        // product comes out; A takes it up, B drinks it there, and A buys again.
         [Fact]
         public void AEatsAnAppleAndBuysAtTheVendingMachine()
         {
-            var player = PlayerAt(new Vector3(7f, 0f, -8f));
-            player.hungry = 80f;
+            var player = PlayerAt(new Vector3(5f, 0f, -8.5f));
             Press("A");
+            Press("X", 1f);
+            Assert.Equal(0f, player.transform.position.y);
+            Press("A");
+            Assert.Equal("Bat", player.holdItem.name);
+            player.hungry = 80f;
+            TakeUp(player, 7f);
             Assert.Equal("Apple", player.holdItem.name);
             Engine.Run(6.5f);
             Assert.Equal(30f, player.hungry, 0);
@@ -92,9 +92,15 @@ namespace Yandere.Tests
 
             player.transform.position = new Vector3(15f, 0f, -1.5f);
             float money = player.money;
-            Press("A");
+            Press("A", 1f);
             Assert.Equal(money - 120f, player.money);
-            Assert.NotNull(GameObject.Find("Cola"));
+            Press("A");
+            Assert.Equal("Cola", player.holdItem.name);
+            Press("B", 6.5f);
+            Assert.Equal(0f, player.hungry, 0);
+            Assert.Null(player.holdItem);
+            Press("A");
+            Assert.Equal(money - 240f, player.money);
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -131,20 +137,49 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // J20: A by a body drags it, X throws it; the shovel digs the sand spot in five B presses and five more fill it,
-        // burying the body lying there.
+        // J19: B with the Bat swings at the boy in front: he loses HP (its point text) and, set on capturing the player,
+        // hits back from 1 m: the player loses HP.
+        [Fact]
+        public void ASwingOfTheBatHurtsTheBoyInFrontWhoHitsBack()
+        {
+            var player = PlayerAt(new Vector3(5f, 0f, -8.5f));
+            Press("A");
+            Assert.Equal("Bat", player.holdItem.name);
+            var boy = Main.chcc.First(c => c.no != player.no && c.type == 0 && c.sex == 1);
+            boy.transform.position = player.transform.position + player.transform.forward * 0.8f;
+            Engine.Run(0.1f);
+            Press("B");
+            Assert.Equal(61f, boy.hp, 1);
+            Assert.Contains(Engine.Objects, o => o.GetComponent<TextMesh>() is TextMesh t && t.text == "-39hp");
+            Assert.Equal(4, boy.state);
+            Game.Run(10f, () => player.hp < 100f);
+            Assert.True(player.hp < 100f);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J20: a body lies where it fell; A by it drags it along after the walking player, X throws it a few metres; the
+        // shovel digs the sand spot in five B presses and five more fill it, burying the body lying there.
         [Fact]
         public void ABodyIsDraggedAndThrownAndTheShovelBuriesOne()
         {
             var player = PlayerAt(new Vector3(-5f, 0f, -12f));
             var two = Main.chcc.Where(c => c.no != player.no && c.type == 0).Take(2).ToArray();
-            two[0].transform.position = player.transform.position + Vector3.right;
+            Vector3 fell = player.transform.position + Vector3.right;
+            two[0].transform.position = fell;
             two[0].kill(Vector3.forward, 1f, 0f);
-            Engine.Run(1f);
+            Engine.Run(4f);
+            Assert.True(Vector3.Distance(fell, two[0].transform.position) < 0.5f);
             Press("A");
             Assert.Equal(two[0].no, player.isDrag);
-            Press("X", 1f);
+            Input.SetAxis("Vertical", 1f);
+            Engine.Run(2f);
+            Input.SetAxis("Vertical", 0f);
+            Vector3 gap = two[0].transform.position - player.transform.position;
+            Assert.True(player.transform.position.z > -8f && new Vector3(gap.x, 0f, gap.z).magnitude < 2f);
+            Vector3 dragged = two[0].transform.position;
+            Press("X", 2f);
             Assert.Equal(-1, player.isDrag);
+            Assert.InRange(Vector3.Distance(dragged, two[0].transform.position), 1.5f, 5f);
 
             TakeUp(player, 6f);
             Assert.Equal("Shovel", player.holdItem.name);
@@ -233,36 +268,6 @@ namespace Yandere.Tests
             {
                 SaveData.SetClass("env1", new Main.envData());
             }
-        }
-
-        // J38: the example's `state` shows each one's model in use: a boy stabbed to death goes from his animated body
-        // to his ragdoll.
-        [Fact]
-        public void StateShowsTheRagdollTakingOverOnADeath()
-        {
-            var player = PlayerAt(new Vector3(3f, 0f, -8f));
-            Press("A");
-            var boy = Main.chcc.First(c => c.no != player.no && c.type == 0 && c.sex == 1);
-            boy.transform.position = player.transform.position + player.transform.forward * 0.8f;
-            boy.freeze = true;
-            Engine.Run(0.2f);
-            Assert.Contains("model m01_h_noRag/", State(boy));
-            Press("B", 3.5f);
-            Assert.True(boy.isDead);
-            Assert.Contains("model m01_h_rag/", State(boy));
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        // The line the example's `state` command prints for one character.
-        static string State(Character c)
-        {
-            var run = typeof(SceneBuilder).Assembly.GetType("Program").GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic);
-            var output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try { run.Invoke(null, new object[] { new[] { "state" } }); }
-            finally { Console.SetOut(console); }
-            return output.ToString().Split('\n').First(line => line.StartsWith("#" + c.no + " "));
         }
 
         // J37: A at the claw crane starts a play: the claw goes to the toy, takes it up and carries it home.

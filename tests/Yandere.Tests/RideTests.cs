@@ -88,7 +88,7 @@ namespace Yandere.Tests
         }
 
         // J17: on the Jeep the stick drives it ahead up to its cap of 6 and the rider goes with it; with the stick let go
-        // it slows by 2 a second.
+        // it slows by 2 a second; A gets off where it stands.
         [Fact]
         public void TheStickDrivesTheJeepUpToItsCapAndItSlowsWhenLetGo()
         {
@@ -105,6 +105,11 @@ namespace Yandere.Tests
             Assert.Equal(player.Mobile.transform.position, player.transform.position);
             Engine.Run(1f);
             Assert.Equal(4f, player.speed, 1);
+            Input.Press("A");
+            Engine.Step();
+            Assert.False(player.isMobile);
+            Assert.Null(player.transform.parent);
+            Assert.Equal(player.Mobile.transform.position, player.transform.position);
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -137,6 +142,36 @@ namespace Yandere.Tests
             }
             Assert.Equal((299, 8), (player.reload, player.magazine));
             Assert.NotNull(GameObject.Find("TimeBomb"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J17: at 7 m the helicopter's rocket (X, B) flies off ahead and bursts far from it, and its bomb (X, B) falls and
+        // bursts on the ground; the pilot keeps all HP.
+        [Fact]
+        public void TheHelicoptersRocketAndBombBurstAwayFromThePilot()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            Board(player, 4);
+            Input.SetButton("R", true);
+            Engine.Run(1.4f);
+            Input.SetButton("R", false);
+            Vector3 heli = player.Mobile.transform.position;
+            Assert.Equal(7f, heli.y, 0);
+            foreach (var shot in new[] { "Rocket", "TimeBomb" })
+            {
+                Input.Press("X");
+                Engine.Step();
+                Input.Press("B");
+                Engine.Step();
+                Transform t = GameObject.Find(shot).transform;
+                Vector3 at = t.position;
+                Game.Run(12f, () => { if (t) at = t.position; return !t; });
+                Assert.False(t);
+                if (shot == "Rocket") Assert.True(Vector3.Distance(at, heli) > 50f);
+                else Assert.True(at.y < 1f && Vector3.Distance(at, heli) > 7f);
+            }
+            Assert.Equal(100f, player.hp);
             Assert.Empty(Engine.Exceptions);
         }
 
