@@ -957,7 +957,8 @@ namespace Yandere
 			}
 		}
 
-		// B: fire the helicopter's weapon, or use the held item.
+		// B: fire the helicopter's weapon, or use the held item. A stab comes 3.2 s after the press and is
+		// seen for 1 s: the murder flag lasts while timer4 runs.
 		void playerUse()
 		{
 			int near = GetNearestHuman();
@@ -986,6 +987,7 @@ namespace Yandere
 			else if(close && (holdItem.name == "Syringe" || holdItem.name == "Knife" || holdItem.name == "tacticKnife"))
 			{
 				freeze = Main.chcc[near].freeze = true;
+				timer4 = 4.2f;
 				StartCoroutine(holdItem.name == "Syringe" ? SyringeAttack(near) : KnifeAttack(near));
 			}
 			else if(isSwingWeapon())

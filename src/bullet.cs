@@ -32,8 +32,11 @@ public class bullet : MonoBehaviour {
 		Destroy(gameObject);
 	}
 
-	// The push grows with the damage: half of it.
+	// The push grows with the damage: half of it. The shooter is seen doing a murder for 1 s
+	// (setNowMurder, kept up by the shooter's timer4).
 	protected virtual void hit(Character c, string part) {
+		Main.chcc[owner].timer4 = 1f;
+		Main.chcc[owner].setNowMurder();
 		c.getDamage2b(owner, part, transform.position, fw, damage / 2f, damage);
 	}
 }
