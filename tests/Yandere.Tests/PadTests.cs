@@ -99,7 +99,7 @@ namespace Yandere.Tests
         }
 
         // J19: the pistol taken up with A fires with B: the student in front loses HP. The syringe and the knife on a
-        // student within 1 m: sleep after the injection, a stab after 3.2 s.
+        // student within 1 m: sleep after the injection, a stab after 3.2 s, seen by the students in view (J29).
         [Fact]
         public void TheGunShootsTheSyringePutsToSleepAndTheKnifeStabs()
         {
@@ -126,8 +126,13 @@ namespace Yandere.Tests
             Assert.Equal("Knife", player.holdItem.name);
             two[1].transform.position = player.transform.position + player.transform.forward * 0.8f;
             float hp = two[1].hp;
-            Press("B", 3.5f);
+            Press("B", 3.1f);
+            string seen = "Oh god!\nI'm gonna go\ntell the teachers";
+            // Those listed after the player who knew of nothing before the stab see it too.
+            var unaware = Main.chcc.Where(c => c.no > player.no && c.murderNo < 0 && c.fukidasi && c.fukidasi.text != seen).ToArray();
+            var said = Game.Run(0.4f, () => false, unaware);
             Assert.True(two[1].hp < hp);
+            Assert.Contains(seen, said);
             Assert.Empty(Engine.Exceptions);
         }
 
