@@ -53,6 +53,34 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        // J29: the pistol taken up with A and fired with B in front of class 1 at 8:13 kills a classmate: the others run
+        // to tell the teachers, a teacher says "Stop right there" and the player is arrested.
+        [Fact]
+        public void AShotKillInClassIsSeenAndThePlayerArrested()
+        {
+            var main = Game.Start();
+            var p = Main.chcc[main.playerNo];
+            Game.WalkTo(p, new Vector3(2f, 0f, -8f), 0.2f);
+            Input.Press("A");
+            Engine.Step();
+            Game.WalkTo(p, new Vector3(-30f, 0f, 30.5f), 0.2f);
+            Game.WalkTo(p, new Vector3(-30f, 0f, 30f), 0.3f);   // a step back: facing the seats
+            while (main.datetime < 8 * 3600 + 13 * 60) Engine.Step();
+            for (int i = 0; i < 10 && !System.Linq.Enumerable.Any(Main.chcc, c => c.type == 0 && c.isDead); i++)
+            {
+                Input.Press("B");
+                Engine.Run(0.5f);
+            }
+            var said = Game.Run(60f, () => Main.isGameOver, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(Main.chcc, c => c != p)));
+            Engine.Run(1f);
+
+            Assert.Contains("Oh god!\nI'm gonna go\ntell the teachers", said);
+            Assert.Contains(said, s => s.StartsWith("Stop right there"));
+            Assert.True(Main.isGameOver);
+            Assert.Contains("You were Arrested", Screen());
+            Assert.Empty(Engine.Exceptions);
+        }
+
         static Character First(System.Func<Character, bool> which)
         {
             return System.Linq.Enumerable.First(Main.chcc, c => c != null && !c.isDead && !c.isExit && which(c));

@@ -25,6 +25,24 @@ namespace Yandere.Tests
             return GameObject.Find("/Main").GetComponent<Main>();
         }
 
+        // Walks the player with the left stick (read against the camera, as the game does) until it is that near the spot
+        // on the ground's plan.
+        public static void WalkTo(Character player, Vector3 spot, float near)
+        {
+            for (int i = 0; i < 5000; i++)
+            {
+                Vector3 way = spot - player.transform.position;
+                way.y = 0f;
+                if (way.magnitude <= near) break;
+                way = way.normalized;
+                Input.SetAxis("Horizontal", Vector3.Dot(way, player.cameraTransform.right));
+                Input.SetAxis("Vertical", Vector3.Dot(way, player.cameraTransform.forward));
+                Engine.Step(0.02f);
+            }
+            Input.SetAxis("Horizontal", 0f);
+            Input.SetAxis("Vertical", 0f);
+        }
+
         // Runs frames until done or the time is over, and gathers what the given characters say.
         public static List<string> Run(float seconds, Func<bool> done, params Character[] who)
         {
