@@ -29,18 +29,26 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        // J29, J32: the Bat taken up with A and swung with B 3 m before class 1's teacher at the lesson (facing the
+        // player): the teacher arrests the player for the swing, and A (try again) loads the scene anew.
         [Fact]
         public void ATeacherWhoSawASwingArrestsThePlayerAndTryAgainReloadsTheScene()
         {
             var main = Game.Start();
-            Engine.Run(1f);
             var p = Main.chcc[main.playerNo];
-            var t = System.Linq.Enumerable.First(Main.chcc, c => c.type >= 1 && c.type <= 5);
-            t.transform.position = p.transform.position + Vector3.forward;
-            // What a teacher does on seeing the player swing a weapon (Character.2.cs).
-            t.murderNo = p.no; t.goal = p.gameObject; t.goalNo = p.no; t.captureReason = 3; t.state = 4; t.newGoal();
-            Engine.Run(5f);
+            Game.WalkTo(p, new Vector3(5f, 0f, -8f), 0.2f);
+            Input.Press("A");
+            Engine.Step();
+            Game.WalkTo(p, new Vector3(-30f, 0f, 37f), 0.2f);
+            var t = Main.chcc[Main.TeacherStartNo];
+            Transform place = GameObject.Find("/School/ClassRoom/Teacher").transform;
+            for (int i = 0; i < 10000 && Vector3.Distance(t.transform.position, place.position) > 0.5f; i++) Engine.Step();
+            Engine.Run(1f);
+            Input.Press("B");
+            var said = Game.Run(30f, () => Main.isGameOver, t);
+            Engine.Run(1f);
 
+            Assert.Contains(said, s => s.StartsWith("Stop right there"));
             Assert.True(Main.isGameOver);
             Assert.Equal(3, p.captureReason);
             Assert.Contains("You were Arrested", Screen());
