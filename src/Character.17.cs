@@ -957,8 +957,8 @@ namespace Yandere
 			}
 		}
 
-		// B: fire the helicopter's weapon, or use the held item. A stab comes 3.2 s after the press and is
-		// seen for 1 s: the murder flag lasts while timer4 runs.
+		// B: fire the helicopter's weapon, or use the held item. A swing is seen for 1 s, a stab (3.2 s after
+		// the press) too: the flags last while timer4 runs.
 		void playerUse()
 		{
 			int near = GetNearestHuman();
@@ -993,6 +993,7 @@ namespace Yandere
 			else if(isSwingWeapon())
 			{
 				anim.SetTrigger("Swing");
+				timer4 = 1f;
 				setNowSwing();
 			}
 			else if(isDrink(holdItem))
