@@ -29,18 +29,26 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        // J29, J32: the Bat taken up with A and swung with B 3 m before class 1's teacher at the lesson (facing the
+        // player): the teacher arrests the player for the swing, and A (try again) loads the scene anew.
         [Fact]
         public void ATeacherWhoSawASwingArrestsThePlayerAndTryAgainReloadsTheScene()
         {
             var main = Game.Start();
-            Engine.Run(1f);
             var p = Main.chcc[main.playerNo];
-            var t = System.Linq.Enumerable.First(Main.chcc, c => c.type >= 1 && c.type <= 5);
-            t.transform.position = p.transform.position + Vector3.forward;
-            // What a teacher does on seeing the player swing a weapon (Character.2.cs).
-            t.murderNo = p.no; t.goal = p.gameObject; t.goalNo = p.no; t.captureReason = 3; t.state = 4; t.newGoal();
-            Engine.Run(5f);
+            Game.WalkTo(p, new Vector3(5f, 0f, -8f), 0.2f);
+            Input.Press("A");
+            Engine.Step();
+            Game.WalkTo(p, new Vector3(-30f, 0f, 37f), 0.2f);
+            var t = Main.chcc[Main.TeacherStartNo];
+            Transform place = GameObject.Find("/School/ClassRoom/Teacher").transform;
+            for (int i = 0; i < 10000 && Vector3.Distance(t.transform.position, place.position) > 0.5f; i++) Engine.Step();
+            Engine.Run(1f);
+            Input.Press("B");
+            var said = Game.Run(30f, () => Main.isGameOver, t);
+            Engine.Run(1f);
 
+            Assert.Contains(said, s => s.StartsWith("Stop right there"));
             Assert.True(Main.isGameOver);
             Assert.Equal(3, p.captureReason);
             Assert.Contains("You were Arrested", Screen());
@@ -50,6 +58,34 @@ namespace Yandere.Tests
             Assert.NotSame(main, GameObject.Find("/Main").GetComponent<Main>());
             Assert.False(Main.isGameOver);
             Assert.DoesNotContain("GAME OVER", Screen());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J29: the pistol taken up with A and fired with B in front of class 1 at 8:13 kills a classmate: the others run
+        // to tell the teachers, a teacher says "Stop right there" and the player is arrested.
+        [Fact]
+        public void AShotKillInClassIsSeenAndThePlayerArrested()
+        {
+            var main = Game.Start();
+            var p = Main.chcc[main.playerNo];
+            Game.WalkTo(p, new Vector3(2f, 0f, -8f), 0.2f);
+            Input.Press("A");
+            Engine.Step();
+            Game.WalkTo(p, new Vector3(-30f, 0f, 30.5f), 0.2f);
+            Game.WalkTo(p, new Vector3(-30f, 0f, 30f), 0.3f);   // a step back: facing the seats
+            while (main.datetime < 8 * 3600 + 13 * 60) Engine.Step();
+            for (int i = 0; i < 10 && !System.Linq.Enumerable.Any(Main.chcc, c => c.type == 0 && c.isDead); i++)
+            {
+                Input.Press("B");
+                Engine.Run(0.5f);
+            }
+            var said = Game.Run(60f, () => Main.isGameOver, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(Main.chcc, c => c != p)));
+            Engine.Run(1f);
+
+            Assert.Contains("Oh god!\nI'm gonna go\ntell the teachers", said);
+            Assert.Contains(said, s => s.StartsWith("Stop right there"));
+            Assert.True(Main.isGameOver);
+            Assert.Contains("You were Arrested", Screen());
             Assert.Empty(Engine.Exceptions);
         }
 
