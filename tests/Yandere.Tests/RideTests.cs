@@ -5,25 +5,6 @@ namespace Yandere.Tests
 {
     public class RideTests
     {
-        // Walks the player with the left stick (read against the camera, as the game does) until it is that near the spot
-        // on the ground's plan.
-        static void WalkTo(Character player, Vector3 spot, float near)
-        {
-            for (int i = 0; i < 1000; i++)
-            {
-                Vector3 way = spot - player.transform.position;
-                way.y = 0f;
-                if (way.magnitude <= near) break;
-                way = way.normalized;
-                Transform cam = player.cameraTransform;
-                Input.SetAxis("Horizontal", Vector3.Dot(way, cam.right));
-                Input.SetAxis("Vertical", Vector3.Dot(way, cam.forward));
-                Engine.Step(0.02f);
-            }
-            Input.SetAxis("Horizontal", 0f);
-            Input.SetAxis("Vertical", 0f);
-        }
-
         // J17: walked onto the roundabout, the player goes round with it and takes a student nearby along; walking off
         // leaves it and lets the student go.
         [Fact]
@@ -35,7 +16,7 @@ namespace Yandere.Tests
             player.transform.position = hub + Vector3.right * 4f;
             var student = Main.chcc[0];
             student.transform.position = hub - Vector3.right * 2f;
-            WalkTo(player, hub + Vector3.right, 0.3f);
+            Game.WalkTo(player, hub + Vector3.right, 0.3f);
             Engine.Run(0.4f);
             Assert.True(main.inKrutil);
             Assert.Same(main.krutil.transform, player.transform.parent);
@@ -48,7 +29,7 @@ namespace Yandere.Tests
             Assert.InRange(Vector3.Angle(new Vector3(before.x, 0f, before.z), new Vector3(after.x, 0f, after.z)), 65f, 75f);
             Assert.Equal(before.y, after.y, 2);
 
-            WalkTo(player, hub + (player.transform.position - hub).normalized * 4f, 0.3f);
+            Game.WalkTo(player, hub + (player.transform.position - hub).normalized * 4f, 0.3f);
             Engine.Run(0.4f);
             Assert.False(main.inKrutil);
             Assert.Null(player.transform.parent);
@@ -65,14 +46,14 @@ namespace Yandere.Tests
             var player = Main.chcc[main.playerNo];
             Transform bus = GameObject.Find("/Town/bus").transform;
             player.transform.position = bus.position + Vector3.right * 3f;
-            WalkTo(player, bus.position, 0.3f);
+            Game.WalkTo(player, bus.position, 0.3f);
             Engine.Step();
             Assert.True(player.isBus);
             Assert.Same(bus, player.transform.parent);
             bus.position += Vector3.forward * 5f;
             Assert.True(Vector3.Distance(bus.position + Vector3.up * 0.3f, player.transform.position) < 0.3f);
 
-            WalkTo(player, bus.position + Vector3.right * 3f, 0.3f);
+            Game.WalkTo(player, bus.position + Vector3.right * 3f, 0.3f);
             Assert.False(player.isBus);
             Assert.Null(player.transform.parent);
             Assert.Empty(Engine.Exceptions);
