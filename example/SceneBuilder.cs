@@ -238,11 +238,12 @@ public static class SceneBuilder
         Place("/SCHOOL_ALL/RESTAURANT/cold2", 16f, -2f);
         Place("/SCHOOL_ALL/RESTAURANT/cold3", 17f, -2f);
         main.gas = Place("/SCHOOL_ALL/RESTAURANT/stove", 18f, -2f).AddComponent<ParticleSystem>();
+        // Cafe seats by the kind of maid who serves them: 1 (#66 every day, #5), and one 0 for the weekend maids (#16, #31).
         main.CafeChair = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
             main.CafeChair[i] = Place("/SCHOOL_ALL/CAFE/Chair (" + i + ")", 20f + i, 5f);
-            main.CafeChair[i].AddComponent<chair>().type = i / 2;
+            main.CafeChair[i].AddComponent<chair>().type = i < 3 ? 1 : 0;
         }
         main.CafeFood = new[] { "Onigiri", "icecream", "Apple" }.Select((n, i) => Place("/SCHOOL_ALL/CAFE/" + n, 20f + i, 7f)).ToArray();
         main.CafeFood2 = new[] { "burger", "cheese_burger", "double_burger", "double_cheese_burger", "fish_burger" }

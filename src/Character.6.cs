@@ -338,7 +338,7 @@ namespace Yandere
 				goal = null;
 				if (type == 2) {
 					goalPos = GameObject.Find ("/School/shopChair").transform.position;	
-				} else if (type == 1 || type == 3 || type == 4) {
+				} else if (type == 1 || type == 3 || type == 4 || type == 5) {
 					ob = GameObject.Find ("/SCHOOL_ALL/SCHOOL_EQUIP/shoesLocker (8)/door" + doorNo);
 					goalPos = ob.transform.position + ob.transform.forward * 0.5f;
 				} else {
@@ -379,7 +379,7 @@ namespace Yandere
 						}
 					shoes = 0;
 				}
-				if (type == 1 || type == 3 || type == 4) {
+				if (type == 1 || type == 3 || type == 4 || type == 5) {
 					LookAtNow (ob);
 					ob.transform.localRotation = Quaternion.Euler (new Vector3 (0, -90, 0));
 					if (doorNo == 1 || doorNo == 5) ob.transform.localPosition = new Vector3 (0.5f, 0.0f, -0.1f);

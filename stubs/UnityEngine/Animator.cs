@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: an animation state machine reduced to plain state. CrossFade sets the current
 // state; a trigger plays its own state once (one clip length) and then returns to the state it interrupted.
-// Parameters, IK goals and look-at settings are stored as given.
+// Parameters, IK goals and look-at settings are stored as given; switched off, it drops its parameters and state.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -75,6 +75,15 @@ namespace UnityEngine
         }
 
         bool InTransition { get { return Time.time < entered + blend; } }
+
+        // Switched off, it lets go of its controller's parameters and state, as keepAnimatorStateOnDisable is false.
+        internal override void SwitchedOff()
+        {
+            bools.Clear();
+            floats.Clear();
+            ints.Clear();
+            Enter("", 0f, false);
+        }
 
         public void CrossFade(string stateName, float normalizedTransitionDuration)
         {

@@ -12,10 +12,14 @@ namespace UnityEngine
             {
                 if (enabledValue == value) return;
                 enabledValue = value;
+                if (!value) SwitchedOff();
                 if (gameObjectValue != null && gameObjectValue.registered && gameObjectValue.activeInHierarchy)
                     Engine.CallMessage(this, value ? "OnEnable" : "OnDisable", null);
             }
         }
+
+        // What the component lets go of when switched off.
+        internal virtual void SwitchedOff() { }
 
         public bool isActiveAndEnabled { get { return enabledValue && gameObjectValue.activeInHierarchy; } }
     }
