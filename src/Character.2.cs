@@ -476,15 +476,15 @@ namespace Yandere
                 showTalkText(string.Empty);
             }
             // When talkTimer runs out, stopTaklingEachOther is called on every frame until the
-            // timer is reloaded elsewhere. A talk that runs out first starts this character's
-            // state again (newGoal), as the talk stopped what ran before it.
+            // timer is reloaded elsewhere. A talk of two that runs out starts both one's states
+            // again (newGoal), as the talk stopped what ran before it.
             if (talkTimer >= 0f)
             {
                 talkTimer -= Time.deltaTime;
             }
             else
             {
-                if (isCommunicate) newGoal();
+                if (isCommunicate && talkingNo >= 0 && Main.chcc[talkingNo].isCommunicate) newGoal();
                 stopTaklingEachOther();
             }
             // While env1.greenTimer is positive, kissTimer runs down twice as fast. For example, a

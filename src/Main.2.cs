@@ -687,7 +687,7 @@ namespace Yandere
 				if (c == null || c.type >= 50 || (c.type > 5 && plan != 7) || c.isDead || c.isExit || (c.no == playerNo && !Auto) || (c.type == 0 && env1.studentMax != -1 && c.no > env1.studentMax)) continue;
 				if (plan >= 0 && (plan != 7 && plan != 14 && plan != 15 || c.taikuNo != 0) && c.isCommunicate) c.stopTaklingEachOther();	// 行事と終わりの時刻は話も終え、話の前の状態で受ける
 				if (plan >= 0 && onSchedule(c, plan)) { c.taikuNo = plan == 5 ? 10 : 0; c.state = plan; c.newGoal(); }
-				else if ((datetime >= 18 * 3600 || datetime < 6 * 3600) && c.state == 0 && c.shoes == 0) { c.state = 13; c.newGoal(); }
+				else if ((datetime >= 18 * 3600 || datetime < 6 * 3600 && day > 0) && c.state == 0 && c.shoes == 0) { c.state = 13; c.newGoal(); }	// 夜 (18時～6時, 初日は7時から)
 				else if ((datetime >= 22 * 3600 || datetime < 7 * 3600) && onSchedule(c, 8)) { c.state = 8; c.newGoal(); }
 				else if (datetime >= 7 * 3600 && datetime < 8 * 3600 && (c.state == 24 || c.state == 32)) { c.state = 7; c.newGoal(); }	// 7時に話していた人も家を出る
 				else if (c.type == 0 && (c.state == 38 || c.state == 39) && datetime >= 8 * 3600 && datetime < 15 * 3600 && datetime % 3600 < 1800 && (int)(datetime / 3600) != 12) c.state = 0;	// 授業の時刻 (stateCheckUpdate) は図書室・生徒会の生徒も暇にして授業へ

@@ -43,6 +43,27 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        // J24, J28: one seated at her desk in a far classroom who sets off for the library (state 38) gets up and goes:
+        // the animator the distance switched off keeps no seated pose to hold her.
+        [Fact]
+        public void AStudentSeatedAtHerDeskGetsUpForTheLibrary()
+        {
+            var main = Game.Start();
+            Run(0.1f);
+            var student = Main.chcc[9];
+            Vector3 desk = Main.studentChair[9].transform.position;
+            student.transform.position = desk + Vector3.back;
+            student.state = 0; student.newGoal();
+            main.datetime = 8 * 3600;
+            Run(30f, () => student.isSitdown, student);
+            Assert.Equal(11, student.state);
+            main.datetime = 8 * 3600 + 30 * 60;     // the lesson is over; she goes to the library from her seat
+            student.state = 38; student.newGoal();
+            Assert.Contains("I'll go to\nthe library.", Run(20f, student));
+
+            Assert.True(Vector3.Distance(desk, student.transform.position) > 5f);
+        }
+
         [Fact]
         public void AfterTheLastLessonAGameClubMemberGoesToTheClub()
         {

@@ -190,10 +190,12 @@ namespace Yandere.Tests
             a.state = 38;
             b.state = 0;
             foreach (var c in new[] { a, b }) c.newGoal();
-            Run(3f, () => false);               // she is in the library, he is on his way somewhere
-            Put(b, a.transform.position + Vector3.left * 0.6f);
-            a.timer2 = b.timer2 = 0f;
-            Run(10f, () => a.isCommunicate, a, b);
+            for (int round = 0; round < 8 && !a.isCommunicate; round++)
+            {
+                Put(b, a.transform.position + Vector3.left * 0.6f);
+                a.timer2 = b.timer2 = 0f;           // both free to talk, side by side
+                Run(2f, () => a.isCommunicate);
+            }
             Assert.True(a.talkingNo == b.no && b.talkingNo == a.no);
             Run(30f, () => !a.isCommunicate && !b.isCommunicate);
             Vector3 pa = a.transform.position, pb = b.transform.position;
