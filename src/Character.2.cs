@@ -476,8 +476,8 @@ namespace Yandere
                 showTalkText(string.Empty);
             }
             // When talkTimer runs out, stopTaklingEachOther is called on every frame until the
-            // timer is reloaded elsewhere. A talk of two that runs out starts both one's states
-            // again (newGoal), as the talk stopped what ran before it.
+            // timer is reloaded elsewhere. When a talk between two runs out, both start their
+            // states again (newGoal), as the talk stopped what ran before it.
             if (talkTimer >= 0f)
             {
                 talkTimer -= Time.deltaTime;
