@@ -653,10 +653,10 @@ namespace Yandere
 		// 18時 (夜遊びは22時～7時) に終わる長い活動 : 部活 (15:授業の終わりから), 図書室, 生徒会, 海, カフェ, メイド, 全校集会, 身体測定, 掃除, 茶道
 		static readonly int[] activities = { 15, 9, 10, 23, 25, 29, 43, 44, 45, 46, 38, 39, 40, 34, 35, 30, 31, 50, 53 };
 
-		// 時間割の状態を受ける人か : 登校は家か暇な人, 授業の終わりは教室 (茶道の授業) の人, 帰り道は長い活動の人, 掃除の終わり (0) は掃除の人,
+		// 時間割の状態を受ける人か : 登校は家か暇な人 (夜に購買で店員を待つ人も), 授業の終わりは教室 (茶道の授業) の人, 帰り道は長い活動の人, 掃除の終わり (0) は掃除の人,
 		// 行事は暇な人 (全校集会は先生も, 茶道は制服の生徒)
 		bool onSchedule(Character c, int plan){
-			if (plan == 7) return c.state == 0 || c.state == 24 || c.state == 32;
+			if (plan == 7) return c.state == 0 || c.state == 24 || c.state == 32 || c.state == 16;
 			if (plan == 14 || plan == 15) return c.state == 11 || c.taikuNo != 0;
 			if (plan == 8) return Array.IndexOf(activities, c.state) >= 0;
 			if (plan == 0) return c.state == 50;
