@@ -476,15 +476,16 @@ namespace Yandere
                 showTalkText(string.Empty);
             }
             // When talkTimer runs out, stopTaklingEachOther is called on every frame until the
-            // timer is reloaded elsewhere. When a talk between two runs out, both start their
-            // states again (newGoal), as the talk stopped what ran before it.
+            // timer is reloaded elsewhere. When a talk between two runs out, each is stopped as a
+            // partner (stopTalking(no2)), which starts its state again, as the talk stopped what
+            // ran before it.
             if (talkTimer >= 0f)
             {
                 talkTimer -= Time.deltaTime;
             }
             else
             {
-                if (isCommunicate && talkingNo >= 0 && Main.chcc[talkingNo].isCommunicate) newGoal();
+                if (isCommunicate && talkingNo >= 0 && Main.chcc[talkingNo].isCommunicate) { int partner = talkingNo; Main.chcc[partner].stopTalking(no); stopTalking(partner); }
                 stopTaklingEachOther();
             }
             // While env1.greenTimer is positive, kissTimer runs down twice as fast. For example, a

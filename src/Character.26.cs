@@ -361,7 +361,7 @@ namespace Yandere
 				stopTalking();
 				return ;
 			}
-			Main.chcc[no2].newGoal();
+			if (Main.chcc[no2].state != 35) Main.chcc[no2].newGoal();
 			if (Main.chcc[no2].state != 54 && Main.chcc[no2].holdItem != null && Main.chcc[no2].holdItem.name == "HairTicket")
 			{
 				Main.chcc[no2].state = 54;
