@@ -653,10 +653,10 @@ namespace Yandere
 		// 18時 (夜遊びは22時～7時) に終わる長い活動 : 部活 (15:授業の終わりから), 図書室, 生徒会, 海, カフェ, メイド, 全校集会, 身体測定, 掃除, 茶道
 		static readonly int[] activities = { 15, 9, 10, 23, 25, 29, 43, 44, 45, 46, 38, 39, 40, 34, 35, 30, 31, 50, 53 };
 
-		// 時間割の状態を受ける人か : 登校は家か暇な人, 授業の終わりは教室 (茶道の授業) の人, 帰り道は長い活動の人, 掃除の終わり (0) は掃除の人,
+		// 時間割の状態を受ける人か : 登校は家か暇な人 (夜に購買で店員を待つ人も), 授業の終わりは教室 (茶道の授業) の人, 帰り道は長い活動の人, 掃除の終わり (0) は掃除の人,
 		// 行事は暇な人 (全校集会は先生も, 茶道は制服の生徒)
 		bool onSchedule(Character c, int plan){
-			if (plan == 7) return c.state == 0 || c.state == 24 || c.state == 32;
+			if (plan == 7) return c.state == 0 || c.state == 24 || c.state == 32 || c.state == 16;
 			if (plan == 14 || plan == 15) return c.state == 11 || c.taikuNo != 0;
 			if (plan == 8) return Array.IndexOf(activities, c.state) >= 0;
 			if (plan == 0) return c.state == 50;
@@ -687,9 +687,10 @@ namespace Yandere
 				if (c == null || c.type >= 50 || (c.type > 5 && plan != 7) || c.isDead || c.isExit || (c.no == playerNo && !Auto) || (c.type == 0 && env1.studentMax != -1 && c.no > env1.studentMax)) continue;
 				if (plan >= 0 && (plan != 7 && plan != 14 && plan != 15 || c.taikuNo != 0) && c.isCommunicate) c.stopTaklingEachOther();	// 行事と終わりの時刻は話も終え、話の前の状態で受ける
 				if (plan >= 0 && onSchedule(c, plan)) { c.taikuNo = plan == 5 ? 10 : 0; c.state = plan; c.newGoal(); }
-				else if (datetime >= 18 * 3600 && c.state == 0 && c.shoes == 0) { c.state = 13; c.newGoal(); }
+				else if ((datetime >= 18 * 3600 || datetime < 6 * 3600 && day > 0) && c.state == 0 && c.shoes == 0) { c.state = 13; c.newGoal(); }	// 夜 (18時～6時, 初日は7時から)
 				else if ((datetime >= 22 * 3600 || datetime < 7 * 3600) && onSchedule(c, 8)) { c.state = 8; c.newGoal(); }
 				else if (datetime >= 7 * 3600 && datetime < 8 * 3600 && (c.state == 24 || c.state == 32)) { c.state = 7; c.newGoal(); }	// 7時に話していた人も家を出る
+				else if (c.type == 0 && (c.state == 38 || c.state == 39) && datetime >= 8 * 3600 && datetime < 15 * 3600 && datetime % 3600 < 1800 && (int)(datetime / 3600) != 12) c.state = 0;	// 授業の時刻 (stateCheckUpdate) は図書室・生徒会の生徒も暇にして授業へ
 				// 授業 (11) の始まり: 担任 (職員室へ向かう) は受け持ちの教室の教壇 (Teacher) へ。着くと授業が始まる (startStudy)
 				if (c.type == 1 && c.state == 11 && c.goal && c.goal.name != "Teacher") c.newGoal0(11, GameObject.Find("/School/ClassRoom" + (c.no > TeacherStartNo ? " (" + (c.no - TeacherStartNo) + ")" : "") + "/Teacher"));
 			}
