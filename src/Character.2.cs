@@ -485,7 +485,12 @@ namespace Yandere
             }
             else
             {
-                if (isCommunicate && talkingNo >= 0 && Main.chcc[talkingNo].isCommunicate) { int partner = talkingNo; Main.chcc[partner].stopTalking(no); stopTalking(partner); }
+                if (isCommunicate && talkingNo >= 0 && Main.chcc[talkingNo].isCommunicate)
+                {
+                    int partner = talkingNo;
+                    Main.chcc[partner].stopTalking(no);
+                    stopTalking(partner);
+                }
                 stopTaklingEachOther();
             }
             // While env1.greenTimer is positive, kissTimer runs down twice as fast. For example, a

@@ -257,8 +257,6 @@ namespace Yandere
 				while (true) {
 					goal = getMyDesk (no);
 					calcPath ();
-					anim.SetBool ("SitDown", false);
-					anim.SetBool ("SitDown2", false);
 					isGoal = isGoal2 = false;
 					while (!isGoal && !isGoal2) {
 						yield return null;

@@ -298,8 +298,6 @@ namespace Yandere
                     goalNo = -1;
                     goalPos = ob.transform.position + ob.transform.forward * .5f;
                     calcPath();
-                    anim.SetBool("SitDown", false);
-                    anim.SetBool("SitDown2", false);
                     isGoal = isGoal2 = false;
                     while (!isGoal && !isGoal2)
                     {
@@ -545,8 +543,6 @@ namespace Yandere
                 goal = null;
                 goalPos = nurse.transform.position;
                 calcPath();
-                anim.SetBool("SitDown", false);
-                anim.SetBool("SitDown2", false);
                 isGoal = isGoal2 = false;
                 speed = 2.5f;
                 while (!isGoal)

@@ -641,58 +641,121 @@ namespace Yandere
 			yield return null; // 見た目 (髪・衣装・枠線) はキャラのStart (playerHead・skinRender) の後
 			datetime = 7 * 60 * 60;	// 時間割 (7:00 登校) はキャラの骨 (setupNPC, 最初のUpdate) が揃ってから
 			setupHair(playerNo, p.hairNo, p.rev, p.hairColor, p.eyeColor, p.megane, p.cosNo);
-			if (env1.nekoMimi > 0) setLockItems(new[] { 3, 2, 38 }[env1.nekoMimi - 1]);	// 猫耳 (setLockItemsが番号も戻す)
-			if (p.hatNo > 0) { GameObject hat = Instantiate(Resources.Load("hats/" + hats[p.hatNo - 1])) as GameObject; hat.name = hats[p.hatNo - 1]; p.AcceEquip(hat); }
+			// 猫耳 (setLockItemsが番号も戻す)
+			if (env1.nekoMimi > 0) {
+				setLockItems(new[] { 3, 2, 38 }[env1.nekoMimi - 1]);
+			}
+			if (p.hatNo > 0) {
+				GameObject hat = Instantiate(Resources.Load("hats/" + hats[p.hatNo - 1])) as GameObject;
+				hat.name = hats[p.hatNo - 1];
+				p.AcceEquip(hat);
+			}
 			setOutline();
 		}
 
 		// 時間割 (時刻[分], キャラの状態, 曜日 day%7 (-1:毎日)) : 7:00 登校, 授業の終わり 8:30～13:30, 14:30 本日の授業の終わり,
 		// 月曜 8:35 全校集会, 火曜 8:35 身体測定, 12:30～12:55 掃除, 月曜 13:00 茶道の授業 (taikuNo 10), 18:00 部活の終わり (8:帰り道)
-		static readonly int[,] schedule = { { 7 * 60, 7, -1 }, { 8 * 60 + 30, 14, -1 }, { 8 * 60 + 35, 30, 0 }, { 8 * 60 + 35, 31, 1 }, { 9 * 60 + 30, 14, -1 }, { 10 * 60 + 30, 14, -1 }, { 11 * 60 + 30, 14, -1 },
-			{ 12 * 60 + 30, 50, -1 }, { 12 * 60 + 55, 0, -1 }, { 13 * 60, 5, 0 }, { 13 * 60 + 30, 14, -1 }, { 14 * 60 + 30, 15, -1 }, { 18 * 60, 8, -1 } };
-		// 18時 (夜遊びは22時～7時) に終わる長い活動 : 部活 (15:授業の終わりから), 図書室, 生徒会, 海, カフェ, メイド, 全校集会, 身体測定, 掃除, 茶道
+		static readonly int[,] schedule = {
+			{ 7 * 60, 7, -1 }, { 8 * 60 + 30, 14, -1 }, { 8 * 60 + 35, 30, 0 }, { 8 * 60 + 35, 31, 1 }, { 9 * 60 + 30, 14, -1 },
+			{ 10 * 60 + 30, 14, -1 }, { 11 * 60 + 30, 14, -1 }, { 12 * 60 + 30, 50, -1 }, { 12 * 60 + 55, 0, -1 }, { 13 * 60, 5, 0 },
+			{ 13 * 60 + 30, 14, -1 }, { 14 * 60 + 30, 15, -1 }, { 18 * 60, 8, -1 } };
+		// 18時 (夜遊びは22時～7時) に終わる長い活動 : 部活 (15:授業の終わりから), 図書室, 生徒会, 海, カフェ, メイド,
+		// 全校集会, 身体測定, 掃除, 茶道
 		static readonly int[] activities = { 15, 9, 10, 23, 25, 29, 43, 44, 45, 46, 38, 39, 40, 34, 35, 30, 31, 50, 53 };
 
-		// 時間割の状態を受ける人か : 登校は家か暇な人 (夜に購買で店員を待つ人も), 授業の終わりは教室 (茶道の授業) の人, 帰り道は長い活動の人, 掃除の終わり (0) は掃除の人,
-		// 行事は暇な人 (全校集会は先生も, 茶道は制服の生徒)
-		bool onSchedule(Character c, int plan){
-			if (plan == 7) return c.state == 0 || c.state == 24 || c.state == 32 || c.state == 16;
-			if (plan == 14 || plan == 15) return c.state == 11 || c.taikuNo != 0;
-			if (plan == 8) return Array.IndexOf(activities, c.state) >= 0;
-			if (plan == 0) return c.state == 50;
+		// 時間割の状態を受ける人か : 登校は家か暇な人 (夜に購買で店員を待つ人も), 授業の終わりは教室 (茶道の授業) の人,
+		// 帰り道は長い活動の人, 掃除の終わり (0) は掃除の人, 行事は暇な人 (全校集会は先生も, 茶道は制服の生徒)
+		bool onSchedule(Character c, int plan)
+		{
+			if (plan == 7) {
+				return c.state == 0 || c.state == 24 || c.state == 32 || c.state == 16;
+			}
+			if (plan == 14 || plan == 15) {
+				return c.state == 11 || c.taikuNo != 0;
+			}
+			if (plan == 8) {
+				return Array.IndexOf(activities, c.state) >= 0;
+			}
+			if (plan == 0) {
+				return c.state == 50;
+			}
 			return c.state == 0 && (plan == 30 || (c.type == 0 && (plan != 5 || c.isUniform(c.no))));
 		}
 
 		// 時計 : ゲーム内1分 = 1秒, 24時で翌日
-		void Update(){
+		void Update()
+		{
 			datetime += Time.deltaTime * 60f;
 			if (datetime >= 24 * 60 * 60) {
 				datetime -= 24 * 60 * 60;
 				day++;
 				timeSchedule = 0f;
-				for (int i = 0; i < startStudy.Length; i++) startStudy[i] = false;
+				for (int i = 0; i < startStudy.Length; i++) {
+					startStudy[i] = false;
+				}
 			}
 			// 時間割の時刻が来たら、その時刻の状態を受ける人 (onSchedule) の状態を変える
 			int plan = -1;
 			for (int i = 0; i < schedule.GetLength(0); i++) {
-				if (datetime < schedule[i, 0] * 60 || timeSchedule >= schedule[i, 0] * 60 || (schedule[i, 2] >= 0 && schedule[i, 2] != day % 7)) continue;
+				if (datetime < schedule[i, 0] * 60 || timeSchedule >= schedule[i, 0] * 60) {
+					continue;
+				}
+				if (schedule[i, 2] >= 0 && schedule[i, 2] != day % 7) {
+					continue;
+				}
 				timeSchedule = schedule[i, 0] * 60;
 				state = plan = schedule[i, 1];
-				if (plan == 14 || plan == 15) for (int k = 0; k < startStudy.Length; k++) startStudy[k] = false;
+				if (plan == 14 || plan == 15) {
+					for (int k = 0; k < startStudy.Length; k++) {
+						startStudy[k] = false;
+					}
+				}
 			}
-			// その状態を配り、夜は外履きで暇な人を家に、22時～7時は長い活動の人を帰り道に、7時～8時はまだ家の人を学校に送る (出番のない生徒と操作中のプレーヤは除く)
+			// その状態を配り、夜は外履きで暇な人を家に、22時～7時は長い活動の人を帰り道に、7時～8時はまだ家の人を学校に送る
+			// (出番のない生徒と操作中のプレーヤは除く)
 			foreach (Character c in chcc) {
-				if (plan == 7 && c != null && c.isExit && !c.isDead) { c.isExit = false; c.state = 0; }	// 家で消えた人 (8番以降) も朝は家から登校する
+				// 家で消えた人 (8番以降) も朝は家から登校する
+				if (plan == 7 && c != null && c.isExit && !c.isDead) {
+					c.isExit = false;
+					c.state = 0;
+				}
 				// 登校 (7) は町の人 (40～49) にも配る: 登校・下校の動きは40以上を暇 (0) にする
-				if (c == null || c.type >= 50 || (c.type > 5 && plan != 7) || c.isDead || c.isExit || (c.no == playerNo && !Auto) || (c.type == 0 && env1.studentMax != -1 && c.no > env1.studentMax)) continue;
-				if (plan >= 0 && (plan != 7 && plan != 14 && plan != 15 || c.taikuNo != 0) && c.isCommunicate) c.stopTaklingEachOther();	// 行事と終わりの時刻は話も終え、話の前の状態で受ける
-				if (plan >= 0 && onSchedule(c, plan)) { c.taikuNo = plan == 5 ? 10 : 0; c.state = plan; c.newGoal(); }
-				else if ((datetime >= 18 * 3600 || datetime < 6 * 3600 && day > 0) && c.state == 0 && c.shoes == 0) { c.state = 13; c.newGoal(); }	// 夜 (18時～6時, 初日は7時から)
-				else if ((datetime >= 22 * 3600 || datetime < 7 * 3600) && onSchedule(c, 8)) { c.state = 8; c.newGoal(); }
-				else if (datetime >= 7 * 3600 && datetime < 8 * 3600 && (c.state == 24 || c.state == 32)) { c.state = 7; c.newGoal(); }	// 7時に話していた人も家を出る
-				else if (c.type == 0 && (c.state == 38 || c.state == 39) && datetime >= 8 * 3600 && datetime < 15 * 3600 && datetime % 3600 < 1800 && (int)(datetime / 3600) != 12) c.state = 0;	// 授業の時刻 (stateCheckUpdate) は図書室・生徒会の生徒も暇にして授業へ
+				if (c == null || c.type >= 50 || (c.type > 5 && plan != 7) || c.isDead || c.isExit || (c.no == playerNo && !Auto)) {
+					continue;
+				}
+				if (c.type == 0 && env1.studentMax != -1 && c.no > env1.studentMax) {
+					continue;
+				}
+				// 行事と終わりの時刻は話も終え、話の前の状態で受ける
+				if (plan >= 0 && (plan != 7 && plan != 14 && plan != 15 || c.taikuNo != 0) && c.isCommunicate) {
+					c.stopTaklingEachOther();
+				}
+				if (plan >= 0 && onSchedule(c, plan)) {
+					c.taikuNo = plan == 5 ? 10 : 0;
+					c.state = plan;
+					c.newGoal();
+				} else if ((datetime >= 18 * 3600 || datetime < 6 * 3600 && day > 0) && c.state == 0 && c.shoes == 0) {
+					// 夜 (18時～6時, 初日は7時から)
+					c.state = 13;
+					c.newGoal();
+				} else if ((datetime >= 22 * 3600 || datetime < 7 * 3600) && onSchedule(c, 8)) {
+					c.state = 8;
+					c.newGoal();
+				} else if (datetime >= 7 * 3600 && datetime < 8 * 3600 && (c.state == 24 || c.state == 32)) {
+					// 7時に話していた人も家を出る
+					c.state = 7;
+					c.newGoal();
+				} else if (c.type == 0 && (c.state == 38 || c.state == 39) && datetime >= 8 * 3600 && datetime < 15 * 3600) {
+					// 授業の時刻 (stateCheckUpdate) は図書室・生徒会の生徒も暇にして授業へ
+					if (datetime % 3600 < 1800 && (int)(datetime / 3600) != 12) {
+						c.state = 0;
+					}
+				}
 				// 授業 (11) の始まり: 担任 (職員室へ向かう) は受け持ちの教室の教壇 (Teacher) へ。着くと授業が始まる (startStudy)
-				if (c.type == 1 && c.state == 11 && c.goal && c.goal.name != "Teacher") c.newGoal0(11, GameObject.Find("/School/ClassRoom" + (c.no > TeacherStartNo ? " (" + (c.no - TeacherStartNo) + ")" : "") + "/Teacher"));
+				if (c.type == 1 && c.state == 11 && c.goal && c.goal.name != "Teacher") {
+					string room = "/School/ClassRoom" + (c.no > TeacherStartNo ? " (" + (c.no - TeacherStartNo) + ")" : "");
+					c.newGoal0(11, GameObject.Find(room + "/Teacher"));
+				}
 			}
 		}
 
