@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -74,12 +75,12 @@ namespace Yandere.Tests
             Game.WalkTo(p, new Vector3(-30f, 0f, 30.5f), 0.2f);
             Game.WalkTo(p, new Vector3(-30f, 0f, 30f), 0.3f);   // a step back: facing the seats
             while (main.datetime < 8 * 3600 + 13 * 60) Engine.Step();
-            for (int i = 0; i < 10 && !System.Linq.Enumerable.Any(Main.chcc, c => c.type == 0 && c.isDead); i++)
+            for (int i = 0; i < 10 && !Main.chcc.Any(c => c.type == 0 && c.isDead); i++)
             {
                 Input.Press("B");
                 Engine.Run(0.5f);
             }
-            var said = Game.Run(60f, () => Main.isGameOver, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(Main.chcc, c => c != p)));
+            var said = Game.Run(60f, () => Main.isGameOver, Main.chcc.Where(c => c != p).ToArray());
             Engine.Run(1f);
 
             Assert.Contains("Oh god!\nI'm gonna go\ntell the teachers", said);
@@ -91,7 +92,7 @@ namespace Yandere.Tests
 
         static Character First(System.Func<Character, bool> which)
         {
-            return System.Linq.Enumerable.First(Main.chcc, c => c != null && !c.isDead && !c.isExit && which(c));
+            return Main.chcc.First(c => c != null && !c.isDead && !c.isExit && which(c));
         }
 
         [Fact]
