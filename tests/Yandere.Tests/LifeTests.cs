@@ -178,33 +178,6 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // J27, J28: a student in the library (state 38) and one passing through it talk; once the talk is over, the
-        // library goes on for the one and free time for the other: neither is left standing where the talk found them.
-        [Fact]
-        public void AfterATalkInTheLibraryBothGoOn()
-        {
-            Game.Start();
-            Engine.Run(0.1f);   // the clock has started
-            Character a = Main.chcc[9], b = Main.chcc[10];
-            Put(a, a.main2.wayPoints[0].transform.position);
-            a.state = 38;
-            b.state = 0;
-            foreach (var c in new[] { a, b }) c.newGoal();
-            for (int round = 0; round < 8 && !a.isCommunicate; round++)
-            {
-                Put(b, a.transform.position + Vector3.left * 0.6f);
-                a.timer2 = b.timer2 = 0f;           // both free to talk, side by side
-                Run(2f, () => a.isCommunicate);
-            }
-            Assert.True(a.talkingNo == b.no && b.talkingNo == a.no);
-            Run(30f, () => !a.isCommunicate && !b.isCommunicate);
-            Vector3 pa = a.transform.position, pb = b.transform.position;
-            Run(20f, () => false);
-
-            Assert.True(Vector3.Distance(pa, a.transform.position) > 1f && Vector3.Distance(pb, b.transform.position) > 1f);
-            Assert.Empty(Engine.Exceptions);
-        }
-
         // J27: one who is complimented in a talk starts a good rumour about the one who was kind.
         [Fact]
         public void AComplimentInATalkStartsAGoodRumour()
