@@ -1010,8 +1010,10 @@ namespace Yandere
 		{
 			for(int i = 0; i < Main.ch.Count; i++)
 			{
+				if(i == no || Main.chcc[i] == null || Main.chcc[i].isDead)
+					continue;
 				Vector3 d = Main.ch[i].transform.position - transform.position;
-				if(i != no && Main.chcc[i] != null && !Main.chcc[i].isDead && d.magnitude <= 1f && Vector3.Dot(d, transform.forward) > 0f)
+				if(d.magnitude <= 1f && Vector3.Dot(d, transform.forward) > 0f)
 				{
 					Main.chcc[i].getDamage2(no, "Spine", Main.ch[i].transform.position + Vector3.up, transform.forward, 10f, 20f);
 					return;
