@@ -87,6 +87,7 @@ public partial class Character : MonoBehaviour {
 		yield return new WaitForSeconds(5f);
 		if (isCommunicate) {
 			stopTaklingEachOther();
+			if (state != 35) newGoal();
 		}
 	}
 

@@ -711,7 +711,7 @@ namespace Yandere
 					}
 				}
 			}
-			// その状態を配り、夜は外履きで暇な人を家に、22時～7時は長い活動の人を帰り道に、7時～8時はまだ家の人を学校に送る
+			// その状態を配り、夜は外履きで暇な人を家に、22時～7時は長い活動の人 (22時～6時は暇な人も) を帰り道に、7時～8時はまだ家の人を学校に送る
 			// (出番のない生徒と操作中のプレーヤは除く)
 			foreach (Character c in chcc) {
 				// 家で消えた人 (8番以降) も朝は家から登校する
@@ -739,6 +739,10 @@ namespace Yandere
 					c.state = 13;
 					c.newGoal();
 				} else if ((datetime >= 22 * 3600 || datetime < 7 * 3600) && onSchedule(c, 8)) {
+					c.state = 8;
+					c.newGoal();
+				} else if ((datetime >= 22 * 3600 || datetime < 6 * 3600 && day > 0) && c.state == 0) {
+					// 夜更け (22時～6時) は上履きで暇な人も帰り道に
 					c.state = 8;
 					c.newGoal();
 				} else if (datetime >= 7 * 3600 && datetime < 8 * 3600 && (c.state == 24 || c.state == 32)) {

@@ -40,6 +40,14 @@ namespace Yandere.Tests
             main.datetime = 18 * 3600;
             Run(0.1f);
             Assert.Equal(13, student.state);
+
+            // Late at night (22:00) one still idle in indoor shoes takes the way home by the shoe lockers.
+            Character inside = Main.chcc[1];
+            inside.shoes = 1;
+            inside.state = 0;
+            main.datetime = 22 * 3600;
+            Run(0.1f);
+            Assert.Equal(8, inside.state);
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -178,6 +178,32 @@ namespace Yandere.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        // J25, J27: a talk that catches two students at their desks as the day's last lesson ends (state 15) does not
+        // keep them from their clubs: once it is over, both go on.
+        [Fact]
+        public void AfterATalkAtTheDaysLastBellBothStudentsGoOnToTheirClubs()
+        {
+            Game.Start();
+            Engine.Run(0.5f);
+            Character a = Main.chcc[33], b = Main.chcc[34];
+            foreach (var c in new[] { a, b })
+            {
+                Put(c, GameObject.Find("/Chair (" + c.no + ")").transform.position);
+                c.state = 15;
+                c.newGoal();
+            }
+            var said = Run(0.5f, () => false, a);
+            b.startTalk(a.no, string.Empty);       // as talkNearest joins two
+            a.startTalk2(b.no, string.Empty);
+            Run(40f, () => !a.isCommunicate && !b.isCommunicate);
+            Run(10f, () => a.state != 15 && b.state != 15);
+
+            Assert.Contains("We've finished at last.", said);
+            Assert.Equal(23, a.state);      // the game club
+            Assert.Equal(5, b.state);       // to his locker for the karate jersey
+            Assert.Empty(Engine.Exceptions);
+        }
+
         // J27: one who is complimented in a talk starts a good rumour about the one who was kind.
         [Fact]
         public void AComplimentInATalkStartsAGoodRumour()
