@@ -72,8 +72,8 @@ namespace Yandere.Tests
             Game.WalkTo(p, new Vector3(2f, 0f, -8f), 0.2f);
             Input.Press("A");
             Engine.Step();
-            Game.WalkTo(p, new Vector3(-30f, 0f, 30.5f), 0.2f);
-            Game.WalkTo(p, new Vector3(-30f, 0f, 30f), 0.3f);   // a step back: facing the seats
+            Game.WalkTo(p, new Vector3(-30.5f, 0f, 30.5f), 0.2f);
+            Game.WalkTo(p, new Vector3(-30.5f, 0f, 30f), 0.3f);   // a step back: facing the seats of #1 and #5
             while (main.datetime < 8 * 3600 + 13 * 60) Engine.Step();
             for (int i = 0; i < 10 && !Main.chcc.Any(c => c.type == 0 && c.isDead); i++)
             {
