@@ -69,10 +69,10 @@ namespace Yandere.Tests
             GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
         }
 
-        // Time up to the rooms' next poll (every 3 s) and its answer.
-        static void Poll()
+        // How many times the game has logged the text.
+        int Logged(string text)
         {
-            Engine.Run(3.2f - Time.time % 3f);
+            return log.ToString().Split(text).Length - 1;
         }
 
         // In place of the server: a listener that answers every request with body, or never answers when it is null.
@@ -102,11 +102,11 @@ namespace Yandere.Tests
             var main = Start(true, 0);
             Send("/Canvas/Chat/InputField", "", "/Canvas/Chat/Send");     // an empty line is not sent
             Send("/Canvas/Chat/InputField", "hello all", "/Canvas/Chat/Send");
-            Engine.Run(0.5f);
+            Game.Run(5f, () => main.ChatText.text != string.Empty);
             Assert.Equal("Ai: hello all", main.ChatText.text);
 
             Other("share.cgi?act=add&no=2&val=Bob<>k2%3Ahi+Ai");
-            Poll();
+            Game.Run(10f, () => main.ChatText.text.Contains("Bob"));   // the rooms' next poll (every 3 s)
             Assert.Equal("Ai: hello all\nBob: hi Ai", main.ChatText.text);
             Assert.Empty(Engine.Exceptions);
         }
@@ -119,7 +119,7 @@ namespace Yandere.Tests
             Other("share.cgi?act=pos&no=2&val=Bob%3Ak2<>5.0,0.0,-3.0,90.0,1,2,1,0,False,1.5");
             Other("share.cgi?act=pos&no=2&val=Cy%3Ak3<>6.0,0.0,-3.0");   // too few fields: skipped
             Other("share.cgi?act=pos&no=2&val=%3Ak4<>7.0,0.0,-3.0,90.0,1,2,1,0,False,1.5");   // no name: nobody's
-            Game.Run(5f, () => Main.chcc[4].hairNo == 2);   // the first poll's answer
+            Game.Run(10f, () => Main.chcc[4].hairNo == 2);   // the first poll's answer
 
             Assert.Contains("Ai:" + main.env1.uniqueStr + "#", Other("share.cgi?act=pos&no=2"));
             Assert.True(Vector3.Distance(new Vector3(5f, 0f, -3f), Main.ch[4].transform.position) < 1f);
@@ -135,19 +135,20 @@ namespace Yandere.Tests
         {
             var main = Start(false, 1);
             Send("/Canvas/Ghost/InputField", "Bob", "/Canvas/Ghost/Command");
-            Engine.Run(0.5f);
+            Game.Run(5f, () => Logged("webApi success:") == 1);
             Assert.Contains("Ai:" + main.env1.uniqueStr + "#Bob<>0.0,0.0,-10.0", Other("share.cgi?act=pos&no=2"));
 
             Other("share.cgi?act=pos&no=2&val=Bob%3Ak2<>5.0,0.0,-3.0,90.0,1,2,1,0,False,1.5");   // a position orders nobody
-            Poll();
+            // Two polls that carried it were applied to Bob's character, so the orders' poll has read it as well.
+            Game.Run(15f, () => Logged("5.0,0.0,-3.0,90.0,1,2,1,0,False,1.5") == 2);
             Assert.NotEqual(21, Main.chcc[3].state);
             Other("share.cgi?act=set&val=Bob%3Ak2<>Ai<>5.0,0.0,-3.0");
-            Game.Run(5f, () => Main.chcc[3].state == 21);    // the next poll
+            Game.Run(10f, () => Main.chcc[3].state == 21);    // the next poll
 
             Assert.Equal(21, Main.chcc[3].state);
             Assert.True(Vector3.Distance(new Vector3(5f, 0f, -3f), Main.chcc[3].goalPos) < 2.5f);
             Assert.True(Vector3.Distance(new Vector3(0f, 0f, -10f), Main.ch[2].transform.position) < 0.1f);
-            Engine.Run(1f);
+            Game.Run(5f, () => !Other("share.cgi?act=pos&no=2").Contains("Ai<>"));
             Assert.DoesNotContain("Ai<>", Other("share.cgi?act=pos&no=2"));     // cleared after it was carried out
             Assert.Empty(Engine.Exceptions);
         }
@@ -157,7 +158,7 @@ namespace Yandere.Tests
         {
             Other("kuji.cgi?act=kuji&val=101");
             var main = Start(true, 0);
-            Engine.Run(0.5f);
+            Game.Run(5f, () => main.kujiNumber == 101);
             Assert.Equal(101, main.kujiNumber);
 
             Character p = Main.chcc[2], reimu = Main.chcc[main.reimuNo];
@@ -169,7 +170,7 @@ namespace Yandere.Tests
                 main.env1.kujiTimer2 = 0;     // an hour later
                 Send("/Canvas/Kuji/InputField", guess.ToString(), "/Canvas/Kuji/Buy");
                 Assert.True(p.isKuji && p.wait && reimu.isKuji && reimu.wait);
-                for (int i = 0; i < 100 && main.kujiRet == null; i++) Engine.Step();
+                Game.Run(5f, () => main.kujiRet != null);
                 Assert.Equal(main.kujiRet, reimu.fukidasi.text);
                 if (round == 0)
                 {
@@ -206,9 +207,9 @@ namespace Yandere.Tests
             int money = Main.chcc[2].money;
             Send("/Canvas/Kuji/InputField", "50", "/Canvas/Kuji/Buy");
             Send("/Canvas/Chat/InputField", "hello", "/Canvas/Chat/Send");
-            Engine.Run(1f);
+            Game.Run(4.5f, () => Logged("webApi error:") == 2);
 
-            Assert.Equal(2, log.ToString().Split("webApi error:").Length - 1);
+            Assert.Equal(2, Logged("webApi error:"));
             Assert.Equal(money, Main.chcc[2].money);
             Assert.Equal(0, main.env1.kujiTimer2);
             Assert.Empty(Engine.Exceptions);
@@ -233,7 +234,7 @@ namespace Yandere.Tests
             Fake("oops");
             int money = Main.chcc[2].money;
             Send("/Canvas/Kuji/InputField", "50", "/Canvas/Kuji/Buy");
-            for (int i = 0; i < 100 && main.kujiRet == null; i++) Engine.Step();
+            Game.Run(5f, () => main.kujiRet != null);
             Assert.Equal("failed", main.kujiRet);
             Assert.Equal(money, Main.chcc[2].money);
             Assert.Empty(Engine.Exceptions);
