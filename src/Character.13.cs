@@ -700,12 +700,12 @@ namespace Yandere
 								goalNo=-1;
 								goalPos=Main.ch[no2].transform.position;
 								calcPath();
-								for(isGoal=isGoal2=false;!isGoal && !isDead;)
+								for(isGoal=isGoal2=false;!isGoal && !isGoal2 && !isDead;)
 								{
 									if(Main.chcc[no2]==null)break;
 									yield return null;
 								}
-								float dist2=Vector3.Distance(transform.position,Main.chcc[no2].transform.position);
+								float dist2=Main.chcc[no2]!=null?Vector3.Distance(transform.position,Main.chcc[no2].transform.position):0f;
 								if(isGoal && Main.chcc[no2]!=null && dist2<3)
 								{
 									if(Main.chcc[no2].targetedTeacher!=-1)

@@ -140,10 +140,10 @@ namespace Yandere
 					yield return new WaitForSeconds(1f / Main.speed4);
 					yield return StartCoroutine(Heal(no2));
 				}else if(Main.chcc[no2] != null && Main.chcc[no2].isDead){
-					// targetedTeacher was set to this character's index above, so unless something
-					// changed it, this checks this character's own type against 4.
+					// targetedTeacher was set to this character's index above, so this backs off only
+					// when another character of type 4 has claimed the body since.
 					int teacher = Main.chcc[no2].targetedTeacher;
-					if(teacher != -1 && Main.chcc[teacher].type == 4){
+					if(teacher != -1 && teacher != no && Main.chcc[teacher].type == 4){
 						showTalkText(Main.English ? "I'll Leave it\n to you" : "まかせる");
 						isCrouch = false;
 						anim.SetBool("Crouch", false);

@@ -226,7 +226,7 @@ public partial class Character : MonoBehaviour {
 			if (Main.chcc[2].isDakko == i) {
 				continue;
 			}
-			if (Main.chcc[i].wait && Main.ch[i].transform.parent.gameObject == parent.gameObject) {
+			if (Main.chcc[i].wait && Main.ch[i].transform.parent == parent.transform) {
 				float distance = Vector3.Distance(Main.ch[2].transform.position, Main.ch[i].transform.position);
 				if (distance < 5f) {
 					Main.chcc[i].wait = false;

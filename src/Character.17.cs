@@ -192,15 +192,15 @@ namespace Yandere
 					// Forward motion is twice speed per second along this character's forward
 					// axis. Kinds 0, 1, 3, 5, 6 and 7 move here; kind 2 moves here only when the
 					// character's z is below -210, and kind 4 moves in its own block.
-					if(mobileNo <= 1 || transform.position.z < -210)
+					if(mobileNo <= 1 || (mobileNo == 2 && transform.position.z < -210))
 	            		MobileCC.Move(transform.forward * 2 * speed * Time.deltaTime);
- 					if(mobileNo == 3 || transform.position.z < -210)
+ 					if(mobileNo == 3)
 	            		MobileCC.Move(transform.forward * 2 * speed * Time.deltaTime);
- 					if(mobileNo == 5 || transform.position.z < -210)
+ 					if(mobileNo == 5)
 	            		MobileCC.Move(transform.forward * 2 * speed * Time.deltaTime);
- 					if(mobileNo == 6 || transform.position.z < -210)
+ 					if(mobileNo == 6)
 	            		MobileCC.Move(transform.forward * 2 * speed * Time.deltaTime);
- 					if(mobileNo == 7 || transform.position.z < -210)
+ 					if(mobileNo == 7)
 	            		MobileCC.Move(transform.forward * 2 * speed * Time.deltaTime);
  
                     // Every kind except 2 and 4 gets a constant downward move of 1 unit per

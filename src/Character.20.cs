@@ -807,17 +807,17 @@ public partial class Character : MonoBehaviour {
 			ob.transform.localRotation = Quaternion.Euler(new Vector3(-92.9f, 3.45f, -3.42f));
 		} else if (ob.name == "XmasHat") {
 			// The parent is set first, so the boy's 1, 1.2, 1.8 scale is head-local, while girls
-			// keep their incoming scale as converted by the reparent. In this branch height_inc,
-			// including the boy's extra 0.005, is added to the z component, not to y.
+			// keep their incoming scale as converted by the reparent. height_inc, including the
+			// boy's extra 0.005, is added to y as for the other hats.
 			ob.transform.SetParent(playerHead.transform);
 			float height_inc = (height - 1) * 0.8f;
 			if (sex == 1) {
 				height_inc += 0.005f;
 				ob.transform.localScale = new Vector3(1f, 1.2f, 1.8f);
-				ob.transform.localPosition = new Vector3(0.0026f, 0.1101f, 0.0168f + height_inc);
+				ob.transform.localPosition = new Vector3(0.0026f, 0.1101f + height_inc, 0.0168f);
 				ob.transform.localRotation = Quaternion.Euler(new Vector3(-92.9f, 3.45f, -3.42f));
 			} else {
-				ob.transform.localPosition = new Vector3(0.0051f, 0.0961f, 0.0152f + height_inc);
+				ob.transform.localPosition = new Vector3(0.0051f, 0.0961f + height_inc, 0.0152f);
 				ob.transform.localRotation = Quaternion.Euler(new Vector3(-92.9f, 3.45f, -3.42f));
 			}
 		} else if (ob.name == "CowboyHat") {

@@ -152,7 +152,10 @@ namespace Yandere
                     }
                     pointText("Killed", Color.red);
                     kill(forward, attackpower, 0f);
-                    Main.chcc[no2].emotion += 10f;
+                    if (no2 >= 0)
+                    {
+                        Main.chcc[no2].emotion += 10f;
+                    }
                     if (no == this.playerNo)
                     {
                         Main.isGameOver = true;

@@ -459,7 +459,7 @@ namespace Yandere
 
 
 
-            GameObject door = GameObject.Find("/SCHOOL_ALL/lockers/locker" + (no + 1) + "/door");
+            GameObject door = ob.transform.Find("door").gameObject;
 
             door.transform.localRotation = Quaternion.Euler(new Vector3(0, 90, 0));
             door.transform.localPosition = new Vector3(0.015f, 0, 0.523f);

@@ -392,7 +392,7 @@ namespace Yandere
                                         calcPath();
                                         isGoal = false;
                                         isGoal2 = false;
-                                        while (!isGoal)
+                                        while (!isGoal && !isGoal2)
                                         {
                                             if (Main.chcc[th].cafeState == 0) break;
                                             yield return null;

@@ -13,7 +13,7 @@ namespace Yandere.Tests
         static void Put(Character c, Vector3 at) { c.transform.position = at; }
 
         // J25: a karate club boy in class when the last lesson ends changes into his jersey at his locker and goes to
-        // the karate club.
+        // the karate club; when the club ends he changes back into his uniform at his own locker.
         [Fact]
         public void AfterTheLastLessonAKarateBoyChangesAtHisLockerAndGoesToTheClub()
         {
@@ -31,6 +31,15 @@ namespace Yandere.Tests
             Assert.Equal(new[] { "Karate club \nI'll go to my locker", "I changed to jersey" }, said);
             Run(0.1f, () => false);
             Assert.Equal("I'll go to\n the karate club", boy.fukidasi.text);
+
+            Put(boy, GameObject.Find("/SCHOOL_ALL/Menslockers/locker3").transform.position + Vector3.back);
+            main.datetime = 18 * 3600 - 1;
+            Transform door = GameObject.Find("/SCHOOL_ALL/Menslockers/locker3/door").transform, girls = GameObject.Find("/SCHOOL_ALL/lockers/locker15/door").transform;
+            bool opened = false, girlsOpened = false;
+            said = Run(10f, () => (girlsOpened |= girls.localRotation != Quaternion.identity) | (opened |= door.localRotation != Quaternion.identity) && boy.state == 8, boy);
+            Assert.True(opened);
+            Assert.False(girlsOpened);
+            Assert.Equal(new[] { "I'll go to my locker", "I changed to uniform" }, said);
             Assert.Empty(Engine.Exceptions);
         }
 

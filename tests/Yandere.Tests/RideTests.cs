@@ -6,7 +6,7 @@ namespace Yandere.Tests
     public class RideTests
     {
         // J17: walked onto the roundabout, the player goes round with it and takes a student nearby along; walking off
-        // leaves it and lets the student go.
+        // leaves it and lets the student go, and one waiting nearby on the ground for another reason waits on.
         [Fact]
         public void TheRoundaboutCarriesThePlayerAndPeopleNearbyUntilThePlayerWalksOff()
         {
@@ -29,12 +29,17 @@ namespace Yandere.Tests
             Assert.InRange(Vector3.Angle(new Vector3(before.x, 0f, before.z), new Vector3(after.x, 0f, after.z)), 65f, 75f);
             Assert.Equal(before.y, after.y, 2);
 
-            Game.WalkTo(player, hub + (player.transform.position - hub).normalized * 4f, 0.3f);
+            Vector3 off = hub + (player.transform.position - hub).normalized * 4f;
+            var waiting = Main.chcc[1];
+            waiting.transform.position = off + Vector3.right;
+            waiting.wait = true;
+            Game.WalkTo(player, off, 0.3f);
             Engine.Run(0.4f);
             Assert.False(main.inKrutil);
             Assert.Null(player.transform.parent);
             Assert.Null(student.transform.parent);
             Assert.False(student.wait);
+            Assert.True(waiting.wait);
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -91,6 +96,25 @@ namespace Yandere.Tests
             Assert.False(player.isMobile);
             Assert.Null(player.transform.parent);
             Assert.Equal(player.Mobile.transform.position, player.transform.position);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // J17: the yacht is set on the sea (z -210.3) and driven east by the stick at twice its speed a second, up to its
+        // cap of 5, like the Jeep.
+        [Fact]
+        public void TheStickDrivesTheYachtOnTheSeaUpToItsCap()
+        {
+            var main = Game.Start();
+            var player = Main.chcc[main.playerNo];
+            Board(player, 2);
+            Engine.Step();
+            Vector3 start = player.Mobile.transform.position;
+            Input.SetAxis("Horizontal", 1f);
+            Engine.Run(3.5f);
+            Input.SetAxis("Horizontal", 0f);
+            Assert.Equal(5f, player.speed, 3);
+            Assert.Equal(-210.3f, start.z, 1);
+            Assert.InRange(player.Mobile.transform.position.x - start.x, 21.5f, 23.5f);   // 2 × speed a second, speed +2 a second
             Assert.Empty(Engine.Exceptions);
         }
 
