@@ -257,7 +257,9 @@ public partial class Character : MonoBehaviour {
                         isSitdown = true;
                         transform.rotation = goal.transform.root.transform.rotation;
                         transform.position = goal.transform.root.transform.position;
-                        lastSittingChair.reserveNo = this.no;
+                        if (lastSittingChair != null) {
+                            lastSittingChair.reserveNo = this.no;
+                        }
                     }
                 }
 

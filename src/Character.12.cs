@@ -536,7 +536,7 @@ namespace Yandere
                     } else {
                         isCrouch = false;
                     }
-                    timer -= Time.deltaTime;
+                    timer -= 0.2f;
                     if (timer <= 0) {
                         break;
                     }
@@ -580,7 +580,7 @@ namespace Yandere
                     } else {
                         isCrouch = false;
                     }
-                    timer -= Time.deltaTime;
+                    timer -= 0.3f;
                     if (timer <= 0) {
                         break;
                     }

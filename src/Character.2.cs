@@ -401,6 +401,7 @@ namespace Yandere
                 // Dead bodies that are not being rendered and are more than 20 units from the
                 // camera have all their visible parts hidden. Otherwise the parts are switched
                 // back on, so a body reappears as the camera comes near.
+                distCamera = Vector3.Distance(cameraTransform.position, base.transform.position);
                 if (!isRendere && distCamera > 20f)
                 {
                     if ((bool)skinRender && skinRender.enabled)

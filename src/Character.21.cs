@@ -552,7 +552,7 @@ namespace Yandere
 			goalPos = transform.position + new Vector3 (Random.Range (-10, 10), 0f, Random.Range (-10, 10));
 			// Up to 100 goals are tried. If none passes the check, the last goal tried is kept.
 			for (int i = 0; i < 100; i++) {
-				if (!Physics.Linecast (transform.position, goalPos, out hit, 0))
+				if (!Physics.Linecast (transform.position, goalPos, out hit, 1))
 					break;
 				goalPos = transform.position + new Vector3 (Random.Range (-10, 10), 0f, Random.Range (-10, 10));
 			}

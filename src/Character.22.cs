@@ -886,16 +886,16 @@ namespace Yandere
         // State save 
         public void pushTalk()
         {
-            // Saves the current state at stackPoint and moves up, clamping at the last slot. With
-            // length 4, pushes from points 0, 1 and 2 fill slots 0 to 2, and every later push
-            // writes slot 3.
+            // Saves the current state at stackPoint and moves up, stopping one past the last slot.
+            // With length 4, pushes from points 0 to 3 fill slots 0 to 3, and every later push
+            // writes slot 3 again, so the next pop restores the newest state.
             if (no == playerNo && !Main.Auto)
                 return;
 
-            stateStack[stackPoint].state = state;
+            stateStack[Mathf.Min(stackPoint, stateStack.Length - 1)].state = state;
             stackPoint++;
-            if (stackPoint >= stateStack.Length)
-                stackPoint = stateStack.Length - 1;
+            if (stackPoint > stateStack.Length)
+                stackPoint = stateStack.Length;
         }
         public void popTalk()
         {

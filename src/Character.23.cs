@@ -412,7 +412,8 @@ namespace Yandere
                         return;
                     }
                     // Unlike the type-51 branch, the restore of the humanoid mesh and the eye
-                    // change are skipped while inPool is set. useLOD still becomes 1.
+                    // change are skipped while inPool is set; useLOD then stays as it was, so the
+                    // restore runs once the character is out of the pool.
                     if (cosNo == 0 && useLOD != 1 && !inPool)
                     {
                         main.costumeEyeChange(no, cosNo, eyeColor, 1);
@@ -442,7 +443,7 @@ namespace Yandere
                     if (myMegane && !myMegane.enabled) myMegane.enabled = true;
                     if (isArmBand && armBand && !armBand.enabled) armBand.enabled = true;
                     if (Baloon && !Baloon.active) Baloon.SetActive(true);
-                    useLOD = 1;
+                    if (!inPool) useLOD = 1;
                     return;
                 }
             }

@@ -113,7 +113,7 @@ namespace Yandere
 				StatusTextOutline.text = strName;
 			}
 		
-			if (main && main.inPrecra) {
+			if (main && main.inPrecra && StatusText) {
 				StatusText.text = string.Empty;
 				StatusTextOutline.text = string.Empty;
 			}
@@ -137,10 +137,14 @@ namespace Yandere
 					strName = getName(no2) + "\n(Principal)";
 				}else if (type2 == 4){
 					strName = getName(no2) + "\n(Nurse)";
+				}else if (type2 == 5){
+					strName = getName(no2) + "(Lecturer)";
 				}else if (type2 == 50){
 					strName = "Zombie";
 				}else if (type2 == 54){
 					strName = "ZombieGirl";
+				}else if (type2 == 44){
+					strName = getName(no2) + "\n(Hairdresser)";
 				}else if (type2 == 51){
 					strName = getName(no2) + "\n(Zombie)";
 				}else if (type2 == 52){
@@ -179,10 +183,14 @@ namespace Yandere
 					strName = getName(no2) + "(校長)";
 				}else if (type2 == 4){
 					strName = getName(no2) + "(養護)";
+				}else if (type2 == 5){
+					strName = getName(no2) + "(講師)";
 				}else if (type2 == 50){
 					strName = "ゾンビ";
 				}else if (type2 == 54){
 					strName = "ゾンビガール";
+				}else if (type2 == 44){
+				 	strName = getName(no2) + "(美容師)";
 				}else if (type2 == 51){
 					strName = getName(no2) + "(ゾンビ)";
 				}else if (type2 == 52){

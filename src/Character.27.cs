@@ -899,7 +899,7 @@ namespace Yandere
             {
                 if (i != sno && Main.FreeSeats[i] >= 0)
                 {
-                    if (Main.sittingSeat[i] != this.no)
+                    if (Main.FreeSeats[i] != this.no)
                     {
                         num += reputation[Main.FreeSeats[i]];
                     }

@@ -550,8 +550,8 @@ namespace Yandere
 									crosshair2.rectTransform.position = RectTransformUtility.WorldToScreenPoint(mainCamera, gunTarget.position);
 								}
 							} else {
-								crosshair2.rectTransform.position = RectTransformUtility.WorldToScreenPoint(mainCamera, gunTarget.position);
 								gunTarget.position = pos + fwd * 20f;
+								crosshair2.rectTransform.position = RectTransformUtility.WorldToScreenPoint(mainCamera, gunTarget.position);
 							}
 							gunLine (pos, gunTarget.position);
 						}

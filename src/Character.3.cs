@@ -24,6 +24,10 @@ namespace Yandere
             isStateEat = true;
             yield return new WaitForSeconds(1);
             isStateEat = false;
+            if (holdItem == null)
+            {
+                yield break;
+            }
 
             anim.SetTrigger("Eat2");
             EatOrDrinkSound();

@@ -1012,6 +1012,10 @@ namespace Yandere
                     anim.SetTrigger("Swing3");
                 }
                 yield return new WaitForSeconds(0.7f);
+                if (targetNo == -1)
+                {
+                    yield break;
+                }
                 holdItem.transform.parent = null;
                 holdItem.GetComponent<Rigidbody>().useGravity = false;
                 holdItem.GetComponent<Rigidbody>().isKinematic = false;
