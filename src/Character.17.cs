@@ -468,10 +468,7 @@ namespace Yandere
 							{
 								input = cameraTransform.right * ax + cameraTransform.forward * ay;
 								Quaternion character_direction = Quaternion.LookRotation(input);
-								// When the camera-relative input points exactly along world +Z the
-								// yaw is 0, and the rotation is not updated.
-								if(character_direction.eulerAngles.y != 0)
-									transform.rotation = Quaternion.Euler(0,character_direction.eulerAngles.y,0);
+								transform.rotation = Quaternion.Euler(0,character_direction.eulerAngles.y,0);
 							}
 							else
 							{
