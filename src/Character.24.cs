@@ -113,7 +113,7 @@ namespace Yandere
 				StatusTextOutline.text = strName;
 			}
 		
-			if (main && main.inPrecra) {
+			if (StatusText && main && main.inPrecra) {
 				StatusText.text = string.Empty;
 				StatusTextOutline.text = string.Empty;
 			}
@@ -213,14 +213,14 @@ namespace Yandere
 				Main.chcc[no2].StatusTextOutline.text = strName;
 			}
 		
-			if (main && main.inPrecra) {
+			if (Main.chcc[no2].StatusText && main && main.inPrecra) {
 				Main.chcc[no2].StatusText.text = string.Empty;
 				Main.chcc[no2].StatusTextOutline.text = string.Empty;
 			}
 		}
 
 		void BaloonUpdate(){
-			if (main && main.inPrecra) {
+			if (main && main.inPrecra && Baloon && Fukidasi) {
 				FukidasiImage.enabled = false;
 				if (Fukidasi.active) {
 					Fukidasi.SetActive (false);
