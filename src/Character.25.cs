@@ -73,9 +73,14 @@ private string information0(int no2)
             if (Main.chcc[no2].clubNo == 3) text += " Club:Game";
             if (Main.chcc[no2].clubNo == 4) text += " Club:Karate";
             if (Main.chcc[no2].clubNo == 5) text += " Club:Baske";
+            if (Main.chcc[no2].clubNo == 6) text += " Club:Gardening";
+            if (Main.chcc[no2].clubNo == 7) text += " Club:Music";
+            if (Main.chcc[no2].clubNo == 8) text += " Club:Cooking";
+            if (Main.chcc[no2].clubNo == 9) text += " Club:Soccer";
             if (Main.chcc[no2].clubNo == 100) text += " Presidente";
             if (Main.chcc[no2].clubNo == 101) text += " Secretaria";
             if (Main.chcc[no2].clubNo == 102) text += " Tesorero";
+            if (Main.chcc[no2].clubNo == 103) text += " Librarian";
             if (Main.chcc[no2].clubNo == 110) text += " comite de seguridad";
 
             if (main.leaders[1] == no2) text += "(Leader)";
