@@ -785,7 +785,7 @@ public bool startTalk(int no2, string text)
     
     talkingNo = no2;
     timer2 = UnityEngine.Random.Range(40, 100);
-    reputation[no]++;
+    reputation[no2]++;
     
     if (text == string.Empty)
     {
@@ -830,7 +830,7 @@ public bool startTalk2(int no2, string text)
     if (no == playerNo) timer2 = UnityEngine.Random.Range(20, 35); //プレイヤー → NPC
     else timer2 = UnityEngine.Random.Range(40, 100); //NPC → プレイヤー
     
-    if (no >= 0 && no < 70 && reputation.Length > no) reputation[no]++;
+    if (no2 >= 0 && no2 < 70 && reputation.Length > no2) reputation[no2]++;
 
     if (text == string.Empty)
     {
