@@ -225,7 +225,7 @@ namespace Yandere
                                 }
                                 LookAtNow(th);
                                 anim.SetTrigger("Greet");
-                                Main.chcc[th].cafeState = 1;
+                                Main.chcc[th].cafeState = 2;
                                 yield return new WaitForSeconds(1f + 2f / Main.speed4);
                                 showTalkText("");
                             }
