@@ -292,7 +292,7 @@ namespace Yandere
                             // The array is read, its slot 0 is set to LODFaceMat and slot 1 to the
                             // costume material, and it is written back as sharedMaterials. The
                             // renderer needs at least two material slots, or the indexing throws.
-                            Material[] mats = skinRender.materials;
+                            Material[] mats = skinRender.sharedMaterials;
                             mats[0] = main.LODFaceMat;
                             mats[1] = main.costuneMaterials[cosNo];
                             skinRender.sharedMaterials = mats;
@@ -302,7 +302,7 @@ namespace Yandere
                             if (useLOD != 2)
                             {
                                 skinRender.sharedMesh = main.LODMESH_L;
-                                Material[] mats = skinRender.materials;
+                                Material[] mats = skinRender.sharedMaterials;
                                 mats[0] = main.LODFaceMat;
                                 mats[1] = main.costuneMaterials[cosNo];
                                 skinRender.sharedMaterials = mats;
@@ -391,7 +391,7 @@ namespace Yandere
                         if (cosNo == 0 && useLOD != 2)
                         {
                             skinRender.sharedMesh = main.LODMESH;
-                            Material[] mats = skinRender.materials;
+                            Material[] mats = skinRender.sharedMaterials;
                             mats[0] = main.LODFaceMat;
                             mats[1] = main.costuneMaterials[cosNo];
                             skinRender.sharedMaterials = mats;
@@ -401,7 +401,7 @@ namespace Yandere
                             if (useLOD != 2)
                             {
                                 skinRender.sharedMesh = main.LODMESH_L;
-                                Material[] mats = skinRender.materials;
+                                Material[] mats = skinRender.sharedMaterials;
                                 mats[0] = main.LODFaceMat;
                                 mats[1] = main.costuneMaterials[cosNo];
                                 skinRender.sharedMaterials = mats;
