@@ -746,6 +746,13 @@ public bool Talkable2(int no2)
             return false;
         }
     
+        if(type==0 && power<30)
+        {
+            showTalkText("ごめん\n疲れてる");
+
+            return false;
+        }
+    
            if (isAnime("Sleep"))
         {
             showTalkText("眠い");
