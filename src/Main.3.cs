@@ -532,7 +532,7 @@ namespace Yandere
                 if (env1.quality == 2)
                 {
                     Debug.Log("high");
-                    Screen.SetResolution(Screen.width, Screen.height, true);
+                    Screen.SetResolution(Display.main.systemWidth, Display.main.systemHeight, true);
                 }
                 else if (env1.quality == 0)
                 {
@@ -569,7 +569,7 @@ namespace Yandere
                 else // quality =1
                 {
                     Debug.Log("middle");
-                    Screen.SetResolution(Screen.width, Screen.height, true);
+                    Screen.SetResolution(Display.main.systemWidth, Display.main.systemHeight, true);
                 }
 
                 if (env1.outline == true)

@@ -125,6 +125,12 @@ namespace Yandere.Tests
             Assert.Equal(LightShadows.None, GameObject.Find("/Directional light").GetComponent<Light>().shadows);
             Assert.True(main.shadow.GetComponent<MeshRenderer>().enabled);
             Assert.All(Main.chcc[2].skinRender.sharedMaterials, m => Assert.Equal("Toon/Basic", m.shader.name));
+            Assert.Equal(1024, Screen.width);
+
+            main.env1.quality = 2;          // back to high: the full screen again
+            main.envSave();
+            Game.Start();
+            Assert.Equal(1280, Screen.width);
         }
     }
 }
