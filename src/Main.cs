@@ -129,7 +129,7 @@ namespace Yandere {
 						if (English) { chcc[playerNo].showMessage (getName (playerNo)+ " joined Council");} 
 						else {chcc[playerNo].showMessage (getName (playerNo)+ "は生徒会に入会した");}
 						chcc[playerNo].isArmBand = true;
-						Transform armL = FindDeep (ch [2], "LeftArm").transform;
+						Transform armL = FindDeep (ch [playerNo], "LeftArm").transform;
 						GameObject armBandTmp = (GameObject)Instantiate ((GameObject)Resources.Load ("Yandere/ArmBand"), Vector3.zero, Quaternion.identity, armL);
 						armBandTmp.name = armBandTmp.name.Replace ("(Clone)", string.Empty);
 						armBandTmp.transform.localPosition = new Vector3 (-0.08f, -0.008f, 0.003f);
@@ -226,7 +226,7 @@ namespace Yandere {
 				if (item.name == "Pumpkin") { price = 50; }
 				if (chcc[cc].money >= price) {
 					chcc[playerNo].money += price;
-					if (English) { chcc[playerNo].pointText ("+$" + price / 100 + "", Color.yellow); } else { chcc[playerNo].pointText ("+" + price + "円", Color.yellow); }
+					if (English) { chcc[playerNo].pointText ("+$" + price / 100f + "", Color.yellow); } else { chcc[playerNo].pointText ("+" + price + "円", Color.yellow); }
 					Destroy (chcc[playerNo].holdItem);
 					chcc[playerNo].holdItem = null;
 					chcc[playerNo].isItemHave = -1;
@@ -246,6 +246,8 @@ namespace Yandere {
 				if (chcc[cc].reputation [playerNo] < 0) {
 					if (English) { chcc[cc].showTalkText ("Not for me");}
 					else { chcc[cc].showTalkText ("いらない"); }
+					PanelImage.enabled = false;
+					chcc[playerNo].isCommunicate = false;
 					return;
 				}
 

@@ -219,6 +219,7 @@ namespace Yandere.Tests
             Assert.Equal("Bat", player.holdItem.name);
             Assert.Null(other.holdItem);
             Assert.Equal("Not for me", other.fukidasi.text);
+            Assert.False(player.isCommunicate || main.PanelImage.enabled);
             Assert.Empty(Engine.Exceptions);
         }
 
