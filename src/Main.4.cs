@@ -521,7 +521,7 @@ namespace Yandere
 			var www = new WWW(url);
 			yield return StartCoroutine(CheckTimeOut(www, 5f));
 
-			if (www.error == null)
+			if (www.isDone && www.error == null)
 			{
 				kujiRet = www.text;
 				if (English)
@@ -591,6 +591,8 @@ namespace Yandere
 			else
 			{
 				Debug.Log("webApi error:" + www.error);
+				chcc[2].wait = chcc[2].isKuji = false;
+				chcc[reimuNo].wait = chcc[reimuNo].isKuji = false;
 			}
 
 		}
@@ -601,15 +603,18 @@ namespace Yandere
 			var www = new WWW(url);
 			yield return StartCoroutine(CheckTimeOut(www, 5f));
 
-			if (www.error == null)
+			if (www.isDone && www.error == null)
 			{
 				string ms1 = @"(?<=kuji=)\d+";
 				string ms2 = @"(?<=prize=)\d+";
 				Match m1, m2;
 				m1 = Regex.Match(www.text, ms1);
 				m2 = Regex.Match(www.text, ms2);
-				kujiNumber = int.Parse(m1.Value);
-				kujiPrize = int.Parse(m2.Value);
+				if (m1.Success && m2.Success)
+				{
+					kujiNumber = int.Parse(m1.Value);
+					kujiPrize = int.Parse(m2.Value);
+				}
 			}
 			else
 			{
@@ -641,7 +646,7 @@ namespace Yandere
 			var www = new WWW(url);
 			yield return StartCoroutine(CheckTimeOut(www, 5f));
 
-			if (www.error == null)
+			if (www.isDone && www.error == null)
 			{
 				Debug.Log("webApi success:" + www.text);
 			}
@@ -657,7 +662,7 @@ namespace Yandere
 			var www = new WWW(url);
 			yield return StartCoroutine(CheckTimeOut(www, 5f));
 
-			if (www.error == null)
+			if (www.isDone && www.error == null)
 			{
 				Debug.Log("webApi success:" + www.text);
 				StartCoroutine(ChatUpdateNow());

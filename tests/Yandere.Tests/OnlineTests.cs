@@ -212,6 +212,7 @@ namespace Yandere.Tests
             Assert.Equal(2, Logged("webApi error:"));
             Assert.Equal(money, Main.chcc[2].money);
             Assert.Equal(0, main.env1.kujiTimer2);
+            Assert.False(Main.chcc[2].isKuji || Main.chcc[2].wait || Main.chcc[main.reimuNo].isKuji || Main.chcc[main.reimuNo].wait);
             Assert.Empty(Engine.Exceptions);
         }
 
