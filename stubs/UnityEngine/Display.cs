@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the display; its native size is the screen's size at the start (1280x720).
+// Stand-in for the Unity engine: the display, with a native size of 1280x720; the screen starts at that size.
 namespace UnityEngine
 {
     public class Display

@@ -34,9 +34,15 @@ namespace Yandere.Tests
 
             Put(boy, GameObject.Find("/SCHOOL_ALL/Menslockers/locker3").transform.position + Vector3.back);
             main.datetime = 18 * 3600 - 1;
-            Transform door = GameObject.Find("/SCHOOL_ALL/Menslockers/locker3/door").transform, girls = GameObject.Find("/SCHOOL_ALL/lockers/locker15/door").transform;
+            Transform door = GameObject.Find("/SCHOOL_ALL/Menslockers/locker3/door").transform;
+            Transform girls = GameObject.Find("/SCHOOL_ALL/lockers/locker15/door").transform;
             bool opened = false, girlsOpened = false;
-            said = Run(10f, () => (girlsOpened |= girls.localRotation != Quaternion.identity) | (opened |= door.localRotation != Quaternion.identity) && boy.state == 8, boy);
+            said = Run(10f, () =>
+            {
+                opened |= door.localRotation != Quaternion.identity;
+                girlsOpened |= girls.localRotation != Quaternion.identity;
+                return opened && boy.state == 8;
+            }, boy);
             Assert.True(opened);
             Assert.False(girlsOpened);
             Assert.Equal(new[] { "I'll go to my locker", "I changed to uniform" }, said);
