@@ -846,7 +846,7 @@ namespace Yandere
 		}
 
 		/// <summary>
-		/// The input step of Player() (Character.15.cs), which resets the joypad clicks after it:
+		/// The input step of Player() (Character.Player.cs), which resets the joypad clicks after it:
 		/// the sticks, then the pad buttons of the player, on foot or riding.
 		/// A vending machine within 1 m reads A itself, unless there is a thing to take up (what it sold).
 		/// </summary>
