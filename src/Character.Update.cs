@@ -52,7 +52,7 @@ namespace Yandere
                     isItemHave2 = -1;
                     holdItem2 = null;
                 }
-                if ((bool)myBag)
+                if (myBag)
                 {
                     UnityEngine.Object.Destroy(myBag);
                 }
@@ -64,41 +64,41 @@ namespace Yandere
                 }
                 // Each component is tested for existence and for its enabled state, so repeating
                 // this block every frame costs little once everything is already off.
-                if ((bool)anim && anim.enabled)
+                if (anim && anim.enabled)
                 {
                     anim.enabled = false;
                 }
-                if ((bool)agent && agent.enabled)
+                if (agent && agent.enabled)
                 {
                     agent.enabled = false;
                 }
-                if ((bool)skinRender && skinRender.enabled)
+                if (skinRender && skinRender.enabled)
                 {
                     skinRender.enabled = false;
                 }
-                if ((bool)myHair && myHair.enabled)
+                if (myHair && myHair.enabled)
                 {
                     myHair.enabled = false;
                 }
-                if ((bool)myHair2 && myHair2.enabled)
+                if (myHair2 && myHair2.enabled)
                 {
                     myHair2.enabled = false;
                 }
-                if ((bool)myHair3 && myHair3.enabled)
+                if (myHair3 && myHair3.enabled)
                 {
                     myHair3.enabled = false;
                 }
-                if ((bool)myMegane && myMegane.enabled)
+                if (myMegane && myMegane.enabled)
                 {
                     myMegane.enabled = false;
                 }
                 // Baloon is a GameObject, so it is deactivated rather than disabled; every other
                 // visible part here is a renderer or a component.
-                if ((bool)Baloon && Baloon.active)
+                if (Baloon && Baloon.active)
                 {
                     Baloon.SetActive(false);
                 }
-                if ((bool)armBand && armBand.enabled)
+                if (armBand && armBand.enabled)
                 {
                     armBand.enabled = false;
                 }
@@ -263,7 +263,7 @@ namespace Yandere
                     isItemHave2 = -1;
                     holdItem2 = null;
                 }
-                if ((bool)myBag && isDead)
+                if (myBag && isDead)
                 {
                     UnityEngine.Object.Destroy(myBag);
                 }
@@ -271,39 +271,39 @@ namespace Yandere
                 {
                     restoreRagDoll(no, true, true);
                 }
-                if ((bool)anim && anim.enabled)
+                if (anim && anim.enabled)
                 {
                     anim.enabled = false;
                 }
-                if ((bool)agent && agent.enabled)
+                if (agent && agent.enabled)
                 {
                     agent.enabled = false;
                 }
-                if ((bool)skinRender && skinRender.enabled)
+                if (skinRender && skinRender.enabled)
                 {
                     skinRender.enabled = false;
                 }
-                if ((bool)myHair && myHair.enabled)
+                if (myHair && myHair.enabled)
                 {
                     myHair.enabled = false;
                 }
-                if ((bool)myHair2 && myHair2.enabled)
+                if (myHair2 && myHair2.enabled)
                 {
                     myHair2.enabled = false;
                 }
-                if ((bool)myHair3 && myHair3.enabled)
+                if (myHair3 && myHair3.enabled)
                 {
                     myHair3.enabled = false;
                 }
-                if ((bool)myMegane && myMegane.enabled)
+                if (myMegane && myMegane.enabled)
                 {
                     myMegane.enabled = false;
                 }
-                if ((bool)Baloon && Baloon.active)
+                if (Baloon && Baloon.active)
                 {
                     Baloon.SetActive(false);
                 }
-                if ((bool)armBand && armBand.enabled)
+                if (armBand && armBand.enabled)
                 {
                     armBand.enabled = false;
                 }
@@ -386,11 +386,11 @@ namespace Yandere
                         return;
                     }
                 }
-                if ((bool)anim && anim.enabled)
+                if (anim && anim.enabled)
                 {
                     anim.enabled = false;
                 }
-                if ((bool)agent && agent.enabled)
+                if (agent && agent.enabled)
                 {
                     agent.enabled = false;
                 }
@@ -404,63 +404,63 @@ namespace Yandere
                 distCamera = Vector3.Distance(cameraTransform.position, base.transform.position);
                 if (!isRendere && distCamera > 20f)
                 {
-                    if ((bool)skinRender && skinRender.enabled)
+                    if (skinRender && skinRender.enabled)
                     {
                         skinRender.enabled = false;
                     }
-                    if ((bool)myHair && myHair.enabled)
+                    if (myHair && myHair.enabled)
                     {
                         myHair.enabled = false;
                     }
-                    if ((bool)myHair2 && myHair2.enabled)
+                    if (myHair2 && myHair2.enabled)
                     {
                         myHair2.enabled = false;
                     }
-                    if ((bool)myHair3 && myHair3.enabled)
+                    if (myHair3 && myHair3.enabled)
                     {
                         myHair3.enabled = false;
                     }
-                    if ((bool)myMegane && myMegane.enabled)
+                    if (myMegane && myMegane.enabled)
                     {
                         myMegane.enabled = false;
                     }
-                    if ((bool)Baloon && Baloon.active)
+                    if (Baloon && Baloon.active)
                     {
                         Baloon.SetActive(false);
                     }
-                    if ((bool)armBand && armBand.enabled)
+                    if (armBand && armBand.enabled)
                     {
                         armBand.enabled = false;
                     }
                     return;
                 }
-                if ((bool)skinRender && !skinRender.enabled)
+                if (skinRender && !skinRender.enabled)
                 {
                     skinRender.enabled = true;
                 }
-                if ((bool)myHair && !myHair.enabled)
+                if (myHair && !myHair.enabled)
                 {
                     myHair.enabled = true;
                 }
-                if ((bool)myHair2 && !myHair2.enabled)
+                if (myHair2 && !myHair2.enabled)
                 {
                     myHair2.enabled = true;
                 }
-                if ((bool)myHair3 && !myHair3.enabled)
+                if (myHair3 && !myHair3.enabled)
                 {
                     myHair3.enabled = true;
                 }
-                if ((bool)myMegane && !myMegane.enabled)
+                if (myMegane && !myMegane.enabled)
                 {
                     myMegane.enabled = true;
                 }
-                if ((bool)Baloon && !Baloon.active)
+                if (Baloon && !Baloon.active)
                 {
                     Baloon.SetActive(true);
                 }
                 // The arm band is only restored when isArmBand is set, so a character who never
                 // wore one stays without it.
-                if (isArmBand && (bool)armBand && !armBand.enabled)
+                if (isArmBand && armBand && !armBand.enabled)
                 {
                     armBand.enabled = true;
                 }
@@ -529,7 +529,7 @@ namespace Yandere
             // end of a timer5 tick, so between ticks the agent stays off.
             if ((no != playerNo || Main.Auto) && !freeze && !sleep && !isDead)
             {
-                if ((bool)agent && agent.enabled)
+                if (agent && agent.enabled)
                 {
                     agent.enabled = false;
                 }
@@ -725,19 +725,19 @@ namespace Yandere
                     // off-screen.
                     if (!isNoNavMesh && isNoRagDoll && !isJump && !isJump2 && !isSitdown && useLOD < 3)
                     {
-                        if (!isSakamichi && ((bool)agent && isRendere) && !agent.enabled && rb.isKinematic && !isAnime("SitDown") && !isGoal)
+                        if (!isSakamichi && (agent && isRendere) && !agent.enabled && rb.isKinematic && !isAnime("SitDown") && !isGoal)
                         {
                             agent.enabled = true;
                             agent.updatePosition = true;
                             agent.updateRotation = true;
                         }
-                        if (type == 45 && !isSakamichi && ((bool)agent && !agent.enabled) && rb.isKinematic && !isAnime("SitDown") && !isGoal)
+                        if (type == 45 && !isSakamichi && (agent && !agent.enabled) && rb.isKinematic && !isAnime("SitDown") && !isGoal)
                         {
                             agent.enabled = true;
                             agent.updatePosition = true;
                             agent.updateRotation = true;
                         }
-                        if (type == 47 && !isSakamichi && ((bool)agent && !agent.enabled) && rb.isKinematic && !isAnime("SitDown") && !isGoal)
+                        if (type == 47 && !isSakamichi && (agent && !agent.enabled) && rb.isKinematic && !isAnime("SitDown") && !isGoal)
                         {
                             agent.enabled = true;
                             agent.updatePosition = true;
@@ -1035,7 +1035,7 @@ namespace Yandere
                             nearestDistance = distance;
                             targetNo = k;
                         }
-                        else if (distance < nearestDistance && (bool)playerHead && !Physics.Linecast(playerHead.transform.position, other.playerHead.transform.position, out hit, 1))
+                        else if (distance < nearestDistance && playerHead && !Physics.Linecast(playerHead.transform.position, other.playerHead.transform.position, out hit, 1))
                         {
                             nearestDistance = distance;
                             lookNo = k;
@@ -1060,7 +1060,7 @@ namespace Yandere
                 // ax and ay are zeroed, and the animator is told the speed is zero, so a frozen or
                 // sleeping body does not drift or play a walk cycle.
                 ay = (ax = 0f);
-                if ((bool)anim && anim.enabled)
+                if (anim && anim.enabled)
                 {
                     anim.SetFloat("speed", 0f);
                 }
@@ -1072,19 +1072,19 @@ namespace Yandere
                 // between 0 and 0.05, ground must be hit within 0.6 by a ray cast down from 0.5
                 // above its position on layer mask 1, and it must not be dragged by the player.
                 // The fall height is dropPositionY minus the current y.
-                if (!magicFlag && (bool)rb && !rb.isKinematic && Main.chcc[playerNo].isDrag2 != no && !isDead && rb.velocity.y >= 0f && rb.velocity.y <= 0.05f && Physics.Raycast(base.transform.position + Vector3.up * 0.5f, Vector3.down, out hit, 0.6f, 1))
+                if (!magicFlag && rb && !rb.isKinematic && Main.chcc[playerNo].isDrag2 != no && !isDead && rb.velocity.y >= 0f && rb.velocity.y <= 0.05f && Physics.Raycast(base.transform.position + Vector3.up * 0.5f, Vector3.down, out hit, 0.6f, 1))
                 {
                     Debug.Log("rb.ve=" + rb.velocity);
-                    float num = dropPositionY - base.transform.position.y;
+                    float fallHeight = dropPositionY - base.transform.position.y;
                     // dropPositionY is reset right after it is read, so the same fall is not
                     // measured twice.
                     dropPositionY = 0f;
-                    Debug.Log("dropy=" + dropPositionY + " groundy=" + base.transform.position.y + " 落下距離=" + num);
+                    Debug.Log("dropy=" + dropPositionY + " groundy=" + base.transform.position.y + " 落下距離=" + fallHeight);
                     // Falls of 2 units or more deal (int)height × 4 damage, but only when
                     // main.caniOS() is true. For example, a 3.7 unit fall casts to 3 and deals 12.
-                    if (num >= 2f && main.caniOS())
+                    if (fallHeight >= 2f && main.caniOS())
                     {
-                        getDamage2(no, "Spine", base.transform.position, Vector3.up, 13f, (int)num * 4);
+                        getDamage2(no, "Spine", base.transform.position, Vector3.up, 13f, (int)fallHeight * 4);
                     }
                     // A survivor who is not asleep is stood back up: freeze is cleared, timer5 is
                     // forced to expire so the AI thinks on the next frame, a damage animation
@@ -1134,7 +1134,7 @@ namespace Yandere
             }
             // Clears the Zombie animator flag every frame for characters that reach the human
             // logic.
-            if ((bool)anim)
+            if (anim)
             {
                 anim.SetBool("Zombie", false);
             }
@@ -1160,7 +1160,7 @@ namespace Yandere
                 if (wait)
                 {
                     ay = (ax = 0f);
-                    if ((bool)anim && anim.enabled)
+                    if (anim && anim.enabled)
                     {
                         anim.SetFloat("speed", 0f);
                     }
@@ -1168,41 +1168,41 @@ namespace Yandere
                 }
             }
             // LOD is applied to non-player characters that have a skinned renderer.
-            if ((bool)skinRender && no != playerNo)
+            if (skinRender && no != playerNo)
             {
                 LOD();
             }
-            // flag means this character noticed the player swinging something, within a view range
-            // of 12. flag2 means it noticed a murder: with an aimed weapon the range is 20 units
-            // and no sight test is made; otherwise the player must be lookable within 15. A
+            // sawSwing means this character noticed the player swinging something, within a view
+            // range of 12. sawMurder means it noticed a murder: with an aimed weapon the range is 20
+            // units and no sight test is made; otherwise the player must be lookable within 15. A
             // witnessed murder takes precedence over a swing, and zombie mode clears both.
-            bool flag = Main.chcc[playerNo].nowSwing;
-            if (flag && !lookable(playerNo, 12f))
+            bool sawSwing = Main.chcc[playerNo].nowSwing;
+            if (sawSwing && !lookable(playerNo, 12f))
             {
-                flag = false;
+                sawSwing = false;
             }
-            bool flag2 = Main.chcc[playerNo].nowMurder;
-            if (flag2)
+            bool sawMurder = Main.chcc[playerNo].nowMurder;
+            if (sawMurder)
             {
                 if (isAimWeapon())
                 {
                     if (getDistance(playerNo) > 20f)
                     {
-                        flag2 = false;
+                        sawMurder = false;
                     }
                 }
                 else if (!lookable(playerNo, 15f))
                 {
-                    flag2 = false;
+                    sawMurder = false;
                 }
             }
-            if (flag2)
+            if (sawMurder)
             {
-                flag = false;
+                sawSwing = false;
             }
             if (main.isZombie)
             {
-                flag2 = (flag = false);
+                sawMurder = (sawSwing = false);
             }
             // A player on a vehicle moving faster than 1.5 within 1.3 units makes this character
             // dodge into state 2 and lowers its reputation toward the player by 10.
@@ -1224,7 +1224,7 @@ namespace Yandere
             }
             // Types 40, 41, 47 and 49 witnessing a murder, or seeing the recorded murderer, go to
             // state 2. Any witness resets Main.humanKillerCount to zero.
-            if (state != 2 && state != 1 && state != 4 && ((type >= 40 && type <= 41) || type == 47 || type == 49) && ((flag2 || lookable(murderNo, 15f))))
+            if (state != 2 && state != 1 && state != 4 && ((type >= 40 && type <= 41) || type == 47 || type == 49) && ((sawMurder || lookable(murderNo, 15f))))
             {
                 Main.humanKillerCount = 0;
                 if (Main.English)
@@ -1243,7 +1243,7 @@ namespace Yandere
             // they always say they will tell a teacher and send character 2 a "seen by" message.
             // In the other language the message to character 2 is only sent for a witnessed
             // murder.
-            if (state != 1 && state != 4 && type == 0 && clubNo != 110 && clubNo != 100 && ((flag2 || lookable(murderNo, 15f))))
+            if (state != 1 && state != 4 && type == 0 && clubNo != 110 && clubNo != 100 && ((sawMurder || lookable(murderNo, 15f))))
             {
                 Main.humanKillerCount = 0;
                 if (Main.English)
@@ -1261,14 +1261,14 @@ namespace Yandere
                     {
                         showTalkText("うわ\n先生に言わないと");
                     }
-                    if (flag2)
+                    if (sawMurder)
                     {
                         Main.chcc[2].showMessage(getName(no) + "(#" + (no + 1) + ")に見られた");
                     }
                 }
                 // deadNo is only set from the nearest corpse when the murder itself was witnessed.
                 // Seeing the murderer alone keeps the previous deadNo.
-                if (flag2)
+                if (sawMurder)
                 {
                     deadNo = GetNearestHumanDead();
                 }
@@ -1281,7 +1281,7 @@ namespace Yandere
             // Teachers and members of clubs 110 and 100 instead head for the player in state 4
             // with captureReason 0. There is no return here, so the rest of the frame continues;
             // the following witness checks all require state != 4 and therefore skip.
-            if (state != 4 && (isTeacher(type) || clubNo == 110 || clubNo == 100) && ((flag2 || lookable(murderNo, 15f))))
+            if (state != 4 && (isTeacher(type) || clubNo == 110 || clubNo == 100) && ((sawMurder || lookable(murderNo, 15f))))
             {
                 Main.humanKillerCount = 0;
                 if (Main.English)
@@ -1292,7 +1292,7 @@ namespace Yandere
                 else
                 {
                     showTalkText("なにやってるの！？");
-                    if (flag2)
+                    if (sawMurder)
                     {
                         Main.chcc[2].showMessage(getName(no) + "(#" + (no + 1) + ")に見られた");
                     }
@@ -1306,7 +1306,7 @@ namespace Yandere
             }
             // The same group, seeing only a swing while no murderer is recorded, lowers its
             // reputation toward the player by 10 and moves to state 4 with captureReason 3.
-            if (state != 4 && (isTeacher(type) || clubNo == 110 || clubNo == 100) && flag && !flag2 && murderNo < 0)
+            if (state != 4 && (isTeacher(type) || clubNo == 110 || clubNo == 100) && sawSwing && !sawMurder && murderNo < 0)
             {
                 targetNo = playerNo;
                 if (Main.English)
@@ -1336,7 +1336,7 @@ namespace Yandere
             }
             // Ordinary students and the mob types 40, 41, 47 and 49 who see only a swing step away
             // into state 2 and stop processing for this frame.
-            if (state != 4 && state != 2 && ((type == 0 && clubNo != 110 && clubNo != 100) || (type >= 40 && type <= 41) || type == 47 || type == 49) && flag && !flag2)
+            if (state != 4 && state != 2 && ((type == 0 && clubNo != 110 && clubNo != 100) || (type >= 40 && type <= 41) || type == 47 || type == 49) && sawSwing && !sawMurder)
             {
                 targetNo = playerNo;
                 if (Main.English)
@@ -1353,7 +1353,7 @@ namespace Yandere
             }
             // Types 48 and 46 react to a swing only when the player is lookable within 5, moving
             // to state 4 with captureReason 3 like the staff above.
-            if (state != 4 && (type == 48 || type == 46) && flag && !flag2 && murderNo < 0 && lookable(playerNo, 5f))
+            if (state != 4 && (type == 48 || type == 46) && sawSwing && !sawMurder && murderNo < 0 && lookable(playerNo, 5f))
             {
                 targetNo = playerNo;
                 if (Main.English)
@@ -1502,12 +1502,12 @@ namespace Yandere
             {
                 // An Animator missing here is recovered only from the listed mecanim object names.
                 // Its Zombie flag is then set from the type: 50 and above is true.
-                if (anim == null && (bool)mecanim)
+                if (anim == null && mecanim)
                 {
                     if (mecanim.name == "f02_h_noRag" || mecanim.name == "f05_h_noRag" || mecanim.name == "m01_h_noRag" || mecanim.name == "furyo_norag" || mecanim.name == "Reimu_norag" || mecanim.name == "ZomOyaji_noRag" || mecanim.name == "zgirl_noRag" || mecanim.name == "zomOyaji")
                     {
                         anim = mecanim.GetComponent<Animator>();
-                        if ((bool)anim)
+                        if (anim)
                         {
                             if (type >= 50)
                             {
@@ -1576,11 +1576,11 @@ namespace Yandere
             {
                 if (isRendere)
                 {
-                    timerFast = 0.4f + (float)no / 500f;
+                    timerFast = 0.4f + no / 500f;
                 }
                 else
                 {
-                    timerFast = 0.8f + (float)no / 500f;
+                    timerFast = 0.8f + no / 500f;
                 }
                 // A toilet reservation (Main.Toilet01 or Main.Toilet02) is released once its
                 // holder is no longer in state 18 and has moved 1.5 units or more from that
@@ -1701,7 +1701,7 @@ namespace Yandere
                 // Students and type 47 who see a corpse they have not already reported go to state
                 // 1 with no known murderer. deadNo records the corpse, so the same body does not
                 // trigger the reaction again.
-                if ((type == 0 || type == 47) && nearestHumanDead != -1 && murderNo < 0 && deadNo != nearestHumanDead && state != 28 && state != 1 && state != 2 && !flag2)
+                if ((type == 0 || type == 47) && nearestHumanDead != -1 && murderNo < 0 && deadNo != nearestHumanDead && state != 28 && state != 1 && state != 2 && !sawMurder)
                 {
                     if (Main.English)
                     {
@@ -1720,7 +1720,7 @@ namespace Yandere
                 // Types 1 to 3, on finding a corpse: if another teacher has already claimed it
                 // through targetedTeacher, they only say a line and carry on with this tick.
                 // Otherwise they take it over in state 3.
-                if (type >= 1 && type <= 3 && nearestHumanDead != -1 && murderNo < 0 && deadNo != nearestHumanDead && state != 28 && state != 4 && state != 3 && !flag2)
+                if (type >= 1 && type <= 3 && nearestHumanDead != -1 && murderNo < 0 && deadNo != nearestHumanDead && state != 28 && state != 4 && state != 3 && !sawMurder)
                 {
                     if (Main.chcc[nearestHumanDead].targetedTeacher != -1)
                     {
@@ -1752,7 +1752,7 @@ namespace Yandere
                 }
                 // Type 4 takes over any corpse it sees in state 3 without checking
                 // targetedTeacher.
-                if (type == 4 && nearestHumanDead != -1 && murderNo < 0 && deadNo != nearestHumanDead && state != 4 && state != 3 && !flag2)
+                if (type == 4 && nearestHumanDead != -1 && murderNo < 0 && deadNo != nearestHumanDead && state != 4 && state != 3 && !sawMurder)
                 {
                     if (Main.English)
                     {
@@ -1770,7 +1770,7 @@ namespace Yandere
                 }
                 // Type 45 only responds to corpses of type 45, with the same check of
                 // targetedTeacher as types 1 to 3.
-                if (type == 45 && nearestHumanDead != -1 && Main.chcc[nearestHumanDead].type == 45 && murderNo < 0 && deadNo != nearestHumanDead && state != 28 && state != 4 && state != 3 && isTeacher(type) && !flag2)
+                if (type == 45 && nearestHumanDead != -1 && Main.chcc[nearestHumanDead].type == 45 && murderNo < 0 && deadNo != nearestHumanDead && state != 28 && state != 4 && state != 3 && isTeacher(type) && !sawMurder)
                 {
                     if (Main.chcc[nearestHumanDead].targetedTeacher != -1)
                     {
@@ -1973,7 +1973,7 @@ namespace Yandere
             }
             // The animator's speed is zeroed on every frame. The movement code sets it again when
             // the character is actually walking, so standing still is the default.
-            if ((bool)anim && anim.enabled)
+            if (anim && anim.enabled)
             {
                 anim.SetFloat("speed", 0f);
             }
@@ -1983,7 +1983,7 @@ namespace Yandere
             if (isCommunicate && talkingNo >= 0)
             {
                 emotion += Time.deltaTime * 0.5f;
-                if (distCamera < 8f && (bool)Baloon)
+                if (distCamera < 8f && Baloon)
                 {
                     Baloon.SetActive(true);
                     Fukidasi.SetActive(true);
@@ -2016,7 +2016,7 @@ namespace Yandere
                 // On foot, the posture flags are cleared and the crouch flag is set from isCrouch.
                 if (!isMobile)
                 {
-                    if ((bool)anim && anim.enabled)
+                    if (anim && anim.enabled)
                     {
                         if (isCrouch)
                         {
@@ -2180,7 +2180,7 @@ namespace Yandere
                     // With the animator disabled, it is switched on just long enough to read the
                     // sit flags. If the character is seated it is left on and the method returns;
                     // otherwise it is switched off again.
-                    if ((bool)anim && !anim.enabled)
+                    if (anim && !anim.enabled)
                     {
                         anim.enabled = true;
                         if (anim.GetBool("SitDown"))
@@ -2198,11 +2198,11 @@ namespace Yandere
                 // starts moving.
                 isSitdown = false;
                 isSleep = false;
-                if ((bool)ob1 && ob1.active)
+                if (ob1 && ob1.active)
                 {
                     ob1.SetActive(false);
                 }
-                if ((bool)ob2 && ob2.active)
+                if (ob2 && ob2.active)
                 {
                     ob2.SetActive(false);
                 }
@@ -2216,45 +2216,45 @@ namespace Yandere
                 // Within 0.4 units the chaser stops; within 1.5 it steers straight at the target;
                 // between 1.5 and 2 it does the same unless the target is jumping. Farther away,
                 // path following takes over.
-                if (state == 4 && (bool)goal && goalNo >= 0)
+                if (state == 4 && goal && goalNo >= 0)
                 {
-                    float num2 = Vector3.Distance(base.transform.position, goal.transform.position);
-                    if (num2 < 0.4f)
+                    float distToGoal = Vector3.Distance(base.transform.position, goal.transform.position);
+                    if (distToGoal < 0.4f)
                     {
                         isGoal = true;
-                        if ((bool)anim && anim.enabled)
+                        if (anim && anim.enabled)
                         {
                             anim.SetFloat("speed", 0f);
                         }
                         return;
                     }
-                    if (num2 < 1.5f)
+                    if (distToGoal < 1.5f)
                     {
                         // Only the yaw of the look rotation is kept, and the body turns toward it
                         // at a rate of 10 × speed4 per second.
-                        Quaternion a = Quaternion.LookRotation(goal.transform.position - base.transform.position);
-                        a = Quaternion.Euler(0f, a.eulerAngles.y, 0f);
-                        base.transform.rotation = Quaternion.Lerp(base.transform.rotation, a, Time.deltaTime * 10f * Main.speed4);
+                        Quaternion turn = Quaternion.LookRotation(goal.transform.position - base.transform.position);
+                        turn = Quaternion.Euler(0f, turn.eulerAngles.y, 0f);
+                        base.transform.rotation = Quaternion.Lerp(base.transform.rotation, turn, Time.deltaTime * 10f * Main.speed4);
                         // The step follows the body's forward direction with its y replaced by the
                         // y of the direction to the goal, so the chaser can climb or descend
                         // toward a target at a different height.
-                        Vector3 vector = (goal.transform.position - base.transform.position).normalized;
-                        Vector3 lhs = base.transform.forward;
-                        lhs.y = vector.y;
-                        lhs = lhs.normalized;
-                        base.transform.position += lhs * Time.deltaTime * speed * Main.speed2 * Main.speed4;
+                        Vector3 toGoal = (goal.transform.position - base.transform.position).normalized;
+                        Vector3 step = base.transform.forward;
+                        step.y = toGoal.y;
+                        step = step.normalized;
+                        base.transform.position += step * Time.deltaTime * speed * Main.speed2 * Main.speed4;
                         return;
                     }
-                    else if (num2 < 2f && !Main.chcc[goalNo].isJump)
+                    else if (distToGoal < 2f && !Main.chcc[goalNo].isJump)
                     {
-                        Quaternion a2 = Quaternion.LookRotation(goal.transform.position - base.transform.position);
-                        a2 = Quaternion.Euler(0f, a2.eulerAngles.y, 0f);
-                        base.transform.rotation = Quaternion.Lerp(base.transform.rotation, a2, Time.deltaTime * 10f * Main.speed4);
-                        Vector3 vector2 = (goal.transform.position - base.transform.position).normalized;
-                        Vector3 lhs2 = base.transform.forward;
-                        lhs2.y = vector2.y;
-                        lhs2 = lhs2.normalized;
-                        base.transform.position += lhs2 * Time.deltaTime * speed * Main.speed2 * Main.speed4;
+                        Quaternion turn = Quaternion.LookRotation(goal.transform.position - base.transform.position);
+                        turn = Quaternion.Euler(0f, turn.eulerAngles.y, 0f);
+                        base.transform.rotation = Quaternion.Lerp(base.transform.rotation, turn, Time.deltaTime * 10f * Main.speed4);
+                        Vector3 toGoal = (goal.transform.position - base.transform.position).normalized;
+                        Vector3 step = base.transform.forward;
+                        step.y = toGoal.y;
+                        step = step.normalized;
+                        base.transform.position += step * Time.deltaTime * speed * Main.speed2 * Main.speed4;
                         return;
                     }
                 }
@@ -2270,13 +2270,13 @@ namespace Yandere
                     {
                         timer = 3f;
                     }
-                    Vector3 a3 = goalPos;
-                    if (Mathf.Abs(a3.y - goal.transform.position.y) < 1.5f)
+                    Vector3 plannedPos = goalPos;
+                    if (Mathf.Abs(plannedPos.y - goal.transform.position.y) < 1.5f)
                     {
-                        a3.y = goal.transform.position.y;
+                        plannedPos.y = goal.transform.position.y;
                     }
-                    float num3 = Vector3.Distance(a3, goal.transform.position + goalBias);
-                    if (num3 > 1f)
+                    float goalMoved = Vector3.Distance(plannedPos, goal.transform.position + goalBias);
+                    if (goalMoved > 1f)
                     {
                         calcPath();
                         return;
@@ -2287,13 +2287,13 @@ namespace Yandere
                 if (timer <= 0f && goal != null && clubNo > 0 && (state == 9 || state == 10 || state == 29))
                 {
                     timer = 1f;
-                    Vector3 a4 = goalPos;
-                    if (Mathf.Abs(a4.y - goal.transform.position.y) < 1.5f)
+                    Vector3 plannedPos = goalPos;
+                    if (Mathf.Abs(plannedPos.y - goal.transform.position.y) < 1.5f)
                     {
-                        a4.y = goal.transform.position.y;
+                        plannedPos.y = goal.transform.position.y;
                     }
-                    float num4 = Vector3.Distance(a4, goal.transform.position + goalBias);
-                    if (num4 > 1f)
+                    float goalMoved = Vector3.Distance(plannedPos, goal.transform.position + goalBias);
+                    if (goalMoved > 1f)
                     {
                         calcPath();
                         return;
@@ -2301,21 +2301,21 @@ namespace Yandere
                 }
                 // Arrival is measured with small height differences ignored. For example, standing
                 // 0.3 units from goalPos on a 1 unit step still counts as within 0.4.
-                Vector3 a5 = base.transform.position;
-                if (Mathf.Abs(a5.y - goalPos.y) < 1.5f)
+                Vector3 myPos = base.transform.position;
+                if (Mathf.Abs(myPos.y - goalPos.y) < 1.5f)
                 {
-                    a5.y = goalPos.y;
+                    myPos.y = goalPos.y;
                 }
-                float num5 = Vector3.Distance(a5, goalPos);
-                if (num5 < 0.4f)
+                float goalDist = Vector3.Distance(myPos, goalPos);
+                if (goalDist < 0.4f)
                 {
                     // Before arriving at a goal that is a living character, the code checks that
                     // the target is still near goalPos. If it has moved more than 1 unit away, the
                     // path is recalculated instead.
                     if (goal && goalNo >= 0 && !Main.chcc[goalNo].isDead)
                     {
-                        num5 = Vector3.Distance(goal.transform.position + goalBias, goalPos);
-                        if (num5 > 1f)
+                        goalDist = Vector3.Distance(goal.transform.position + goalBias, goalPos);
+                        if (goalDist > 1f)
                         {
                             calcPath();
                             return;
@@ -2325,7 +2325,7 @@ namespace Yandere
                     // state's action starts from the intended spot.
                     base.transform.position = goalPos;
                     isGoal = true;
-                    if ((bool)anim && anim.enabled)
+                    if (anim && anim.enabled)
                     {
                         anim.SetFloat("speed", 0f);
                     }
@@ -2337,7 +2337,7 @@ namespace Yandere
                     if (path.corners.Length == 0)
                     {
                         isGoal2 = true;
-                        if ((bool)anim && anim.enabled)
+                        if (anim && anim.enabled)
                         {
                             anim.SetFloat("speed", 0f);
                         }
@@ -2353,16 +2353,16 @@ namespace Yandere
                     {
                         index = 0;
                     }
-                    Vector3 a6 = base.transform.position;
-                    if (Mathf.Abs(a6.y - path.corners[index].y) < 1.5f)
+                    Vector3 myPosAtCorner = base.transform.position;
+                    if (Mathf.Abs(myPosAtCorner.y - path.corners[index].y) < 1.5f)
                     {
-                        a6.y = path.corners[index].y;
+                        myPosAtCorner.y = path.corners[index].y;
                     }
-                    float num6 = Vector3.Distance(a6, path.corners[index]);
+                    float cornerDist = Vector3.Distance(myPosAtCorner, path.corners[index]);
                     // A corner within 0.3 units (height ignored within 1.5) counts as reached. The
                     // character is snapped onto it and moves on to the next corner; at the last
                     // corner, isGoal2 is set.
-                    if (num6 < 0.3f)
+                    if (cornerDist < 0.3f)
                     {
                         base.transform.position = path.corners[index];
                         if (index < path.corners.Length - 1)
@@ -2372,7 +2372,7 @@ namespace Yandere
                         }
                         else
                         {
-                            if ((bool)anim && anim.enabled)
+                            if (anim && anim.enabled)
                             {
                                 anim.SetFloat("speed", 0f);
                             }
@@ -2383,18 +2383,18 @@ namespace Yandere
                     {
                         // Between corners the body faces the corner by yaw only and moves straight
                         // along the 3D direction to it, at speed × Main.speed2 × Main.speed4.
-                        Quaternion quaternion = Quaternion.LookRotation(path.corners[index] - base.transform.position);
-                        quaternion = Quaternion.Euler(0f, quaternion.eulerAngles.y, 0f);
-                        Vector3 normalized2 = (path.corners[index] - base.transform.position).normalized;
+                        Quaternion facing = Quaternion.LookRotation(path.corners[index] - base.transform.position);
+                        facing = Quaternion.Euler(0f, facing.eulerAngles.y, 0f);
+                        Vector3 toCorner = (path.corners[index] - base.transform.position).normalized;
                         // isSakamichi is set when the direction's y is 0.1 or more in size. It
                         // keeps the agent from being re-enabled in the AI tick above.
                         isSakamichi = true;
-                        if (normalized2.y < 0.1f && normalized2.y > -0.1f)
+                        if (toCorner.y < 0.1f && toCorner.y > -0.1f)
                         {
                             isSakamichi = false;
                         }
-                        Vector3 position = base.transform.position + normalized2 * Time.deltaTime * speed * Main.speed2 * Main.speed4;
-                        base.transform.SetPositionAndRotation(position, quaternion);
+                        Vector3 position = base.transform.position + toCorner * Time.deltaTime * speed * Main.speed2 * Main.speed4;
+                        base.transform.SetPositionAndRotation(position, facing);
                         // Walking costs energy except in state 13: power falls 0.15 and hunger
                         // rises 0.06 per unit of speed per second. For example, speed 2 for 10 s
                         // costs 3 power and adds 1.2 hunger.
