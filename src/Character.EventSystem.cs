@@ -1294,7 +1294,7 @@ namespace Yandere
             Destroy(mecanim);
 
             yield return new WaitForSeconds(0.1f);
-            GameObject Mecanim2 = Instantiate((GameObject)Resources.Load("Yandere/ZomOyaji_nohead"), Vector3.zero, Quaternion.identity, transform) as GameObject;
+            GameObject Mecanim2 = Instantiate((GameObject)Resources.Load("Yandere/ZomOyaji_nohead"), Vector3.zero, Quaternion.identity, transform);
             Mecanim2.name = Mecanim2.name.Replace("(Clone)", string.Empty);
             Mecanim2.transform.localPosition = Vector3.zero;
             Mecanim2.transform.localRotation = Quaternion.identity;
@@ -1304,13 +1304,13 @@ namespace Yandere
             setupNPC(no, false);
 
             yield return new WaitForSeconds(0.1f);
-            GameObject Zombie = Instantiate(main.zomHead);
-            if (Zombie != null)
+            GameObject head = Instantiate(main.zomHead);
+            if (head != null)
             {
-                Zombie.name = Zombie.name.Replace("(Clone)", string.Empty);
+                head.name = head.name.Replace("(Clone)", string.Empty);
             }
-            Zombie.transform.position = transform.position + Vector3.up * 2;
-            Zombie.transform.rotation = transform.rotation;
+            head.transform.position = transform.position + Vector3.up * 2;
+            head.transform.rotation = transform.rotation;
         }
     }
 }
