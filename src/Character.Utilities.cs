@@ -150,9 +150,9 @@ namespace Yandere
         /// <summary>
         /// Precondition: some child of this character must contain name in its name, because
         /// FindDeep returns null otherwise and par is used at once. Each call adds a fresh
-        /// collider, and isTrigger follows flag.
+        /// collider, and isTrigger follows asTrigger.
         /// </summary>
-        private void setPartsCollider(string name, Rigidbody parent, bool flag)
+        private void setPartsCollider(string name, Rigidbody parent, bool asTrigger)
         {
             GameObject par = FindDeep(gameObject, name);
 
@@ -164,7 +164,7 @@ namespace Yandere
                 par.AddComponent(typeof(SphereCollider));
                 par.GetComponent<SphereCollider>().center = new Vector3(0, 0.1f, 0f);
                 par.GetComponent<SphereCollider>().radius = 0.1f;
-                par.GetComponent<SphereCollider>().isTrigger = flag;
+                par.GetComponent<SphereCollider>().isTrigger = asTrigger;
             }
             else
             {
@@ -175,7 +175,7 @@ namespace Yandere
                 par.GetComponent<CapsuleCollider>().direction = 0;
                 par.GetComponent<CapsuleCollider>().height = 0.2f;
                 par.GetComponent<CapsuleCollider>().radius = 0.1f;
-                par.GetComponent<CapsuleCollider>().isTrigger = flag;
+                par.GetComponent<CapsuleCollider>().isTrigger = asTrigger;
             }
 
             // These tests use the name argument, not the name of the found object. "RightArm" is
@@ -454,15 +454,15 @@ namespace Yandere
             if (ob.name == "Beer") return true;
             return false;
         }
-        bool isBuyFood(int num)
+        bool isBuyFood(int foodNo)
         {
             // Both ranges are inclusive: 2–10 and 16–20 return true, while for example 11 and 15
             // return false.
-            if (num >= 2 && num <= 10)
+            if (foodNo >= 2 && foodNo <= 10)
             {
                 return true;
             }
-            if (num >= 16 && num <= 20)
+            if (foodNo >= 16 && foodNo <= 20)
             {
                 return true;
             }
