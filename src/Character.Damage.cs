@@ -26,8 +26,8 @@ namespace Yandere
             {
                 Debug.Log("blood effect");
                 playSound(main.se6);
-                GameObject obj2 = (GameObject) Instantiate(this.ps, pos, Quaternion.identity);
-                Destroy(obj2, 3f);
+                GameObject blood = Instantiate(this.ps, pos, Quaternion.identity);
+                Destroy(blood, 3f);
             }
             if (isDead || isRagDoll || (hp <= 0))
             {
@@ -80,13 +80,13 @@ namespace Yandere
                     if ((parts.IndexOf("Head") >= 0) || (parts.IndexOf("Neck") >= 0))
                     {
                         existHead = false;
-                        GameObject obj4 = (GameObject) Instantiate(main.zomHead);
-                        if (obj4 != null)
+                        GameObject head = Instantiate(main.zomHead);
+                        if (head != null)
                         {
-                            obj4.name = obj4.name.Replace("(Clone)", string.Empty);
+                            head.name = head.name.Replace("(Clone)", string.Empty);
                         }
-                        obj4.transform.position = base.transform.position + (Vector3.up * 2f);
-                        obj4.transform.rotation = base.transform.rotation;
+                        head.transform.position = base.transform.position + (Vector3.up * 2f);
+                        head.transform.rotation = base.transform.rotation;
                     }
                 }
                 if (no2 == 2)
@@ -135,20 +135,20 @@ namespace Yandere
                     {
                         main.SetMissionComplete(10);
                     }
-                    float num2 = money * UnityEngine.Random.Range(0.2f, 0.4f);
+                    float loot = money * UnityEngine.Random.Range(0.2f, 0.4f);
                     if (type == 0x36)
                     {
-                        num2 *= 3f;
+                        loot *= 3f;
                     }
                     if (no2 == 2)
                     {
-                        Main.chcc[no2].money += (int) (num2 * 0.3f);
-                        main.dropCoin(num2, base.transform.position);
+                        Main.chcc[no2].money += (int) (loot * 0.3f);
+                        main.dropCoin(loot, base.transform.position);
                     }
                     else if (no2 >= 0)
                     {
-                        money = (int) (money - num2);
-                        Main.chcc[no2].money += (int) num2;
+                        money = (int) (money - loot);
+                        Main.chcc[no2].money += (int) loot;
                     }
                     pointText("Killed", Color.red);
                     kill(forward, attackpower, 0f);
@@ -250,24 +250,24 @@ namespace Yandere
                     }
                 }
                 emotion -= 30f;
-                float num3 = damage / 4f;
-                if (num3 < 2f)
+                float repLoss = damage / 4f;
+                if (repLoss < 2f)
                 {
-                    num3 = 2f;
+                    repLoss = 2f;
                 }
                 if ((no2 >= 0) && (Main.chcc[no2].type <= 5))
                 {
-                    setReputation2(no, no2, -num3);
+                    setReputation2(no, no2, -repLoss);
                 }
                 if ((hp > 0) && (hp <= damage))
                 {
                     hp = 0;
                     pointText("Killed", Color.red);
-                    float num4 = money * UnityEngine.Random.Range(0.05f, 0.1f);
-                    money = (int) (money - num4);
+                    float loot = money * UnityEngine.Random.Range(0.05f, 0.1f);
+                    money = (int) (money - loot);
                     if (no2 >= 0)
                     {
-                        Main.chcc[no2].money += (int) num4;
+                        Main.chcc[no2].money += (int) loot;
                     }
                     kill(forward, attackpower, 0f);
                     if (no2 >= 0)
@@ -431,8 +431,8 @@ namespace Yandere
             if (Main.BloodOk)
             {
                 playSound(main.se6);
-                GameObject obj2 = (GameObject) Instantiate(this.ps, pos, Quaternion.identity);
-                Destroy(obj2, 3f);
+                GameObject blood = Instantiate(this.ps, pos, Quaternion.identity);
+                Destroy(blood, 3f);
             }
             if (isDead || isRagDoll)
             {
@@ -470,13 +470,13 @@ namespace Yandere
                         if ((parts.IndexOf("Head") >= 0) || (parts.IndexOf("Neck") >= 0))
                         {
                             existHead = false;
-                            GameObject obj4 = (GameObject) Instantiate(main.zomHead);
-                            if (obj4 != null)
+                            GameObject head = Instantiate(main.zomHead);
+                            if (head != null)
                             {
-                                obj4.name = obj4.name.Replace("(Clone)", string.Empty);
+                                head.name = head.name.Replace("(Clone)", string.Empty);
                             }
-                            obj4.transform.position = base.transform.position + Vector3.up;
-                            obj4.transform.rotation = base.transform.rotation;
+                            head.transform.position = base.transform.position + Vector3.up;
+                            head.transform.rotation = base.transform.rotation;
                         }
                     }
                     if ((hp <= 0) || !existHead)
@@ -506,14 +506,14 @@ namespace Yandere
                         }
                         if ((type == 50) || (type == 0x36))
                         {
-                            float num2 = money * UnityEngine.Random.Range(0.1f, 0.2f);
+                            float loot = money * UnityEngine.Random.Range(0.1f, 0.2f);
                             if (type == 0x36)
                             {
-                                num2 *= 2f;
+                                loot *= 2f;
                             }
                             if (no2 == 2)
                             {
-                                main.dropCoin(num2, base.transform.position);
+                                main.dropCoin(loot, base.transform.position);
                             }
                         }
                         pointText("Killed", Color.red);
@@ -606,8 +606,8 @@ namespace Yandere
             if (Main.BloodOk)
             {
                 playSound(main.se6);
-                GameObject obj2 = (GameObject) Instantiate(this.ps, pos, Quaternion.identity);
-                Destroy(obj2, 3f);
+                GameObject blood = Instantiate(this.ps, pos, Quaternion.identity);
+                Destroy(blood, 3f);
             }
             if (isDead || isRagDoll)
             {
@@ -643,13 +643,13 @@ namespace Yandere
                         if ((parts.IndexOf("Head") >= 0) || (parts.IndexOf("Neck") >= 0))
                         {
                             existHead = false;
-                            GameObject obj5 = (GameObject) Instantiate(main.zomHead);
-                            if (obj5 != null)
+                            GameObject head = Instantiate(main.zomHead);
+                            if (head != null)
                             {
-                                obj5.name = obj5.name.Replace("(Clone)", string.Empty);
+                                head.name = head.name.Replace("(Clone)", string.Empty);
                             }
-                            obj5.transform.position = base.transform.position + Vector3.up;
-                            obj5.transform.rotation = base.transform.rotation;
+                            head.transform.position = base.transform.position + Vector3.up;
+                            head.transform.rotation = base.transform.rotation;
                         }
                     }
                     hp -= damage;
@@ -690,14 +690,14 @@ namespace Yandere
                     killedVoice(no);
                     hp -= damage;
                     emotion -= 30f;
-                    float num3 = damage / 4f;
-                    if (num3 < 2f)
+                    float repLoss = damage / 4f;
+                    if (repLoss < 2f)
                     {
-                        num3 = 2f;
+                        repLoss = 2f;
                     }
                     if ((no2 >= 0) && (Main.chcc[no2].type <= 5))
                     {
-                        setReputation2(no, no2, -num3);
+                        setReputation2(no, no2, -repLoss);
                     }
                     if (hp <= 0)
                     {
@@ -840,14 +840,14 @@ namespace Yandere
             {
                 if ((type == 50) || (type == 0x36))
                 {
-                    float num = money * UnityEngine.Random.Range(0.1f, 0.2f);
+                    float loot = money * UnityEngine.Random.Range(0.1f, 0.2f);
                     if (type == 0x36)
                     {
-                        num *= 2f;
+                        loot *= 2f;
                     }
                     if (no2 == 2)
                     {
-                        main.dropCoin(num, base.transform.position);
+                        main.dropCoin(loot, base.transform.position);
                     }
                 }
                 killedVoice(no);
@@ -915,12 +915,11 @@ namespace Yandere
         {
             if (Main.BloodOk)
             {
-                GameObject obj2 = FindDeep(base.gameObject, parts);
-                if (obj2 != null)
+                GameObject bone = FindDeep(base.gameObject, parts);
+                if (bone != null)
                 {
-                    Vector3 position = obj2.transform.position;
-                    GameObject obj3 = (GameObject) Instantiate(this.ps, position, base.transform.rotation);
-                    Destroy(obj3, 3f);
+                    GameObject blood = Instantiate(this.ps, bone.transform.position, base.transform.rotation);
+                    Destroy(blood, 3f);
                 }
             }
         }
