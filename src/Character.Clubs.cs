@@ -18,7 +18,7 @@ public partial class Character : MonoBehaviour
         else
         {
             speed = UnityEngine.Random.Range(2.5f, 3f);
-            yield return this.move(this.main2.wayPoints[22].transform.position + ((float)this.mySadohNo * new Vector3(-0.9f, 0f, 0f)), Quaternion.Euler(0f, 0f, 0f));
+            yield return this.move(this.main2.wayPoints[22].transform.position + (this.mySadohNo * new Vector3(-0.9f, 0f, 0f)), Quaternion.Euler(0f, 0f, 0f));
         }
         this.anim.SetFloat("speed", 0f);
         for (;;)
@@ -34,7 +34,7 @@ public partial class Character : MonoBehaviour
                 else
                 {
                     base.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
-                    base.transform.position = this.main2.wayPoints[22].transform.position + ((float)this.mySadohNo * new Vector3(-0.9f, 0f, 0f));
+                    base.transform.position = this.main2.wayPoints[22].transform.position + (this.mySadohNo * new Vector3(-0.9f, 0f, 0f));
                 }
                 this.anim.CrossFade("Seiza", 0f);
                 this.isSitdown = true;
@@ -90,34 +90,33 @@ public partial class Character : MonoBehaviour
                         {
                             yoko = new Vector3(1f, 0f, -1f) * UnityEngine.Random.Range(-0.4f, 0.3f);
                         }
-                        float speed = UnityEngine.Random.Range(4f, 7f);
+                        float pitchSpeed = UnityEngine.Random.Range(4f, 7f);
                         if (this.no % 3 == 0)
                         {
-                            speed *= 0.9f;
+                            pitchSpeed *= 0.9f;
                         }
                         if (this.no % 3 == 1)
                         {
-                            speed *= 1.2f;
+                            pitchSpeed *= 1.2f;
                         }
                         if (this.no % 3 == 2)
                         {
-                            speed *= 1f;
+                            pitchSpeed *= 1f;
                         }
                         if (this.sex == 1)
                         {
-                            speed *= 1.6f;
+                            pitchSpeed *= 1.6f;
                         }
                         if (this.sex == 0 && this.model == 3)
                         {
-                            speed *= 1.7f;
+                            pitchSpeed *= 1.7f;
                         }
                         if (this.no == 62)
                         {
-                            speed *= 1.9f;
+                            pitchSpeed *= 1.9f;
                         }
-                        this.main.pitcherBallSpeed = (int)(speed * 10f);
-                        baseBall component = this.main.baseBall.GetComponent<baseBall>();
-                        component.speed = (this.main2.wayPoints[21].transform.position + yoko - this.main.baseBall.transform.position).normalized * speed;
+                        this.main.pitcherBallSpeed = (int)(pitchSpeed * 10f);
+                        this.main.baseBall.GetComponent<baseBall>().speed = (this.main2.wayPoints[21].transform.position + yoko - this.main.baseBall.transform.position).normalized * pitchSpeed;
                         this.main.stateBaseBall = 1;
                         this.playSound(this.main.se27);
                         yield return new WaitForSeconds(5f);
@@ -238,14 +237,14 @@ public partial class Character : MonoBehaviour
         GameObject music;
         if (UnityEngine.Random.Range(0, 10000) < 5000)
         {
-            music = (UnityEngine.Object.Instantiate(this.main.gameItems[6], Vector3.zero, Quaternion.identity) as GameObject);
+            music = UnityEngine.Object.Instantiate(this.main.gameItems[6], Vector3.zero, Quaternion.identity);
             music.name = music.name.Replace("(Clone)", string.Empty);
             this.itemEquipRightHand(music);
             this.tempItem = music;
         }
         else
         {
-            music = (UnityEngine.Object.Instantiate(this.main.gameItems[5], Vector3.zero, Quaternion.identity) as GameObject);
+            music = UnityEngine.Object.Instantiate(this.main.gameItems[5], Vector3.zero, Quaternion.identity);
             music.name = music.name.Replace("(Clone)", string.Empty);
             this.itemEquipTorso(music);
             this.tempItem = music;
@@ -464,7 +463,7 @@ public partial class Character : MonoBehaviour
             }
         }
         this.goalBias = Vector3.zero;
-        bool flag = false;
+        bool passedToPlayer = false;
         Vector3 pos0 = this.goalPos;
         int state0 = this.state;
         while (this.state == state0)
@@ -497,7 +496,7 @@ public partial class Character : MonoBehaviour
             {
                 target = this.no;
             }
-            if (target == this.no && !flag)
+            if (target == this.no && !passedToPlayer)
             {
                 this.goal = this.ball;
                 this.goalPos = this.ball.transform.position;
@@ -513,7 +512,7 @@ public partial class Character : MonoBehaviour
             }
             else
             {
-                flag = false;
+                passedToPlayer = false;
                 this.goal = null;
                 this.goalPos = this.getEscapePos(pos0, 4f);
                 this.speed = 1.5f;
@@ -527,7 +526,7 @@ public partial class Character : MonoBehaviour
             Vector3 pos = base.transform.position;
             pos.y = this.ball.transform.position.y;
             dis = Vector3.Distance(this.ball.transform.position, pos);
-            if (dis < 0.8f && !flag)
+            if (dis < 0.8f && !passedToPlayer)
             {
                 if (this.no != 2 && UnityEngine.Random.Range(0, 1000) < 300)
                 {
@@ -543,7 +542,7 @@ public partial class Character : MonoBehaviour
                     {
                         this.showTalkText(this.getName(2) + "にボールをパス");
                     }
-                    flag = true;
+                    passedToPlayer = true;
                     yield return new WaitForSeconds(1.5f);
                     continue;
                 }
@@ -640,7 +639,7 @@ public partial class Character : MonoBehaviour
             }
         }
         this.goalBias = Vector3.zero;
-        bool flag = false;
+        bool passedToPlayer = false;
         Vector3 pos0 = this.goalPos;
         int state0 = this.state;
         while (this.state == state0)
@@ -673,7 +672,7 @@ public partial class Character : MonoBehaviour
             {
                 target = this.no;
             }
-            if (target == this.no && !flag)
+            if (target == this.no && !passedToPlayer)
             {
                 this.goal = this.ball2;
                 this.goalPos = this.ball2.transform.position;
@@ -689,7 +688,7 @@ public partial class Character : MonoBehaviour
             }
             else
             {
-                flag = false;
+                passedToPlayer = false;
                 this.goal = null;
                 this.goalPos = this.getEscapePos(pos0, 4f);
                 this.speed = 1.5f;
@@ -703,7 +702,7 @@ public partial class Character : MonoBehaviour
             Vector3 pos = base.transform.position;
             pos.y = this.ball2.transform.position.y;
             dis = Vector3.Distance(this.ball2.transform.position, pos);
-            if (dis < 0.8f && !flag)
+            if (dis < 0.8f && !passedToPlayer)
             {
                 if (this.no != 2 && UnityEngine.Random.Range(0, 1000) < 300)
                 {
@@ -719,7 +718,7 @@ public partial class Character : MonoBehaviour
                     {
                         this.showTalkText(this.getName(2) + "にボールをパス");
                     }
-                    flag = true;
+                    passedToPlayer = true;
                     yield return new WaitForSeconds(1.5f);
                     continue;
                 }
@@ -787,7 +786,7 @@ public partial class Character : MonoBehaviour
             yield return null;
         }
         this.dropBag();
-        bool flag = false;
+        bool seated = false;
         Vector3 pos0 = this.goalPos;
         int state0 = this.state;
         while (this.state == state0)
@@ -803,11 +802,11 @@ public partial class Character : MonoBehaviour
                         Main.FreeSeats[i] = (Main.sittingSeat[i] = -1);
                     }
                 }
-                flag = false;
+                seated = false;
                 this.goal = null;
                 this.goalPos = this.getEscapePos(pos0, 4f);
             }
-            else if (!flag)
+            else if (!seated)
             {
                 this.goal = null;
                 if (Main.FreeSeats[10] == -1)
@@ -856,12 +855,12 @@ public partial class Character : MonoBehaviour
                             Main.FreeSeats[j] = (Main.sittingSeat[j] = -1);
                         }
                     }
-                    flag = false;
+                    seated = false;
                     this.goal = null;
                     this.goalPos = this.getEscapePos(pos0, 4f);
                 }
             }
-            if (!flag)
+            if (!seated)
             {
                 this.calcPath();
                 this.isGoal = (this.isGoal2 = false);
@@ -877,7 +876,7 @@ public partial class Character : MonoBehaviour
                 }
                 if (this.goal && this.goal.name.IndexOf("Chair") >= 0)
                 {
-                    flag = true;
+                    seated = true;
                     if (Main.English)
                     {
                         this.showTalkText("I'm fun.");
