@@ -54,8 +54,7 @@ namespace Yandere
                     BikeZenrin = FindDeep(Main.chcc[2].mobiles[6], "FrontWheel");
                     BikeKourin = FindDeep(Main.chcc[2].mobiles[6], "BackWheel");
                     yield return gotoPos(main2.wayPoints[7].transform.position + new Vector3(-2f, 0f, -2f));
-                    int ix = UnityEngine.Random.Range(0, 10000);
-                    if (ix < 5000)
+                    if (UnityEngine.Random.Range(0, 10000) < 5000)
                     {
                         for (int th = 0; th < 5; th++)
                         {
@@ -125,8 +124,7 @@ namespace Yandere
                     BikeKourin = FindDeep(Main.chcc[2].mobiles[1], "TireBack");
 
                     yield return gotoPos(main2.wayPoints[17].transform.position + new Vector3(-2f, 0f, -2f));
-                    int ix = UnityEngine.Random.Range(0, 10000);
-                    if (ix < 5000)
+                    if (UnityEngine.Random.Range(0, 10000) < 5000)
                     {
                         for (int th = 0; th < 5; th++)
                         {
@@ -174,8 +172,7 @@ namespace Yandere
             {
                 for (; ; )
                 {
-                    int ix = UnityEngine.Random.Range(0, main.CafeChair.Length);
-                    goal = main.CafeChair[ix];
+                    goal = main.CafeChair[UnityEngine.Random.Range(0, main.CafeChair.Length)];
                     if (maidType == 0 && goal.GetComponent<chair>().type == 0) break;
                     if (maidType == 1 && goal.GetComponent<chair>().type == 1) break;
                 }
@@ -513,13 +510,11 @@ namespace Yandere
             //注文する
             if(cafeType == 0)
             {
-                int a = UnityEngine.Random.Range(0, main.CafeFood.Length);
-                cafeOrder = main.CafeFood[a].name;
+                cafeOrder = main.CafeFood[UnityEngine.Random.Range(0, main.CafeFood.Length)].name;
             }
             else
             {
-                int a = UnityEngine.Random.Range(0, main.CafeFood2.Length);
-                cafeOrder = main.CafeFood2[a].name;
+                cafeOrder = main.CafeFood2[UnityEngine.Random.Range(0, main.CafeFood2.Length)].name;
             }
             for (; ; )
             {

@@ -400,12 +400,12 @@ namespace Yandere
 					if(type==47 && Main.chcc[k].type<51)continue;
 					if(Main.chcc[k].isDead)continue;
 					if(Main.chcc[k].isExit)continue;
-					float num=UnityEngine.Vector3.Distance(transform.position,Main.ch[k].transform.position);
-					if(num<16f)
+					float dist=UnityEngine.Vector3.Distance(transform.position,Main.ch[k].transform.position);
+					if(dist<16f)
 					{
-						if(num<min)
+						if(dist<min)
 						{
-							min=num;
+							min=dist;
 							targetNo=k;
 						}
 					}

@@ -124,7 +124,7 @@ namespace Yandere
             }
             //持たせる
             GameObject ob =
-                (GameObject)Instantiate ((GameObject)Resources.Load ("foods/" + foods [foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
+                Instantiate ((GameObject)Resources.Load ("foods/" + foods [foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
             ob.name = ob.name.Replace ("(Clone)", string.Empty);
             itemEquipRightHand (ob);
             holdItem = ob;
@@ -282,7 +282,7 @@ namespace Yandere
             }
             //持たせる
             GameObject ob =
-                (GameObject)Instantiate ((GameObject)Resources.Load ("foods/" + foods [foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
+                Instantiate ((GameObject)Resources.Load ("foods/" + foods [foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
             ob.name = ob.name.Replace ("(Clone)", string.Empty);
             itemEquipRightHand (ob);
             holdItem = ob;
