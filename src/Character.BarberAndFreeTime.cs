@@ -750,13 +750,13 @@ namespace Yandere
                             updateSeat();
 
                             emotion += 15f;
-                            float wait = UnityEngine.Random.Range(20f, 50f) / Main.speed4;
+                            float sitTime = UnityEngine.Random.Range(20f, 50f) / Main.speed4;
                             if (Main.English) showTalkText("It's fun");
                             else showTalkText("楽しいね");
-                            while (wait > 0)
+                            while (sitTime > 0)
                             {
                                 yield return null;
-                                wait -= Time.deltaTime;
+                                sitTime -= Time.deltaTime;
                             }
                         }
 
@@ -792,11 +792,11 @@ namespace Yandere
                                 transform.position = goal.transform.position;
                                 transform.rotation = goal.transform.rotation;
                                 anim.SetBool("SitDown", true);
-                                float wait = UnityEngine.Random.Range(20f, 50f) / Main.speed4;
-                                while (wait > 0)
+                                float sitTime = UnityEngine.Random.Range(20f, 50f) / Main.speed4;
+                                while (sitTime > 0)
                                 {
                                     yield return null;
-                                    wait -= Time.deltaTime;
+                                    sitTime -= Time.deltaTime;
                                 }
 
                                 break;

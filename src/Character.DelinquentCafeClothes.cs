@@ -628,9 +628,9 @@ namespace Yandere
                         this.showTalkText("順番だ");
                     yield return gotoPos(main2.wayPoints[28].transform.position);
                     Ticket tt = holdItem.GetComponent<Ticket>();
-                    int no = 0;
-                    if (tt != null) no = tt.no;
-                    if(no == 0)
+                    int ticketNo = 0;
+                    if (tt != null) ticketNo = tt.no;
+                    if(ticketNo == 0)
                     {
                         if(this.sex == 0)
                         {
@@ -648,7 +648,7 @@ namespace Yandere
                     }
                     else
                     {
-                        this.cosNo = main.getTicket2CosNo(no, this.model);
+                        this.cosNo = main.getTicket2CosNo(ticketNo, this.model);
                     }
 
                     if (this.holdItem != null) UnityEngine.Object.Destroy(this.holdItem);

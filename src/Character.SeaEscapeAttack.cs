@@ -250,10 +250,10 @@ namespace Yandere
 					yield return null;
 				}
 			}
-			int wait=UnityEngine.Random.Range(20,80);
+			int stareFrames=UnityEngine.Random.Range(20,80);
 			if(murderNo>=0)
 			{
-				for(int i=0;i<wait;i++)
+				for(int i=0;i<stareFrames;i++)
 				{
 					LookAtNow(murderNo);
 					yield return null;
@@ -261,7 +261,7 @@ namespace Yandere
 			}
 			if(murderNo<0 && deadNo>=0)
 			{
-				for(int i=0;i<wait;i++)
+				for(int i=0;i<stareFrames;i++)
 				{
 					LookAtNow(deadNo);
 					yield return null;

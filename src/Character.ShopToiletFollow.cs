@@ -506,7 +506,7 @@ namespace Yandere
             yield break;
         }
         private IEnumerator stateFollowMe() {
-            float timer = Random.Range (30f, 60f);
+            float followTime = Random.Range (30f, 60f);
             showTalkText ("OK");
 
             if (anim) {
@@ -536,8 +536,8 @@ namespace Yandere
                     } else {
                         isCrouch = false;
                     }
-                    timer -= 0.2f;
-                    if (timer <= 0) {
+                    followTime -= 0.2f;
+                    if (followTime <= 0) {
                         break;
                     }
                     yield return new WaitForSeconds (0.2f);
@@ -580,8 +580,8 @@ namespace Yandere
                     } else {
                         isCrouch = false;
                     }
-                    timer -= 0.3f;
-                    if (timer <= 0) {
+                    followTime -= 0.3f;
+                    if (followTime <= 0) {
                         break;
                     }
                     yield return new WaitForSeconds (0.3f);
@@ -597,7 +597,7 @@ namespace Yandere
                 if (goalNo < 0) {
                     break;
                 }
-                if (timer <= 0) {
+                if (followTime <= 0) {
                     break;
                 }
                 if (state != (int)STATE.FOLLOW_ME) {
@@ -626,7 +626,7 @@ namespace Yandere
             yield break;
         }
         private IEnumerator stateCall() {
-            float timer = Random.Range (10f, 30f);
+            float callTime = Random.Range (10f, 30f);
             LookAtNow (reportNo);
             //歩いてきた場合
             anim.SetBool ("SitDown", false);
@@ -644,8 +644,8 @@ namespace Yandere
                 }
             }
             while (true) {
-                timer -= Time.deltaTime;
-                if (timer <= 0) {
+                callTime -= Time.deltaTime;
+                if (callTime <= 0) {
                     break;
                 }
                 yield return null;
