@@ -250,10 +250,10 @@ namespace Yandere
 					yield return null;
 				}
 			}
-			int wait=UnityEngine.Random.Range(20,80);
+			int stareFrames=UnityEngine.Random.Range(20,80);
 			if(murderNo>=0)
 			{
-				for(int i=0;i<wait;i++)
+				for(int i=0;i<stareFrames;i++)
 				{
 					LookAtNow(murderNo);
 					yield return null;
@@ -261,7 +261,7 @@ namespace Yandere
 			}
 			if(murderNo<0 && deadNo>=0)
 			{
-				for(int i=0;i<wait;i++)
+				for(int i=0;i<stareFrames;i++)
 				{
 					LookAtNow(deadNo);
 					yield return null;
@@ -400,12 +400,12 @@ namespace Yandere
 					if(type==47 && Main.chcc[k].type<51)continue;
 					if(Main.chcc[k].isDead)continue;
 					if(Main.chcc[k].isExit)continue;
-					float num=UnityEngine.Vector3.Distance(transform.position,Main.ch[k].transform.position);
-					if(num<16f)
+					float dist=UnityEngine.Vector3.Distance(transform.position,Main.ch[k].transform.position);
+					if(dist<16f)
 					{
-						if(num<min)
+						if(dist<min)
 						{
-							min=num;
+							min=dist;
 							targetNo=k;
 						}
 					}
