@@ -120,8 +120,8 @@ namespace Yandere
 			{
 				return string.Empty;
 			}
-			string text = string.Empty;
-			string text2 = string.Empty;
+			string hintJ = string.Empty;
+			string hintE = string.Empty;
 			// Two different arrays are read here: this character's reputation[no2] gates the
 			// ask-out hint, while the target's reputation[no] sets the shown chance.
 			if (Main.chcc[no2].lover != no && reputation[no2] >= 50f)
@@ -131,27 +131,27 @@ namespace Yandere
 					// The chance is truncated to an int; for example, a target reputation of 90
 					// gives 22, which matches LoveYou's roll of 90*25 = 2250 out of 10000, or
 					// 22.5%.
-					text = " 告白可能 (確率" + (int)(Main.chcc[no2].reputation[no] / 4f) + "%)";
-					text2 = " AskOut possible (success" + (int)(Main.chcc[no2].reputation[no] / 4f) + "%)";
+					hintJ = " 告白可能 (確率" + (int)(Main.chcc[no2].reputation[no] / 4f) + "%)";
+					hintE = " AskOut possible (success" + (int)(Main.chcc[no2].reputation[no] / 4f) + "%)";
 				}
 				else
 				{
 					// kissTimer.ToString("0") rounds to whole seconds, so 3.6 shows as 4.
-					text = " 告白可能まで" + Main.chcc[no2].kissTimer.ToString("0") + "秒";
-					text2 = " AskOut interval " + Main.chcc[no2].kissTimer.ToString("0") + "sec";
+					hintJ = " 告白可能まで" + Main.chcc[no2].kissTimer.ToString("0") + "秒";
+					hintE = " AskOut interval " + Main.chcc[no2].kissTimer.ToString("0") + "sec";
 				}
 			}
 			else if (Main.chcc[no2].lover == no)
 			{
 				if (Main.chcc[no2].kissTimer <= 0f)
 				{
-					text = " キス可能";
-					text2 = " kiss possible";
+					hintJ = " キス可能";
+					hintE = " kiss possible";
 				}
 				else
 				{
-					text = " キス可能まで" + Main.chcc[no2].kissTimer.ToString("0") + "秒";
-					text2 = " kiss interval " + Main.chcc[no2].kissTimer.ToString("0") + "sec";
+					hintJ = " キス可能まで" + Main.chcc[no2].kissTimer.ToString("0") + "秒";
+					hintE = " kiss interval " + Main.chcc[no2].kissTimer.ToString("0") + "sec";
 				}
 			}
 			// Both languages are always built, and one is picked only here. When neither case
@@ -159,9 +159,9 @@ namespace Yandere
 			// string.
 			if (Main.English)
 			{
-				return text2;
+				return hintE;
 			}
-			return text;
+			return hintJ;
 		}
 		/// <summary>
 		/// Polls Main.chcc[2].isBath once per frame. Once it is false, the coroutine rebuilds the
@@ -617,12 +617,12 @@ namespace Yandere
 				// The number is appended without padding: hairNo 3 gives "Hair003" and hairNo 12
 				// gives "Hair0012". If no child has that name, myHair keeps its previous value,
 				// and for sex other than 0 it is never touched.
-				string text = "Hair00" + this.hairNo.ToString();
-				if (this.FindDeep(this.playerHead, text) == null)
+				string hairName = "Hair00" + this.hairNo.ToString();
+				if (this.FindDeep(this.playerHead, hairName) == null)
 				{
 					return;
 				}
-				this.myHair = this.FindDeep(this.playerHead, text).GetComponent<MeshRenderer>();
+				this.myHair = this.FindDeep(this.playerHead, hairName).GetComponent<MeshRenderer>();
 			}
 		}
 		/// <summary>
@@ -683,21 +683,21 @@ namespace Yandere
 			{
 				return;
 			}
-			Vector3 vector = Vector3.zero;
+			Vector3 spawnPos = Vector3.zero;
 			if (this.holdItem && (this.holdItem.name == "Pistol" || this.holdItem.name == "UZI"))
 			{
-				vector = gun.position - gun.forward * 0.15f + gun.right * 0.05f;
+				spawnPos = gun.position - gun.forward * 0.15f + gun.right * 0.05f;
 			}
 			else
 			{
-				vector = gun.position - gun.forward * 0.5f + gun.right * 0.05f;
+				spawnPos = gun.position - gun.forward * 0.5f + gun.right * 0.05f;
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("cartridge"), vector, gun.rotation);
+			GameObject shell = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("cartridge"), spawnPos, gun.rotation);
 			// Removing "(Clone)" makes the instance's name equal the resource name.
-			gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
+			shell.name = shell.name.Replace("(Clone)", string.Empty);
 			Vector3 force = (gun.up + gun.right + gun.forward * UnityEngine.Random.Range(-0.1f, 0.1f)) * UnityEngine.Random.Range(0.3f, 0.5f);
-			gameObject.GetComponent<Rigidbody>().AddForce(force, ForceMode.Impulse);
-			UnityEngine.Object.Destroy(gameObject, 6f);
+			shell.GetComponent<Rigidbody>().AddForce(force, ForceMode.Impulse);
+			UnityEngine.Object.Destroy(shell, 6f);
 		}
 		/// <summary>
 		/// Fires only when an aim weapon is held and both reload and the weapon's own bullets are
@@ -720,13 +720,13 @@ namespace Yandere
 			}
 			// This ±0.1 offset is used only by the UZI's spawn point; the Shotgun replaces it for
 			// each pellet.
-			Vector3 b = new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f));
+			Vector3 spread = new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f));
 			// When the character faces away from the camera (negative dot product, for example -1
 			// when the camera looks at the character's front), shots follow the muzzle's own
 			// forward. Otherwise they head toward gunTarget.
-			float num = Vector3.Dot(base.transform.forward, this.cameraTransform.forward);
+			float dot = Vector3.Dot(base.transform.forward, this.cameraTransform.forward);
 			Vector3 forward;
-			if (num < 0f)
+			if (dot < 0f)
 			{
 				forward = this.gunfire.forward;
 			}
@@ -736,10 +736,10 @@ namespace Yandere
 			}
 			if (this.holdItem.name == "RocketLauncher")
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Rocket"), this.gunfire.position, this.gunfire.rotation);
-				gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-				gameObject.GetComponent<Rocket>().fw = forward;
-				gameObject.GetComponent<Rocket>().owner = this.no;
+				GameObject projectile = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Rocket"), this.gunfire.position, this.gunfire.rotation);
+				projectile.name = projectile.name.Replace("(Clone)", string.Empty);
+				projectile.GetComponent<Rocket>().fw = forward;
+				projectile.GetComponent<Rocket>().owner = this.no;
 			}
 			else if (this.holdItem.name == "Shotgun")
 			{
@@ -747,79 +747,79 @@ namespace Yandere
 				// shell.
 				for (int i = 0; i < 4; i++)
 				{
-					b = new Vector3(UnityEngine.Random.Range(-0.35f, 0.35f), UnityEngine.Random.Range(-0.2f, 0.2f), UnityEngine.Random.Range(-0.2f, 0.2f));
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position + b, this.gunfire.rotation);
-					gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-					bullet component = gameObject.GetComponent<bullet>();
-					component.fw = forward;
-					component.owner = this.no;
-					component.damage = 20f;
-					component.speed = 25f;
+					spread = new Vector3(UnityEngine.Random.Range(-0.35f, 0.35f), UnityEngine.Random.Range(-0.2f, 0.2f), UnityEngine.Random.Range(-0.2f, 0.2f));
+					GameObject projectile = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position + spread, this.gunfire.rotation);
+					projectile.name = projectile.name.Replace("(Clone)", string.Empty);
+					bullet shot = projectile.GetComponent<bullet>();
+					shot.fw = forward;
+					shot.owner = this.no;
+					shot.damage = 20f;
+					shot.speed = 25f;
 					this.cartridge(this.gunfire);
 				}
 			}
 			else if (this.holdItem.name == "UZI")
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position + b, this.gunfire.rotation);
-				gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-				bullet component = gameObject.GetComponent<bullet>();
-				component.fw = forward;
-				component.owner = this.no;
-				component.damage = 16f;
-				component.speed = 30f;
+				GameObject projectile = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position + spread, this.gunfire.rotation);
+				projectile.name = projectile.name.Replace("(Clone)", string.Empty);
+				bullet shot = projectile.GetComponent<bullet>();
+				shot.fw = forward;
+				shot.owner = this.no;
+				shot.damage = 16f;
+				shot.speed = 30f;
 				this.cartridge(this.gunfire);
 			}
 			else if (this.holdItem.name == "Pistol")
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position, this.gunfire.rotation);
-				gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-				bullet component = gameObject.GetComponent<bullet>();
-				component.fw = forward;
-				component.owner = this.no;
-				component.damage = 20f;
-				component.speed = 25f;
+				GameObject projectile = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position, this.gunfire.rotation);
+				projectile.name = projectile.name.Replace("(Clone)", string.Empty);
+				bullet shot = projectile.GetComponent<bullet>();
+				shot.fw = forward;
+				shot.owner = this.no;
+				shot.damage = 20f;
+				shot.speed = 25f;
 				this.cartridge(this.gunfire);
 			}
 			else if (this.holdItem.name == "Revolver")
 			{
 				// No cartridge call here; cartridge would also return early for this name.
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position, this.gunfire.rotation);
-				gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-				bullet component = gameObject.GetComponent<bullet>();
-				component.fw = forward;
-				component.owner = this.no;
-				component.damage = 45f;
-				component.speed = 30f;
+				GameObject projectile = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position, this.gunfire.rotation);
+				projectile.name = projectile.name.Replace("(Clone)", string.Empty);
+				bullet shot = projectile.GetComponent<bullet>();
+				shot.fw = forward;
+				shot.owner = this.no;
+				shot.damage = 45f;
+				shot.speed = 30f;
 			}
 			else if (this.holdItem.name == "flamegun")
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("FireBullet"), this.gunfire.position, this.gunfire.rotation);
-				gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-				gameObject.GetComponent<FireBullet>().fw = forward;
-				gameObject.GetComponent<FireBullet>().owner = this.no;
+				GameObject projectile = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("FireBullet"), this.gunfire.position, this.gunfire.rotation);
+				projectile.name = projectile.name.Replace("(Clone)", string.Empty);
+				projectile.GetComponent<FireBullet>().fw = forward;
+				projectile.GetComponent<FireBullet>().owner = this.no;
 			}
 			else if (this.holdItem.name == "Mk98")
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position, this.gunfire.rotation);
-				gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-				bullet component = gameObject.GetComponent<bullet>();
-				component.fw = forward;
-				component.owner = this.no;
-				component.damage = 50f;
-				component.speed = 45f;
+				GameObject projectile = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position, this.gunfire.rotation);
+				projectile.name = projectile.name.Replace("(Clone)", string.Empty);
+				bullet shot = projectile.GetComponent<bullet>();
+				shot.fw = forward;
+				shot.owner = this.no;
+				shot.damage = 50f;
+				shot.speed = 45f;
 				this.cartridge(this.gunfire);
 			}
 			else
 			{
 				// Guns not named above, such as Ak-47 and M4_Rifle, fall through to 50 damage at
 				// speed 40.
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position, this.gunfire.rotation);
-				gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-				bullet component = gameObject.GetComponent<bullet>();
-				component.fw = forward;
-				component.owner = this.no;
-				component.damage = 50f;
-				component.speed = 40f;
+				GameObject projectile = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position, this.gunfire.rotation);
+				projectile.name = projectile.name.Replace("(Clone)", string.Empty);
+				bullet shot = projectile.GetComponent<bullet>();
+				shot.fw = forward;
+				shot.owner = this.no;
+				shot.damage = 50f;
+				shot.speed = 40f;
 				this.cartridge(this.gunfire);
 			}
 			// weapon.bullets stays with the item across drops, while reload is the copy taken in
@@ -828,8 +828,8 @@ namespace Yandere
 			this.reload--;
 			// The ps3 effect appears 1 unit ahead of the muzzle along the shot direction and is
 			// removed after 0.6 s.
-			GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.ps3, this.gunfire.position + forward * 1f, Quaternion.identity);
-			UnityEngine.Object.Destroy(gameObject2, 0.6f);
+			GameObject flash = UnityEngine.Object.Instantiate<GameObject>(this.ps3, this.gunfire.position + forward * 1f, Quaternion.identity);
+			UnityEngine.Object.Destroy(flash, 0.6f);
 		}
 		/// <summary>
 		/// Selects the projectile by weaponNo rather than by held item. 2 drops a TimeBomb with
@@ -839,32 +839,32 @@ namespace Yandere
 		private void heliFire()
 		{
 			// Scaling by 5 widens the random spawn offset to ±0.5 on each axis.
-			Vector3 b = new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f)) * 5f;
+			Vector3 spread = new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f)) * 5f;
 			if (this.weaponNo == 2)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("TimeBomb"), this.gunfire.position, this.gunfire.rotation);
-				gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-				gameObject.GetComponent<TimeBomb>().trigger = true;
+				GameObject projectile = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("TimeBomb"), this.gunfire.position, this.gunfire.rotation);
+				projectile.name = projectile.name.Replace("(Clone)", string.Empty);
+				projectile.GetComponent<TimeBomb>().trigger = true;
 				this.magazine--;
 				return;
 			}
 			if (this.weaponNo == 1)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Rocket"), this.gunfire.position, this.gunfire.rotation);
-				gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-				gameObject.GetComponent<Rocket>().fw = this.gunfire.forward;
-				gameObject.GetComponent<Rocket>().owner = this.no;
+				GameObject projectile = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Rocket"), this.gunfire.position, this.gunfire.rotation);
+				projectile.name = projectile.name.Replace("(Clone)", string.Empty);
+				projectile.GetComponent<Rocket>().fw = this.gunfire.forward;
+				projectile.GetComponent<Rocket>().owner = this.no;
 				this.magazine--;
 			}
 			else
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position + b, this.gunfire.rotation);
-				gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-				bullet component = gameObject.GetComponent<bullet>();
-				component.fw = this.gunfire.forward;
-				component.owner = this.no;
-				component.damage = 50f;
-				component.speed = 60f;
+				GameObject projectile = UnityEngine.Object.Instantiate<GameObject>((GameObject)Resources.Load("Bullet"), this.gunfire.position + spread, this.gunfire.rotation);
+				projectile.name = projectile.name.Replace("(Clone)", string.Empty);
+				bullet shot = projectile.GetComponent<bullet>();
+				shot.fw = this.gunfire.forward;
+				shot.owner = this.no;
+				shot.damage = 50f;
+				shot.speed = 60f;
 				this.reload--;
 			}
 		}
