@@ -45,12 +45,12 @@ namespace Yandere
                             if (ax != 0 || ay != 0)
                             {
                                 var v = cameraTransform.right * ax + cameraTransform.forward * ay;
-                                Quaternion quaternion3 = Quaternion.LookRotation(v);
+                                Quaternion heading = Quaternion.LookRotation(v);
                                 // Only the yaw of the input direction is used, so the root never
                                 // tilts. Inside FixedUpdate, Time.deltaTime equals the fixed step,
                                 // so at 0.02 s the root closes 20% of the remaining angle each
                                 // step.
-                                transform.root.rotation = Quaternion.Lerp(transform.root.rotation, Quaternion.Euler(0, quaternion3.eulerAngles.y, 0), 10 * Time.deltaTime);
+                                transform.root.rotation = Quaternion.Lerp(transform.root.rotation, Quaternion.Euler(0, heading.eulerAngles.y, 0), 10 * Time.deltaTime);
                                 // The input is squared and scaled, then capped. For example, 0.5
                                 // and 0.5 give 1.75, which is kept. Full diagonal input (1 and 1)
                                 // gives 7, and 3.0 to 3.5 also lands on 3.5, so 3.5 is the
