@@ -71,8 +71,7 @@ namespace Yandere
 								Main.chcc[no2].showTalkText("ごめんなさい");
 							}
 							Main.chcc[no2].anim.SetTrigger("Greet");
-							float num = UnityEngine.Random.Range(5, 15);
-							Main.chcc[no2].sendEval0(no, num);
+							Main.chcc[no2].sendEval0(no, UnityEngine.Random.Range(5, 15));
 						}
 						talkTimer = 2f;
 						yield return new WaitForSeconds(3f / Main.speed4);
@@ -99,10 +98,10 @@ namespace Yandere
 						{
 							Main.chcc[2].showMessage(getName(goodRumorNo) + "の良い噂が流れた(#" + (no + 1) + "->#" + (talkingNo + 1) + ")");
 						}
-						setReputation(talkingNo, goodRumorNo, (float)goodRumorPower * 0.5f);
+						setReputation(talkingNo, goodRumorNo, goodRumorPower * 0.5f);
 						Main.chcc[talkingNo].goodRumorNo = goodRumorNo;
-						Main.chcc[talkingNo].goodRumorPower += (int)((float)goodRumorPower * 0.5f);
-						goodRumorPower = (int)((float)goodRumorPower * 0.7f);
+						Main.chcc[talkingNo].goodRumorPower += (int)(goodRumorPower * 0.5f);
+						goodRumorPower = (int)(goodRumorPower * 0.7f);
 						if (goodRumorPower <= 10)
 						{
 							goodRumorNo = -1;
@@ -125,7 +124,7 @@ namespace Yandere
 						{
 							showTalkText(getName(badRumorNo) + "って\n酷いよね");
 						}
-						setReputation(talkingNo, badRumorNo, -(float)badRumorPower * 0.4f);
+						setReputation(talkingNo, badRumorNo, -badRumorPower * 0.4f);
 						if (Main.English)
 						{
 							Main.chcc[2].showMessage(getName(badRumorNo) + "'s bad rumor get around(#" + (no + 1) + "->#" + (talkingNo + 1) + ")");
@@ -135,8 +134,8 @@ namespace Yandere
 							Main.chcc[2].showMessage(getName(badRumorNo) + "の悪い噂が流れた(#" + (no + 1) + "->#" + (talkingNo + 1) + ")");
 						}
 						Main.chcc[talkingNo].badRumorNo = badRumorNo;
-						Main.chcc[talkingNo].badRumorPower += (int)((float)badRumorPower * 0.5f);
-						badRumorPower = (int)((float)badRumorPower * 0.7f);
+						Main.chcc[talkingNo].badRumorPower += (int)(badRumorPower * 0.5f);
+						badRumorPower = (int)(badRumorPower * 0.7f);
 						if (badRumorPower <= 10)
 						{
 							badRumorNo = -1;
@@ -148,68 +147,68 @@ namespace Yandere
 					}
 				}
 			}
-			int num2 = UnityEngine.Random.Range(0, 10000);
-			int num3 = 5000;
+			int roll = UnityEngine.Random.Range(0, 10000);
+			int threshold = 5000;
 			if (isTeacher(type) && no2 == playerNo)
 			{
-				num2 = 10000;
+				roll = 10000;
 			}
 			if (type == 46 && Main.chcc[no2].type != 46 && Main.chcc[no2].type != 48)
 			{
-				num2 = 1001;
+				roll = 1001;
 			}
 			if (type == 48 && Main.chcc[no2].type != 46 && Main.chcc[no2].type != 48)
 			{
-				num2 = 1001;
+				roll = 1001;
 			}
 			if (type == 3)
 			{
-				num2 = 10000;
+				roll = 10000;
 			}
 			if (reputation[no2] > 80f)
 			{
-				num3 = 2000;
+				threshold = 2000;
 			}
 			else
 			{
 				if (reputation[no2] > 30f)
 				{
-					num3 = 4000;
+					threshold = 4000;
 				}
 				else
 				{
 					if (reputation[no2] > 10f)
 					{
-						num3 = 4500;
+						threshold = 4500;
 					}
 					else
 					{
 						if (reputation[no2] < -80f)
 						{
-							num3 = 9000;
+							threshold = 9000;
 						}
 						else
 						{
 							if (reputation[no2] < -30f)
 							{
-								num3 = 7000;
+								threshold = 7000;
 							}
 							else
 							{
 								if (reputation[no2] < -10f)
 								{
-									num3 = 6000;
+									threshold = 6000;
 								}
 								else
 								{
-									num3 = 5000;
+									threshold = 5000;
 								}
 							}
 						}
 					}
 				}
 			}
-			if (num2 > num3)
+			if (roll > threshold)
 			{
 				if (sex == 0)
 				{
@@ -244,7 +243,7 @@ namespace Yandere
 			}
 			else
 			{
-				if (num2 > 1000)
+				if (roll > 1000)
 				{
 					if (sex == 0)
 					{
@@ -299,7 +298,7 @@ namespace Yandere
 
 		public void stopTalking()
 		{
-			if ((bool)PanelImage && PanelImage.enabled)
+			if (PanelImage && PanelImage.enabled)
 			{
 				PanelImage.enabled = false;
 				main.talkWindow.SetActive(false);
@@ -316,7 +315,7 @@ namespace Yandere
 			freeze = false;
 			if (no == playerNo && !Main.Auto)
 			{
-				if ((bool)cc && !cc.enabled)
+				if (cc && !cc.enabled)
 				{
 					cc.enabled = true;
 				}
@@ -395,10 +394,10 @@ namespace Yandere
 				return ;
 			}
 			pointTimer = 0.3f;
-			Vector3 b = new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f));
-			GameObject gameObject = Object.Instantiate((GameObject)Resources.Load("point"), playerHead.transform.position - Vector3.up * 0.5f + b, base.transform.rotation);
-			gameObject.GetComponent<point>().text = text;
-			gameObject.GetComponent<point>().col = col;
+			Vector3 jitter = new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f));
+			GameObject popup = Object.Instantiate((GameObject)Resources.Load("point"), playerHead.transform.position - Vector3.up * 0.5f + jitter, base.transform.rotation);
+			popup.GetComponent<point>().text = text;
+			popup.GetComponent<point>().col = col;
 		}
 
 		public void sendEval(int no2, float value)
@@ -411,7 +410,7 @@ namespace Yandere
 				if (!isAnime("Joy"))
 				{
 					JoyFace(no);
-					if ((bool)anim)
+					if (anim)
 					{
 						anim.SetTrigger("Joy");
 					}
@@ -447,7 +446,7 @@ namespace Yandere
 				if (!isAnime("Sad"))
 				{
 					SadFace(no);
-					if ((bool)anim)
+					if (anim)
 					{
 						anim.SetTrigger("Sad");
 					}
@@ -490,7 +489,7 @@ namespace Yandere
 				if (!Main.chcc[no0].isAnime("Joy"))
 				{
 					Main.chcc[no0].JoyFace(no0);
-					if ((bool)Main.chcc[no0].anim)
+					if (Main.chcc[no0].anim)
 					{
 						Main.chcc[no0].anim.SetTrigger("Joy");
 					}
@@ -526,7 +525,7 @@ namespace Yandere
 				if (!Main.chcc[no0].isAnime("Sad"))
 				{
 					Main.chcc[no0].SadFace(no0);
-					if ((bool)Main.chcc[no0].anim)
+					if (Main.chcc[no0].anim)
 					{
 						Main.chcc[no0].anim.SetTrigger("Sad");
 					}
@@ -569,7 +568,7 @@ namespace Yandere
 					isSitdown = false;
 					emotion += value;
 					JoyFace(no);
-					if ((bool)anim)
+					if (anim)
 					{
 						anim.SetTrigger("Joy");
 					}
@@ -583,7 +582,7 @@ namespace Yandere
 				if (!isAnime("Sad"))
 				{
 					SadFace(no);
-					if ((bool)anim)
+					if (anim)
 					{
 						anim.SetTrigger("Sad");
 					}
@@ -605,24 +604,24 @@ namespace Yandere
 			}
 			for (int i = 0; i < Main.ch.Count; i++)
 			{
-				if (no == i || (Object)Main.ch[i] == (Object)null)
+				if (no == i || Main.ch[i] == null)
 				{
 					continue;
 				}
-				Character character = Main.chcc[i];
-				if ((Object)character == (Object)null)
+				Character other = Main.chcc[i];
+				if (other == null)
 				{
 					continue;
 				}
-				if (character.state == 20)
+				if (other.state == 20)
 				{
 					continue;
 				}
-				if (character.state == 21)
+				if (other.state == 21)
 				{
 					continue;
 				}
-				if (character.isDead || character.isExit || character.isSleep || character.sleep || character.isRocked || character.isIced || character.type >= 50)
+				if (other.isDead || other.isExit || other.isSleep || other.sleep || other.isRocked || other.isIced || other.type >= 50)
 				{
 					continue;
 				}
@@ -634,10 +633,10 @@ namespace Yandere
 				{
 					continue;
 				}
-				character.state = 20;
-				character.goal = null;
-				character.goalNo = no;
-				character.newGoal();
+				other.state = 20;
+				other.goal = null;
+				other.goalNo = no;
+				other.newGoal();
 			}
 		}
 
@@ -653,24 +652,24 @@ namespace Yandere
 			}
 			for (int i = 0; i < Main.ch.Count; i++)
 			{
-				if (no == i || (Object)Main.ch[i] == (Object)null)
+				if (no == i || Main.ch[i] == null)
 				{
 					continue;
 				}
-				Character character = Main.chcc[i];
-				if ((Object)character == (Object)null)
+				Character other = Main.chcc[i];
+				if (other == null)
 				{
 					continue;
 				}
-				if (character.state == 20)
+				if (other.state == 20)
 				{
 					continue;
 				}
-				if (character.state == 21)
+				if (other.state == 21)
 				{
 					continue;
 				}
-				if (character.isDead || character.isExit || character.isSleep || character.sleep || character.isRocked || character.isIced || character.type >= 50)
+				if (other.isDead || other.isExit || other.isSleep || other.sleep || other.isRocked || other.isIced || other.type >= 50)
 				{
 					continue;
 				}
@@ -682,12 +681,12 @@ namespace Yandere
 				{
 					continue;
 				}
-				character.reportNo = no;
-				character.state = 21;
-				character.goal = null;
-				character.goalPos = base.transform.position;
-				character.goalNo = -1;
-				character.newGoal();
+				other.reportNo = no;
+				other.state = 21;
+				other.goal = null;
+				other.goalPos = base.transform.position;
+				other.goalNo = -1;
+				other.newGoal();
 			}
 		}
 
@@ -696,16 +695,16 @@ namespace Yandere
 			showTalkText("Bye Bye");
 			for (int i = 0; i < Main.ch.Count; i++)
 			{
-				if (no == i || (Object)Main.ch[i] == (Object)null)
+				if (no == i || Main.ch[i] == null)
 				{
 					continue;
 				}
-				Character character = Main.chcc[i];
-				if ((Object)character == (Object)null)
+				Character other = Main.chcc[i];
+				if (other == null)
 				{
 					continue;
 				}
-				if (character.isDead || character.isExit || character.isSleep || character.sleep || character.isRocked || character.isIced || character.type >= 50)
+				if (other.isDead || other.isExit || other.isSleep || other.sleep || other.isRocked || other.isIced || other.type >= 50)
 				{
 					continue;
 				}
@@ -713,10 +712,10 @@ namespace Yandere
 				{
 					continue;
 				}
-				if (character.state == 20 || character.state == 21)
+				if (other.state == 20 || other.state == 21)
 				{
-					character.state = 0;
-					character.newGoal();
+					other.state = 0;
+					other.newGoal();
 				}
 			}
 		}
@@ -737,7 +736,7 @@ namespace Yandere
 				{
 					Main.chcc[2].showMessage(getName(no) + "が" + getName(talkNo) + "(#" + (talkNo + 1) + ")から報告を受けた");
 				}
-				if ((Object)anim == (Object)null)
+				if (anim == null)
 				{
 					return ;
 				}
@@ -763,7 +762,7 @@ namespace Yandere
 				{
 					return ;
 				}
-				if ((Object)anim == (Object)null)
+				if (anim == null)
 				{
 					return ;
 				}
@@ -790,7 +789,7 @@ namespace Yandere
 					{
 						continue;
 					}
-					if ((Object)Main.chcc[i] == (Object)null)
+					if (Main.chcc[i] == null)
 					{
 						continue;
 					}
@@ -840,7 +839,7 @@ namespace Yandere
 			main.ScopeFrame.enabled = false;
 			main.SmartPhoneFrame.enabled = false;
 			itemWindow = false;
-			if ((bool)PanelImage)
+			if (PanelImage)
 			{
 				PanelImage.enabled = false;
 			}
@@ -891,52 +890,52 @@ namespace Yandere
 			main.SmartPhoneFrame.enabled = false;
 			BaloonUpdate();
 			playerStatusUpdate();
-			if (!isMobile && isJump && (bool)cc && cc.enabled)
+			if (!isMobile && isJump && cc && cc.enabled)
 			{
 				isJump = false;
 				anim.SetInteger("FlyMove", 0);
 				cc.Move(Vector3.down * 2f);
 			}
-			string empty = string.Empty;
+			string reason = string.Empty;
 			if (Main.English)
 			{
 				if (captureReason == 0)
 				{
-					empty = "violation";
+					reason = "violation";
 				}
 				else
 				{
 					if (captureReason == 1)
 					{
-						empty = "Kiss";
+						reason = "Kiss";
 					}
 					else
 					{
 						if (captureReason == 2)
 						{
-							empty = "restroom invasion";
+							reason = "restroom invasion";
 						}
 						else
 						{
 							if (captureReason == 3)
 							{
-								empty = "weapon use";
+								reason = "weapon use";
 							}
 							else
 							{
 								if (captureReason == 4)
 								{
-									empty = "stealing";
+									reason = "stealing";
 								}
 								else
 								{
 									if (captureReason == 5)
 									{
-										empty = "dressing room invasion";
+										reason = "dressing room invasion";
 									}
 									else
 									{
-										empty = "unknown";
+										reason = "unknown";
 									}
 								}
 							}
@@ -948,41 +947,41 @@ namespace Yandere
 			{
 				if (captureReason == 0)
 				{
-					empty = "暴行";
+					reason = "暴行";
 				}
 				else
 				{
 					if (captureReason == 1)
 					{
-						empty = "キス";
+						reason = "キス";
 					}
 					else
 					{
 						if (captureReason == 2)
 						{
-							empty = "トイレ侵入";
+							reason = "トイレ侵入";
 						}
 						else
 						{
 							if (captureReason == 3)
 							{
-								empty = "武器使用";
+								reason = "武器使用";
 							}
 							else
 							{
 								if (captureReason == 4)
 								{
-									empty = "窃盗";
+									reason = "窃盗";
 								}
 								else
 								{
 									if (captureReason == 5)
 									{
-										empty = "更衣室侵入";
+										reason = "更衣室侵入";
 									}
 									else
 									{
-										empty = "不明";
+										reason = "不明";
 									}
 								}
 							}
@@ -998,7 +997,7 @@ namespace Yandere
 				}
 				else
 				{
-					showActionText1("ゲームオーバー\nあなたは捕まった(" + empty + ")\n(A)はじめから\n(B)動画広告を見て続ける");
+					showActionText1("ゲームオーバー\nあなたは捕まった(" + reason + ")\n(A)はじめから\n(B)動画広告を見て続ける");
 				}
 				if (main.buttonB())
 				{
@@ -1014,12 +1013,12 @@ namespace Yandere
 				}
 				else
 				{
-					showActionText1("ゲームオーバー\nあなたは捕まった(" + empty + ")\n(A)はじめから");
+					showActionText1("ゲームオーバー\nあなたは捕まった(" + reason + ")\n(A)はじめから");
 				}
 			}
 			if (main.buttonA())
 			{
-				if (Main.AdFlag && (Object)main.ads != (Object)null)
+				if (Main.AdFlag && main.ads != null)
 				{
 					main.ads.ShowAd();
 				}
@@ -1073,7 +1072,7 @@ namespace Yandere
 			}
 			if (main.buttonA())
 			{
-				if (Main.AdFlag && (Object)main.ads != (Object)null)
+				if (Main.AdFlag && main.ads != null)
 				{
 					main.ads.ShowAd();
 				}
