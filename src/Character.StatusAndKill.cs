@@ -489,21 +489,21 @@ namespace Yandere
 			float min2 = 10000;//Minimum evaluation
 			int minNo2 = -1;
 		
-			Character character = Main.chcc[no];
-			if (character == null) {//I do not exist
+			Character self = Main.chcc[no];
+			if (self == null) {//I do not exist
 				return;
 			}
-			if (character.type >= 50) {//zombie
+			if (self.type >= 50) {//zombie
 				return;
 			}
-			if (character.type==45) {
+			if (self.type==45) {
 				return;
 			}
-			if (character.isDead) {//Die
+			if (self.isDead) {//Die
 				return;
 			}
 		
-			if (character.reputation.Length < 70) {
+			if (self.reputation.Length < 70) {
 				return;
 			}
 		
@@ -514,31 +514,31 @@ namespace Yandere
 				if (Main.ch [i] == null) {
 					continue;
 				}
-				Character character2 = Main.chcc [i];
-				if (character2.type >= 50) {//zombie
+				Character other = Main.chcc [i];
+				if (other.type >= 50) {//zombie
 					continue;
 				}
-				if (character2.type==45) {
+				if (other.type==45) {
 					continue;
 				}
-				if (character2.isDead) {//Die
+				if (other.isDead) {//Die
 					continue;
 				}
-				if (character2.isExit) {//残留思念
+				if (other.isExit) {//残留思念
 					continue;
 				}
-				if (character2.reputation.Length < 70) {
+				if (other.reputation.Length < 70) {
 					continue;
 				}
-				if(i>=character.reputation.Length){
+				if(i>=self.reputation.Length){
 					continue;
 				}
-				if(no >= character2.reputation.Length){
+				if(no >= other.reputation.Length){
 					continue;
 				}
 				count++;
 			
-				float rep = character.reputation [i];
+				float rep = self.reputation [i];
 				if (rep > max) {
 					max=rep;
 					maxNo=i;
@@ -547,7 +547,7 @@ namespace Yandere
 					min=rep;
 					minNo=i;
 				}
-				float rep2 = character2.reputation[no];
+				float rep2 = other.reputation[no];
 				if (rep2 > max2) {
 					max2=rep2;
 					maxNo2=i;

@@ -102,7 +102,7 @@ private string information0(int no2)
         text = text + "Hambre:" + Main.chcc[no2].hungry.ToString("0.0") + " ";
         text = text + "Pipí:" + Main.chcc[no2].urine.ToString("0.0") + " ";
         text = text + "O2:" + Main.chcc[no2].o2.ToString("0.0") + "\n ";
-        text = text + "$" + ((float)Main.chcc[no2].money / 100f).ToString("0.0") + " ";
+        text = text + "$" + (Main.chcc[no2].money / 100f).ToString("0.0") + " ";
         if (no2 == playerNo) text = text + string.Empty + main.mis1.GP + "GP ";
         text = text + "Emotion:" + Main.chcc[no2].emotion.ToString("0.0") + "\n";
         if (lover >= 0)
@@ -239,7 +239,7 @@ private string information0(int no2)
         text = text + "Hungry:" + Main.chcc[no2].hungry.ToString("0.0") + " ";
         text = text + "Pee:" + Main.chcc[no2].urine.ToString("0.0") + " ";
         text = text + "O2:" + Main.chcc[no2].o2.ToString("0.0") + "\n";
-        text = text + "$" + ((float)Main.chcc[no2].money/100f).ToString("0.0") + " ";
+        text = text + "$" + (Main.chcc[no2].money/100f).ToString("0.0") + " ";
         if (no2 == playerNo) text = text + string.Empty + main.mis1.GP + "GP ";
         text = text + "Emotion:" + Main.chcc[no2].emotion.ToString("0.0") + "\n";
         if (lover >= 0)
@@ -449,7 +449,7 @@ private void information(int no2)
 
 private void talkNearest()
 {
-    int    chara,chara2;
+    int    chara,foodNo;
     
     NavMeshHit       hit;
     
@@ -492,18 +492,18 @@ private void talkNearest()
 
                         if (!isWantAny && wantAny == -1 && UnityEngine.Random.Range(0, 10000) < 1000) //プレイヤー → NPC
                         {
-                            chara2 = 0;
+                            foodNo = 0;
                             for (; ; )
                             {
-                                chara2 = UnityEngine.Random.Range(0, foods.Length);
+                                foodNo = UnityEngine.Random.Range(0, foods.Length);
 
-                                if (isBuyFood(chara2)) break;
+                                if (isBuyFood(foodNo)) break;
                             }
 
                             isWantAny = true;
-                            wantAny = chara2;
-                            if (Main.English) startTalk2(chara, "I want " + foods[chara2]);
-                            else startTalk2(chara, foods[chara2] + "が欲しい");
+                            wantAny = foodNo;
+                            if (Main.English) startTalk2(chara, "I want " + foods[foodNo]);
+                            else startTalk2(chara, foods[foodNo] + "が欲しい");
                         }
 
                         else if (lover != chara 
