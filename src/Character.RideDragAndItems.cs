@@ -413,7 +413,7 @@ namespace Yandere
 						}
 						// Loads the prefab "foods/" + name from Resources and spawns it 0.5 units
 						// above the machine.
-						GameObject go = (GameObject)Instantiate ((GameObject)Resources.Load ("foods/" + name), ob.transform.position + Vector3.up * 0.5f, Quaternion.identity);
+						GameObject go = Instantiate ((GameObject)Resources.Load ("foods/" + name), ob.transform.position + Vector3.up * 0.5f, Quaternion.identity);
 						// Removes the "(Clone)" suffix so the spawned item carries the plain
 						// prefab name, which code such as ItemDrop compares exactly.
 						go.name = go.name.Replace ("(Clone)", string.Empty);
