@@ -97,12 +97,12 @@ namespace Yandere
                 }
                 if (timerFast <= 0f && goalNo >= 0 && !Main.chcc[goalNo].isJump && UnityEngine.Vector3.Distance(transform.position, goal.transform.position) < 1.5f)
                 {
-                    Quaternion quaternion = Quaternion.LookRotation(goal.transform.position - transform.position);
-                    quaternion = Quaternion.Euler(0f, quaternion.eulerAngles.y, 0f);
-                    transform.rotation = Quaternion.Lerp(transform.rotation, quaternion, Time.deltaTime * 10f * Main.speed4);
-                    Vector3 normalized = (goal.transform.position - transform.position).normalized;
+                    Quaternion rot = Quaternion.LookRotation(goal.transform.position - transform.position);
+                    rot = Quaternion.Euler(0f, rot.eulerAngles.y, 0f);
+                    transform.rotation = Quaternion.Lerp(transform.rotation, rot, Time.deltaTime * 10f * Main.speed4);
+                    Vector3 toGoal = (goal.transform.position - transform.position).normalized;
                     Vector3 forward = transform.forward;
-                    forward.y = normalized.y;
+                    forward.y = toGoal.y;
                     forward = forward.normalized;
                     transform.position = transform.position + forward * Time.deltaTime * speed * Main.speed2 * Main.speed4;
                     return;
@@ -110,14 +110,14 @@ namespace Yandere
                 if (timer <= 0f)
                 {
                     timer = 1.5f;
-                    if ((bool)goal && UnityEngine.Vector3.Distance(goal.transform.position, goalPos) >= 1f)
+                    if (goal && UnityEngine.Vector3.Distance(goal.transform.position, goalPos) >= 1f)
                     {
                         goalPos = goal.transform.position;
                         goal = null;
                         calcPath();
                     }
                 }
-                float num = 0f;
+                float dist = 0f;
                 Vector3 position = transform.position;
                 if (goalNo >= 0)
                 {
@@ -125,8 +125,8 @@ namespace Yandere
                     {
                         position.y = goal.transform.position.y;
                     }
-                    num = UnityEngine.Vector3.Distance(position, goal.transform.position);
-                    if (num < 0.4f)
+                    dist = UnityEngine.Vector3.Distance(position, goal.transform.position);
+                    if (dist < 0.4f)
                     {
                         transform.position = goal.transform.position;
                         isGoal = true;
@@ -139,8 +139,8 @@ namespace Yandere
                     {
                         position.y = goalPos.y;
                     }
-                    num = UnityEngine.Vector3.Distance(position, goalPos);
-                    if (num < 0.4f)
+                    dist = UnityEngine.Vector3.Distance(position, goalPos);
+                    if (dist < 0.4f)
                     {
                         transform.position = goalPos;
                         isGoal = true;
@@ -150,7 +150,7 @@ namespace Yandere
                 if (path.corners.Length == 0)
                 {
                     isGoal2 = true;
-                    if ((bool)anim && anim.enabled)
+                    if (anim && anim.enabled)
                     {
                         anim.SetFloat("speed", 0f);
                     }
@@ -166,13 +166,13 @@ namespace Yandere
                         index = 0;
                     }
                     position = transform.position;
-                    num = 0f;
+                    dist = 0f;
                     if (Mathf.Abs(position.y - path.corners[index].y) < 1.5f)
                     {
                         position.y = path.corners[index].y;
                     }
-                    num = UnityEngine.Vector3.Distance(position, path.corners[index]);
-                    if (num < 0.2f)
+                    dist = UnityEngine.Vector3.Distance(position, path.corners[index]);
+                    if (dist < 0.2f)
                     {
                         transform.position = path.corners[index];
                         if (index < path.corners.Length - 1)
@@ -223,23 +223,23 @@ namespace Yandere
                     {
                         anim.CrossFade("idle", 0f);
                     }
-                    Quaternion quaternion = Quaternion.LookRotation(path.corners[index] - transform.position);
-                    quaternion = Quaternion.Euler(0f, quaternion.eulerAngles.y, 0f);
-                    quaternion = Quaternion.Lerp(transform.rotation, quaternion, Time.deltaTime * 10f * Main.speed4);
-                    Vector3 normalized = (path.corners[index] - transform.position).normalized;
+                    Quaternion rot = Quaternion.LookRotation(path.corners[index] - transform.position);
+                    rot = Quaternion.Euler(0f, rot.eulerAngles.y, 0f);
+                    rot = Quaternion.Lerp(transform.rotation, rot, Time.deltaTime * 10f * Main.speed4);
+                    Vector3 toCorner = (path.corners[index] - transform.position).normalized;
                     Vector3 forward = transform.forward;
-                    forward.y = normalized.y;
+                    forward.y = toCorner.y;
                     forward = forward.normalized;
-                    Vector3 position2;
+                    Vector3 newPos;
                     if (isCrouch)
                     {
-                        position2 = transform.position + forward * Time.deltaTime * speed * Main.speed2 * Main.speed4 * 0.3f;
+                        newPos = transform.position + forward * Time.deltaTime * speed * Main.speed2 * Main.speed4 * 0.3f;
                     }
                     else
                     {
-                        position2 = transform.position + forward * Time.deltaTime * speed * Main.speed2 * Main.speed4;
+                        newPos = transform.position + forward * Time.deltaTime * speed * Main.speed2 * Main.speed4;
                     }
-                    transform.SetPositionAndRotation(position2, quaternion);
+                    transform.SetPositionAndRotation(newPos, rot);
                     power -= speed * Time.deltaTime;
                     hungry += speed * Time.deltaTime * 0.1f;
                 }
@@ -325,13 +325,13 @@ namespace Yandere
                 state = 2;
                 newGoal();
             }
-            else if (isGoal && (goal != null) && (bool)anim && isAnime("SitDown"))
+            else if (isGoal && (goal != null) && anim && isAnime("SitDown"))
             {
                 transform.rotation = goal.transform.rotation;
             }
             else
             {
-                if ((bool)anim && anim.enabled)
+                if (anim && anim.enabled)
                 {
                     anim.SetFloat("speed", 0f);
                 }
@@ -343,7 +343,7 @@ namespace Yandere
                 {
                     return;
                 }
-                if ((bool)anim && anim.enabled)
+                if (anim && anim.enabled)
                 {
                     if (anim.GetBool("SitDown"))
                     {
@@ -387,7 +387,7 @@ namespace Yandere
                 {
                     return;
                 }
-                if ((bool)anim && anim.enabled)
+                if (anim && anim.enabled)
                 {
                     if (isCrouch)
                     {
@@ -408,8 +408,8 @@ namespace Yandere
                 {
                     position.y = goalPos.y;
                 }
-                float num = UnityEngine.Vector3.Distance(position, goalPos);
-                if (num < 0.4f)
+                float dist = UnityEngine.Vector3.Distance(position, goalPos);
+                if (dist < 0.4f)
                 {
                     transform.position = goalPos;
                     isGoal = true;
@@ -418,7 +418,7 @@ namespace Yandere
                 if (path.corners.Length == 0)
                 {
                     isGoal2 = true;
-                    if ((bool)anim && anim.enabled)
+                    if (anim && anim.enabled)
                     {
                         anim.SetFloat("speed", 0f);
                     }
@@ -438,8 +438,8 @@ namespace Yandere
                     {
                         position.y = path.corners[index].y;
                     }
-                    num = UnityEngine.Vector3.Distance(position, path.corners[index]);
-                    if (num < 0.3f)
+                    dist = UnityEngine.Vector3.Distance(position, path.corners[index]);
+                    if (dist < 0.3f)
                     {
                         transform.position = path.corners[index];
                         if (index < path.corners.Length - 1)
@@ -449,7 +449,7 @@ namespace Yandere
                         else
                         {
                             isGoal2 = true;
-                            if ((bool)anim && anim.enabled)
+                            if (anim && anim.enabled)
                             {
                                 anim.SetFloat("speed", 0f);
                             }
@@ -480,67 +480,67 @@ namespace Yandere
                     {
                         anim.CrossFade("idle", 0f);
                     }
-                    Quaternion quaternion = Quaternion.LookRotation(path.corners[index] - transform.position);
-                    quaternion = Quaternion.Euler(0f, quaternion.eulerAngles.y, 0f);
-                    transform.rotation = quaternion;
-                    Vector3 normalized = (path.corners[index] - transform.position).normalized;
-                    transform.position = transform.position + normalized * Time.deltaTime * speed * Main.speed2 * Main.speed4;
+                    Quaternion rot = Quaternion.LookRotation(path.corners[index] - transform.position);
+                    rot = Quaternion.Euler(0f, rot.eulerAngles.y, 0f);
+                    transform.rotation = rot;
+                    Vector3 toCorner = (path.corners[index] - transform.position).normalized;
+                    transform.position = transform.position + toCorner * Time.deltaTime * speed * Main.speed2 * Main.speed4;
                 }
             }
         }
 
         private void getEscapeGoal()
         {
-            int num = UnityEngine.Random.Range(0, 10);
-            if (type == 45 && num == 9)
+            int pick = UnityEngine.Random.Range(0, 10);
+            if (type == 45 && pick == 9)
             {
-                num = 8;
+                pick = 8;
             }
-            if (type == 47 && num == 9)
+            if (type == 47 && pick == 9)
             {
-                num = 8;
+                pick = 8;
             }
-            if (num == 7 && sex == 1)
+            if (pick == 7 && sex == 1)
             {
-                num = 0;
+                pick = 0;
             }
-            if (num == 0)
+            if (pick == 0)
             {
                 goal = GameObject.Find("/School/TeacherRoom/Chair");
             }
-            if (num == 1)
+            if (pick == 1)
             {
                 goal = GameObject.Find("/School/shop2");
             }
-            if (num == 2)
+            if (pick == 2)
             {
                 goal = GameObject.Find("/WayPoint/way");
             }
-            if (num == 3)
+            if (pick == 3)
             {
                 goal = GameObject.Find("/WayPoint/way2");
             }
-            if (num == 4)
+            if (pick == 4)
             {
                 goal = GameObject.Find("/WayPoint/way3");
             }
-            if (num == 5)
+            if (pick == 5)
             {
                 goal = GameObject.Find("/WayPoint/way4");
             }
-            if (num == 6)
+            if (pick == 6)
             {
                 goal = GameObject.Find("/WayPoint/way5");
             }
-            if (num == 7)
+            if (pick == 7)
             {
                 goal = toilet03;
             }
-            if (num == 8)
+            if (pick == 8)
             {
                 goal = GameObject.Find("/WayPoint/SpawnP");
             }
-            if (num == 9)
+            if (pick == 9)
             {
                 goal = getMyDesk(no);
             }
@@ -595,17 +595,17 @@ namespace Yandere
             }
             else
             {
-                int num = UnityEngine.Random.Range(0, 14);
+                int pick = UnityEngine.Random.Range(0, 14);
                 if (type == 4)
                 {
-                    num = UnityEngine.Random.Range(0, 10000);
-                    if (num < 3000)
+                    pick = UnityEngine.Random.Range(0, 10000);
+                    if (pick < 3000)
                     {
                         goal = null;
                         goalPos = getEscapePos(GameObject.Find("/WayPoint/nurse4").transform.position, 1.5f);
                         return;
                     }
-                    if (num < 5000)
+                    if (pick < 5000)
                     {
                         goal = GameObject.Find("/WayPoint/nurse");
                         return;
@@ -616,48 +616,48 @@ namespace Yandere
                 }
                 else if (type == 3 || type == 5)
                 {
-                    num = UnityEngine.Random.Range(0, 9);
+                    pick = UnityEngine.Random.Range(0, 9);
                     goal = null;
-                    if (num == 0)
+                    if (pick == 0)
                     {
                         goal = GameObject.Find("/WayPoint/way");
                         return;
                     }
-                    if (num == 1)
+                    if (pick == 1)
                     {
                         goal = GameObject.Find("/WayPoint/way2");
                         return;
                     }
-                    if (num == 2)
+                    if (pick == 2)
                     {
                         goal = GameObject.Find("/WayPoint/way3");
                         return;
                     }
-                    if (num == 3)
+                    if (pick == 3)
                     {
                         goal = GameObject.Find("/WayPoint/way4");
                         return;
                     }
-                    if (num == 4)
+                    if (pick == 4)
                     {
                         goal = GameObject.Find("/WayPoint/way5");
                         return;
                     }
-                    if (num >= 5 && num <= 6)
+                    if (pick >= 5 && pick <= 6)
                     {
-                        int num2 = 10;
+                        int seatMax = 10;
                         if (state == 16)
                         {
-                            num2 = 26;
+                            seatMax = 26;
                         }
                         for (int i = 0; i < Main.FreeSeats.Length * 2; i++)
                         {
-                            int num3 = UnityEngine.Random.Range(0, num2 + 1);
-                            if (Main.FreeSeats[num3] == -1)
+                            int seat = UnityEngine.Random.Range(0, seatMax + 1);
+                            if (Main.FreeSeats[seat] == -1)
                             {
-                                goal = GameObject.Find("/School/FreeSeat/Chair (" + num3 + ")");
-                                Main.FreeSeats[num3] = no;
-                                Main.sittingSeat[num3] = -1;
+                                goal = GameObject.Find("/School/FreeSeat/Chair (" + seat + ")");
+                                Main.FreeSeats[seat] = no;
+                                Main.sittingSeat[seat] = -1;
                                 break;
                             }
                         }
@@ -677,10 +677,10 @@ namespace Yandere
                 else
                 {
                     goal = null;
-                    num = UnityEngine.Random.Range(0, 14);
-                    if (num == 5 && sex == 1)
+                    pick = UnityEngine.Random.Range(0, 14);
+                    if (pick == 5 && sex == 1)
                     {
-                        num = 11;
+                        pick = 11;
                     }
                     if (lover >= 0 && UnityEngine.Random.Range(0, 10000) < 3000)
                     {
@@ -706,47 +706,47 @@ namespace Yandere
                             {
                                 showTalkText("疲れたあ");
                             }
-                            num = 9;
+                            pick = 9;
                         }
                         Vector3 b = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), 0f, UnityEngine.Random.Range(-0.5f, 0.5f));
                         goalBias = Vector3.zero;
-                        if (num == 0)
+                        if (pick == 0)
                         {
                             goal = GameObject.Find("/WayPoint/way");
                             goalBias = b;
                             return;
                         }
-                        if (num == 1)
+                        if (pick == 1)
                         {
                             goal = GameObject.Find("/WayPoint/way2");
                             goalBias = b;
                             return;
                         }
-                        if (num == 2)
+                        if (pick == 2)
                         {
                             goal = GameObject.Find("/WayPoint/way3");
                             goalBias = b;
                             return;
                         }
-                        if (num == 3)
+                        if (pick == 3)
                         {
                             goal = GameObject.Find("/WayPoint/way4");
                             goalBias = b;
                             return;
                         }
-                        if (num == 4)
+                        if (pick == 4)
                         {
                             goal = GameObject.Find("/WayPoint/way5");
                             goalBias = b;
                             return;
                         }
-                        if (num == 5)
+                        if (pick == 5)
                         {
                             goal = toilet03;
                             goalBias = b;
                             return;
                         }
-                        if (num == 6 && LoveMaxNo >= 0 && LoveMax > 40f && LoveMaxNo != no && murderNo != LovedMaxNo && Main.chcc[LoveMaxNo].type < 50 && !Main.chcc[LoveMaxNo].isDead)
+                        if (pick == 6 && LoveMaxNo >= 0 && LoveMax > 40f && LoveMaxNo != no && murderNo != LovedMaxNo && Main.chcc[LoveMaxNo].type < 50 && !Main.chcc[LoveMaxNo].isDead)
                         {
                             goalPos = Main.ch[LoveMaxNo].transform.position;
                             if (Main.English)
@@ -757,7 +757,7 @@ namespace Yandere
                             showTalkText("気になる");
                             return;
                         }
-                        else if (num == 7 && LoveMaxNo >= 0 && LoveMax > 60f && LoveMaxNo != no && murderNo != LovedMaxNo && Main.chcc[LoveMaxNo].type < 50 && !Main.chcc[LoveMaxNo].isDead)
+                        else if (pick == 7 && LoveMaxNo >= 0 && LoveMax > 60f && LoveMaxNo != no && murderNo != LovedMaxNo && Main.chcc[LoveMaxNo].type < 50 && !Main.chcc[LoveMaxNo].isDead)
                         {
                             goalNo = LoveMaxNo;
                             if (Main.English)
@@ -770,7 +770,7 @@ namespace Yandere
                         }
                         else
                         {
-                            if (num == 8)
+                            if (pick == 8)
                             {
                                 goal = getMyDesk(no);
                                 if (goal == null)
@@ -779,21 +779,21 @@ namespace Yandere
                                     return;
                                 }
                             }
-                            else if (num >= 9 && num <= 10)
+                            else if (pick >= 9 && pick <= 10)
                             {
-                                int num4 = 10;
+                                int seatMax = 10;
                                 if (state == 16)
                                 {
-                                    num4 = 26;
+                                    seatMax = 26;
                                 }
                                 for (int j = 0; j < Main.FreeSeats.Length * 2; j++)
                                 {
-                                    int num5 = UnityEngine.Random.Range(0, num4 + 1);
-                                    if (Main.FreeSeats[num5] == -1)
+                                    int seat = UnityEngine.Random.Range(0, seatMax + 1);
+                                    if (Main.FreeSeats[seat] == -1)
                                     {
-                                        goal = GameObject.Find("/School/FreeSeat/Chair (" + num5 + ")");
-                                        Main.FreeSeats[num5] = no;
-                                        Main.sittingSeat[num5] = -1;
+                                        goal = GameObject.Find("/School/FreeSeat/Chair (" + seat + ")");
+                                        Main.FreeSeats[seat] = no;
+                                        Main.sittingSeat[seat] = -1;
                                         break;
                                     }
                                 }
@@ -817,37 +817,37 @@ namespace Yandere
         private void getEscapeGoalPos()
         {
             goal = null;
-            int num = UnityEngine.Random.Range(0, 11);
-            if (sex == 1 && num == 6)
+            int pick = UnityEngine.Random.Range(0, 11);
+            if (sex == 1 && pick == 6)
             {
-                num = 10;
+                pick = 10;
             }
-            if (num == 0)
+            if (pick == 0)
             {
                 goal = GameObject.Find("/WayPoint/way");
                 return;
             }
-            if (num == 1)
+            if (pick == 1)
             {
                 goal = GameObject.Find("/WayPoint/way2");
                 return;
             }
-            if (num == 2)
+            if (pick == 2)
             {
                 goal = GameObject.Find("/WayPoint/way3");
                 return;
             }
-            if (num == 3)
+            if (pick == 3)
             {
                 goal = GameObject.Find("/WayPoint/way4");
                 return;
             }
-            if (num == 4)
+            if (pick == 4)
             {
                 goal = GameObject.Find("/WayPoint/way5");
                 return;
             }
-            if (num == 5)
+            if (pick == 5)
             {
                 if (Main.English)
                 {
@@ -860,12 +860,12 @@ namespace Yandere
                 goal = GameObject.Find("/School/TeacherRoom/Chair");
                 return;
             }
-            if (num == 6)
+            if (pick == 6)
             {
                 goal = toilet03;
                 return;
             }
-            if (num == 7 && LoveMaxNo >= 0 && LoveMaxNo != no && murderNo != LovedMaxNo && Main.chcc[LoveMaxNo].type < 50 && !Main.chcc[LoveMaxNo].isDead)
+            if (pick == 7 && LoveMaxNo >= 0 && LoveMaxNo != no && murderNo != LovedMaxNo && Main.chcc[LoveMaxNo].type < 50 && !Main.chcc[LoveMaxNo].isDead)
             {
                 goalPos = Main.ch[LoveMaxNo].transform.position;
                 if (Main.English)
@@ -876,12 +876,12 @@ namespace Yandere
                 showTalkText("助けて");
                 return;
             }
-            else if (num == 8)
+            else if (pick == 8)
             {
                 goal = getMyDesk(no);
                 return;
             }
-            else if (num == 9)
+            else if (pick == 9)
             {
                 goalPos = getEscapePos(10f);
                 return;
@@ -894,22 +894,22 @@ namespace Yandere
         }
         private float sumSeatEval(int sno, int start, int end)
         {
-            float num = 0f;
+            float sum = 0f;
             for (int i = start; i <= end; i++)
             {
                 if (i != sno && Main.FreeSeats[i] >= 0)
                 {
                     if (Main.FreeSeats[i] != this.no)
                     {
-                        num += reputation[Main.FreeSeats[i]];
+                        sum += reputation[Main.FreeSeats[i]];
                     }
                 }
             }
-            return num / (end - start + 1);
+            return sum / (end - start + 1);
         }
         private float sumSeatEvalNow(int sno, int start, int end)
         {
-            float num = 0f;
+            float sum = 0f;
             for (int i = start; i <= end; i++)
             {
                 if (i != sno)
@@ -918,12 +918,12 @@ namespace Yandere
                     {
                         if (Main.sittingSeat[i] != this.no)
                         {
-                            num += reputation[Main.sittingSeat[i]];
+                            sum += reputation[Main.sittingSeat[i]];
                         }
                     }
                 }
             }
-            return num / (end - start + 1);
+            return sum / (end - start + 1);
         }
 
         public string getName(int no2)
