@@ -24,8 +24,8 @@ namespace Yandere {
 		/// </summary>
 		public void restoreRagDoll(int no2, bool flag, bool flag2)
 		{
-			GameObject charaObj = Main.ch[no2] as GameObject;
-			Character chara = Main.chcc[no2] as Character;
+			GameObject charaObj = Main.ch[no2];
+			Character chara = Main.chcc[no2];
 
 			// Set before any branch, so the root body's kinematic state changes even when a later
 			// branch returns early.
@@ -75,8 +75,8 @@ namespace Yandere {
 
 
 
-						Transform ch1 = chara.mecanim.transform as Transform;
-						Transform ch2 = playerCharacter2.transform as Transform;
+						Transform ch1 = chara.mecanim.transform;
+						Transform ch2 = playerCharacter2.transform;
 						// Runs while the old model still exists, because the old model's transform
 						// is passed in; only after that is the old model destroyed.
 						main.CopyTransformRecursively (ch1, ch2);
@@ -155,8 +155,8 @@ namespace Yandere {
 
 						// The pose copy starts at the Root_M bone of each prefab rather than at
 						// the prefab roots, so both prefabs must contain a child named Root_M.
-						Transform ch1 = chara.mecanim.transform.Find("Root_M") as Transform;
-						Transform ch2 = playerCharacter2.transform.Find("Root_M") as Transform;
+						Transform ch1 = chara.mecanim.transform.Find("Root_M");
+						Transform ch2 = playerCharacter2.transform.Find("Root_M");
 
 						main.CopyTransformRecursively (ch1, ch2);
 
@@ -249,8 +249,8 @@ namespace Yandere {
 
 					// Here the pose copy starts at PelvisRoot, which both prefabs of each pair
 					// must contain.
-					Transform ch1 = chara.mecanim.transform.Find("PelvisRoot") as Transform;
-					Transform ch2 = playerCharacter2.transform.Find("PelvisRoot") as Transform;
+					Transform ch1 = chara.mecanim.transform.Find("PelvisRoot");
+					Transform ch2 = playerCharacter2.transform.Find("PelvisRoot");
 
 					main.CopyTransformRecursively (ch1, ch2);
 					main.AllDestroy(chara.mecanim);
@@ -520,7 +520,7 @@ namespace Yandere {
 		/// gets joint_LeftHip's body and joint_Head gets joint_Torso's.
 		/// </summary>
 		private void restoreRagDoll2(int no2, bool flag, bool flag2) {
-			GameObject charaObj = Main.ch[no2] as GameObject;
+			GameObject charaObj = Main.ch[no2];
 
 			// The root Rigidbody is set again here, matching the value restoreRagDoll already gave
 			// it for the same flag.
@@ -574,7 +574,7 @@ namespace Yandere {
 		/// Root_M's body.
 		/// </summary>
 		private void restoreRagDoll3(int no2, bool flag, bool flag2) {
-			GameObject charaObj = Main.ch[no2] as GameObject;
+			GameObject charaObj = Main.ch[no2];
 			charaObj.GetComponent<Rigidbody>().isKinematic = flag;
 
 			GameObject Root_M = FindDeep2(charaObj, "Root_M");
