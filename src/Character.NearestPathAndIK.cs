@@ -16,10 +16,10 @@ namespace Yandere
 				Character cc2 = Main.chcc [i];
 				if (cc2.isDead == false) {
 					if (cc2.type >= 50) {
-						Vector3 a = Main.ch [i].transform.position;
-						float H = Mathf.Abs (a.y - transform.position.y);
-						a.y = transform.position.y;
-						float disi = Vector3.Distance (transform.position, a);
+						Vector3 zomPos = Main.ch [i].transform.position;
+						float H = Mathf.Abs (zomPos.y - transform.position.y);
+						zomPos.y = transform.position.y;
+						float disi = Vector3.Distance (transform.position, zomPos);
 						if (H < 3f && disi < 20f) {
 							main.isZombie = true;
 							return;
