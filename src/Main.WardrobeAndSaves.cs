@@ -366,21 +366,21 @@ namespace Yandere
 				}
 			}
 			if (b >= 31 && b <= 37) {
-				bool flag = true;
+				bool putOn = true;
 				GameObject ribbon = FindDeep(ch[2], "ribbon");
 				if (ribbon) {
-					if(b == 31){ flag = false; }
+					if(b == 31){ putOn = false; }
 					Destroy (ribbon);
 				}
 				for (i = 1; i <= 6; i++) {
 					ribbon = FindDeep(ch[2], "ribbon " + i);
 					if (ribbon) {
-						if((b - 31) == i){ flag = false; }
+						if((b - 31) == i){ putOn = false; }
 						Destroy (ribbon);
 					}
 				}
 
-				if (flag) {
+				if (putOn) {
 					GameObject obj;
 					if(b == 31){
 						obj = Instantiate (Resources.Load ("ribbon")) as GameObject;
@@ -480,7 +480,7 @@ namespace Yandere
 
 			// 特殊
 			state = 12;
-			datetime = (float)(7*60*60);
+			datetime = 7*60*60;
 			timeSchedule = 0.0f;   // これハックしてる。0にしないと0時00分に彼女死ぬ
 
 			copyUser2chcc();
@@ -617,7 +617,7 @@ namespace Yandere
 			p.zombieKillCount = env1.zombieKillerCount;
 			p.hatNo = env1.hatNo;
 			if (p.clubNo == 102) { // 生徒会の腕章 (入会時と同じ)
-				GameObject armBandTmp = (GameObject)Instantiate((GameObject)Resources.Load("Yandere/ArmBand"), Vector3.zero, Quaternion.identity, FindDeep(ch[playerNo], "LeftArm").transform);
+				GameObject armBandTmp = Instantiate((GameObject)Resources.Load("Yandere/ArmBand"), Vector3.zero, Quaternion.identity, FindDeep(ch[playerNo], "LeftArm").transform);
 				armBandTmp.name = armBandTmp.name.Replace("(Clone)", string.Empty);
 				armBandTmp.transform.localPosition = new Vector3(-0.08f, -0.008f, 0.003f);
 				armBandTmp.transform.localRotation = Quaternion.Euler(-85.36f, 194.9f, 73.9f);
@@ -981,7 +981,7 @@ namespace Yandere
 		// 血しぶき
 		public void getBloodFlush(Vector3 pos, GameObject target){
 			if (BloodOk && caniOS()) {
-				GameObject obj = (GameObject)Instantiate(bloodEffect, pos, Quaternion.identity, target.transform);
+				GameObject obj = Instantiate(bloodEffect, pos, Quaternion.identity, target.transform);
 				Destroy(obj, 3f);
 			}
 		}

@@ -130,7 +130,7 @@ namespace Yandere {
 						else {chcc[playerNo].showMessage (getName (playerNo)+ "は生徒会に入会した");}
 						chcc[playerNo].isArmBand = true;
 						Transform armL = FindDeep (ch [playerNo], "LeftArm").transform;
-						GameObject armBandTmp = (GameObject)Instantiate ((GameObject)Resources.Load ("Yandere/ArmBand"), Vector3.zero, Quaternion.identity, armL);
+						GameObject armBandTmp = Instantiate ((GameObject)Resources.Load ("Yandere/ArmBand"), Vector3.zero, Quaternion.identity, armL);
 						armBandTmp.name = armBandTmp.name.Replace ("(Clone)", string.Empty);
 						armBandTmp.transform.localPosition = new Vector3 (-0.08f, -0.008f, 0.003f);
 						armBandTmp.transform.localRotation = Quaternion.Euler (-85.36f, 194.9f, 73.9f);
