@@ -549,17 +549,15 @@ namespace Yandere
                     setOutline();
 
                     //解像度を下げる
-                    float rate = 1024f / ((float)Screen.width);
+                    float rate = 1024f / Screen.width;
 
                     if (rate > 1f)
                     {
                         rate = 1f;
                     }
 
-                    float x = Screen.width * rate;
-                    float y = Screen.height * rate;
-                    int ix = (int)x;
-                    int iy = (int)y;
+                    int ix = (int)(Screen.width * rate);
+                    int iy = (int)(Screen.height * rate);
 
                     if (Screen.width * rate < Screen.width)
                     {
