@@ -272,7 +272,7 @@ namespace Yandere
 				if(i >= missionMax * 3) break;
 				GameObject item = (GameObject)Instantiate(Resources.Load("Node"), content.transform);
 				Text text = item.GetComponentInChildren<Text>();
-				int islock = int.Parse(missionJ[i + 1]);
+				int yen = int.Parse(missionJ[i + 1]);
 				int prize = int.Parse(missionJ[i + 2]);
 				if (English)
 				{
@@ -280,7 +280,7 @@ namespace Yandere
 					if (mis1.locked[i / 3] == 0) text.text += TL(" [Not Achieved]");
 					else if (mis1.locked[i / 3] == 1) text.text += TL(" [Get Award Possible]");
 					else text.text += TL(" [Complete]");
-					text.text += TL(" Reward:$") + (islock / 100) + " " + prize + "GP";
+					text.text += TL(" Reward:$") + (yen / 100) + " " + prize + "GP";
 				}
 				else
 				{
@@ -288,7 +288,7 @@ namespace Yandere
 					if (mis1.locked[i / 3] == 0) text.text += " [未達成]";
 					else if (mis1.locked[i / 3] == 1) text.text += " [達成:報酬受取可]";
 					else text.text += " [報酬受取済]";
-					text.text += " 報酬:" + islock + "円 " + prize + "GP";
+					text.text += " 報酬:" + yen + "円 " + prize + "GP";
 				}
 				
 				mission.Add(item);
@@ -301,9 +301,7 @@ namespace Yandere
 			int j = 0;
 			
 			j = 0;
-			UnityEngine.Object f2 = Resources.Load("MultiLang");
-			
-			TextAsset csv = f2 as TextAsset;
+			TextAsset csv = Resources.Load("MultiLang") as TextAsset;
 			StringReader reader = new StringReader(csv.text);
 			while (reader.Peek() > -1)
 			{
@@ -768,18 +766,18 @@ namespace Yandere
 					string[] readData = www.text.Split('#');
 					for(int z=0;z<readData.Length/2;z++)
                     {
-						string[] fn2 = readData[z * 2].Split(':');
-						if (fn2.Length < 2) continue;
+						string[] nameAndKey = readData[z * 2].Split(':');
+						if (nameAndKey.Length < 2) continue;
 
                         for (int m=0;m< ch.Count;m++)
                         {
 							
 							if (this.GetComponent<MainMenu>().profiles[m].Length <= 5)
 							{
-								string fn3 = this.GetComponent<MainMenu>().profiles[m];
-								if (fn2[0] == fn3)
+								string profile = this.GetComponent<MainMenu>().profiles[m];
+								if (nameAndKey[0] == profile)
 								{
-									if(fn2[1] != env1.uniqueStr)
+									if(nameAndKey[1] != env1.uniqueStr)
                                     {
 										string[] readData2 = readData[z * 2 + 1].Split(',');
 										if (readData2.Length < 10) continue;
@@ -821,19 +819,19 @@ namespace Yandere
 					string[] readData = www.text.Split('#');
 					for (int z = 0; z < readData.Length / 2; z++)
 					{
-						string[] fn2 = readData[z * 2].Split(':');
-						if (fn2.Length < 2) continue;
+						string[] nameAndKey = readData[z * 2].Split(':');
+						if (nameAndKey.Length < 2) continue;
 
 						for (int m = 0; m < ch.Count; m++)
 						{
 							if (this.GetComponent<MainMenu>().profiles[m].Length <= 5)
 							{
-								string fn3 = this.GetComponent<MainMenu>().profiles[m];
-								if (fn3 == env1.chatUserName)
+								string profile = this.GetComponent<MainMenu>().profiles[m];
+								if (profile == env1.chatUserName)
 								{									
-									if (fn2[1] != env1.uniqueStr)
+									if (nameAndKey[1] != env1.uniqueStr)
 									{
-										if (this.GetComponent<MainMenu>().doCommand(ch[m], chcc[m],fn2[1], readData[z * 2 + 1])) StartCoroutine(CmdUnsetUpdateNow(readData[z * 2 + 1]));
+										if (this.GetComponent<MainMenu>().doCommand(ch[m], chcc[m],nameAndKey[1], readData[z * 2 + 1])) StartCoroutine(CmdUnsetUpdateNow(readData[z * 2 + 1]));
 									}
 								}
 							}
