@@ -99,9 +99,9 @@ namespace Yandere
                     chcc[2].skinRender.sharedMesh = badGirlMesh2;
 				}
 			} else if (b == 51) {
-				GameObject hats = FindDeep(ch[2], "bigRibbon");
-				if (hats) {
-					Destroy(hats);
+				GameObject worn = FindDeep(ch[2], "bigRibbon");
+				if (worn) {
+					Destroy(worn);
 				} else {
 					GameObject obj = Instantiate(Resources.Load("bigRibbon")) as GameObject;
 					obj.name = obj.name.Replace("(Clone)", string.Empty);
@@ -218,9 +218,9 @@ namespace Yandere
                 chcc[2].hairNo = 30;
                 setupHair(2, chcc[2].hairNo, chcc[2].rev, chcc[2].hairColor, chcc[2].eyeColor, chcc[2].megane, chcc[2].cosNo);
             } else if (b == 42) {
-                GameObject hats = FindDeep(ch[2], "scarf");
-                if (hats) {
-                    Destroy(hats);
+                GameObject worn = FindDeep(ch[2], "scarf");
+                if (worn) {
+                    Destroy(worn);
                 } else {
                     GameObject obj = Instantiate(Resources.Load("scarf")) as GameObject;
                     obj.name = obj.name.Replace("(Clone)", string.Empty);
@@ -269,17 +269,17 @@ namespace Yandere
 			}
 
 			if (b == 46) {
-				GameObject hats = FindDeep(ch[2], "healthMask2");
-				if (hats) {
-					Destroy(hats);
+				GameObject worn = FindDeep(ch[2], "healthMask2");
+				if (worn) {
+					Destroy(worn);
 				}
-				hats = FindDeep(ch[2], "healthMask3");
-				if (hats) {
-					Destroy(hats);
+				worn = FindDeep(ch[2], "healthMask3");
+				if (worn) {
+					Destroy(worn);
 				}
-				hats = FindDeep(ch[2], "healthMask");
-				if (hats) {
-					Destroy(hats);
+				worn = FindDeep(ch[2], "healthMask");
+				if (worn) {
+					Destroy(worn);
 				} else {
 					GameObject obj = Instantiate(Resources.Load("healthMask")) as GameObject;
 					obj.name = obj.name.Replace("(Clone)", string.Empty);
@@ -287,17 +287,17 @@ namespace Yandere
 				}
 			}
 			if (b == 47) {
-				GameObject hats = FindDeep(ch[2], "healthMask");
-				if (hats) {
-					Destroy(hats);
+				GameObject worn = FindDeep(ch[2], "healthMask");
+				if (worn) {
+					Destroy(worn);
 				}
-				hats = FindDeep(ch[2], "healthMask3");
-				if (hats) {
-					Destroy(hats);
+				worn = FindDeep(ch[2], "healthMask3");
+				if (worn) {
+					Destroy(worn);
 				}
-				hats = FindDeep(ch[2], "healthMask2");
-				if (hats) {
-					Destroy(hats);
+				worn = FindDeep(ch[2], "healthMask2");
+				if (worn) {
+					Destroy(worn);
 				} else {
 					GameObject obj = Instantiate(Resources.Load("healthMask2")) as GameObject;
 					obj.name = obj.name.Replace("(Clone)", string.Empty);
@@ -305,17 +305,17 @@ namespace Yandere
 				}
 			}
 			if (b == 48) {
-				GameObject hats = FindDeep(ch[2], "healthMask");
-				if (hats) {
-					Destroy(hats);
+				GameObject worn = FindDeep(ch[2], "healthMask");
+				if (worn) {
+					Destroy(worn);
 				}
-				hats = FindDeep(ch[2], "healthMask2");
-				if (hats) {
-					Destroy(hats);
+				worn = FindDeep(ch[2], "healthMask2");
+				if (worn) {
+					Destroy(worn);
 				}
-				hats = FindDeep(ch[2], "healthMask3");
-				if (hats) {
-					Destroy(hats);
+				worn = FindDeep(ch[2], "healthMask3");
+				if (worn) {
+					Destroy(worn);
 				} else {
 					GameObject obj = Instantiate(Resources.Load("healthMask3")) as GameObject;
 					obj.name = obj.name.Replace("(Clone)", string.Empty);
