@@ -286,7 +286,7 @@ namespace Yandere
 
                 if (isCommunicate)
                 {
-                    stopTaklingEachOther();
+                    stopTalkingEachOther();
                 }
 
                 speed = 1.0f;

@@ -20,7 +20,7 @@ namespace Yandere
 		/// Returns false only when pickupItemObj is in the list of blocked names or is tagged
 		/// CafeFood, and returns true both for a null object and for any other name.
 		/// </summary>
-		private bool noPickup()
+		private bool canPickup()
 		{
 			if (pickupItemObj == null)
 			{
@@ -247,7 +247,7 @@ namespace Yandere
 		public IEnumerator GetEmail(int no2)
 		{
 			// Conversation state is stopped before both characters are frozen.
-			this.stopTaklingEachOther();
+			this.stopTalkingEachOther();
 			this.freeze = true;
 			Main.chcc[no2].freeze = true;
 			Main.chcc[no2].showTalkText(string.Empty);
@@ -576,7 +576,7 @@ namespace Yandere
 			}
 			// Unlike GetEmail, this stops conversation state only at the end, after the outcome
 			// has played.
-			this.stopTaklingEachOther();
+			this.stopTalkingEachOther();
 			this.freeze = false;
 			Main.chcc[no2].freeze = false;
 		}

@@ -856,7 +856,7 @@ namespace Yandere
 
             // An active conversation is stopped before the behaviour restarts.
             if (isCommunicate) // conversation
-                stopTaklingEachOther();
+                stopTalkingEachOther();
 
             // This ends every coroutine on this component, including any lift ride, attack or
             // throw above. Flags they set, such as freeze, stay as they were, and eventSystem then

@@ -669,8 +669,8 @@ namespace Yandere
             //キャラクターコントローラーを無効にする（※すり抜けるようになる）
             cc.enabled = false;
 
-            //キャラクターに関するTaklingEachOtherメソッド（2人ないし複数人数で会話すること）の停止処理
-            stopTaklingEachOther();
+            //キャラクターに関するTalkingEachOtherメソッド（2人ないし複数人数で会話すること）の停止処理
+            stopTalkingEachOther();
 
             //抱き合うアニメーション中にキャラを移動できないようにする
             freeze = true;
@@ -756,8 +756,8 @@ namespace Yandere
                 yield break;
             }
 
-            //キャラクターに関するTaklingEachOtherメソッド（2人ないし複数人数で会話すること）の停止処理
-            stopTaklingEachOther();
+            //キャラクターに関するTalkingEachOtherメソッド（2人ないし複数人数で会話すること）の停止処理
+            stopTalkingEachOther();
 
             //アニメーション中にキャラを移動できないようにする
             freeze = true;

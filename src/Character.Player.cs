@@ -86,7 +86,7 @@ public partial class Character : MonoBehaviour {
 		}
 		yield return new WaitForSeconds(5f);
 		if (isCommunicate) {
-			stopTaklingEachOther();
+			stopTalkingEachOther();
 			if (state != 35) newGoal();
 		}
 	}

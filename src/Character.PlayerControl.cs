@@ -5,7 +5,7 @@
  * left stick into ax/ay and a second axis pair into ax2/ay2, then takes one of four branches:
  * vehicle (isMobile), straddling another character (isStraddle), zombie (type >= 50) or human. The
  * branches share speed, input and the Animator parameters, and move through MobileCC, cc, an agent
- * or the transform directly. noPickupItem reads pickupItemObj, which must be set before the call.
+ * or the transform directly. isPickupFood reads pickupItemObj, which must be set before the call.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -835,7 +835,7 @@ namespace Yandere
 		/// extra text, such as a clone suffix, returns false. pickupItemObj must be set before the
 		/// call.
 		/// </summary>
-		bool noPickupItem()
+		bool isPickupFood()
 		{
 			if(pickupItemObj.name == "mushroom" || pickupItemObj.name == "grape" || pickupItemObj.name == "Onigiri" || pickupItemObj.name == "banana"  ||
 				pickupItemObj.name == "Beer" || pickupItemObj.name == "Apple" || pickupItemObj.name == "icecream" || pickupItemObj.name == "IceCream" || pickupItemObj.name == "Watermelon")
@@ -857,7 +857,7 @@ namespace Yandere
 				return;
 			if(informationWindow)
 				information(informationNo);
-			if(pickupItemObj == null && (autoBender(drink, "Cola") || autoBender(drink2, "Milk") || autoBender(drink3, "water_bottle") || autoBender(drink4, "drink")) && main.buttonA())
+			if(pickupItemObj == null && (autoVendor(drink, "Cola") || autoVendor(drink2, "Milk") || autoVendor(drink3, "water_bottle") || autoVendor(drink4, "drink")) && main.buttonA())
 				return;
 			if(main.buttonA())
 				playerAct();
@@ -915,13 +915,13 @@ namespace Yandere
 				}
 				else if(craw != null && craw.crawState == 0)
 					craw.StartCoroutine(craw.ToyCrawMoving());
-				else if(noPickup() && holdItem == null)
+				else if(canPickup() && holdItem == null)
 				{
 					holdItem = pickupItemObj;
 					itemPickup();
 					if(isAimWeapon())
 						AimWeaponOn();
-					if(noPickupItem())
+					if(isPickupFood())
 						StartCoroutine(stateEat());
 					pickupItemObj = null;
 				}
@@ -1033,8 +1033,8 @@ namespace Yandere
 				StartCoroutine(ItemDrop(false));
 		}
 
-		// What the player comes near: a sand spot to dig, or a thing to use or pick up (one on
-		// noPickup's list, or a loose item with a body). The player's own things and people are not.
+		// What the player comes near: a sand spot to dig, or a thing to use or pick up (one of
+		// the things to use that canPickup lists, or a loose item with a body). The player's own things and people are not.
 		void OnTriggerEnter(Collider other)
 		{
 			setPlace(other.name, true);
@@ -1049,7 +1049,7 @@ namespace Yandere
 				sunaObj = suna;
 				pickupItemObj = was;
 			}
-			else if(noPickup() && (other.attachedRigidbody == null || other.attachedRigidbody.isKinematic))
+			else if(canPickup() && (other.attachedRigidbody == null || other.attachedRigidbody.isKinematic))
 				pickupItemObj = was;
 		}
 

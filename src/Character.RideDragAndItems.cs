@@ -386,7 +386,7 @@ namespace Yandere
 		/// so the caller can tell the character is at the machine. The price is 120 in money units,
 		/// shown as 120 yen or $1.2.
 		/// </summary>
-		bool autoBender( GameObject ob, string name ){
+		bool autoVendor( GameObject ob, string name ){
 			float dist = Vector3.Distance (this.transform.position, ob.transform.position);
 			if (dist < 1.0f) {
 				// Below 120 only the message is shown. The A button is not read, so money can

@@ -361,9 +361,9 @@ namespace Yandere
                             Main.chcc[Main.nurseNo].newGoal0(31, null);
                         }
                     }
-                    if (Main.mesure1 == -1)
+                    if (Main.measure1 == -1)
                     {
-                        Main.mesure1 = no;
+                        Main.measure1 = no;
                         goal = null;
                         goalPos = nurse2.transform.position;
                         speed = .6f;
@@ -411,9 +411,9 @@ namespace Yandere
 
                         while (true)
                         {
-                            if (Main.mesure2 == -1)
+                            if (Main.measure2 == -1)
                             {
-                                Main.mesure2 = no;
+                                Main.measure2 = no;
                                 goal = null;
                                 goalPos = nurse3.transform.position;
                                 speed = .6f;
@@ -483,8 +483,8 @@ namespace Yandere
                                     Main.chcc[Main.nurseNo].showTalkText("次"); //次
                                 }
 
-                                Main.mesure1 = -1;
-                                Main.mesure2 = -1;
+                                Main.measure1 = -1;
+                                Main.measure2 = -1;
                                 showTalkText("");
                                 goal = null;
                                 ob = GameObject.Find("/SCHOOL_ALL/lockers/locker" + (no + 1));
@@ -538,8 +538,8 @@ namespace Yandere
             }
             else if (type == 4)
             {
-                Main.mesure1 = -2;
-                Main.mesure2 = -2;
+                Main.measure1 = -2;
+                Main.measure2 = -2;
                 goal = null;
                 goalPos = nurse.transform.position;
                 calcPath();
@@ -559,17 +559,17 @@ namespace Yandere
                 }
                 transform.position = (goalPos);
                 LookAtNow(2);
-                Main.mesure1 = -1;
-                Main.mesure2 = -1;
+                Main.measure1 = -1;
+                Main.measure2 = -1;
                 while (true)
                 {
-                    if (Main.mesure1 >= 0)
+                    if (Main.measure1 >= 0)
                     {
-                        LookAtNow(Main.mesure1);
+                        LookAtNow(Main.measure1);
                     }
-                    else if (Main.mesure2 >= 0)
+                    else if (Main.measure2 >= 0)
                     {
-                        LookAtNow(Main.mesure2);
+                        LookAtNow(Main.measure2);
                     }
                     yield return new WaitForSeconds(.1f);
                 }

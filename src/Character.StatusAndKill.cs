@@ -350,7 +350,7 @@ namespace Yandere
 			}
 		
 			if (isCommunicate) {
-				stopTaklingEachOther();
+				stopTalkingEachOther();
 			}
 
 			if (heart != null) {
@@ -443,7 +443,7 @@ namespace Yandere
 				}
 			}
 			if (isCommunicate) {
-				stopTaklingEachOther();
+				stopTalkingEachOther();
 			}
 			StopAllCoroutines();
 			StartCoroutine (stateNoBlood(forward,attackpower, delay));

@@ -284,7 +284,7 @@ namespace Yandere
 			yield return new WaitForSeconds(3f / Main.speed4);
 		}
 
-		public void stopTaklingEachOther()
+		public void stopTalkingEachOther()
 		{
 			if (talkingNo >= 0 && Main.chcc[talkingNo].isCommunicate)
 			{

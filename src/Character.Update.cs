@@ -476,7 +476,7 @@ namespace Yandere
             {
                 showTalkText(string.Empty);
             }
-            // When talkTimer runs out, stopTaklingEachOther is called on every frame until the
+            // When talkTimer runs out, stopTalkingEachOther is called on every frame until the
             // timer is reloaded elsewhere. When a talk between two runs out, each is stopped as a
             // partner (stopTalking(no2)), which starts its state again, as the talk stopped what
             // ran before it.
@@ -492,7 +492,7 @@ namespace Yandere
                     Main.chcc[partner].stopTalking(no);
                     stopTalking(partner);
                 }
-                stopTaklingEachOther();
+                stopTalkingEachOther();
             }
             // While env1.greenTimer is positive, kissTimer runs down twice as fast. For example, a
             // kissTimer of 1 s ends after 0.5 s.

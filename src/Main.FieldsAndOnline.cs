@@ -43,8 +43,8 @@ namespace Yandere
 		public static int footStep = 0;//プレーヤの足音 0:なし 1:歩き 2:走り
 		public static int nurseNo = -1;//保健の先生のキャラ番号 (-1:いない)
 		public static int shopperNo = -1;//購買の店員のキャラ番号 (-1:いない)
-		public static int mesure1 = -1;//身体測定中のキャラ番号 (-1:空き)
-		public static int mesure2 = -1;
+		public static int measure1 = -1;//身体測定中のキャラ番号 (-1:空き)
+		public static int measure2 = -1;
 		public static int Toilet01 = -1;//トイレ使用中のキャラ番号 (-1:空き)
 		public static int Toilet02 = -1;
 		public static GameObject Toilet01Pos, Toilet02Pos;//トイレの位置

@@ -587,7 +587,7 @@ namespace Yandere
 			studentChair.Clear();
 			Array.Clear(startStudy, 0, startStudy.Length);
 			for (int i = 0; i < FreeSeats.Length; i++) FreeSeats[i] = sittingSeat[i] = -1;
-			Toilet01 = Toilet02 = mesure1 = mesure2 = -1;
+			Toilet01 = Toilet02 = measure1 = measure2 = -1;
 			isGameOver = false;
 			for (int i = 0; i < classMax * classStudentMax; i++) studentChair.Add(GameObject.Find("/Chair (" + i + ")"));
 			for (int i = 0; i < freeSeat.Length; i++) freeSeat[i] = GameObject.Find("/School/FreeSeat/Chair (" + i + ")");
@@ -728,7 +728,7 @@ namespace Yandere
 				}
 				// 行事と終わりの時刻は話も終え、話の前の状態で受ける
 				if (plan >= 0 && (plan != 7 && plan != 14 && plan != 15 || c.taikuNo != 0) && c.isCommunicate) {
-					c.stopTaklingEachOther();
+					c.stopTalkingEachOther();
 				}
 				if (plan >= 0 && onSchedule(c, plan)) {
 					c.taikuNo = plan == 5 ? 10 : 0;

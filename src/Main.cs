@@ -49,7 +49,7 @@ namespace Yandere {
 				chcc[cc].timer2 = 5;
 				chcc[playerNo].lastCommunicateNo = -1;
 				chcc[playerNo].timer2 = 0;
-				chcc[playerNo].stopTaklingEachOther ();
+				chcc[playerNo].stopTalkingEachOther ();
 				talkWindow.SetActive(false);
 				chcc[cc].talkTimer = 1;
 			}
@@ -176,7 +176,7 @@ namespace Yandere {
 					PanelImage.enabled = false;
 					chcc[cc].lastCommunicateNo = -1;
 					chcc[cc].timer2 = 0;
-					chcc[playerNo].stopTaklingEachOther ();
+					chcc[playerNo].stopTalkingEachOther ();
 				} else {
 					chcc[cc].kissTimer = 240;
 					PanelImage.enabled = false;
@@ -198,7 +198,7 @@ namespace Yandere {
 					PanelImage.enabled = false;
 					chcc[cc].lastCommunicateNo = -1;
 					chcc[cc].timer2 = 0;
-					chcc[playerNo].stopTaklingEachOther ();
+					chcc[playerNo].stopTalkingEachOther ();
 				} else {
 					chcc[cc].kissTimer = 240;
 					PanelImage.enabled = false;
